@@ -1,0 +1,75 @@
+using LanriLin.Communication.Facp;
+using System;
+using System.Text;
+
+namespace API.Mobile.EVSAVEL.Model
+{
+    /// <summary>
+    /// List row for an on/off setting written back to the panel on change.
+    /// </summary>
+    public class BooleanListVewDataItem : ListViewDataItemBase
+    {
+        public BooleanListVewDataItem(string Label, object Value, IDataElementAddress ValueAddress, IDataElementAddress EnabledAddress = null) : base(Label, Value, ValueAddress, EnabledAddress)
+        { }
+        public override void ShowPopup()
+        {
+        }
+
+        public override object Value
+        {
+            get => base.Value;
+            set
+            {
+                // Compares boxed objects by reference, so two boxed true values are not equal here
+                // and the write still goes out.
+                if (Value == value) return;
+
+                base.Value = value;
+
+                // The cast throws if value is not a bool; one byte, the BitConverter form of the
+                // bool, is sent.
+                IDataElement de = new DataElement(ValueAddress, BitConverter.GetBytes((bool)value));
+                App.CommunicationManager.SetDataElement(de);
+            }
+        }
+
+        public override bool UpdateValue(IDataElement element)
+        {
+            if (ValueAddress == null) return false;
+
+            if (DataElementAddress.AreEqual(element.Address, ValueAddress))
+            {
+                // Goes through the setter, so a value read from the panel is also written back to
+                // it.
+                Value = BitConverter.ToBoolean(element.Value, 0);
+                return true;
+            }
+
+            return false;
+        }
+
+        public override bool UpdateVisibility(IDataElement element)
+        {
+            if (EnabledAddress == null) return false;
+
+            if (DataElementAddress.AreEqual(element.Address, EnabledAddress))
+            {
+                // The enabled flag may come as a one-byte bool or a four-byte integer where any
+                // non-zero value means visible; other lengths leave Visible unchanged and return
+                // false.
+                if (element.Value.Length == 1)
+                {
+                    Visible = BitConverter.ToBoolean(element.Value, 0);
+                    return true;
+                }
+                else if (element.Value.Length == 4)
+                {
+                    Visible = BitConverter.ToUInt32(element.Value, 0) != 0;
+                    return true;
+                }
+            }
+
+            return false;
+        }
+    }
+}

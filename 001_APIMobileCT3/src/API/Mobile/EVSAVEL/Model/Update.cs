@@ -1,0 +1,16 @@
+using System;
+
+namespace API.Mobile.EVSAVEL.Model
+{
+    /// <summary>
+    /// Released software update referenced by update events.
+    /// </summary>
+    public class Update
+    {
+        public int Id { get; set; }
+        public string Version { get; set; }
+        public DateTime DateOfRelease { get; set; }
+
+
+    }
+}

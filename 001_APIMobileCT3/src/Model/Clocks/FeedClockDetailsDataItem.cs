@@ -1,0 +1,54 @@
+using System;
+using LanriLin.Communication.Facp;
+using Valroza.CT3.UI.Application.Model.Addresses;
+
+
+namespace API.Mobile.CT3.Model.Clocks
+{
+    /// <summary>
+    /// Event item for the newer generation: on-at, off-at and run-for only, with no start time.
+    /// </summary>
+    public class FeedClockDetailsDataItem : ClockDetailsDataItemBase
+    {
+        #region Construction, Destruction, ~
+
+        /// <summary>
+        /// Initializes a new instance of the <see cref="FeedClockDetailsDataItem"/> class.
+        /// </summary>
+        /// <param name="baseAddress">Base address where the CT3UI data address (with one defined element) is pointing to.</param>
+        public FeedClockDetailsDataItem(IDataElementAddress baseAddress)
+            : base(baseAddress, 4)
+        {
+        }
+        #endregion Construction, Destruction, ~
+
+        // ---------------------------------------------------------------------------
+        // Methods Proteced
+        // ---------------------------------------------------------------------------
+        #region Methods Proteced
+
+        /// <summary>
+        /// Initializes the data elements of this instance.
+        /// </summary>
+        /// <param name="baseAddress"></param>
+        protected override void InitializeDataElements(IDataElementAddress baseAddress)
+        {
+            // Levels 1 and 3 come from the base address, which ties the element to its clock and
+            // its event; the other levels keep the template values.
+            this.TimeOnAtDataElement = new DataElement(House.FeedClock.Bendpoint.Event.TimeOnAt, null);
+
+            this.TimeOnAtDataElement.Address[1].Index = baseAddress[1].Index;
+            this.TimeOnAtDataElement.Address[3].Index = baseAddress[3].Index;
+
+            this.TimeOffAtDataElement = new DataElement(House.FeedClock.Bendpoint.Event.TimeOffAt, null);
+            this.TimeOffAtDataElement.Address[1].Index = baseAddress[1].Index;
+            this.TimeOffAtDataElement.Address[3].Index = baseAddress[3].Index;
+
+            this.TimeRunForDataElement = new DataElement(House.FeedClock.Bendpoint.Event.TimeRunFor, null);
+            this.TimeRunForDataElement.Address[1].Index = baseAddress[1].Index;
+            this.TimeRunForDataElement.Address[3].Index = baseAddress[3].Index;
+
+        }
+        #endregion Methods Proteced
+    }
+}

@@ -1,0 +1,17 @@
+using LanriLin.Communication.Facp;
+
+namespace API.Mobile.CT3.Model.Clocks
+{
+    /// <summary>
+    /// Carries no state yet.
+    /// </summary>
+    class PDSFlushClockOverviewDataItem
+    {
+        public PDSFlushClockOverviewDataItem()
+        {
+
+        }
+
+
+    }
+}

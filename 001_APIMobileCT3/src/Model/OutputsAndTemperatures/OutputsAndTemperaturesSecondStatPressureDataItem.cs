@@ -1,0 +1,86 @@
+using System;
+using LanriLin.Communication.Facp;
+using Valroza.CT3.UI.Application.Model;
+using Valroza.CT3.UI.Application.Model.Addresses;
+using Valroza.CT3.UI.Application.Model.Commands;
+using Valroza.CT3.UI.Application.Model.Messages.Receive;
+using Valroza.CT3.UI.Application.Resources;
+
+namespace API.Mobile.CT3.Model.OutputsAndTemperatures
+{
+    /// <summary>
+    /// Display item for the second static pressure, shown only when the controller reports it
+    /// enabled.
+    /// </summary>
+    public class OutputsAndTemperaturesSecondStatPressureDataItem : OutputsAndTemperaturesDataItemBase
+    {
+        private const int BaseAddressLength = 2;
+        private const int OnMinDeviationRaw = 27;
+        private const int OnMaxDeviationRaw = 1666;
+        private const int OffMinDeviationRaw = -1111;
+        private const int OffMaxDeviationRaw = -27;
+        private bool _selectedForAverage;
+
+        public OutputsAndTemperaturesSecondStatPressureDataItem(IOutputsAndTemperaturesDataItemLinks DataItemLinks, IDataElementAddress baseAddress, bool isCT2)
+            : base(new DataElementAddress(baseAddress, BaseAddressLength), OnMinDeviationRaw, OnMaxDeviationRaw, OffMinDeviationRaw, OffMaxDeviationRaw)
+        {
+            OffTemperatureAddress = new DataElementAddress(BaseAddress, House.SPSelect.TempOff);
+            OnTemperatureAddress = new DataElementAddress(BaseAddress, House.SPSelect.TempOn);
+            _onTemperature = new DataDouble(0, dfv, UnitType.TemperatureUnit);
+            _offTemperature = new DataDouble(0, dfu, UnitType.TemperatureUnit);
+            Description = "Second Static Pressure";
+            AllowVisible = false;
+            AvgTempVisible = (!isCT2);
+            OnTempVisible = true;
+            OffTempVisible = true;
+        }
+
+        /// <summary>
+        /// The on floor adds both the off minimum and on minimum deviations to the set temperature,
+        /// so it lies just above the lowest allowed off temperature.
+        /// </summary>
+        public override double OnMinValue => App.OutputsAndTemperaturesData.SetTemperatureDataItem.OnTemperature.GetValue() + OffMinDeviation + OnMinDeviation;
+        public override double OnMaxValue => App.OutputsAndTemperaturesData.SetTemperatureDataItem.OnTemperature.GetValue() + OnMaxDeviation;
+        public override double OffMinValue => App.OutputsAndTemperaturesData.SetTemperatureDataItem.OnTemperature.GetValue() + OffMinDeviation;
+
+        /// <summary>
+        /// The off ceiling follows this item's own on temperature, keeping off below on.
+        /// </summary>
+        public override double OffMaxValue => OnTemperature.GetValue() + OffMaxDeviation;
+
+        /// <summary>
+        /// Visibility follows the enabled flag and stays false until that element arrives.
+        /// </summary>
+        public override bool Visible => _selectedForAverage;
+
+        public override void TryUpdate(IDataElement value)
+        {
+            var address = value.Address;
+            if (DataElementAddress.AreEqual(address, BaseAddress, 0, 2, false))
+            {
+                if (DataElementAddress.AreEqual(address, House.SPSelect.TempOn, 2, 1, false))
+                {
+                    _onTemperature.SetValue(UnitConverter.ConvertTemperatureToUI(BitConverter.ToInt32(value.Value, 0), false));
+                    OnPropertyChanged("OnTemperature");
+                }
+                else if (DataElementAddress.AreEqual(address, House.SPSelect.TempOff, 2, 1, false))
+                {
+                    _offTemperature.SetValue(UnitConverter.ConvertTemperatureToUI(BitConverter.ToInt32(value.Value, 0), false));
+                    // The off change notifies the text property, not the raw value.
+                    OnPropertyChanged("OffTemperatureText");
+                }
+                else if (DataElementAddress.AreEqual(address, House.SPSelect.AverageTemp.TempValue, 2, 2, false))
+                {
+                    _averageTemperature = UnitConverter.ConvertTemperatureToUI(BitConverter.ToInt32(value.Value, 0), false);
+                    OnPropertyChanged("AverageTemp");
+                }
+                else if (DataElementAddress.AreEqual(address, House.SPSelect.SecondSPEnabled, 2, 1, false))
+                {
+                    // Changing this flag raises no property change, so a bound view sees it only
+                    // on its next read of Visible.
+                    _selectedForAverage = BitConverter.ToBoolean(value.Value, 0);
+                }
+            }
+        }
+    }
+}

@@ -1,0 +1,19 @@
+using LanriLin.Communication.Facp.Messages;
+using System.Collections.Generic;
+
+namespace LanriLin.Communication.Facp.Events
+{
+    /// <summary>
+    /// Values stays null unless a handler sets it; empty and unset are different.
+    /// </summary>
+    public class GetDataElementsMetaDataResponse
+    {
+        private ICollection<MetaDataResponse> _values;
+
+        internal GetDataElementsMetaDataResponse()
+        {
+        }
+
+        public ICollection<MetaDataResponse> Values { get => _values; set => _values = value; }
+    }
+}

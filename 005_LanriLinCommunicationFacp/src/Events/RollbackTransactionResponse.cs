@@ -1,0 +1,18 @@
+using LanriLin.Communication.Facp.Messages;
+
+namespace LanriLin.Communication.Facp.Events
+{
+    /// <summary>
+    /// Result stays at the enum default unless a handler sets it.
+    /// </summary>
+    public class RollbackTransactionResponse
+    {
+        private TransactionResult _result;
+
+        internal RollbackTransactionResponse()
+        {
+        }
+
+        public TransactionResult Result { get => _result; set => _result = value; }
+    }
+}
