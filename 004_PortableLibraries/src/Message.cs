@@ -2,7 +2,6 @@ using System;
 using System.Buffers.Binary;
 using System.ComponentModel;
 using Newtonsoft.Json;
-using LanriLin.Communication.Relays;
 
 namespace PortableLibraries
 {

@@ -14,7 +14,7 @@ namespace LanriLin.Communication.Facp
         byte[] _value;                          // value of the element, sent and received as bytes. Content is undefined.
 
         // Constructor
-
+        public DataElement(IDataElementAddress address) : this(address, null) { }
         public DataElement(IDataElementAddress address, byte[] value)
         {
             // The address is copied, so later changes to the caller's address (such as setting

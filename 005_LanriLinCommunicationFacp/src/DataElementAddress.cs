@@ -417,6 +417,7 @@ namespace LanriLin.Communication.Facp
             }
         }
         public int Count { get { return (_partCount); } }
+        public int Length { get { return (_partCount); } }
         public DataElementAddress Add(IDataElementAddress address)
         {
             return (this + address);

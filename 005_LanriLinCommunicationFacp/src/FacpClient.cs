@@ -6,8 +6,6 @@ using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
 using LanriLin.Communication.Facp.Messages;
-using LanriLin.Communication.Interfaces;
-using PortableLibraries;
 
 namespace LanriLin.Communication.Facp
 {
@@ -34,8 +32,8 @@ namespace LanriLin.Communication.Facp
         private bool _readThreadExit;
 
         private bool _heartbeatActive;
-        private Timer _heartbeatTimerSend;
-        private Timer _heartbeatTimerReceive;
+        private System.Threading.Timer _heartbeatTimerSend;
+        private System.Threading.Timer _heartbeatTimerReceive;
 
         private RingBuffer _readBuffer = new RingBuffer(128 * 1024);
         private readonly byte[] _writeMessageBuffer = new byte[64 * 1024];
@@ -619,8 +617,8 @@ namespace LanriLin.Communication.Facp
 
         private FacpClient()
         {
-            _heartbeatTimerSend = new Timer(HeartbeatSendTimerCallback, "heartbeatTimerSend", Timeout.Infinite, Timeout.Infinite);
-            _heartbeatTimerReceive = new Timer(HeartbeatReceivedTimerCallback, "heartbeatTimerReceive", Timeout.Infinite, Timeout.Infinite);
+            _heartbeatTimerSend = new System.Threading.Timer(HeartbeatSendTimerCallback, "heartbeatTimerSend", Timeout.Infinite, Timeout.Infinite);
+            _heartbeatTimerReceive = new System.Threading.Timer(HeartbeatReceivedTimerCallback, "heartbeatTimerReceive", Timeout.Infinite, Timeout.Infinite);
         }
 
 
@@ -682,8 +680,8 @@ namespace LanriLin.Communication.Facp
             {
                 if(_heartbeatTimerSend == null || _heartbeatTimerReceive == null)
                 {
-                    _heartbeatTimerSend = new Timer(HeartbeatSendTimerCallback, "heartbeatTimerSend", Timeout.Infinite, Timeout.Infinite);
-                    _heartbeatTimerReceive = new Timer(HeartbeatReceivedTimerCallback, "heartbeatTimerReceive", Timeout.Infinite, Timeout.Infinite);
+                    _heartbeatTimerSend = new System.Threading.Timer(HeartbeatSendTimerCallback, "heartbeatTimerSend", Timeout.Infinite, Timeout.Infinite);
+                    _heartbeatTimerReceive = new System.Threading.Timer(HeartbeatReceivedTimerCallback, "heartbeatTimerReceive", Timeout.Infinite, Timeout.Infinite);
                 }
 
                 await SendMessage(_connectRequest);

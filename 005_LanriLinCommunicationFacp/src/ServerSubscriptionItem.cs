@@ -13,7 +13,7 @@ namespace LanriLin.Communication.Facp
 	{
 		private readonly IDataElementAddress _address = null;
 		private readonly bool _recursive = false;
-		private Timer _subscriptionTimer = null;
+		private System.Threading.Timer _subscriptionTimer = null;
 		private uint _interval = 0;
 		private List<IFacpServerClient> _clients = new List<IFacpServerClient>();
 
@@ -24,7 +24,7 @@ namespace LanriLin.Communication.Facp
 			_interval = interval;
 			// The timer is created stopped (due time Infinite) and only fires once Start is
 			// called. The address travels as timer state, and the period is in milliseconds.
-			_subscriptionTimer = new Timer(new TimerCallback(SubscriptionTimerCallback), address, Timeout.Infinite, (int)interval);
+			_subscriptionTimer = new System.Threading.Timer(new TimerCallback(SubscriptionTimerCallback), address, Timeout.Infinite, (int)interval);
 		}
 
 		public bool AreEqual(IDataElementAddress address, bool recursive)

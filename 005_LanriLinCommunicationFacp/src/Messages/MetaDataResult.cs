@@ -8,5 +8,6 @@ namespace LanriLin.Communication.Facp.Messages
         Success,
         NotSupported,
         InvalidDataElement,
+        Failed,
     }
 }
