@@ -27,6 +27,7 @@ namespace turn.net
             // The socket is IPv6 stream/TCP, so the relay endpoint must be reachable through an
             // IPv6 socket.
             Socket socket = new Socket(AddressFamily.InterNetworkV6, SocketType.Stream, ProtocolType.Tcp);
+            socket.DualMode = true; // lets the IPv6 socket reach the IPv4 relayed address coturn hands out
             socket.ReceiveTimeout = 10000;
             socket.SendTimeout = 10000;
             int retries = 5;
