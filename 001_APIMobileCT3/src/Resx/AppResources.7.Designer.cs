@@ -144,6 +144,15 @@ namespace API.Mobile.CT3.Resx {
         }
 
         /// <summary>
+        ///   Looks up a localized string similar to Ventilation Under Construction.
+        /// </summary>
+        internal static string VentilationSettings_VentilationUnderConstruction {
+            get {
+                return ResourceManager.GetString("VentilationSettings_VentilationUnderConstruction", resourceCulture);
+            }
+        }
+
+        /// <summary>
         ///   Looks up a localized string similar to Yes.
         /// </summary>
         internal static string Yes {

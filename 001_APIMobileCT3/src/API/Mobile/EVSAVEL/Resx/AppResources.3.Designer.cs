@@ -1,4 +1,4 @@
-namespace API.Mobile.EVSAVEL.Resx {
+namespace API.Mobile.CT3.Resx {
     /// <summary>
     ///   A strongly-typed resource class, for looking up localized strings, etc.
     /// </summary>

@@ -1,4 +1,4 @@
-namespace API.Mobile.EVSAVEL.Resx {
+namespace API.Mobile.CT3.Resx {
     internal partial class AppResources {
         
         internal static string Setup_General_CollectSampleIntervalText {

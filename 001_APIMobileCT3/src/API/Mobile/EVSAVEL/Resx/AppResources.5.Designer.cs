@@ -1,6 +1,6 @@
 #pragma warning disable 1591
 
-namespace API.Mobile.EVSAVEL.Resx {
+namespace API.Mobile.CT3.Resx {
     internal partial class AppResources {
 
         internal static string Setup_Outputs_PDSRegulator_Outputs_OutputText {
