@@ -68,7 +68,8 @@ namespace LanriLin.Communication.RelayClient
         ServerError,
         ClientDoesNotExist,
         ClientNotConnected,
-        ClientTimedOut
+        ClientTimedOut,
+        Fail
     }
 
     /// <summary>
