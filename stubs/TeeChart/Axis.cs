@@ -38,10 +38,6 @@ namespace Steema.TeeChart
     {
         readonly List<Axis> _items = new List<Axis>();
 
-        public int Count => _items.Count;
-
-        public Axis this[int index] => _items[index];
-
         public Axis Add(Axis axis)
         {
             if (axis == null)

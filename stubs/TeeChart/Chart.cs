@@ -124,7 +124,7 @@ namespace Steema.TeeChart
     {
         readonly List<string> _texts = new List<string>();
 
-        public ChartFont Font { get; set; } = new ChartFont();
+        internal ChartFont Font { get; } = new ChartFont();
 
         public IReadOnlyList<string> Texts => _texts;
 

@@ -36,7 +36,7 @@ namespace Steema.TeeChart
             Legend = legend;
         }
 
-        public Legend Legend { get; }
+        internal Legend Legend { get; }
         public bool Continous { get; set; }
         public int Width { get; set; } = 20;
     }
