@@ -5,6 +5,7 @@ using System.Net;
 using System.Net.Security;
 using System.Net.Sockets;
 using System.Security.Authentication;
+using System.Security.Cryptography;
 using System.Security.Cryptography.X509Certificates;
 using System.Text;
 using System.Threading;
@@ -19,6 +20,7 @@ namespace API.Mobile.CT3
         private TcpListener _listener;
         private readonly object _listenerlock = new object();
         private bool _useSsl;
+        private X509Certificate2 _certificate;
 
         public event ClientConnectedEventHandler NewTCPClientConnected;
 
@@ -68,6 +70,9 @@ namespace API.Mobile.CT3
 
         public UdpClient UdpClient { get; set; } = new UdpClient();
 
+        // The address Start listens on
+        public IPAddress ListenAddress { get; set; } = IPAddress.Loopback;
+
         public FacpSocket()
         {
         }
@@ -91,7 +96,17 @@ namespace API.Mobile.CT3
 
         public void Start(int port)
         {
-            _listener = new TcpListener(IPAddress.Any, port);
+            // Self-signed certificate for the clients that ask for TLS (see ReadPreamble)
+            using (var key = RSA.Create(2048))
+            {
+                var request = new CertificateRequest("CN=" + Dns.GetHostName(), key, HashAlgorithmName.SHA256, RSASignaturePadding.Pkcs1);
+                using (var certificate = request.CreateSelfSigned(DateTimeOffset.Now.AddDays(-1), DateTimeOffset.Now.AddYears(1)))
+                {
+                    _certificate = new X509Certificate2(certificate.Export(X509ContentType.Pfx));
+                }
+            }
+
+            _listener = new TcpListener(ListenAddress, port);
             _listener.Start(10);
             _listener.BeginAcceptTcpClient(Accept, null);
         }
@@ -307,12 +322,12 @@ namespace API.Mobile.CT3
                         client.ReceiveTimeout = client.SendTimeout = 60000;
                         client.Client.SetSocketOption(SocketOptionLevel.Socket, SocketOptionName.KeepAlive, 1);
 
-                        ISocket socket = new FacpSocket
+                        var socket = new FacpSocket
                         {
                             Client = client
                         };
 
-                        NewTCPClientConnected.Invoke(this, new SocketConnectedEventArgs(socket));
+                        _ = ReadPreamble(socket);
                     }
                 }
             }
@@ -330,6 +345,42 @@ namespace API.Mobile.CT3
                         _listener.BeginAcceptTcpClient(Accept, null);
                     }
                 }
+            }
+        }
+
+        /// <summary>
+        /// Reads what Connect sends before any message: one UseSSL byte; with TLS the server answers
+        /// with the length-prefixed host name and runs the TLS server handshake. Then the socket is
+        /// handed on through NewTCPClientConnected.
+        /// </summary>
+        private async Task ReadPreamble(FacpSocket socket)
+        {
+            try
+            {
+                var stream = socket.Client.GetStream();
+                var useSsl = new byte[1];
+                if (await stream.ReadAsync(useSsl, 0, 1) != 1)
+                {
+                    throw new IOException();
+                }
+
+                socket.UseSSL = BitConverter.ToBoolean(useSsl, 0);
+                if (socket.UseSSL)
+                {
+                    var host = Encoding.UTF8.GetBytes(_certificate.GetNameInfo(X509NameType.SimpleName, false));
+                    await stream.WriteAsync(BitConverter.GetBytes(host.Length), 0, 4);
+                    await stream.WriteAsync(host, 0, host.Length);
+
+                    var sslStream = new SslStream(stream, true);
+                    await sslStream.AuthenticateAsServerAsync(_certificate, false, SslProtocols.Tls12, false);
+                    socket.SecureStream = sslStream;
+                }
+
+                NewTCPClientConnected?.Invoke(this, new SocketConnectedEventArgs(socket));
+            }
+            catch (Exception)
+            {
+                socket.Client?.Close();
             }
         }
 

@@ -115,7 +115,7 @@ namespace LanriLin.Communication.Facp.Managers {
                 IFacpServerClient client = ((IFacpServerClient)sender);
                 // With interval 0, items are created without a poll callback and are never
                 // started, so they only receive pushed changes.
-                if (this.GetChildDataElements != null && e.Interval == 0) {
+                if (this.GetDataElements != null && e.Interval == 0) {
                     GetDataElementsEventArgs args = new GetDataElementsEventArgs(new List<IDataElementAddress>(e.Addresses));
                     GetDataElements.Invoke(this, args);
                     e.Response.Values = new List<SubscriptionResponse>();
@@ -203,8 +203,8 @@ namespace LanriLin.Communication.Facp.Managers {
                         if (!subscriptionItem.HasClients) {
                             _subscriptionItems.Remove(subscriptionItem);
                             e.Response.Values.Add(new UnsubscriptionResponse(UnsubscriptionResult.Success, value));
+                            subscriptionItem.Dispose();
                         }
-                        subscriptionItem.Dispose();
                     }
                 }
             }
@@ -250,8 +250,8 @@ namespace LanriLin.Communication.Facp.Managers {
                     subscriptionItem.Clients.Remove(client);
                     if (!subscriptionItem.HasClients) {
                         _subscriptionItems.Remove(subscriptionItem);
+                        subscriptionItem.Dispose();
                     }
-                    subscriptionItem.Dispose();
                 }
             }
         }
