@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
+using System.Threading;
 using System.Threading.Tasks;
 using API.Mobile.CT3.Droid;
 using LanriLin.Communication.Facp;
@@ -34,6 +35,7 @@ namespace API.Mobile.CT3.Tests.Facp
         internal readonly ITransactionManager Transactions;
         internal byte[] BackupData, RestoredData;
         private readonly List<IFacpClient> _clients = new List<IFacpClient>();
+        private readonly SemaphoreSlim _connected = new SemaphoreSlim(0);
         private readonly int _port;
 
         internal static DataElementAddress Address(ushort identifier, ushort index) => new DataElementAddress(House, identifier, index);
@@ -43,8 +45,8 @@ namespace API.Mobile.CT3.Tests.Facp
             Server = (FacpServer)FacpServer.Create(new FacpSocket(), new AlgorithmProvider_Android());
             Subscriptions = SubscriptionManager.Create(Server, Values.Select(v => v.Address).Append(House).ToList());
             Subscriptions.GetDataElements += (s, e) => e.Response.Values = Get(e.Addresses);
-            Subscriptions.GetChildDataElements += (s, e) => e.Response.Values = Children(e.Address);
             Transactions = TransactionManager.Create(Server, new List<uint> { TransactionType });
+            Server.ClientConnected += (s, e) => _connected.Release();
 
             Server.GetDataElements += (s, e) => e.Response.Values = Get(e.Addresses);
             Server.GetDataElementRange += (s, e) => e.Response.Values = Values.Where(v => DataElementRange.Contains(e.StartAddress, e.EndAddress, v.Address)).ToList();
@@ -84,7 +86,7 @@ namespace API.Mobile.CT3.Tests.Facp
         /// <summary>
         /// The values below the address, relative to it as the wire carries them
         /// </summary>
-        private List<IDataElement> Children(IDataElementAddress address)
+        internal List<IDataElement> Children(IDataElementAddress address)
         {
             var children = new List<IDataElement>();
             lock (Values)
@@ -107,16 +109,19 @@ namespace API.Mobile.CT3.Tests.Facp
             client.ResponseTimeout = 2000;
             await client.Connect("127.0.0.1", _port);
             _clients.Add(client);
+            // The server adds the client just after its last handshake reply
+            if (!await _connected.WaitAsync(2000))
+                throw new TimeoutException("the server did not take the client");
             return client;
         }
 
         public void Dispose()
         {
-            foreach (var client in _clients)
-                client.Disconnect().Wait();
+            Server.Dispose();
             Subscriptions.Dispose();
             Transactions.Dispose();
-            Server.Dispose();
+            foreach (var client in _clients)
+                client.Disconnect().Wait();
         }
     }
 }

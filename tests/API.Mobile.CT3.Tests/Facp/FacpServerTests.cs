@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading;
@@ -38,9 +37,6 @@ namespace API.Mobile.CT3.Tests.Facp
             public string CalculateSHA256Hash(string buffer) => _provider.CalculateSHA256Hash(buffer);
         }
 
-        private static byte[] Collect(ConcurrentDictionary<string, byte[]> seen, IDataElementAddress address) =>
-            seen.TryGetValue(address.ToString(), out var value) ? value : null;
-
         private static async Task Until(Func<bool> condition)
         {
             var end = DateTime.UtcNow + Wait;
@@ -72,6 +68,155 @@ namespace API.Mobile.CT3.Tests.Facp
 
             await Assert.ThrowsAsync<ChallengeFailedException>(() => loopback.Connect(new WrongFirstAnswer()));
             Assert.Equal(0, connected);
+        }
+
+        [Fact]
+        public async Task SetValuesAreReadBackInSeveralFragments()
+        {
+            using var loopback = new FacpLoopback();
+            var client = await loopback.Connect();
+            // 150 KB: more than one request, and more than the client could take in one reply
+            var values = Enumerable.Range(1, 3).Select(i => (IDataElement)new DataElement(Address(10, (ushort)i), Enumerable.Repeat((byte)i, 50000).ToArray())).ToList();
+
+            await client.SetDataElements(values);
+            var read = await client.GetDataElements(values.Select(v => v.Address));
+            var range = await client.GetDataElementRange(Address(10, 2), Address(10, 3));
+
+            Assert.Equal(values.Select(v => v.Value), read.Select(v => v.Value));
+            Assert.Equal(values.Skip(1).Select(v => v.Value), range.Select(v => v.Value));
+        }
+
+        [Fact]
+        public async Task SubscriptionGetsTheValueOnceThenThePushedChange()
+        {
+            using var loopback = new FacpLoopback();
+            var watcher = await loopback.Connect();
+            var writer = await loopback.Connect();
+            var seen = new List<byte>();
+
+            await watcher.Subscribe(new[] { Fan }, 0, (e, first, last) => { lock (seen) seen.Add(e.Value[0]); });
+            await Until(() => seen.Count == 1);
+            await writer.SetDataElements(new[] { new DataElement(Fan, new byte[] { 9 }) });
+            await Until(() => seen.Count >= 2);
+
+            Assert.Equal(new byte[] { 0, 9 }, seen);
+        }
+
+        [Fact]
+        public async Task PollingGoesOnForTheClientThatStaysSubscribed()
+        {
+            using var loopback = new FacpLoopback();
+            var leaving = await loopback.Connect();
+            var staying = await loopback.Connect();
+            var seen = new List<byte>();
+            DataElementChangeCallback ignore = (e, first, last) => { };
+
+            await leaving.Subscribe(new[] { Fan }, 50, ignore);
+            await staying.Subscribe(new[] { Fan }, 50, (e, first, last) => { lock (seen) seen.Add(e.Value[0]); });
+            await Until(() => seen.Count > 0);
+            await leaving.Unsubscribe(new[] { Fan }, ignore);
+            // Changed behind the server's back: only polling finds it
+            lock (loopback.Values)
+                loopback.Values[3] = new DataElement(Fan, new byte[] { 5 });
+
+            await Until(() => { lock (seen) return seen.Contains(5); });
+        }
+
+        [Fact]
+        public async Task RangeAndChildrenSubscriptionsGetTheirValues()
+        {
+            using var loopback = new FacpLoopback();
+            var rangeClient = await loopback.Connect();
+            var childClient = await loopback.Connect();
+            var inRange = new List<IDataElement>();
+            var children = new List<IDataElement>();
+            DataElementChangeCallback rangeCallback = (e, first, last) => { lock (inRange) inRange.Add(e); };
+            DataElementChangeCallback childCallback = (e, first, last) => { lock (children) children.Add(e); };
+
+            loopback.Subscriptions.GetChildDataElements += (s, e) => e.Response.Values = loopback.Children(e.Address);
+
+            await rangeClient.SubscribeRange(Address(10, 1), Address(10, 2), 0, rangeCallback);
+            await childClient.SubscribeChildren(House, 0, childCallback);
+            await Until(() => inRange.Count == 2 && children.Count == 4);
+            loopback.Subscriptions.ValuesChanged(new[] { new DataElement(Address(10, 3), new byte[] { 30 }) });
+            await Until(() => children.Count == 5);
+            await childClient.UnsubscribeChildren(House, childCallback);
+            await rangeClient.UnsubscribeRange(Address(10, 1), Address(10, 2), rangeCallback);
+
+            Assert.Equal(new byte[] { 21, 22 }, inRange.Select(e => e.Value[0]));
+            Assert.Equal(loopback.Values.Select(v => v.Address.ToString()), children.Take(4).Select(e => e.Address.ToString()));
+            Assert.Equal(new byte[] { 30 }, children[4].Value);
+        }
+
+        [Fact]
+        public async Task ChildrenAndMetaDataAreListed()
+        {
+            using var loopback = new FacpLoopback();
+            var client = await loopback.Connect();
+
+            var children = await client.ListChildren(House, true);
+            var values = await client.GetChildDataElements(House, true);
+            var metaData = await client.GetDataElementsMetaData(new[] { Fan });
+
+            Assert.Equal(loopback.Values.Select(v => v.Address.ToString()), children.Select(a => a.ToString()));
+            Assert.Equal(loopback.Values.Select(v => v.Address.ToString()), values.Select(v => v.Address.ToString()));
+            var element = Assert.Single(metaData);
+            Assert.Equal(Fan.ToString(), element.Address.ToString());
+            Assert.Equal(new byte[] { 0, 100 }, Assert.Single(element.Values));
+        }
+
+        [Fact]
+        public async Task TransactionIsCommittedOrRolledBack()
+        {
+            using var loopback = new FacpLoopback();
+            var client = await loopback.Connect();
+            var performed = new List<TransactionInfoEventArgs>();
+            var changes = new List<(uint, TransactionState)>();
+            loopback.Transactions.PerformTransaction += (s, e) => performed.Add(e);
+            await client.SubscribeTransaction(TransactionType, (type, id, state) => changes.Add((id, state)));
+
+            await client.BeginTransaction(1, TransactionType);
+            await client.SetDataElements(1, new[] { new DataElement(Fan, new byte[] { 1 }) });
+            await client.CommitTransaction(1);
+            await client.BeginTransaction(2, TransactionType);
+            await client.SetDataElements(2, new[] { new DataElement(Fan, new byte[] { 2 }) });
+            await client.RollbackTransaction(2);
+
+            await Assert.ThrowsAsync<UnknownTransactionException>(() => client.CommitTransaction(2));
+            var committed = Assert.Single(performed);
+            Assert.Equal(1u, committed.Id);
+            Assert.Equal(new byte[] { 1 }, Assert.Single(committed.DataElements).Value);
+            Assert.Equal(new[] { (1u, TransactionState.Committed) }, changes);
+        }
+
+        [Fact]
+        public async Task BackupAndRestoreCrossSeveralFragments()
+        {
+            using var loopback = new FacpLoopback();
+            var client = await loopback.Connect();
+            loopback.BackupData = Enumerable.Range(0, 150000).Select(i => (byte)i).ToArray();
+            var restore = Enumerable.Range(0, 150000).Select(i => (byte)(i * 7)).ToArray();
+
+            Assert.Equal(loopback.BackupData, await client.Backup());
+            await client.Restore(restore, 0);
+
+            Assert.Equal(restore, loopback.RestoredData);
+        }
+
+        [Fact]
+        public async Task PopupReachesTheClient()
+        {
+            using var loopback = new FacpLoopback();
+            var client = await loopback.Connect();
+            var popup = new TaskCompletionSource<PopupMessageEventArgs>();
+            client.ShowPopupMessage += (s, e) => popup.TrySetResult(e);
+
+            loopback.Server.PopupMessage(3, new byte[] { 72, 105 });
+
+            Assert.Same(popup.Task, await Task.WhenAny(popup.Task, Task.Delay(Wait)));
+            var shown = await popup.Task;
+            Assert.Equal(3u, shown.Type);
+            Assert.Equal(new byte[] { 72, 105 }, shown.Data);
         }
     }
 }
