@@ -497,8 +497,6 @@ namespace LanriLin.Communication.Facp
         private void HandleBeginTransactionRequest(BeginTransactionRequest request)
         {
             BeginTransactionEventArgs e = new BeginTransactionEventArgs(request.Type, request.Id);
-            if(BeginTransaction == null)
-                e.Response.Result = TransactionResult.NotSupported;
             BeginTransaction?.Invoke(this, e);
             Send(new Messages.BeginTransactionResponse(request.Id, e.Response.Result));
         }
@@ -506,8 +504,6 @@ namespace LanriLin.Communication.Facp
         private void HandleCommitTransactionRequest(CommitTransactionRequest request)
         {
             CommitTransactionEventArgs e = new CommitTransactionEventArgs(request.Id);
-            if(CommitTransaction == null)
-                e.Response.Result = TransactionResult.NotSupported;
             CommitTransaction?.Invoke(this, e);
             Send(new Messages.CommitTransactionResponse(request.Id, e.Response.Result));
         }
@@ -515,8 +511,6 @@ namespace LanriLin.Communication.Facp
         private void HandleRollbackTransactionRequest(RollbackTransactionRequest request)
         {
             RollbackTransactionEventArgs e = new RollbackTransactionEventArgs(request.Id);
-            if(RollbackTransaction == null)
-                e.Response.Result = TransactionResult.NotSupported;
             RollbackTransaction?.Invoke(this, e);
             Send(new Messages.RollbackTransactionResponse(request.Id, e.Response.Result));
         }
@@ -593,8 +587,6 @@ namespace LanriLin.Communication.Facp
         private void HandleUnsubscribeChildrenRequest(UnsubscribeChildrenRequest request)
         {
             UnsubscribeChildrenEventArgs e = new UnsubscribeChildrenEventArgs(request.Address);
-            if(UnsubscribeChildren == null)
-                e.Response.Result = SubscriptionResult.NotSupported;
             UnsubscribeChildren?.Invoke(this, e);
             Send(new Messages.UnsubscribeChildrenResponse(e.Response.Result, request.Address));
         }
@@ -602,8 +594,6 @@ namespace LanriLin.Communication.Facp
         private void HandleUnsubscribeChildrenRangeRequest(UnsubscribeChildrenRangeRequest request)
         {
             UnsubscribeChildrenRangeEventArgs e = new UnsubscribeChildrenRangeEventArgs(request.StartAddress, request.EndAddress);
-            if(UnsubscribeChildrenRange == null)
-                e.Response.Result = SubscriptionResult.NotSupported;
             UnsubscribeChildrenRange?.Invoke(this, e);
             Send(new Messages.UnsubscribeChildrenRangeResponse(e.Response.Result, request.StartAddress, request.EndAddress));
         }
