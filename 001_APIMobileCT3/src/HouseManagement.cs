@@ -44,5 +44,12 @@ namespace API.Mobile.CT3
       AddHouseView.CurrentGateway = button.BindingContext as Gateway;
       AddHouseView.IsVisible = true;
     }
+
+    void OnRemoveButtonClicked(Object sender, EventArgs e)
+    {
+      // Each Remove button's BindingContext is its row's House; its own gateway removes it.
+      House house = (sender as Button).BindingContext as House;
+      house.Gateway.RemoveHouse(house);
+    }
   }
 }
