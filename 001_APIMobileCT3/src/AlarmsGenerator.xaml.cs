@@ -1,6 +1,5 @@
 using System;
 using System.Threading.Tasks;
-using API.Mobile.CT3.App_Classes;
 using API.Mobile.CT3.App_Screens.Controls;
 using API.Mobile.CT3.Model;
 using API.Mobile.CT3.Model.Alarms;
@@ -10,7 +9,6 @@ using Xamarin.Forms.Xaml;
 
 namespace API.Mobile.CT3
 {
-    [XamlFilePath("AppScreens\\Alarms\\AlarmsGenerator.xaml")]
     public partial class AlarmsGenerator : BasePage
     {
         private ClocksPopoverViewModel _timePopoverBindingContext;

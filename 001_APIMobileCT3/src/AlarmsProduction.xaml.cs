@@ -1,7 +1,6 @@
 using System;
 using System.Threading.Tasks;
 using API.Mobile.CT3.App_Screens.Controls;
-using API.Mobile.CT3.Converters;
 using Xamarin.Forms;
 using static API.Mobile.CT3.Resx.AppResources;
 

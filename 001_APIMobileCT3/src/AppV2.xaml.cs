@@ -20,7 +20,6 @@ using Xamarin.Forms.Xaml;
 
 namespace API.Mobile.CT3
 {
-    [XamlFilePath("App.xaml")]
     public partial class App : Application
     {
         /// <summary>

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Collections.Specialized;
 using API.Mobile.CT3.App_Screens.Controls;
-using API.Mobile.CT3.Interface;
 using API.Mobile.CT3.Model.Management;
 using API.Mobile.CT3.Resx;
 using Steema.TeeChart;

@@ -1,7 +1,6 @@
 namespace API.Mobile.CT3
 {
     using API.Mobile.CT3.App_Screens.Controls;
-    using API.Mobile.CT3.AppScreens.Alarms;
     using API.Mobile.CT3.Model;
     using API.Mobile.CT3.Model.CurrentConditions;
     using Resx;

@@ -3,7 +3,6 @@ namespace API.Mobile.CT3
     using System.Collections.Specialized;
 
     using API.Mobile.CT3.App_Screens.Controls;
-    using API.Mobile.CT3.Model.CurrentConditions.BirdWeight;
     using Resx;
 
     using Xamarin.Forms;

@@ -2,7 +2,6 @@ namespace API.Mobile.CT3
 {
     using System;
     using API.Mobile.CT3.Resx;
-    using Valroza.CT3.Common;
     using Steema.TeeChart;
     using Steema.TeeChart.Drawing;
     using Steema.TeeChart.Styles;

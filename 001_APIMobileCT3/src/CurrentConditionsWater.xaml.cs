@@ -1,6 +1,5 @@
 namespace API.Mobile.CT3
 {
-    using Valroza.CT3.Common;
     using Valroza.CT3.UI.Application;
     using API.Mobile.CT3.Resx;
     using System;

@@ -1,7 +1,6 @@
 using API.Mobile.CT3.App_Screens.Controls;
 using API.Mobile.CT3.Model.Curves;
 using API.Mobile.CT3.Resx;
-using API.Mobile.CT3.Simulation;
 using Steema.TeeChart;
 using Steema.TeeChart.Drawing;
 using Steema.TeeChart.Styles;

@@ -3,7 +3,6 @@ using System.Threading.Tasks;
 using API.Mobile.CT3.App_Screens.Controls;
 using API.Mobile.CT3.Model;
 using API.Mobile.CT3.Model.Clocks;
-using CT3API;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using API.Mobile.CT3.Resx;

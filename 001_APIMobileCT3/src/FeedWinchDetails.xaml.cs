@@ -3,7 +3,6 @@ using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using API.Mobile.CT3.Model;
 using API.Mobile.CT3.Model.Clocks;
-using API.Mobile.CT3.App_Screens.Behaviors;
 using Steema.TeeChart;
 using Xamarin.Forms.Internals;
 using API.Mobile.CT3.App_Screens.Controls;

@@ -1,7 +1,6 @@
 using System;
 using System.Threading.Tasks;
 using API.Mobile.CT3.Model.Clocks;
-using API.Mobile.CT3.Model.ConnectionTypes;
 using API.Mobile.CT3.Resx;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;

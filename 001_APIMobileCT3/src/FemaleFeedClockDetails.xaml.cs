@@ -6,7 +6,6 @@ using System;
 using System.Threading.Tasks;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
-using XamarinTouchGesturesDemo;
 
 namespace API.Mobile.CT3
 {

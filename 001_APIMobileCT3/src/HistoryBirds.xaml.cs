@@ -1,6 +1,4 @@
 using System;
-using API.Mobile.CT3.App_Screens.BasePage;
-using API.Mobile.CT3.Helpers;
 using API.Mobile.CT3.Model.History;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;

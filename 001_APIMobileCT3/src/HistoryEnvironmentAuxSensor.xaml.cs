@@ -1,6 +1,5 @@
 using System;
 using System.Threading.Tasks;
-using API.Mobile.CT3.App_Screens.BasePage;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 

@@ -1,5 +1,4 @@
 using System;
-using API.Mobile.CT3.App_Screens.BasePage;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 

@@ -1,5 +1,4 @@
 using API.Mobile.CT3.Model;
-using API.Mobile.CT3.Model.Config;
 using System;
 using System.Collections.Specialized;
 using Xamarin.Forms;

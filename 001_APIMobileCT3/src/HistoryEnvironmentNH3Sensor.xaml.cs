@@ -5,12 +5,8 @@ using System.Collections.Specialized;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using API.Mobile.CT3.App_Screens.Controls;
-using API.Mobile.CT3.App_Screens.Events;
 using API.Mobile.CT3.AppScreens.Controls;
 using API.Mobile.CT3.Model;
-using API.Mobile.CT3.Model.Gateway.Managers;
-using API.Mobile.CT3.Model.Main;
-using API.Mobile.CT3.Model.Main.HouseConfig;
 using API.Mobile.CT3.Resx;
 
 #endregion

@@ -7,8 +7,6 @@ using Xamarin.Forms.Xaml;
 using API.Mobile.CT3.App_Screens.Controls;
 using API.Mobile.CT3.AppScreens.Controls;
 using API.Mobile.CT3.Model;
-using API.Mobile.CT3.Model.Gateway.Managers;
-using API.Mobile.CT3.Model.Main.HouseConfig;
 using API.Mobile.CT3.Resx;
 
 #endregion

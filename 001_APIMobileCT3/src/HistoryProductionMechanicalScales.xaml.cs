@@ -1,7 +1,6 @@
 using API.Mobile.CT3.App_Screens.Controls;
 using API.Mobile.CT3.Model;
 using API.Mobile.CT3.Model.History;
-using API.Mobile.CT3.ModelLogic;
 using API.Mobile.CT3.Resx;
 using Valroza.CT3.UI.Application;
 using Steema.TeeChart;

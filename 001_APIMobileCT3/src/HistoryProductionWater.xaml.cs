@@ -5,7 +5,6 @@ using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using Steema.TeeChart;
 using Steema.TeeChart.Styles;
-using API.Mobile.CT3.App_Screens.Pages;
 using API.Mobile.CT3.App_Screens.Controls;
 using API.Mobile.CT3.Model;
 using Valroza.CT3.UI.Application;
@@ -13,12 +12,6 @@ using API.Mobile.CT3.Model.History;
 using System.Collections.Specialized;
 using Xamarin.Forms.Internals;
 using System.Runtime.CompilerServices;
-using API.Mobile.CT3.Helpers;
-using Testbech.iOS.CustomRenderer;
-using API.Mobile.CT3.Client.Helpers;
-using API.Mobile.CT3.ViewModels;
-using API.Mobile.CT3.ViewModels.ControlPages.SwitchList;
-using API.Mobile.CT3.Client.ViewModels.ControlPages;
 
 using Color = Xamarin.Forms.Color;
 

@@ -7,7 +7,6 @@ using System.Threading.Tasks;
 using Newtonsoft.Json.Bson;
 
 using API.Mobile.CT3.App_Screens.Controls;
-using API.Mobile.CT3.Interface;
 using API.Mobile.CT3.Model;
 using API.Mobile.CT3.Model.Management;
 using API.Mobile.CT3.Resx;

@@ -7,7 +7,7 @@ using API.Mobile.CT3.Resx;
 
 using Xamarin.Forms;
 
-using UnitConverter = API.Mobile.CT3.Model.Util.UnitConverter;
+using UnitConverter = API.Mobile.CT3.UnitConverter;
 
 
 namespace API.Mobile.CT3

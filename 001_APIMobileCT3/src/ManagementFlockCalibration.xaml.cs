@@ -1,6 +1,5 @@
 using System;
 using API.Mobile.CT3.App_Screens.Controls;
-using API.Mobile.CT3.Model.BaseModels;
 using API.Mobile.CT3.Model.Management;
 using Xamarin.Forms.Xaml;
 using Xamarin.Forms;

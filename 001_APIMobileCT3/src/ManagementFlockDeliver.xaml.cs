@@ -3,8 +3,6 @@ using System;
 using API.Mobile.CT3.Model.Management;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
-using API.Mobile.CT3.Services;
-using API.Mobile.CT3.Helpers;
 using API.Mobile.CT3.App_Screens.Controls;
 
 namespace API.Mobile.CT3

@@ -5,7 +5,6 @@ using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using API.Mobile.CT3.App_Screens;
 using API.Mobile.CT3.App_Screens.Controls;
-using API.Mobile.CT3.Model.BaseModels;
 
 namespace API.Mobile.CT3
 {

@@ -1,6 +1,5 @@
 using API.Mobile.CT3.App_Screens.Controls;
 using API.Mobile.CT3.Model.Management;
-using NetStandard.Communication.FACP;
 using System;
 using System.Linq;
 using System.Threading.Tasks;

@@ -4,8 +4,6 @@ using Xamarin.Forms.Xaml;
 using API.Mobile.CT3.Resx;
 using API.Mobile.CT3.AppScreens;
 using API.Mobile.CT3.App_Screens;
-using API.Mobile.CT3.Assist_Classes;
-using API.Mobile.CT3.AppScreens.Popups;
 
 namespace API.Mobile.CT3
 {

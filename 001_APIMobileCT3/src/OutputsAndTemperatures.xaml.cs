@@ -1,8 +1,6 @@
 using API.Mobile.CT3.App_Screens.Controls;
-using API.Mobile.CT3.Helpers;
 using API.Mobile.CT3.Model.OutputsAndTemperatures;
 using API.Mobile.CT3.Resx;
-using NetStandard.Communication.FACP.Data.Protocol;
 using System;
 using System.Collections.ObjectModel;
 using System.Collections.Specialized;

@@ -8,6 +8,7 @@ namespace API.Mobile.CT3
     public class Percentage { }
     public class CO2Value { }
     public class NH3Value { }
+    public class BirdWeightUnit { }
 
     public static class UnitConverterHelpers
     {

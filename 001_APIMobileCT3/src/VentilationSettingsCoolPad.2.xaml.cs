@@ -1,4 +1,3 @@
-using API.Mobile.CT3.App_Screens.Style;
 using API.Mobile.CT3.Model.VentilationSettings;
 using System;
 using Xamarin.Essentials;

@@ -3,11 +3,9 @@ namespace API.Mobile.CT3
     using Xamarin.Forms;
     using Xamarin.Forms.Xaml;
     using App_Screens.Controls;
-    using API.Utility;
     using Xamarin.Essentials;
     using System;
     using System.Linq;
-    using API.Radio;
 
     [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class VentilationSettingsSprinkler : BasePage

@@ -5,7 +5,6 @@ using API.Mobile.CT3.Model;
 using API.Mobile.CT3.Model.VentilationSettings;
 using API.Mobile.CT3.Resx;
 using API.Mobile.CT3.App_Screens.Controls;
-using API.Mobile.CT3.Extensions;
 
 namespace API.Mobile.CT3
 {

@@ -1,6 +1,6 @@
 #region Using
 
-using Valroza.CT3.UI.Application.Model.Addresses;
+using static Valroza.CT3.UI.Application.Model.Addresses;
 using LanriLin.Communication.Facp;
 using System;
 using System.Collections.Generic;

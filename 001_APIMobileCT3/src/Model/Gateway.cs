@@ -7,16 +7,11 @@ using System.Linq;
 using System.Text;
 using System.Net;
 using System.Threading.Tasks;
-using API.Mobile.CT3.Data;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using API.Mobile.CT3;
-using LanriLin.Communication.RelayClient.Enumeration;
-using System.Security.Policy;
-using LanriLin.Communication.RelayClient.Data;
 using Xamarin.Forms;
 using Valroza.CT3.UI.Application.Model;
-using LanriLin.Communication.Facp.Attribute;
 using PortableLibraries;
 
 namespace API.Mobile.CT3.Model

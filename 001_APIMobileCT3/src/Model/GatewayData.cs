@@ -1,9 +1,5 @@
-using API.Mobile.CT3.Utils;
-using LanriLin.Communication.Core;
-using LanriLin.Communication.Core.ClientAsync;
 using LanriLin.Communication.Facp;
 using Valroza.CT3.UI.Application.Model;
-using Valroza.CT3.UI.Application.Serialization;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;

@@ -1,8 +1,5 @@
-using LanriLin.Communication.Core.ClientAsync;
 using LanriLin.Communication.Facp;
-using API.Mobile.CT3.Utils;
 using Newtonsoft.Json.Linq;
-using Valroza.CT3.UI.Application.Serialization;
 
 namespace API.Mobile.CT3.Model
 {

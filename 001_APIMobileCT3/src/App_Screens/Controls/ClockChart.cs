@@ -1,7 +1,4 @@
-using Valroza.CT3.Controller.Shared;
 using API.Mobile.CT3.Model.Clocks;
-using Valroza.CT3.Model.General;
-using Valroza.CT3.Model.Values;
 using Valroza.CT3.UI.Application;
 using Steema.TeeChart;
 using Steema.TeeChart.Styles;

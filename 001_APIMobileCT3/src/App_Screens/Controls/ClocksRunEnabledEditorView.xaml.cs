@@ -1,4 +1,3 @@
-using NetStandard.Communication.FACP;
 using System;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;

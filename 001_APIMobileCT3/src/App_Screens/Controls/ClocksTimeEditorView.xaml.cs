@@ -1,6 +1,5 @@
 namespace API.Mobile.CT3.App_Screens.Controls
 {
-    using NetStandard.Communication.FACP;
     using Xamarin.Forms;
     using Xamarin.Forms.Xaml;
 

@@ -1,6 +1,4 @@
 using API.Mobile.CT3.Model.Curves;
-using NetStandard.Communication.Addressable;
-using NetStandard.Communication.FACP;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 

@@ -1,5 +1,4 @@
 using System;
-using API.Mobile.CT3.Manager;
 using API.Mobile.CT3.Model;
 using API.Mobile.CT3.Model.Curves;
 using Xamarin.Forms;

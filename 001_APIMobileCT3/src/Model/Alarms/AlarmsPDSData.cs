@@ -2,9 +2,8 @@ using LanriLin.Communication.Facp;
 using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;
-using API.Mobile.CT3.Extensions;
 using API.Mobile.CT3.Resx;
-using Valroza.CT3.UI.Application.Model.Addresses.House;
+using static Valroza.CT3.UI.Application.Model.Addresses.House;
 
 namespace API.Mobile.CT3.Model.Alarms
 {

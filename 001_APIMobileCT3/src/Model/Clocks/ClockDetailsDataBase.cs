@@ -9,7 +9,7 @@ using System.Threading.Tasks;
 using API.Mobile.CT3;
 using API.Mobile.CT3.App_Screens.Controls;
 using LanriLin.Communication.Facp;
-using Valroza.CT3.UI.Application.Model.Addresses.House;
+using static Valroza.CT3.UI.Application.Model.Addresses.House;
 using Xamarin.Forms;
 
 namespace API.Mobile.CT3.Model.Clocks

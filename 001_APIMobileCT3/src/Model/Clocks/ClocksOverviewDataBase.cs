@@ -1,4 +1,3 @@
-using LanriLin.Communication.Ax3000;
 using LanriLin.Communication.Facp;
 using System;
 using System.Collections.Generic;

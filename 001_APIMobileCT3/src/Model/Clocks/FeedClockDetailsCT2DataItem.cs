@@ -1,6 +1,5 @@
 using System;
 using LanriLin.Communication.Facp;
-using API.Mobile.CT3.Utilities;
 
 namespace API.Mobile.CT3.Model.Clocks
 {

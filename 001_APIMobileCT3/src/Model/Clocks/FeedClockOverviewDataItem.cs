@@ -1,8 +1,6 @@
 using LanriLin.Communication.Facp;
-using LanriLin.Communication.Common.UnitConversion;
 
-using Valroza.CT3.UI.Application.Model.Addresses;
-using API.Mobile.CT3.Utilities;
+using static Valroza.CT3.UI.Application.Model.Addresses;
 
 namespace API.Mobile.CT3.Model.Clocks
 {

@@ -1,11 +1,10 @@
 using Valroza.CT3.UI.Application.Model;
-using Valroza.CT3.UI.Application.Model.Addresses;
+using static Valroza.CT3.UI.Application.Model.Addresses;
 using System;
 using System.Collections.Generic;
 using System.Linq;
 using LanriLin.Communication.Facp;
 using Xamarin.Forms;
-using Valroza.CT3.UI.Application.Main;
 
 namespace API.Mobile.CT3.Model.Clocks
 {

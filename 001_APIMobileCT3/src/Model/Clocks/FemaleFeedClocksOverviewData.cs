@@ -1,11 +1,9 @@
 using System;
 using System.Linq;
 using System.Threading.Tasks;
-using Valroza.CT3.UI.Application.Data;
 using LanriLin.Communication.Facp;
-using Valroza.CT3.UI.Application.Model.Addresses;
+using static Valroza.CT3.UI.Application.Model.Addresses;
 using Xamarin.Forms;
-using Valroza.CT3.UI.Application.Devices;
 #pragma warning disable CS1591
 
 namespace API.Mobile.CT3.Model.Clocks

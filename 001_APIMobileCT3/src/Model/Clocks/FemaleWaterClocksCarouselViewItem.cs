@@ -1,6 +1,5 @@
-using Valroza.CT3.UI.Application.Model.Addresses;
+using static Valroza.CT3.UI.Application.Model.Addresses;
 using LanriLin.Communication.Facp;
-using Valroza.CT3.Shared.Model;
 
 namespace API.Mobile.CT3.Model.Clocks
 {

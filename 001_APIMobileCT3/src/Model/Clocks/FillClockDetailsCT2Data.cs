@@ -5,8 +5,7 @@ using System.Linq;
 using System.Threading.Tasks;
 using LanriLin.Communication.Facp;
 using Xamarin.Forms;
-using Valroza.CT3.UI.Application.Model.Addresses;
-using Valroza.CT3.Shared.Model.House;
+using static Valroza.CT3.UI.Application.Model.Addresses;
 using BitConverter = System.BitConverter;
 
 namespace API.Mobile.CT3.Model.Clocks

@@ -1,6 +1,6 @@
 using System;
 using LanriLin.Communication.Facp;
-using Valroza.CT3.UI.Application.Model.Addresses;
+using static Valroza.CT3.UI.Application.Model.Addresses;
 using BitConverter = System.BitConverter;
 
 namespace API.Mobile.CT3.Model.Clocks

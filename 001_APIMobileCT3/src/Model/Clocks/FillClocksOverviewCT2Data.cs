@@ -2,12 +2,7 @@ using System;
 using System.Collections.Specialized;
 using System.Linq;
 using System.Threading.Tasks;
-using API.Mobile.CT3.Collection;
-using API.Mobile.CT3.Component;
-using API.Mobile.CT3.Data;
 using LanriLin.Communication.Facp;
-using LanriLin.Communication.Facp.Addresses;
-using LanriLin.Communication.Relay;
 using Valroza.CT3.UI.Application.Model;
 
 namespace API.Mobile.CT3.Model.Clocks

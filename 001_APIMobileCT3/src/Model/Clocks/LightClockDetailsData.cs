@@ -5,7 +5,7 @@ using System.Collections.Specialized;
 using System.Linq;
 using System.Runtime.CompilerServices;
 using System.Threading.Tasks;
-using API.Mobile.CT3.App_Screens.Controls.ClockChart;
+using static API.Mobile.CT3.App_Screens.Controls.ClockChart;
 using API.Mobile.CT3.Resx;
 using LanriLin.Communication.Facp;
 using Valroza.CT3.UI.Application.Model;

@@ -1,6 +1,6 @@
 using LanriLin.Communication.Facp;
 using System;
-using Valroza.CT3.UI.Application.Model.Addresses.House;
+using static Valroza.CT3.UI.Application.Model.Addresses.House;
 
 namespace API.Mobile.CT3.Model.Clocks
 {

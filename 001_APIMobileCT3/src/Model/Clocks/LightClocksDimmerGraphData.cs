@@ -1,8 +1,7 @@
 using LanriLin.Communication.Facp;
-using Valroza.CT3.UI.Application.Model.Addresses.House;
+using static Valroza.CT3.UI.Application.Model.Addresses.House;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
-using API.Mobile.CT3.Api;
 using System;
 using System.Linq;
 using System.Threading.Tasks;

@@ -1,9 +1,7 @@
 namespace API.Mobile.CT3.Model.Clocks
 {
 
-    using global::Valroza.CT3.LUT;
-    using global::Valroza.CT3.UI.Application.Model.Addresses;
-    using global::Valroza.CT3.UI.Application.Services.Localization.ManagedSource;
+    using static global::Valroza.CT3.UI.Application.Model.Addresses;
     using System;
     using System.Collections.Generic;
     using System.Collections.ObjectModel;

@@ -1,5 +1,4 @@
 using Valroza.CT3.UI.Application.Model;
-using Valroza.CT3.UI.Application.Utilities;
 using LanriLin.Communication.Facp;
 
 

@@ -1,16 +1,8 @@
-using AppCommunication;
-using Valroza.CT3.UI.Application.Communication;
-using Valroza.CT3.UI.Application.Controls;
-using Valroza.CT3.UI.Application.Forms.ClockForms;
-using Valroza.CT3.UI.Application.Forms.Input;
-using Valroza.CT3.UI.Application.Forms.Maintenance;
 using Valroza.CT3.UI.Application.Model;
-using Valroza.CT3.UI.Application.Utilities;
 using LanriLin.Communication.Facp;
 
 using System.Collections.Generic;
 
-using static Valroza.CT3.UI.Application.Communication.CommunicationManager;
 
 using System;
 using API.Mobile.CT3.App_Screens.Controls;

@@ -5,7 +5,6 @@ using System.Threading.Tasks;
 
 using LanriLin.Communication.Facp;
 
-using API.Mobile.CT3.Scheduling;
 using API.Mobile.CT3.Model;
 
 namespace API.Mobile.CT3.Model.Clocks

@@ -1,8 +1,6 @@
-using API.Mobile.CT3.Model.CommunicationInterface;
 using LanriLin.Communication.Facp;
 using System;
 using FACP = Valroza.CT3.UI.Application.Model.Addresses;
-using API.Mobile.CT3.Model.UI;
 using Xamarin.Forms;
 
 namespace API.Mobile.CT3.Model.Clocks

@@ -3,11 +3,9 @@ using System;
 using System.Collections.Generic;
 using System.Timers;
 using FACP = Valroza.CT3.UI.Application.Model.Addresses;
-using API.Mobile.CT3.Model.UI;
 using Xamarin.Forms;
 using System.Collections.ObjectModel;
 using System.Threading.Tasks;
-using API.Mobile.CT3.Model.CommunicationInterface;
 
 
 namespace API.Mobile.CT3.Model.Clocks

@@ -1,9 +1,7 @@
-using API.Mobile.CT3.Model.CommunicationInterface;
 using LanriLin.Communication.Facp;
-using Valroza.CT3.UI.Application.Model.Addresses;
+using static Valroza.CT3.UI.Application.Model.Addresses;
 using System;
 using FACP = Valroza.CT3.UI.Application.Model.Addresses;
-using API.Mobile.CT3.Model.UI;
 using Xamarin.Forms;
 
 namespace API.Mobile.CT3.Model.Clocks

@@ -3,7 +3,7 @@ using System;
 using System.Collections.Generic;
 using System.Timers;
 using FACP = Valroza.CT3.UI.Application.Model.Addresses;
-using Valroza.CT3.UI.Application.Model.Addresses;
+using static Valroza.CT3.UI.Application.Model.Addresses;
 using Xamarin.Forms;
 
 namespace API.Mobile.CT3.Model.Clocks

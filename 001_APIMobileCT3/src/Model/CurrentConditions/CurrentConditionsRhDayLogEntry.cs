@@ -3,7 +3,7 @@ using System.ComponentModel;
 using System.Runtime.CompilerServices;
 using API.Mobile.CT3.Annotations;
 using LanriLin.Communication.Facp;
-using Valroza.CT3.UI.Application.Model.Addresses.House;
+using static Valroza.CT3.UI.Application.Model.Addresses.House;
 using Addresses = Valroza.CT3.UI.Application.Model.Addresses;
 
 namespace API.Mobile.CT3.Model.CurrentConditions

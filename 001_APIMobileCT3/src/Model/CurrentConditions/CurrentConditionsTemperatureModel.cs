@@ -1,5 +1,5 @@
 using LanriLin.Communication.Facp;
-using Valroza.CT3.UI.Application.Model.Addresses.Domain;
+using static Valroza.CT3.UI.Application.Model.Addresses.Domain;
 using System;
 using System.ComponentModel;
 

@@ -5,7 +5,7 @@ namespace API.Mobile.CT3.Model.CurrentConditions
     using System.Collections.ObjectModel;
     using System.Threading.Tasks;
     using LanriLin.Communication.Facp;
-    using Valroza.CT3.UI.Application.Model.Addresses;
+    using static Valroza.CT3.UI.Application.Model.Addresses;
     using Xamarin.Forms;
     using API.Mobile.CT3.Resx;
 

@@ -1,6 +1,5 @@
 using System.ComponentModel;
 using API.Mobile.CT3.Resx;
-using static Valroza.CT3.UI.Application.Model.Addresses.Current.ExhaustFan;
 
 namespace API.Mobile.CT3.Model.CurrentConditions
 {

@@ -1,5 +1,4 @@
-using Valroza.CT3.UI.Application.Model.Addresses;
-using Valroza.CT3.UI.Application.Model.Addresses.Current;
+using static Valroza.CT3.UI.Application.Model.Addresses;
 using API.Mobile.CT3.Resx;
 using LanriLin.Communication.Facp;
 using System;

@@ -1,7 +1,7 @@
 using LanriLin.Communication.Facp;
 using System;
 
-using Valroza.CT3.UI.Application.Model.Addresses;
+using static Valroza.CT3.UI.Application.Model.Addresses;
 
 namespace API.Mobile.CT3.Model.Curves
 {

@@ -8,8 +8,6 @@ using Steema.TeeChart.Styles;
 using System.Xml.Schema;
 using System.Xml.Serialization;
 using Xamarin.Essentials;
-using API.Mobile.CT3.Application.Setting;
-using API.Mobile.CT3.Model.Schedules;
 
 namespace API.Mobile.CT3.Model.Curves
 {

@@ -1,6 +1,5 @@
-using API.Mobile.CT3.Model.Database;
 using LanriLin.Communication.Facp;
-using Valroza.CT3.UI.Application.Model.Addresses.House;
+using static Valroza.CT3.UI.Application.Model.Addresses.House;
 using System;
 
 namespace API.Mobile.CT3.Model.Curves

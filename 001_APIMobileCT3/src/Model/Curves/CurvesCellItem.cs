@@ -1,4 +1,3 @@
-using API.Mobile.CT3.View;
 using Xamarin.Forms;
 using System.ComponentModel;
 

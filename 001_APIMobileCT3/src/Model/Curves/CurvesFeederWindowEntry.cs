@@ -1,6 +1,6 @@
 using LanriLin.Communication.Facp;
 using Valroza.CT3.UI.Application.Model;
-using Valroza.CT3.UI.Application.Model.Addresses.House.FeederWindow.CurveFeederWindow;
+using static Valroza.CT3.UI.Application.Model.Addresses.House.FeederWindow.CurveFeederWindow;
 using System;
 using System.ComponentModel;
 

@@ -1,6 +1,6 @@
 using LanriLin.Communication.Facp;
-using Valroza.CT3.UI.Application.Model.Addresses.Domain;
-using Valroza.CT3.UI.Application.Model.Addresses.House;
+using static Valroza.CT3.UI.Application.Model.Addresses.Domain;
+using static Valroza.CT3.UI.Application.Model.Addresses.House;
 using System;
 using System.Collections.Generic;
 using System.Collections.Specialized;

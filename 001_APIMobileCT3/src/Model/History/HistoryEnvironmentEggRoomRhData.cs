@@ -1,4 +1,4 @@
-using Valroza.CT3.UI.Application.Model.Addresses.Domain;
+using static Valroza.CT3.UI.Application.Model.Addresses.Domain;
 using LanriLin.Communication.Facp;
 using System.Linq;
 using System.Threading.Tasks;

@@ -2,12 +2,11 @@ using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;
 using LanriLin.Communication.Facp;
-using Valroza.CT3.UI.Application.Model.Addresses;
+using static Valroza.CT3.UI.Application.Model.Addresses;
 using API.Mobile.CT3.Resx;
 using System.Collections.Specialized;
-using Valroza.CT3.UI.Application.Model.Addresses.Domain;
+using static Valroza.CT3.UI.Application.Model.Addresses.Domain;
 using System.Collections.ObjectModel;
-using LanriLin.Helpers;
 using System.Linq;
 
 namespace API.Mobile.CT3.Model.History

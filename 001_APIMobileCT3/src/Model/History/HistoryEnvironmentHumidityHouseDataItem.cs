@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;
 using LanriLin.Communication.Facp;
-using LanriLin.Communication.Facp.OperandParser;
 using RHSensorHistory = Valroza.CT3.UI.Application.Model.Addresses.Domain.RHSensor.History;
 
 namespace API.Mobile.CT3.Model.History

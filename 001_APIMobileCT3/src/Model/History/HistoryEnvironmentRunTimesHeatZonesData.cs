@@ -3,9 +3,8 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Collections.Specialized;
 using System.Threading.Tasks;
-using LanriLin.Communication.Enumerations;
 using LanriLin.Communication.Facp;
-using Valroza.CT3.UI.Application.Model.Addresses;
+using static Valroza.CT3.UI.Application.Model.Addresses;
 using API.Mobile.CT3.Resx;
 
 namespace API.Mobile.CT3.Model.History

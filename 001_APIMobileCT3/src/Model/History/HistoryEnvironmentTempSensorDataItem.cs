@@ -1,5 +1,4 @@
 using LanriLin.Communication.Facp;
-using Valroza.CT3.UI.Application.Model.Addresses.House.Temperature;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;

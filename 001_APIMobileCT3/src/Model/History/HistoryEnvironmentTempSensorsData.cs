@@ -6,12 +6,10 @@ using System.Threading.Tasks;
 using API.Mobile.CT3.Resx;
 using Xamarin.Forms;
 using LanriLin.Communication.Facp;
-using LanriLin.Communication.Protocols.FACP;
-using LanriLin.Communication.Serial;
-using Valroza.CT3.UI.Application.Model.Addresses;
-using Valroza.CT3.UI.Application.Model.Addresses.Domain;
-using Valroza.CT3.UI.Application.Model.Addresses.House;
-using Valroza.CT3.UI.Application.Model.Addresses.CT2House;
+using static Valroza.CT3.UI.Application.Model.Addresses;
+using static Valroza.CT3.UI.Application.Model.Addresses.Domain;
+using static Valroza.CT3.UI.Application.Model.Addresses.House;
+using static Valroza.CT3.UI.Application.Model.Addresses.CT2House;
 
 namespace API.Mobile.CT3.Model.History
 {

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;
-using Valroza.Silver.Shared.UI.Models.History;
 using API.Mobile.CT3.Resx;
 using LanriLin.Communication.Facp;
 

@@ -3,10 +3,9 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Runtime.CompilerServices;
 using LanriLin.Communication.Facp;
-using Valroza.CT3.UI.Application.Model.Addresses;
+using static Valroza.CT3.UI.Application.Model.Addresses;
 
 using API.Mobile.CT3.Resx;
-using API.Mobile.CT3.Services;
 
 namespace API.Mobile.CT3.Model.History
 {

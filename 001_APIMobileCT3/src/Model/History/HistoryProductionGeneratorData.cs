@@ -4,7 +4,7 @@ namespace API.Mobile.CT3.Model.History
     using System.Collections.Generic;
     using System.Threading.Tasks;
 
-    using Valroza.CT3.UI.Application.Model.Addresses;
+    using static Valroza.CT3.UI.Application.Model.Addresses;
 
     using LanriLin.Communication.Facp;
 

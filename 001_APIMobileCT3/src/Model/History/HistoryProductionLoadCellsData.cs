@@ -1,4 +1,3 @@
-using LanriLin.Common;
 using LanriLin.Communication.Facp;
 using System;
 using System.Collections.Generic;

@@ -2,7 +2,7 @@ namespace API.Mobile.CT3.Model.History
 {
 	using System.Threading.Tasks;
 	using LanriLin.Communication.Facp;
-	using Valroza.CT3.UI.Application.Model.Addresses.House;
+	using static Valroza.CT3.UI.Application.Model.Addresses.House;
 
 	public class HistoryProductionLoadCellsDataItem : HistoryProductionDataItemBase
 	{

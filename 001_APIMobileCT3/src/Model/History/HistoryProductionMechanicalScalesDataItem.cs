@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Threading.Tasks;
 using LanriLin.Communication.Facp;
 using API.Mobile.CT3.Resx;
-using API.Mobile.CT3.Events;
 using Addresses = Valroza.CT3.UI.Application.Model.Addresses;
 
 namespace API.Mobile.CT3.Model.History

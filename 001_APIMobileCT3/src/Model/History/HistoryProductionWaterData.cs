@@ -1,5 +1,4 @@
-using Valroza.CT3.UI.Application.Model.Addresses;
-using API.Mobile.CT3.Model.DataModel;
+using static Valroza.CT3.UI.Application.Model.Addresses;
 using LanriLin.Communication.Facp;
 using System;
 using System.Collections.Generic;

@@ -1,6 +1,4 @@
-using API.Mobile.CT3.Model.DataModel;
-using Valroza.CT3.UI.Application.Core.Data.Items;
-using Valroza.CT3.UI.Application.Model.Addresses;
+using static Valroza.CT3.UI.Application.Model.Addresses;
 using LanriLin.Communication.Facp;
 using System;
 using System.Collections.Generic;

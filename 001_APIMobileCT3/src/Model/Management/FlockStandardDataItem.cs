@@ -2,7 +2,7 @@ using System;
 using System.ComponentModel;
 using System.Globalization;
 using LanriLin.Communication.Facp;
-using Valroza.CT3.UI.Application.Model.Addresses.House.BirdWeigher.StandardDays;
+using static Valroza.CT3.UI.Application.Model.Addresses.House.BirdWeigher.StandardDays;
 
 namespace API.Mobile.CT3.Model.Management;
 

@@ -1,5 +1,5 @@
 using LanriLin.Communication.Facp;
-using Valroza.CT3.UI.Application.Model.Addresses.House;
+using static Valroza.CT3.UI.Application.Model.Addresses.House;
 using System;
 using System.Text;
 using static Valroza.CT3.UI.Application.Model.Addresses.House.BinManagement;

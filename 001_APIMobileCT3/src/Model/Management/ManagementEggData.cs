@@ -6,8 +6,7 @@ using System;
 using System.Threading.Tasks;
 using System.Collections.Generic;
 using Valroza.CT3.UI.Application.Model;
-using Valroza.CT3.UI.Application.Model.Dashboard;
-using Valroza.CT3.UI.Application.Model.Addresses;
+using static Valroza.CT3.UI.Application.Model.Addresses;
 using API.Mobile.CT3.Model.Management.ManagementEgg;
 
 namespace API.Mobile.CT3.Model.Management

@@ -1,6 +1,6 @@
 using API.Mobile.CT3.Resx;
 using LanriLin.Communication.Facp;
-using Valroza.CT3.UI.Application.Model.Addresses.House;
+using static Valroza.CT3.UI.Application.Model.Addresses.House;
 using System;
 using static System.BitConverter;
 using System.Collections.Generic;

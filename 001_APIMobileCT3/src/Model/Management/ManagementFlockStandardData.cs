@@ -4,8 +4,6 @@ using System.Collections.ObjectModel;
 using System.Linq;
 using System.Threading.Tasks;
 using LanriLin.Communication.Facp;
-using LanriLin.Communication.Facp.Utils;
-using Valroza.CT3.Lib.Data;
 using Valroza.CT3.UI.Application.Model;
 using Xamarin.Forms;
 

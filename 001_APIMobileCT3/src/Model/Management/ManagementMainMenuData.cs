@@ -4,9 +4,8 @@ using System.Collections.ObjectModel;
 using System.Linq;
 using System.Threading.Tasks;
 using LanriLin.Communication.Facp;
-using Valroza.CT3.UI.Application.Model.Addresses;
-using Valroza.CT3.UI.Application.Model.Addresses.House;
-using Valroza.CT3.UI.Application.ViewModel.Management;
+using static Valroza.CT3.UI.Application.Model.Addresses;
+using static Valroza.CT3.UI.Application.Model.Addresses.House;
 using Xamarin.Forms;
 
 namespace API.Mobile.CT3.Model.Management

@@ -1,5 +1,5 @@
 using Valroza.CT3.UI.Application.Model;
-using Valroza.CT3.UI.Application.Model.Addresses.House.WaterConsumptionDaylog;
+using static Valroza.CT3.UI.Application.Model.Addresses.House.WaterConsumptionDaylog;
 using LanriLin.Communication.Facp;
 using System;
 using System.Collections.Generic;

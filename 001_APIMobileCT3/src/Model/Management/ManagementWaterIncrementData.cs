@@ -1,5 +1,5 @@
 using Valroza.CT3.UI.Application.Model;
-using Valroza.CT3.UI.Application.Model.Addresses.House.WaterManagement.Consumption.History;
+using static Valroza.CT3.UI.Application.Model.Addresses.House.WaterManagement.Consumption.History;
 using LanriLin.Communication.Facp;
 using System;
 using System.Collections.Generic;

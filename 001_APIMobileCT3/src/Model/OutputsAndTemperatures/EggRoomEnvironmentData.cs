@@ -1,6 +1,6 @@
 using LanriLin.Communication;
 using LanriLin.Communication.Facp;
-using Valroza.CT3.UI.Application.Model.Addresses;
+using static Valroza.CT3.UI.Application.Model.Addresses;
 using API.Mobile.CT3.Resx;
 using System;
 using System.Collections.Generic;

@@ -2,7 +2,7 @@ using API.Mobile.CT3.Resx;
 using LanriLin.Communication;
 using LanriLin.Communication.Facp;
 using Valroza.CT3.UI.Application;
-using Valroza.CT3.UI.Application.Model.Addresses;
+using static Valroza.CT3.UI.Application.Model.Addresses;
 using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;

@@ -1,7 +1,7 @@
 using LanriLin.Communication.Facp;
 using Valroza.CT3.UI.Application;
 using Valroza.CT3.UI.Application.Model;
-using Valroza.CT3.UI.Application.Model.Addresses;
+using static Valroza.CT3.UI.Application.Model.Addresses;
 using System;
 using System.Text;
 using Xamarin.Forms;

@@ -1,6 +1,6 @@
 using LanriLin.Communication.Facp;
 using Valroza.CT3.UI.Application;
-using Valroza.CT3.UI.Application.Model.Addresses;
+using static Valroza.CT3.UI.Application.Model.Addresses;
 using System;
 using Xamarin.Forms;
 using Coolpad = Valroza.CT3.UI.Application.Model.Addresses.House.Coolpad;

@@ -2,7 +2,7 @@ using System;
 using System.Text;
 using Valroza.CT3.UI.Application.Model;
 using LanriLin.Communication.Facp;
-using Valroza.CT3.UI.Application.Model.Addresses;
+using static Valroza.CT3.UI.Application.Model.Addresses;
 using Xamarin.Forms;
 
 namespace API.Mobile.CT3.Model.OutputsAndTemperatures

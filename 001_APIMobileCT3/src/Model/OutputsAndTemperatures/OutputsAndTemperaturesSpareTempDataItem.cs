@@ -1,10 +1,7 @@
 using System;
 using LanriLin.Communication.Facp;
 using Valroza.CT3.UI.Application.Model;
-using Valroza.CT3.UI.Application.Model.Addresses;
-using Valroza.CT3.UI.Application.Model.Commands;
-using Valroza.CT3.UI.Application.Model.Messages.Receive;
-using Valroza.CT3.UI.Application.Resources;
+using static Valroza.CT3.UI.Application.Model.Addresses;
 using Xamarin.Forms;
 
 namespace API.Mobile.CT3.Model.OutputsAndTemperatures

@@ -1,6 +1,5 @@
 using LanriLin.Communication.Facp;
 using Valroza.CT3.UI.Application.Model;
-using Valroza.CT3.UI.Application.Model.ViewModel;
 using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;

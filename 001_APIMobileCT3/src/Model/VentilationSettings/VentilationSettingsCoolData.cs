@@ -2,8 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;
 using LanriLin.Communication.Facp;
-using Valroza.CT3.UI.Application.Model.DataItem;
-using Valroza.CT3.UI.Common;
 using Xamarin.Forms;
 
 namespace API.Mobile.CT3.Model.VentilationSettings

@@ -1,8 +1,7 @@
 using LanriLin.Communication.Facp;
 using System;
 using System.Collections.Generic;
-using Valroza.CT3.UI.Application.Model.Addresses;
-using LanriLin.CommonUtilities.Extensions;
+using static Valroza.CT3.UI.Application.Model.Addresses;
 using System.Threading.Tasks;
 using System.Collections.ObjectModel;
 

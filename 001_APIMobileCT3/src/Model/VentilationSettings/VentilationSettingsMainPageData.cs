@@ -1,4 +1,3 @@
-using API.Mobile.CT3.Model.ZoneManagement;
 using API.Mobile.CT3.Resx;
 using LanriLin.Communication.Facp;
 using Valroza.CT3.UI.Application.Model;

@@ -4,7 +4,6 @@ using Valroza.CT3.UI.Application.Model;
 using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;
-using API.Mobile.CT3.Model.GlobalApp;
 
 namespace API.Mobile.CT3.Model.VentilationSettings
 {

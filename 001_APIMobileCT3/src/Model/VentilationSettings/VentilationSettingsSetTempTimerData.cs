@@ -2,9 +2,8 @@ using HouseAddress = Valroza.CT3.UI.Application.Model.Addresses.House;
 using LanriLin.Communication.Facp;
 using System;
 using System.Collections.Generic;
-using LanriLin.Communication.Facp.DataElements;
+using API.Mobile.CT3.Model.OutputsAndTemperatures;
 using System.Threading.Tasks;
-using Valroza.CT3.UI.Application.Control;
 using Xamarin.Essentials;
 
 namespace API.Mobile.CT3.Model.VentilationSettings

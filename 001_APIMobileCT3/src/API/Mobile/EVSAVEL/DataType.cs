@@ -1,9 +1,8 @@
-namespace API.Mobile.EVSAVEL
+namespace API.Mobile.CT3
 {
     using System;
     using System.Threading.Tasks;
     using LanriLin.Communication.Facp;
-    using LanriLin.Communication.Relay.Mobile;
     using Xamarin.Forms;
 
     /// <summary>

@@ -1,8 +1,8 @@
-using API.Mobile.EVSAVEL.App_Screens.Controls;
-using API.Mobile.EVSAVEL.Model.Clocks;
+using API.Mobile.CT3.App_Screens.Controls;
+using API.Mobile.CT3.Model.Clocks;
 using Xamarin.Forms;
 
-namespace API.Mobile.EVSAVEL
+namespace API.Mobile.CT3
 {
     public partial class LightClockDetails : BasePage
     {

@@ -1,9 +1,9 @@
 using System;
-using API.Mobile.EVSAVEL.Model.Clocks;
+using API.Mobile.CT3.Model.Clocks;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 
-namespace API.Mobile.EVSAVEL
+namespace API.Mobile.CT3
 {
     public partial class LightClocksMain : BasePage
     {

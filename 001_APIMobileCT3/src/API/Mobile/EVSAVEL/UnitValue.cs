@@ -1,6 +1,6 @@
 using System;
 
-namespace API.Mobile.EVSAVEL
+namespace API.Mobile.CT3
 {
     class UnitValue : IUnitValue
     {

@@ -5,7 +5,7 @@ using System.Collections.Specialized;
 using System.Threading.Tasks;
 using API.Mobile.CT3.Annotations;
 using LanriLin.Communication.Facp;
-using Valroza.CT3.UI.Application.Model.Addresses.House;
+using static Valroza.CT3.UI.Application.Model.Addresses.House;
 using Xamarin.Essentials;
 using Xamarin.Forms;
 

@@ -1,7 +1,6 @@
 using LanriLin.Communication;
 using LanriLin.Communication.Facp;
-using Valroza.CT3.UI.Application.Model.Addresses;
-using Valroza.CT3.UI.Application.Model.Definitions.AppChannel;
+using static Valroza.CT3.UI.Application.Model.Addresses;
 using System;
 using System.Text;
 

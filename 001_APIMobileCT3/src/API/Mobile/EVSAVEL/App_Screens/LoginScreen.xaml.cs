@@ -1,7 +1,5 @@
-using API.Mobile.EVSAVEL.Device;
-using API.Mobile.EVSAVEL.Model;
-using API.Mobile.EVSAVEL.Protocol;
-using API.Mobile.EVSAVEL.Resx;
+using API.Mobile.CT3.Model;
+using API.Mobile.CT3.Resx;
 using System;
 using System.Collections.Generic;
 using System.Net.NetworkInformation;
@@ -9,16 +7,14 @@ using System.Security.Cryptography;
 using System.Text;
 using System.Threading.Tasks;
 using System.Text.RegularExpressions;
-using API.Mobile.EVSAVEL.Control;
 using Xamarin.Forms;
 using PortableLibraries;
-using API.Mobile.EVSAVEL.App_Screens.Controls;
-using API.Mobile.EVSAVEL.EventArguments;
+using API.Mobile.CT3.App_Screens.Controls;
 using Xamarin.Auth;
 using Xamarin.Essentials;
 using Device = Xamarin.Forms.Device;
 
-namespace API.Mobile.EVSAVEL.App_Screens
+namespace API.Mobile.CT3.App_Screens
 {
     public partial class LoginScreen
     {

@@ -1,4 +1,4 @@
-namespace API.Mobile.EVSAVEL.Model
+namespace API.Mobile.CT3.Model
 {
     /// <summary>
     /// Credentials posted as JSON by LoginAsync; property names become the JSON keys.

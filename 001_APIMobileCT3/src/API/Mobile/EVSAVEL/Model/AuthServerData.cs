@@ -1,4 +1,4 @@
-using API.Mobile.EVSAVEL.Model;
+using API.Mobile.CT3.Model;
 using Newtonsoft.Json;
 using System;
 using System.Collections.Generic;
@@ -8,7 +8,7 @@ using System.Net.Http.Headers;
 using System.Text;
 using System.Threading.Tasks;
 
-namespace API.Mobile.EVSAVEL.Model
+namespace API.Mobile.CT3.Model
 {
     /// <summary>
     /// Holds session state and wraps the auth service calls; every request goes through

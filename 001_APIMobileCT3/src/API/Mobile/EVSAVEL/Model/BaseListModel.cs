@@ -2,7 +2,7 @@ using LanriLin.Communication.Facp;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 
-namespace API.Mobile.EVSAVEL.Model
+namespace API.Mobile.CT3.Model
 {
     /// <summary>
     /// List model that collects items into InternalCollection and publishes them to DataCollection

@@ -2,7 +2,7 @@ using LanriLin.Communication.Facp;
 using System;
 using System.Text;
 
-namespace API.Mobile.EVSAVEL.Model
+namespace API.Mobile.CT3.Model
 {
     /// <summary>
     /// List row for an on/off setting written back to the panel on change.

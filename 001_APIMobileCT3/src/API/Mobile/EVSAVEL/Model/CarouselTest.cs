@@ -1,4 +1,4 @@
-namespace API.Mobile.EVSAVEL.Model
+namespace API.Mobile.CT3.Model
 {
     /// <summary>
     /// Holds a label and three image names for one carousel entry.

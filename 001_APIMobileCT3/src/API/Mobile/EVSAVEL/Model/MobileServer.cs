@@ -2,7 +2,7 @@ using Newtonsoft.Json;
 using System;
 using System.Collections.Generic;
 
-namespace API.Mobile.EVSAVEL.Model
+namespace API.Mobile.CT3.Model
 {
     /// <summary>
     /// Linked remote server record exchanged with the auth service.

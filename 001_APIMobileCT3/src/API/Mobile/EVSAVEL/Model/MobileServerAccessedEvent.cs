@@ -1,6 +1,6 @@
 using System;
 
-namespace API.Mobile.EVSAVEL.Model
+namespace API.Mobile.CT3.Model
 {
     /// <summary>
     /// Record of one access to a mobile server by an application user.

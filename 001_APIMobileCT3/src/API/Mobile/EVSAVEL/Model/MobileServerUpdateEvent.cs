@@ -1,6 +1,6 @@
 using System;
 
-namespace API.Mobile.EVSAVEL.Model
+namespace API.Mobile.CT3.Model
 {
     /// <summary>
     /// Links a mobile server to an Update applied to it, by id and navigation property.

@@ -1,4 +1,4 @@
-namespace API.Mobile.EVSAVEL.Model
+namespace API.Mobile.CT3.Model
 {
     /// <summary>
     /// Registration payload posted as JSON; MobileServerGuid is sent as a string.

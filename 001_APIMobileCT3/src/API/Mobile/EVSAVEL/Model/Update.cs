@@ -1,6 +1,6 @@
 using System;
 
-namespace API.Mobile.EVSAVEL.Model
+namespace API.Mobile.CT3.Model
 {
     /// <summary>
     /// Released software update referenced by update events.

@@ -1,4 +1,4 @@
-namespace API.Mobile.EVSAVEL.Model
+namespace API.Mobile.CT3.Model
 {
     /// <summary>
     /// Reply from the GUID check; only Valid is read.

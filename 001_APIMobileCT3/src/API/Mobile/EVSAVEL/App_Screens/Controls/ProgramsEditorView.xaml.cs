@@ -4,10 +4,10 @@ using System.Linq;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 
-using API.Mobile.EVSAVEL.Resx;
-using API.Mobile.EVSAVEL.Model.Programs;
+using API.Mobile.CT3.Resx;
+using API.Mobile.CT3.Model.Programs;
 
-namespace API.Mobile.EVSAVEL.App_Screens.Controls
+namespace API.Mobile.CT3.App_Screens.Controls
 {
   public partial class ProgramsEditorView : ContentView
   {

@@ -4,7 +4,7 @@ using System.ComponentModel;
 using System.Threading.Tasks;
 using Xamarin.Forms;
 
-namespace API.Mobile.EVSAVEL.Model.FarmConditions
+namespace API.Mobile.CT3.Model.FarmConditions
 {
     public class FarmConditionsData: INotifyPropertyChanged
     {

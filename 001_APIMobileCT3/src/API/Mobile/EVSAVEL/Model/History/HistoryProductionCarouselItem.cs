@@ -1,8 +1,8 @@
 using System.ComponentModel;
 using System.Runtime.CompilerServices;
-using API.Mobile.EVSAVEL.Annotations;
+using API.Mobile.CT3.Annotations;
 
-namespace API.Mobile.EVSAVEL.Model.History
+namespace API.Mobile.CT3.Model.History
 {
     public class HistoryProductionCarouselItem : INotifyPropertyChanged
     {

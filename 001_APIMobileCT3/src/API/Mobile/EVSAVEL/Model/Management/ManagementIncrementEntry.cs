@@ -1,10 +1,10 @@
 using System;
 using System.Runtime.CompilerServices;
 using System.ComponentModel;
-using API.Mobile.EVSAVEL.Annotations;
+using API.Mobile.CT3.Annotations;
 using LanriLin.Communication.Facp;
 
-namespace API.Mobile.EVSAVEL.Model.Management
+namespace API.Mobile.CT3.Model.Management
 {
 	public class ManagementIncrementEntry : INotifyPropertyChanged, IComparable
 	{

@@ -1,6 +1,6 @@
 using System.ComponentModel;
 
-namespace API.Mobile.EVSAVEL.Model.VentilationSettings
+namespace API.Mobile.CT3.Model.VentilationSettings
 {
     /// <summary>
     /// The limits and influence values are stored as text without parsing or range checks.

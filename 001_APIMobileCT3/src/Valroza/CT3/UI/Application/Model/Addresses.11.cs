@@ -1,4 +1,3 @@
-using Valroza.CT3.UI.Application.Services;
 using LanriLin.Communication.Facp;
 
 namespace Valroza.CT3.UI.Application.Model
