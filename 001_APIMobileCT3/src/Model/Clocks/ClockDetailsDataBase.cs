@@ -1026,25 +1026,25 @@ namespace API.Mobile.CT3.Model.Clocks
 
             // Base addresses here are indexed by clock at [1]. The events count also carries the
             // feed day at [2].
-            ClockNameDataElementAddress = new DataElementAddress(BaseAddress, 142);
+            ClockNameDataElementAddress = new DataElementAddress(BaseAddress, 142, 0);
             ClockNameDataElementAddress[1].Index = _clockIndex;
 
-            NbrOfEventsDataElement = new DataElement(new DataElementAddress(new DataElementAddress(BaseAddress, 134), 174));
+            NbrOfEventsDataElement = new DataElement(new DataElementAddress(new DataElementAddress(BaseAddress, 134, 0), 174, 0));
             NbrOfEventsDataElement.Address[1].Index = _clockIndex;
             NbrOfEventsDataElement.Address[2].Index = _feedDayIndex;
             _nbrOfEvents = new DataUInt(0, NbrOfEventsDataElement, UnitType.Unitless);
 
-            CurveNumberDataElement = new DataElement(new DataElementAddress(BaseAddress, 141));
+            CurveNumberDataElement = new DataElement(new DataElementAddress(BaseAddress, 141, 0));
             CurveNumberDataElement.Address[1].Index = _clockIndex;
             _curveNumber = new DataUInt(0, CurveNumberDataElement, UnitType.Unitless);
 
-            CurveActiveDataElement = new DataElement(new DataElementAddress(BaseAddress, 140));
+            CurveActiveDataElement = new DataElement(new DataElementAddress(BaseAddress, 140, 0));
             CurveActiveDataElement.Address[1].Index = _clockIndex;
 
-            BendpointReadOnlyDataElement = new DataElement(new DataElementAddress(BaseAddress, 411));
+            BendpointReadOnlyDataElement = new DataElement(new DataElementAddress(BaseAddress, 411, 0));
             BendpointReadOnlyDataElement.Address[1].Index = _clockIndex;
 
-            PauseTimeDataElement = new DataElement(new DataElementAddress(BaseAddress, 594));
+            PauseTimeDataElement = new DataElement(new DataElementAddress(BaseAddress, 594, 0));
             PauseTimeDataElement.Address[1].Index = _clockIndex;
 
             FlushingStateDataElementAddress = new DataElementAddress(Valroza.CT3.UI.Application.Model.Addresses.House.PDSFlushingClock.State);

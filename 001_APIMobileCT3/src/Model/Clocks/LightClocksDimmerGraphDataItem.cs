@@ -21,8 +21,8 @@ namespace API.Mobile.CT3.Model.Clocks
             BaseAddress = baseAddress;
             Index = baseAddress[4].Index;
 
-            _timeStartDataElement = new DataElement(new DataElementAddress(baseAddress, 0xFC), null);
-            _dimPercentageDataElement = new DataElement(new DataElementAddress(baseAddress, 0xE1), null);
+            _timeStartDataElement = new DataElement(new DataElementAddress(baseAddress, 0xFC, 0), null);
+            _dimPercentageDataElement = new DataElement(new DataElementAddress(baseAddress, 0xE1, 0), null);
         }
 
         /// <summary>

@@ -37,11 +37,11 @@ namespace API.Mobile.CT3.Model.History
 
             if (TodaysValues)
             {
-                _todayDayNumberDataElementAddress = new DataElementAddress(BaseAddress, 458);
-                _todayMinTempDataElementAddress = new DataElementAddress(BaseAddress, 166);
-                _todayMinTimeDataElementAddress = new DataElementAddress(BaseAddress, 364);
-                _todayMaxTempDataElementAddress = new DataElementAddress(BaseAddress, 165);
-                _todayMaxTimeDataElementAddress = new DataElementAddress(BaseAddress, 365);
+                _todayDayNumberDataElementAddress = new DataElementAddress(BaseAddress, 458, 0);
+                _todayMinTempDataElementAddress = new DataElementAddress(BaseAddress, 166, 0);
+                _todayMinTimeDataElementAddress = new DataElementAddress(BaseAddress, 364, 0);
+                _todayMaxTempDataElementAddress = new DataElementAddress(BaseAddress, 165, 0);
+                _todayMaxTimeDataElementAddress = new DataElementAddress(BaseAddress, 365, 0);
 
                 _subscriptionAddresses = new List<IDataElementAddress>(5);
 
@@ -53,11 +53,11 @@ namespace API.Mobile.CT3.Model.History
             }
             else
             {
-                _dayNumberDataElement = new DataElement(new DataElementAddress(BaseAddress, 458), null);
-                _minTempDataElement = new DataElement(new DataElementAddress(BaseAddress, 166), null);
-                _minTimeDataElement = new DataElement(new DataElementAddress(BaseAddress, 364), null);
-                _maxTempDataElement = new DataElement(new DataElementAddress(BaseAddress, 165), null);
-                _maxTimeDataElement = new DataElement(new DataElementAddress(BaseAddress, 365), null);
+                _dayNumberDataElement = new DataElement(new DataElementAddress(BaseAddress, 458, 0), null);
+                _minTempDataElement = new DataElement(new DataElementAddress(BaseAddress, 166, 0), null);
+                _minTimeDataElement = new DataElement(new DataElementAddress(BaseAddress, 364, 0), null);
+                _maxTempDataElement = new DataElement(new DataElementAddress(BaseAddress, 165, 0), null);
+                _maxTimeDataElement = new DataElement(new DataElementAddress(BaseAddress, 365, 0), null);
             }
         }
 

@@ -27,8 +27,8 @@ namespace API.Mobile.CT3.Model.History
 
             // Create data element addresses
 
-            _dayNumberDataElementAddress = new DataElementAddress( BaseAddress, (ushort) 458 );
-            _heatZoneRunTimeDataElementAddress = new DataElementAddress( BaseAddress, (ushort) 243 );
+            _dayNumberDataElementAddress = new DataElementAddress( BaseAddress, (ushort) 458, 0 );
+            _heatZoneRunTimeDataElementAddress = new DataElementAddress( BaseAddress, (ushort) 243, 0 );
 
             if ( TodaysValues )
             {

@@ -36,11 +36,11 @@ namespace API.Mobile.CT3.Model.History
             {
                 // Only the today addresses are created in this mode, so the data element fields
                 // stay null. Code that runs in both modes must check which mode applies first.
-                _todayDayNumberDataElementAddress = new DataElementAddress( BaseAddress, (ushort) 458 );
-                _todayMinTempDataElementAddress = new DataElementAddress( BaseAddress, (ushort) 166 );
-                _todayMinTimeDataElementAddress = new DataElementAddress( BaseAddress, (ushort) 364 );
-                _todayMaxTempDataElementAddress = new DataElementAddress( BaseAddress, (ushort) 165 );
-                _todayMaxTimeDataElementAddress = new DataElementAddress( BaseAddress, (ushort) 365 );
+                _todayDayNumberDataElementAddress = new DataElementAddress( BaseAddress, (ushort) 458, 0 );
+                _todayMinTempDataElementAddress = new DataElementAddress( BaseAddress, (ushort) 166, 0 );
+                _todayMinTimeDataElementAddress = new DataElementAddress( BaseAddress, (ushort) 364, 0 );
+                _todayMaxTempDataElementAddress = new DataElementAddress( BaseAddress, (ushort) 165, 0 );
+                _todayMaxTimeDataElementAddress = new DataElementAddress( BaseAddress, (ushort) 365, 0 );
 
                 // Sized for the five today addresses. SetDataElementIndexes(0) fills the list, so
                 // the sensor starts at index 0 until SensorIndex is set.
@@ -51,17 +51,17 @@ namespace API.Mobile.CT3.Model.History
             {
                 // These elements carry only an address, with a null value. TryUpdate compares
                 // incoming addresses against them; their values are never read.
-                _dayNumberDataElement = new DataElement( new DataElementAddress( BaseAddress, (ushort) 458 ),
+                _dayNumberDataElement = new DataElement( new DataElementAddress( BaseAddress, (ushort) 458, 0 ),
                                                          null );
 
                 // Create data elements
-                _minTempDataElement = new DataElement( new DataElementAddress( BaseAddress, (ushort) 166 ),
+                _minTempDataElement = new DataElement( new DataElementAddress( BaseAddress, (ushort) 166, 0 ),
                     null );
-                _minTimeDataElement = new DataElement( new DataElementAddress( BaseAddress, (ushort) 364 ),
+                _minTimeDataElement = new DataElement( new DataElementAddress( BaseAddress, (ushort) 364, 0 ),
                     null );
-                _maxTempDataElement = new DataElement( new DataElementAddress( BaseAddress, (ushort) 165 ),
+                _maxTempDataElement = new DataElement( new DataElementAddress( BaseAddress, (ushort) 165, 0 ),
                     null );
-                _maxTimeDataElement = new DataElement( new DataElementAddress( BaseAddress, (ushort) 365 ),
+                _maxTimeDataElement = new DataElement( new DataElementAddress( BaseAddress, (ushort) 365, 0 ),
                     null );
             }
         }

@@ -30,9 +30,9 @@ namespace API.Mobile.CT3.Model.History
         {
             TodaysValues = todaysValues;
             AgeDataElement = new DataElement(
-                new DataElementAddress(BaseAddress, 0x01CA));
+                new DataElementAddress(BaseAddress, 0x01CA, 0));
             TodayDataElement = new DataElement(
-                new DataElementAddress(BaseAddress, 0x00F3));
+                new DataElementAddress(BaseAddress, 0x00F3, 0));
 
             // Stored entries leave _subscriptionAddresses unset and get their values from the
             // range subscriptions of the parent.

@@ -43,12 +43,12 @@ namespace API.Mobile.CT3.Model.History
 
             // Each element address is the base address plus a fixed element number, so every row
             // built from the same base address watches the same six values.
-            _dataElementAge = new DataElement(new DataElementAddress(baseAddress, 458));
-            _dataElementDead = new DataElement(new DataElementAddress(baseAddress, 386));
-            _dataElementCulled = new DataElement(new DataElementAddress(baseAddress, 387));
-            _dataElementTotal = new DataElement(new DataElementAddress(baseAddress, 361));
-            _dataElementMales = new DataElement(new DataElementAddress(baseAddress, 362));
-            _dataElementFemales = new DataElement(new DataElementAddress(baseAddress, 363));
+            _dataElementAge = new DataElement(new DataElementAddress(baseAddress, 458, 0));
+            _dataElementDead = new DataElement(new DataElementAddress(baseAddress, 386, 0));
+            _dataElementCulled = new DataElement(new DataElementAddress(baseAddress, 387, 0));
+            _dataElementTotal = new DataElement(new DataElementAddress(baseAddress, 361, 0));
+            _dataElementMales = new DataElement(new DataElementAddress(baseAddress, 362, 0));
+            _dataElementFemales = new DataElement(new DataElementAddress(baseAddress, 363, 0));
 
             // For past days the subscription list is never built, so Subscribe and Unsubscribe
             // pass a null list to the communication manager.
