@@ -1,5 +1,6 @@
 using API.Mobile.CT3.Model;
 using LanriLin.Communication.Facp;
+using Valroza.CT3.UI.Application.Model;
 using static Valroza.CT3.UI.Application.Model.Addresses;
 using System;
 using System.Collections.Generic;

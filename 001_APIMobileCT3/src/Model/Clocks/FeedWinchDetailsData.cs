@@ -7,6 +7,7 @@ using static Valroza.CT3.UI.Application.Model.Addresses;
 
 namespace API.Mobile.CT3.Model.Clocks
 {
+    using House = global::Valroza.CT3.UI.Application.Model.Addresses.House;
     /// <summary>
     /// Detail model for one feed winch clock on a CT3 controller; events carry on-at, off-at and
     /// run-for times, all in a single week.

@@ -4,6 +4,7 @@ using static Valroza.CT3.UI.Application.Model.Addresses;
 
 namespace API.Mobile.CT3.Model.Clocks
 {
+    using House = global::Valroza.CT3.UI.Application.Model.Addresses.House;
     /// <summary>
     /// Event item for feeder-fill clocks: on-at, off-at and run-for, with no start time.
     /// </summary>

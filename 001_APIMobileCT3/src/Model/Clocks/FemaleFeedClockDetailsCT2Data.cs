@@ -10,6 +10,7 @@ using System.Threading.Tasks;
 
 namespace API.Mobile.CT3.Model.Clocks
 {
+    using House = global::Valroza.CT3.UI.Application.Model.Addresses.House;
     public class FemaleFeedClockDetailsCT2Data : ClockDetailsDataBase
     {
         private DataElementAddress _timeStartDataElement;

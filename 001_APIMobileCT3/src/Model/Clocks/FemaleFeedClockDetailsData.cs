@@ -8,6 +8,8 @@ using Xamarin.Forms;
 
 namespace API.Mobile.CT3.Model.Clocks
 {
+    using House = global::Valroza.CT3.UI.Application.Model.Addresses.House;
+    using ClockAddresses = global::Valroza.CT3.UI.Application.Model.Addresses.House.FemaleFeedClock;
     /// <summary>
     /// Detail row for one female-feed event on the older controller, whose addresses come from the
     /// CT2 address set and carry a start time besides the on, off and run-for times.

@@ -3,6 +3,7 @@ using static Valroza.CT3.UI.Application.Model.Addresses;
 
 namespace API.Mobile.CT3.Model.Clocks
 {
+    using House = global::Valroza.CT3.UI.Application.Model.Addresses.House;
     /// <summary>
     /// Overview row for one female-feed clock; the base address length is the clock end offset plus
     /// 1, which covers the clock index.

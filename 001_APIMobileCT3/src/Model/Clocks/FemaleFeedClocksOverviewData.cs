@@ -8,6 +8,7 @@ using Xamarin.Forms;
 
 namespace API.Mobile.CT3.Model.Clocks
 {
+    using House = global::Valroza.CT3.UI.Application.Model.Addresses.House;
     /// <summary>
     /// List of female-feed clocks, with the added CT2 separate-sex settings.
     /// </summary>

@@ -10,6 +10,7 @@ using BitConverter = System.BitConverter;
 
 namespace API.Mobile.CT3.Model.Clocks
 {
+	using House = global::Valroza.CT3.UI.Application.Model.Addresses.House;
 	/// <summary>
 	/// Fill clock details for CT2 controllers. It reads up to 24 events and tracks dump and
 	/// mechanical scale genders to decide whether the fill preset reset is shown.

@@ -16,6 +16,7 @@ using LightClockAddresses = Valroza.CT3.UI.Application.Model.Addresses.House.Lig
 
 namespace API.Mobile.CT3.Model.Clocks
 {
+    using House = global::Valroza.CT3.UI.Application.Model.Addresses.House;
     public class LightClockDetailsData : ClockDetailsDataBase
     {
         private readonly IDataElementAddress _timeStartDataElement;

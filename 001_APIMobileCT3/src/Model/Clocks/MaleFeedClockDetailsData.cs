@@ -5,6 +5,7 @@ using System.Collections.Generic;
 
 namespace API.Mobile.CT3.Model.Clocks
 {
+    using House = global::Valroza.CT3.UI.Application.Model.Addresses.House;
     /// <summary>
     /// Detail data for a male feed clock, which subscribes to its event ranges, its week masks and
     /// the number of clocks of this kind.

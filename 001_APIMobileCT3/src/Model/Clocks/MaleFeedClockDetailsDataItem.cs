@@ -4,6 +4,7 @@ using System;
 
 namespace API.Mobile.CT3.Model.Clocks
 {
+    using House = global::Valroza.CT3.UI.Application.Model.Addresses.House;
     /// <summary>
     /// Event row of a male feed clock on the standard address map, which has no start time.
     /// </summary>

@@ -5,6 +5,7 @@ using System.Threading.Tasks;
 
 namespace API.Mobile.CT3.Model.Clocks
 {
+    using House = global::Valroza.CT3.UI.Application.Model.Addresses.House;
     /// <summary>
     /// Overview of all male feed clocks. On CT2 controllers it also tracks the feed-management
     /// settings that separate sexes.

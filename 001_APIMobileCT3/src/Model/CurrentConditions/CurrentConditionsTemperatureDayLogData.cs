@@ -10,6 +10,7 @@ using Steema.TeeChart.Styles;
 
 namespace API.Mobile.CT3.Model.CurrentConditions
 {
+    using House = global::Valroza.CT3.UI.Application.Model.Addresses.House;
     /// <summary>
     /// Mirrors the controller's temperature day log: one entry per log slot, sized by the NumberOf
     /// counter. The counter and index are subscribed first, and the slot ranges are added only once

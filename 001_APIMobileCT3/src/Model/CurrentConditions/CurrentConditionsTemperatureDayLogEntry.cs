@@ -7,6 +7,7 @@ using API.Mobile.CT3.Annotations;
 
 namespace API.Mobile.CT3.Model.CurrentConditions
 {
+    using House = global::Valroza.CT3.UI.Application.Model.Addresses.House;
     /// <summary>
     /// One slot of the day log, holding its time and temperature decoded from the controller's
     /// values.

@@ -9,6 +9,7 @@ using static Valroza.CT3.UI.Application.Model.Addresses;
 
 namespace API.Mobile.CT3.Model.Curves
 {
+    using House = global::Valroza.CT3.UI.Application.Model.Addresses.House;
     public class CurvesPDSFlushingClockData : BaseModel
     {
         #region Constants and Fields

@@ -13,6 +13,7 @@ using Xamarin.Forms;
 
 namespace API.Mobile.CT3.Model.Curves
 {
+    using House = global::Valroza.CT3.UI.Application.Model.Addresses.House;
     public class CurvesRunForClockData : BaseModel
     {
         #region Constants

@@ -5,6 +5,7 @@ using System.Collections.Specialized;
 using System.Linq;
 using System.Threading.Tasks;
 using LanriLin.Communication.Facp;
+using Valroza.CT3.UI.Application.Model;
 using static Valroza.CT3.UI.Application.Model.Addresses.House.BirdWeigher;
 
 namespace API.Mobile.CT3.Model.History;

@@ -11,6 +11,7 @@ using System.Linq;
 
 namespace API.Mobile.CT3.Model.History
 {
+	using House = global::Valroza.CT3.UI.Application.Model.Addresses.House;
 	/// <summary>
 	/// History environment data.
 	/// </summary>

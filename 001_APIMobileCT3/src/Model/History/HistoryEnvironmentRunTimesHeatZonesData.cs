@@ -9,6 +9,7 @@ using API.Mobile.CT3.Resx;
 
 namespace API.Mobile.CT3.Model.History
 {
+    using House = global::Valroza.CT3.UI.Application.Model.Addresses.House;
     /// <summary>
     /// Class that serves as a historyItem for one of the history lists that this page can handle:
     /// Environment sensor related histories.

@@ -9,6 +9,7 @@ using API.Mobile.CT3.Resx;
 
 namespace API.Mobile.CT3.Model.History
 {
+    using House = global::Valroza.CT3.UI.Application.Model.Addresses.House;
     public class HistoryProductionEggProductionData : HistoryProductionDataBase
     {
         #region Private Fields

@@ -1,5 +1,6 @@
 namespace API.Mobile.CT3.Model.History
 {
+	using House = global::Valroza.CT3.UI.Application.Model.Addresses.House;
 	using System.Threading.Tasks;
 	using LanriLin.Communication.Facp;
 	using static Valroza.CT3.UI.Application.Model.Addresses.House;

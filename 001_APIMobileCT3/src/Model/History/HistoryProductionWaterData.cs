@@ -6,6 +6,7 @@ using System.Threading.Tasks;
 
 namespace API.Mobile.CT3.Model.History
 {
+	using House = global::Valroza.CT3.UI.Application.Model.Addresses.House;
 	/// <summary>
 	/// View model for water meter consumption history of one house, switching between day and week
 	/// history on the same subscription.

@@ -5,6 +5,7 @@ using System.Collections.Generic;
 
 namespace API.Mobile.CT3.Model.History
 {
+    using House = global::Valroza.CT3.UI.Application.Model.Addresses.House;
     /// <summary>
     /// One history row for water consumption, plus the production day total that goes with it.
     /// </summary>

@@ -4,6 +4,7 @@ using System;
 using System.Text;
 using static Valroza.CT3.UI.Application.Model.Addresses.House.BinManagement;
 using Addresses = Valroza.CT3.UI.Application.Model.Addresses.House;
+using SiloBin = Valroza.CT3.UI.Application.Model.Addresses.House.BinManagement.SiloBin;
 
 namespace API.Mobile.CT3.Model.Management
 {

@@ -11,6 +11,7 @@ using API.Mobile.CT3.Model.Management.ManagementEgg;
 
 namespace API.Mobile.CT3.Model.Management
 {
+    using House = global::Valroza.CT3.UI.Application.Model.Addresses.House;
     /// <summary>
     /// Tracks which egg-related features are installed and feeds data to the egg view selected by
     /// _currentBaseIndex (0 total, 1 collected, 2 floor).

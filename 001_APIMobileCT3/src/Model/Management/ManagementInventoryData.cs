@@ -7,6 +7,7 @@ using static Valroza.CT3.UI.Application.Model.Addresses;
 
 namespace API.Mobile.CT3.Model.Management
 {
+    using House = global::Valroza.CT3.UI.Application.Model.Addresses.House;
     public class ManagementInventoryData : BaseModel
     {
         private readonly List<IDataElementAddress> _subscriptionAddresses;

@@ -8,6 +8,7 @@ using static Valroza.CT3.UI.Application.Model.Addresses;
 using Xamarin.Forms;
 
 namespace API.Mobile.CT3.Model.Management {
+    using House = global::Valroza.CT3.UI.Application.Model.Addresses.House;
     public class ManagementMortalityData : BaseModel, INotifyPropertyChanged {
         public delegate void InstalledChangedEventHandler ( object sender, EventArgs e );
         public event InstalledChangedEventHandler MortalityInstalledChanged;

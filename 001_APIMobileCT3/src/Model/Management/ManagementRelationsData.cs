@@ -6,6 +6,7 @@ using static Valroza.CT3.UI.Application.Model.Addresses;
 
 namespace API.Mobile.CT3.Model.Management
 {
+	using House = global::Valroza.CT3.UI.Application.Model.Addresses.House;
 	/// <summary>
 	/// Model for installed water meter and scale counts, water/feed ratio, weights and feed
 	/// conversion, with an optional male or female view.

@@ -7,6 +7,7 @@ using System.Runtime.CompilerServices;
 
 namespace API.Mobile.CT3.Model.Management
 {
+    using House = global::Valroza.CT3.UI.Application.Model.Addresses.House;
     /// <summary>
     /// Keeps a house's water-management values in sync with the controller. On CT2 breeders it can
     /// follow the male (index 1) or female (index 2) values instead of the combined ones (index 0).

@@ -12,6 +12,7 @@ using Domain = Valroza.CT3.UI.Application.Model.Addresses.Domain;
 
 namespace API.Mobile.CT3.Model.OutputsAndTemperatures
 {
+    using House = global::Valroza.CT3.UI.Application.Model.Addresses.House;
     /// <summary>
     /// Collects egg room setpoints, thresholds and output states from subscription callbacks.
     /// Exposes them as two entry lists, and raises Reset after each sort so collection listeners

@@ -9,6 +9,7 @@ using System.Threading.Tasks;
 
 namespace API.Mobile.CT3.Model.OutputsAndTemperatures
 {
+    using House = global::Valroza.CT3.UI.Application.Model.Addresses.House;
     /// <summary>
     /// Drinker flushing and water regulator values for the house, refreshed by controller
     /// subscriptions.

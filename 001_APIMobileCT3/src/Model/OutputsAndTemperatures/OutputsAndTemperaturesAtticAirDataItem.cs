@@ -5,6 +5,7 @@ using System;
 
 namespace API.Mobile.CT3.Model.OutputsAndTemperatures
 {
+    using House = global::Valroza.CT3.UI.Application.Model.Addresses.House;
     /// <summary>
     /// Attic air on/off item. Its limits come from the house set temperature or the tunnel mode
     /// temperature, depending on whether tunnel is installed.

@@ -8,6 +8,7 @@ using Xamarin.Forms;
 
 namespace API.Mobile.CT3.Model.OutputsAndTemperatures
 {
+    using House = global::Valroza.CT3.UI.Application.Model.Addresses.House;
     /// <summary>
     /// Cool stage item. Its on range sits above the house set temperature, and its relay flags
     /// decide whether an output is assigned.

@@ -5,6 +5,7 @@ using static Valroza.CT3.UI.Application.Model.Addresses;
 
 namespace API.Mobile.CT3.Model.OutputsAndTemperatures
 {
+	using House = global::Valroza.CT3.UI.Application.Model.Addresses.House;
 	/// <summary>
 	/// Output item for a drinker sensor; it shows an on temperature and an average temperature,
 	/// with no off temperature.

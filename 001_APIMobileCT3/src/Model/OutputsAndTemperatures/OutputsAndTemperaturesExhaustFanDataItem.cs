@@ -7,6 +7,7 @@ using Xamarin.Forms;
 
 namespace API.Mobile.CT3.Model.OutputsAndTemperatures
 {
+	using House = global::Valroza.CT3.UI.Application.Model.Addresses.House;
 	/// <summary>
 	/// Output item for one exhaust fan. Its limits follow the house set temperature and its own on
 	/// temperature.

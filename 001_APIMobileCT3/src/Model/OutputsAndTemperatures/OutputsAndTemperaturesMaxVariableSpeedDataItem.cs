@@ -5,6 +5,7 @@ using static Valroza.CT3.UI.Application.Model.Addresses;
 
 namespace API.Mobile.CT3.Model.OutputsAndTemperatures
 {
+    using House = global::Valroza.CT3.UI.Application.Model.Addresses.House;
     /// <summary>
     /// Display item for one maximum variable fan speed; its on temperature is bounded by the
     /// matching minimum item below and by the set or tunnel temperature above.

@@ -6,6 +6,7 @@ using Xamarin.Forms;
 
 namespace API.Mobile.CT3.Model.OutputsAndTemperatures
 {
+    using House = global::Valroza.CT3.UI.Application.Model.Addresses.House;
     /// <summary>
     /// Display item for the spare temperature output, shown only when the factory setting reports
     /// at least one such output.

@@ -6,6 +6,7 @@ using Xamarin.Forms;
 
 namespace API.Mobile.CT3.Model.OutputsAndTemperatures
 {
+    using House = global::Valroza.CT3.UI.Application.Model.Addresses.House;
     /// <summary>
     /// Display item for the sprinkler, which can drive up to four relays and counts as assigned
     /// when any of them is.

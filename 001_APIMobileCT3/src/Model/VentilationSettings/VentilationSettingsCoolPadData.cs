@@ -8,6 +8,7 @@ using System.Collections.ObjectModel;
 
 namespace API.Mobile.CT3.Model.VentilationSettings
 {
+    using House = global::Valroza.CT3.UI.Application.Model.Addresses.House;
     public class VentilationSettingsCoolPadData:BaseModel
     {
         private int _SelectedIndex;

@@ -8,6 +8,7 @@ using static Valroza.CT3.UI.Application.Model.Addresses;
 
 namespace API.Mobile.CT3.Model.VentilationSettings
 {
+    using House = global::Valroza.CT3.UI.Application.Model.Addresses.House;
 
     /// <summary>
     /// Keeps one settings entry per sprinkler in step with the controller's live sprinkler count,

@@ -8,6 +8,7 @@ using Xamarin.Forms;
 
 namespace API.Mobile.CT3.Model.VentilationSettings
 {
+    using House = global::Valroza.CT3.UI.Application.Model.Addresses.House;
     /// <summary>
     /// Model for one variable-speed fan, fed by TryUpdate with elements whose addresses start with
     /// this fan's base address.

@@ -4,6 +4,7 @@ using System.Text;
 using System;
 
 namespace API.Mobile.CT3.Model.CurrentConditions.WaterAndFeed {
+    using House = global::Valroza.CT3.UI.Application.Model.Addresses.House;
     /// <summary>
     /// Holds today's feed amount and name for one sensor, filled from whichever dump scale,
     /// mechanical scale or load cell element arrives.

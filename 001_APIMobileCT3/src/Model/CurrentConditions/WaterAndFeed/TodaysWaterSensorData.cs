@@ -5,6 +5,7 @@ using System;
 using System.Text;
 
 namespace API.Mobile.CT3.Model.CurrentConditions.WaterAndFeed {
+    using House = global::Valroza.CT3.UI.Application.Model.Addresses.House;
     public class TodaysWaterSensorData : TodaysSensorDataItemBase {
         public TodaysWaterSensorData(IDataElementAddress baseAddress, UInt32 index) : base(baseAddress, index) {
             WaterMeterAmountDataElementAddress = House.WaterMeter.Today.Amount;

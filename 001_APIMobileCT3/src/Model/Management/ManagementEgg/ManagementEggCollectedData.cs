@@ -5,6 +5,7 @@ using static Valroza.CT3.UI.Application.Model.Addresses;
 
 namespace API.Mobile.CT3.Model.Management.ManagementEgg
 {
+    using House = global::Valroza.CT3.UI.Application.Model.Addresses.House;
     /// <summary>
     /// Collected-eggs view of the egg management screen, bound to the collected-egg addresses and
     /// the current housed females.

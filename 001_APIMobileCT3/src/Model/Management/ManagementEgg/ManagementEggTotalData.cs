@@ -5,6 +5,7 @@ using static Valroza.CT3.UI.Application.Model.Addresses;
 
 namespace API.Mobile.CT3.Model.Management.ManagementEgg
 {
+    using House = global::Valroza.CT3.UI.Application.Model.Addresses.House;
     /// <summary>
     /// This class is used to get total egg management with pickup list with options total,
     /// collected eggs, floor eggs

@@ -48,6 +48,25 @@ namespace Valroza.CT3.UI.Application.Model
                 internal static IDataElementAddress CurveActive        = new DataElementAddress(Root, 140, 0);
                 internal static IDataElementAddress CurveNumber        = new DataElementAddress(Root, 141, 0);
                 /// <summary>
+                /// Positions of the index parts in these addresses: part 1 holds the clock index,
+                /// part 2 a relay's index and part 3 the week (ClockDays) or the event (Bendpoint).
+                /// </summary>
+                internal const int StartToEndRangeIndex = 1;
+                internal static class RangeIndexOffset
+                {
+                    internal const int Index = 1;
+                    internal const int End = 1;
+                }
+                internal static class RelayRangeIndexOffset
+                {
+                    internal const int Index = 1;
+                    internal const int Relay = 2;
+                }
+                internal static class ClockWeekRangeIndex
+                {
+                    internal const int WeekNumber = 3;
+                }
+                /// <summary>
                 /// Stop elements differ per clock: 663 here, then 666, 665, 667, 668 and 669 for
                 /// the others. Do not copy this number when adding a clock.
                 /// </summary>
@@ -76,6 +95,11 @@ namespace Valroza.CT3.UI.Application.Model
                     /// NumberOfEvents and MaxNumberOfEvents.
                     /// </summary>
                     static IDataElementAddress Root = new DataElementAddress(House.FemaleFeedClock.Root, 134, 0);
+                    internal const int RangeIndex = 3;
+                    internal static class RangeIndexOffset
+                    {
+                        internal const int End = 3;
+                    }
                     /// <summary>
                     /// NumberOfEvents (174) and MaxNumberOfEvents (476) share the Bendpoint root
                     /// with Event (149). The same three numbers are repeated under every clock.

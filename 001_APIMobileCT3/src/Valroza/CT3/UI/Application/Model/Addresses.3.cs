@@ -321,17 +321,17 @@ namespace Valroza.CT3.UI.Application.Model
                         static IDataElementAddress Root { get; } = new DataElementAddress(Total.Root, 387, 0);
                         internal static partial class Today
                         {
-                            static IDataElementAddress Root { get; } = new DataElementAddress(Culled.Root, 347, 0);
+                            static IDataElementAddress Root { get; } = new DataElementAddress(Total.Culled.Root, 347, 0);
                             internal static IDataElementAddress Culled { get; } = new DataElementAddress(Root, 126, 0);
                         }
                         internal static partial class Week
                         {
-                            static IDataElementAddress Root { get; } = new DataElementAddress(Culled.Root, 697, 0);
+                            static IDataElementAddress Root { get; } = new DataElementAddress(Total.Culled.Root, 697, 0);
                             internal static IDataElementAddress Culled { get; } = new DataElementAddress(Root, 126, 0);
                         }
                         internal static partial class Cumulative
                         {
-                            static IDataElementAddress Root { get; } = new DataElementAddress(Culled.Root, 348, 0);
+                            static IDataElementAddress Root { get; } = new DataElementAddress(Total.Culled.Root, 348, 0);
                             internal static IDataElementAddress Culled { get; } = new DataElementAddress(Root, 126, 0);
                         }
                     }
@@ -366,17 +366,17 @@ namespace Valroza.CT3.UI.Application.Model
                         static IDataElementAddress Root { get; } = new DataElementAddress(Males.Root, 386, 0);
                         internal static partial class Today
                         {
-                            static IDataElementAddress Root { get; } = new DataElementAddress(Dead.Root, 347, 0);
+                            static IDataElementAddress Root { get; } = new DataElementAddress(Males.Dead.Root, 347, 0);
                             internal static IDataElementAddress Dead { get; } = new DataElementAddress(Root, 126, 0);
                         }
                         internal static partial class Week
                         {
-                            static IDataElementAddress Root { get; } = new DataElementAddress(Dead.Root, 697, 0);
+                            static IDataElementAddress Root { get; } = new DataElementAddress(Males.Dead.Root, 697, 0);
                             internal static IDataElementAddress Dead { get; } = new DataElementAddress(Root, 126, 0);
                         }
                         internal static partial class Cumulative
                         {
-                            static IDataElementAddress Root { get; } = new DataElementAddress(Dead.Root, 348, 0);
+                            static IDataElementAddress Root { get; } = new DataElementAddress(Males.Dead.Root, 348, 0);
                             internal static IDataElementAddress Dead { get; } = new DataElementAddress(Root, 126, 0);
                         }
                     }
@@ -389,12 +389,12 @@ namespace Valroza.CT3.UI.Application.Model
                         static IDataElementAddress Root { get; } = new DataElementAddress(Males.Root, 387, 0);
                         internal static partial class Today
                         {
-                            static IDataElementAddress Root { get; } = new DataElementAddress(Culled.Root, 347, 0);
+                            static IDataElementAddress Root { get; } = new DataElementAddress(Males.Culled.Root, 347, 0);
                             internal static IDataElementAddress Culled { get; } = new DataElementAddress(Root, 126, 0);
                         }
                         internal static partial class Week
                         {
-                            static IDataElementAddress Root { get; } = new DataElementAddress(Culled.Root, 697, 0);
+                            static IDataElementAddress Root { get; } = new DataElementAddress(Males.Culled.Root, 697, 0);
                             internal static IDataElementAddress Culled { get; } = new DataElementAddress(Root, 126, 0);
                         }
                     }

@@ -245,6 +245,10 @@ namespace Valroza.CT3.UI.Application.Model
 			internal static class FemaleFeedClock
 			{
 				internal static IDataElementAddress Root = new DataElementAddress(CT2House.Root, 645, 0);
+				/// <summary>
+				/// The clock index sits in part 1 and the event index in part 3, as in House.FemaleFeedClock.
+				/// </summary>
+				internal const int StartToEndRangeIndex = 1;
 				internal static IDataElementAddress Relay = new DataElementAddress(Root, 276, 0);
 				internal static IDataElementAddress Description = new DataElementAddress(Root, 142, 0);
 				internal static IDataElementAddress CurrentPrecentage = new DataElementAddress(Root, 139, 0);
@@ -271,6 +275,7 @@ namespace Valroza.CT3.UI.Application.Model
 				internal static class Bendpoint
 				{
 					private static IDataElementAddress Root = new DataElementAddress(CT2House.FemaleFeedClock.Root, 134, 0);
+					internal const int RangeIndex = 3;
 					internal static IDataElementAddress NumberOfEvents = new DataElementAddress(Root, 174, 0);
 					internal static IDataElementAddress MaxNumberOfEvents = new DataElementAddress(Root, 476, 0);
 					internal static class Event
