@@ -3,10 +3,11 @@ using System.Collections.Generic;
 
 using LanriLin.Communication.Facp;
 
-using Valroza.CT3.UI.Application.Model.Addresses;
+using static Valroza.CT3.UI.Application.Model.Addresses;
 
 namespace API.Mobile.CT3.Model.Clocks
 {
+    using House = global::Valroza.CT3.UI.Application.Model.Addresses.House;
     /// <summary>
     /// Detail model for one feed winch clock on a CT3 controller; events carry on-at, off-at and
     /// run-for times, all in a single week.

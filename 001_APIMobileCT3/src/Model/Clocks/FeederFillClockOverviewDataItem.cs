@@ -1,9 +1,9 @@
 using LanriLin.Communication.Facp;
-using LanriLin.Communication.Common.UnitConversion;
-using Valroza.CT3.UI.Application.Model.Addresses;
+using static Valroza.CT3.UI.Application.Model.Addresses;
 
 namespace API.Mobile.CT3.Model.Clocks
 {
+    using House = global::Valroza.CT3.UI.Application.Model.Addresses.House;
     /// <summary>
     /// Internal class, built only through FeederFillClocksOverviewData.CreateDataItem.
     /// </summary>

@@ -5,7 +5,7 @@ using System.Collections.Specialized;
 using System.Linq;
 using System.Runtime.CompilerServices;
 using System.Threading.Tasks;
-using API.Mobile.CT3.App_Screens.Controls.ClockChart;
+using static API.Mobile.CT3.App_Screens.Controls.ClockChart;
 using API.Mobile.CT3.Resx;
 using LanriLin.Communication.Facp;
 using Valroza.CT3.UI.Application.Model;
@@ -16,6 +16,7 @@ using LightClockAddresses = Valroza.CT3.UI.Application.Model.Addresses.House.Lig
 
 namespace API.Mobile.CT3.Model.Clocks
 {
+    using House = global::Valroza.CT3.UI.Application.Model.Addresses.House;
     public class LightClockDetailsData : ClockDetailsDataBase
     {
         private readonly IDataElementAddress _timeStartDataElement;

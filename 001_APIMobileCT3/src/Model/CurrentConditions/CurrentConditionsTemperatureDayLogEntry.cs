@@ -1,5 +1,5 @@
 using LanriLin.Communication.Facp;
-using Valroza.CT3.UI.Application.Model.Addresses;
+using static Valroza.CT3.UI.Application.Model.Addresses;
 using System;
 using System.ComponentModel;
 using System.Runtime.CompilerServices;
@@ -7,6 +7,7 @@ using API.Mobile.CT3.Annotations;
 
 namespace API.Mobile.CT3.Model.CurrentConditions
 {
+    using House = global::Valroza.CT3.UI.Application.Model.Addresses.House;
     /// <summary>
     /// One slot of the day log, holding its time and temperature decoded from the controller's
     /// values.

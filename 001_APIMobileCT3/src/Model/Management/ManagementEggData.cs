@@ -6,12 +6,12 @@ using System;
 using System.Threading.Tasks;
 using System.Collections.Generic;
 using Valroza.CT3.UI.Application.Model;
-using Valroza.CT3.UI.Application.Model.Dashboard;
-using Valroza.CT3.UI.Application.Model.Addresses;
+using static Valroza.CT3.UI.Application.Model.Addresses;
 using API.Mobile.CT3.Model.Management.ManagementEgg;
 
 namespace API.Mobile.CT3.Model.Management
 {
+    using House = global::Valroza.CT3.UI.Application.Model.Addresses.House;
     /// <summary>
     /// Tracks which egg-related features are installed and feeds data to the egg view selected by
     /// _currentBaseIndex (0 total, 1 collected, 2 floor).

@@ -2,10 +2,11 @@ using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;
 using LanriLin.Communication.Facp;
-using Valroza.CT3.UI.Application.Model.Addresses;
+using static Valroza.CT3.UI.Application.Model.Addresses;
 
 namespace API.Mobile.CT3.Model.Management
 {
+	using House = global::Valroza.CT3.UI.Application.Model.Addresses.House;
 	/// <summary>
 	/// Model for installed water meter and scale counts, water/feed ratio, weights and feed
 	/// conversion, with an optional male or female view.

@@ -1,10 +1,11 @@
 using LanriLin.Communication.Facp;
 using Valroza.CT3.UI.Application.Model;
-using Valroza.CT3.UI.Application.Model.Addresses;
+using static Valroza.CT3.UI.Application.Model.Addresses;
 using System;
 
 namespace API.Mobile.CT3.Model.OutputsAndTemperatures
 {
+    using House = global::Valroza.CT3.UI.Application.Model.Addresses.House;
     /// <summary>
     /// Attic air on/off item. Its limits come from the house set temperature or the tunnel mode
     /// temperature, depending on whether tunnel is installed.

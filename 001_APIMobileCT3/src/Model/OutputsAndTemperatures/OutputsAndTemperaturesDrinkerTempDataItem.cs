@@ -1,10 +1,11 @@
 using System;
 using Valroza.CT3.UI.Application.Model;
 using LanriLin.Communication.Facp;
-using Valroza.CT3.UI.Application.Model.Addresses;
+using static Valroza.CT3.UI.Application.Model.Addresses;
 
 namespace API.Mobile.CT3.Model.OutputsAndTemperatures
 {
+	using House = global::Valroza.CT3.UI.Application.Model.Addresses.House;
 	/// <summary>
 	/// Output item for a drinker sensor; it shows an on temperature and an average temperature,
 	/// with no off temperature.

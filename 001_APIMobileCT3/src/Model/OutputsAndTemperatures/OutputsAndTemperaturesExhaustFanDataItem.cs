@@ -2,11 +2,12 @@ using System;
 using System.Text;
 using Valroza.CT3.UI.Application.Model;
 using LanriLin.Communication.Facp;
-using Valroza.CT3.UI.Application.Model.Addresses;
+using static Valroza.CT3.UI.Application.Model.Addresses;
 using Xamarin.Forms;
 
 namespace API.Mobile.CT3.Model.OutputsAndTemperatures
 {
+	using House = global::Valroza.CT3.UI.Application.Model.Addresses.House;
 	/// <summary>
 	/// Output item for one exhaust fan. Its limits follow the house set temperature and its own on
 	/// temperature.

@@ -1,11 +1,11 @@
 using LanriLin.Communication;
 using LanriLin.Communication.Facp;
-using Valroza.CT3.UI.Application.Model.Addresses;
-using Valroza.CT3.UI.Application.Model.Definitions.AppChannel;
+using static Valroza.CT3.UI.Application.Model.Addresses;
 using System;
 using System.Text;
 
 namespace API.Mobile.CT3.Model.CurrentConditions.WaterAndFeed {
+    using House = global::Valroza.CT3.UI.Application.Model.Addresses.House;
     public class TodaysWaterSensorData : TodaysSensorDataItemBase {
         public TodaysWaterSensorData(IDataElementAddress baseAddress, UInt32 index) : base(baseAddress, index) {
             WaterMeterAmountDataElementAddress = House.WaterMeter.Today.Amount;

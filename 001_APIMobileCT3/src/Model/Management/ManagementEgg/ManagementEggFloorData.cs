@@ -1,10 +1,11 @@
 using System;
 using System.Collections.Generic;
 using LanriLin.Communication.Facp;
-using Valroza.CT3.UI.Application.Model.Addresses;
+using static Valroza.CT3.UI.Application.Model.Addresses;
 
 namespace API.Mobile.CT3.Model.Management.ManagementEgg
 {
+    using House = global::Valroza.CT3.UI.Application.Model.Addresses.House;
     /// <summary>
     /// Floor-eggs view. It has the same layout as the collected view but uses the floor-egg
     /// addresses.
