@@ -164,14 +164,14 @@ namespace API.Mobile.CT3.Model.Alarms
                         FeedLineAlarmsEnabledUI = _feedLineAlarmsEnabled.GetValue();
                         OnPropertyChanged(nameof(FeedLineAlarmsEnabledUI));
                     }
-                    else if (SetTime(address, dataElement.Value, _feedLineMaxRunTime, nameof(FeedLineMaxRunTimeText)) ||
-                             SetTime(address, dataElement.Value, _feedLineMaxIdleTime, nameof(FeedLineMaxIdleTimeText)) ||
-                             SetTime(address, dataElement.Value, _waterMaxFlowHour, nameof(WaterMaxFlowHourText)) ||
-                             SetTime(address, dataElement.Value, _waterMinFlowHour, nameof(WaterMinFlowHourText)) ||
-                             SetTime(address, dataElement.Value, _waterMaxFlowDelay, nameof(WaterMaxFlowDelayText)) ||
-                             SetTime(address, dataElement.Value, _waterMinFlowDelay, nameof(WaterMinFlowDelayText)) ||
-                             SetTime(address, dataElement.Value, _lowWaterPressureDelay, nameof(LowWaterPressureDelayText)) ||
-                             SetTime(address, dataElement.Value, _maxFeedRuntimeDelay, nameof(MaxFeedRuntimeDelayText)))
+                    else if (SetUInt(address, dataElement.Value, _feedLineMaxRunTime, nameof(FeedLineMaxRunTimeText)) ||
+                             SetUInt(address, dataElement.Value, _feedLineMaxIdleTime, nameof(FeedLineMaxIdleTimeText)) ||
+                             SetUInt(address, dataElement.Value, _waterMaxFlowHour, nameof(WaterMaxFlowHourText)) ||
+                             SetUInt(address, dataElement.Value, _waterMinFlowHour, nameof(WaterMinFlowHourText)) ||
+                             SetUInt(address, dataElement.Value, _waterMaxFlowDelay, nameof(WaterMaxFlowDelayText)) ||
+                             SetUInt(address, dataElement.Value, _waterMinFlowDelay, nameof(WaterMinFlowDelayText)) ||
+                             SetUInt(address, dataElement.Value, _lowWaterPressureDelay, nameof(LowWaterPressureDelayText)) ||
+                             SetUInt(address, dataElement.Value, _maxFeedRuntimeDelay, nameof(MaxFeedRuntimeDelayText)))
                     {
                     }
                     else if (DataElementAddress.AreEqual(address, Addr.House.WaterFlowAlarm.Enabled, false))
@@ -212,7 +212,7 @@ namespace API.Mobile.CT3.Model.Alarms
         /// Stores a UInt32 value when the address is the value's own, and names the text that
         /// changed.
         /// </summary>
-        private bool SetTime(IDataElementAddress address, byte[] value, DataUInt data, string textPropertyName)
+        private bool SetUInt(IDataElementAddress address, byte[] value, DataUInt data, string textPropertyName)
         {
             if (!DataElementAddress.AreEqual(address, data.GetAddress(), false))
             {
