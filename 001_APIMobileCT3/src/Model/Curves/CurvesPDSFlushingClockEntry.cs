@@ -1,0 +1,81 @@
+using LanriLin.Communication.Facp;
+using System;
+using System.Collections.Generic;
+
+namespace API.Mobile.CT3.Model.Curves
+{
+    /// <summary>
+    /// One PDS flushing clock curve seen through one bend point at a time: BendPoints[0] holds the
+    /// events of the bend point its address names (curve in part 1, bend point in part 2).
+    /// UpdateAddresses moves it to another curve or bend point.
+    /// </summary>
+    public class CurvesPDSFlushingClockEntry
+    {
+        private const ushort _EventId = 149;
+        private const ushort _MaxNumberOfEventsId = 476;
+
+        private readonly IDataElementAddress _baseAddress;
+
+        /// <summary>
+        /// The events of one bend point, one per event slot the controller reports.
+        /// </summary>
+        public class BendPoint
+        {
+            public List<CurvesPDSFlushingClockBendPointEventEntry> Events { get; } = new List<CurvesPDSFlushingClockBendPointEventEntry>();
+        }
+
+        public CurvesPDSFlushingClockEntry(IDataElementAddress bendPointAddress)
+        {
+            _baseAddress = new DataElementAddress(bendPointAddress);
+            BendPoints = new List<BendPoint> { new BendPoint() };
+        }
+
+        public List<BendPoint> BendPoints { get; }
+
+        public void UpdateAddresses(ushort curve, ushort bendpoint)
+        {
+            _baseAddress[1].Index = curve;
+            _baseAddress[2].Index = bendpoint;
+            // The old bend point's events are dropped; the new ones are built as their values or
+            // their count arrive.
+            BendPoints[0].Events.Clear();
+        }
+
+        /// <summary>
+        /// Keeps one event per slot: the maximum number of events sizes the list, and a value for
+        /// a slot beyond it grows the list. Values of other bend points are ignored.
+        /// </summary>
+        public void TryUpdate(IDataElement value)
+        {
+            IDataElementAddress address = value.Address;
+            if (address.Count < 4 || !DataElementAddress.AreEqual(address, _baseAddress, 0, 3, false))
+            {
+                return;
+            }
+
+            List<CurvesPDSFlushingClockBendPointEventEntry> events = BendPoints[0].Events;
+            if (address.Count == 4 && address[3].Identifier == _MaxNumberOfEventsId)
+            {
+                int maxEvents = (int)Math.Min(BitConverter.ToUInt32(value.Value, 0), (uint)ushort.MaxValue + 1);
+                if (maxEvents < events.Count)
+                {
+                    events.RemoveRange(maxEvents, events.Count - maxEvents);
+                }
+                Grow(events, maxEvents);
+            }
+            else if (address.Count >= 5 && address[3].Identifier == _EventId)
+            {
+                Grow(events, address[3].Index + 1);
+                events[address[3].Index].TryUpdate(value);
+            }
+        }
+
+        private void Grow(List<CurvesPDSFlushingClockBendPointEventEntry> events, int count)
+        {
+            for (int i = events.Count; i < count; i++)
+            {
+                events.Add(new CurvesPDSFlushingClockBendPointEventEntry(new DataElementAddress(_baseAddress, _EventId, (ushort)i)));
+            }
+        }
+    }
+}
