@@ -77,13 +77,13 @@ namespace API.Mobile.CT3.AppScreens.Overview
             Message m = (Message)((CustomButton)sender).Parent.BindingContext;
 
             Gateway ga = (Gateway)MessagesCarouselView.CurrentItem;
-            _ = await ga.MessagesData.DismissMessage(m.MessageNumber);
+            await ga.MessagesData.DismissMessage(m.MessageNumber);
         }
 
         private async void DismissAllButton_Clicked(object sender, EventArgs e)
         {
             Gateway ga = (Gateway)MessagesCarouselView.CurrentItem;
-            _ = await ga.MessagesData.DismissAllMessages();
+            await ga.MessagesData.DismissAllMessages();
         }
     }
 }
