@@ -5,12 +5,13 @@ using System.Threading.Tasks;
 
 using LanriLin.Communication.Facp;
 
-using Valroza.CT3.UI.Application.Model.Addresses;
+using static Valroza.CT3.UI.Application.Model.Addresses;
 
 using Xamarin.Forms;
 
 namespace API.Mobile.CT3.Model.Clocks
 {
+    using House = global::Valroza.CT3.UI.Application.Model.Addresses.House;
     /// <summary>
     /// Detail model for one feed winch clock on a CT2 controller; events carry a start time and a
     /// run-for time, and the list and chart are rebuilt only after the last element of a batch

@@ -3,13 +3,13 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Collections.Specialized;
 using System.Threading.Tasks;
-using LanriLin.Communication.Enumerations;
 using LanriLin.Communication.Facp;
-using Valroza.CT3.UI.Application.Model.Addresses;
+using static Valroza.CT3.UI.Application.Model.Addresses;
 using API.Mobile.CT3.Resx;
 
 namespace API.Mobile.CT3.Model.History
 {
+    using House = global::Valroza.CT3.UI.Application.Model.Addresses.House;
     /// <summary>
     /// Class that serves as a historyItem for one of the history lists that this page can handle:
     /// Environment sensor related histories.

@@ -1,5 +1,5 @@
 using LanriLin.Communication.Facp;
-using Valroza.CT3.UI.Application.Model.Addresses.House;
+using static Valroza.CT3.UI.Application.Model.Addresses.House;
 using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;
@@ -27,8 +27,8 @@ namespace API.Mobile.CT3.Model.History
 
             // Create data element addresses
 
-            _dayNumberDataElementAddress = new DataElementAddress( BaseAddress, (ushort) 458 );
-            _heatZoneRunTimeDataElementAddress = new DataElementAddress( BaseAddress, (ushort) 243 );
+            _dayNumberDataElementAddress = new DataElementAddress( BaseAddress, (ushort) 458, 0 );
+            _heatZoneRunTimeDataElementAddress = new DataElementAddress( BaseAddress, (ushort) 243, 0 );
 
             if ( TodaysValues )
             {

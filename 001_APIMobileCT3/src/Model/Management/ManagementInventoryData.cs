@@ -3,10 +3,11 @@ using System.Collections.Generic;
 using System.Threading.Tasks;
 using LanriLin.Communication.Facp;
 using Valroza.CT3.UI.Application;
-using Valroza.CT3.UI.Application.Model.Addresses;
+using static Valroza.CT3.UI.Application.Model.Addresses;
 
 namespace API.Mobile.CT3.Model.Management
 {
+    using House = global::Valroza.CT3.UI.Application.Model.Addresses.House;
     public class ManagementInventoryData : BaseModel
     {
         private readonly List<IDataElementAddress> _subscriptionAddresses;

@@ -1,13 +1,14 @@
 using LanriLin.Communication.Facp;
 using Valroza.CT3.UI.Application;
 using Valroza.CT3.UI.Application.Model;
-using Valroza.CT3.UI.Application.Model.Addresses;
+using static Valroza.CT3.UI.Application.Model.Addresses;
 using System;
 using System.Text;
 using Xamarin.Forms;
 
 namespace API.Mobile.CT3.Model.OutputsAndTemperatures
 {
+    using House = global::Valroza.CT3.UI.Application.Model.Addresses.House;
     /// <summary>
     /// Cool stage item. Its on range sits above the house set temperature, and its relay flags
     /// decide whether an output is assigned.
