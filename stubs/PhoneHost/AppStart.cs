@@ -13,27 +13,27 @@ namespace PhoneHost
     public static class AppStart
     {
         /// <summary>
-        /// The settings, each from its environment variable when that is set (the app keeps its own default otherwise):
-        /// CT3_AUTH_SERVER_URL (the authentication server), CT3_RELAY_HOST and CT3_RELAY_PORT (the relay server),
-        /// CT3_LOCATE_ADDRESS and CT3_LOCATE_PORT (where the UDP locate request goes), CT3_GATEWAY_ADDRESS and
-        /// CT3_GATEWAY_PORT (the gateway address shown on the sign-in screen, and its FACP port).
+        /// The settings that point the app at this machine, each from its environment variable, else at the stand-in on
+        /// loopback (so that no run reaches the app's own fixed hosts): CT3_AUTH_SERVER_URL (the authentication server),
+        /// CT3_RELAY_HOST and CT3_RELAY_PORT (the relay server), CT3_LOCATE_ADDRESS and CT3_LOCATE_PORT (where the UDP
+        /// locate request goes), CT3_GATEWAY_ADDRESS and CT3_GATEWAY_PORT (the gateway address shown on the sign-in
+        /// screen, and its FACP port).
         /// </summary>
         static void Settings()
         {
-            Set("CT3_AUTH_SERVER_URL", value => AuthServerData.ServerUrl = value);
-            Set("CT3_RELAY_HOST", value => ConnectionManager.RelayHost = value);
-            Set("CT3_RELAY_PORT", value => ConnectionManager.RelayPort = int.Parse(value));
-            Set("CT3_LOCATE_ADDRESS", value => UdpLocateClient_Android.LocateAddress = value);
-            Set("CT3_LOCATE_PORT", value => UdpLocateClient_Android.LocatePort = int.Parse(value));
-            Set("CT3_GATEWAY_ADDRESS", value => App.GatewayAddress = value);
-            Set("CT3_GATEWAY_PORT", value => App.Port = int.Parse(value));
+            AuthServerData.ServerUrl = Setting("CT3_AUTH_SERVER_URL", "http://127.0.0.1:10035");
+            ConnectionManager.RelayHost = Setting("CT3_RELAY_HOST", "127.0.0.1");
+            ConnectionManager.RelayPort = int.Parse(Setting("CT3_RELAY_PORT", "10037"));
+            UdpLocateClient_Android.LocateAddress = Setting("CT3_LOCATE_ADDRESS", "127.0.0.1");
+            UdpLocateClient_Android.LocatePort = int.Parse(Setting("CT3_LOCATE_PORT", "58080"));
+            App.GatewayAddress = Setting("CT3_GATEWAY_ADDRESS", "127.0.0.1");
+            App.Port = int.Parse(Setting("CT3_GATEWAY_PORT", "10034"));
         }
 
-        static void Set(string variable, Action<string> set)
+        static string Setting(string variable, string standIn)
         {
             var value = Environment.GetEnvironmentVariable(variable);
-            if (!string.IsNullOrEmpty(value))
-                set(value);
+            return string.IsNullOrEmpty(value) ? standIn : value;
         }
 
         public static Application Create()
