@@ -19,6 +19,7 @@ namespace PhoneHost
     public sealed partial class Phone
     {
         bool asleep;
+        List<Shown> touched;
 
         public const string Help =
             "Commands: show | tap WHAT | type WHAT TEXT | enter WHAT TEXT (type, then the return key) | toggle WHAT | " +
@@ -112,7 +113,7 @@ namespace PhoneHost
         Shown Find(string what)
         {
             var page = Current() ?? throw new CommandException("No page is shown.");
-            var lines = screen.Read(page);
+            var lines = touched = screen.Read(page);
             var toolbar = Chain().SelectMany(p => p.ToolbarItems).Select(t => new Shown { Element = t, Kind = "Toolbar", Text = t.Text });
             return lines.FirstOrDefault(l => l.Name == what)
                 ?? lines.Concat(toolbar).FirstOrDefault(l => Plain(l.Text) == what)
@@ -171,7 +172,7 @@ namespace PhoneHost
                 }
                 if (e is Cell cell && cell.Parent is ListView)
                 {
-                    TapRow(screen.Read(Current()).First(l => l.Element == cell));
+                    TapRow(touched.First(l => l.Element == cell));
                     return;
                 }
             }
@@ -285,9 +286,8 @@ namespace PhoneHost
         {
             var flyout = Flyout() ?? throw new CommandException("This page has no menu.");
             flyout.IsPresented = true;
-            var row = screen.Read(flyout.Flyout).FirstOrDefault(l => l.Kind == "Row" && Plain(l.Text) == item)
-                ?? throw new CommandException("The menu has no \"" + item + "\".");
-            Tap(row);
+            touched = screen.Read(flyout.Flyout);
+            Tap(touched.FirstOrDefault(l => Plain(l.Text) == item) ?? throw new CommandException("The menu has no \"" + item + "\"."));
         }
 
         void Answer(string button)

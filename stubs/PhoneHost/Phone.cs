@@ -27,8 +27,8 @@ namespace PhoneHost
             public Action<string> Answer;
 
             public override string ToString() =>
-                Kind + ": " + Title + (string.IsNullOrEmpty(Message) ? "" : " / " + Message) + " " +
-                string.Join(" ", Buttons.Select(b => "[" + b + "]"));
+                (Kind + ": " + Title + (string.IsNullOrEmpty(Message) ? "" : " / " + Message) + " " +
+                string.Join(" ", Buttons.Select(b => "[" + b + "]"))).Replace("\r\n", "\\n").Replace("\n", "\\n");
         }
 
         Phone(TextWriter output)
@@ -71,12 +71,19 @@ namespace PhoneHost
                 phone.Open(dialog);
             });
             phone.main.AfterEach = phone.Render;
-            phone.main.Invoke(() =>
+            try
             {
-                phone.app = create();
-                phone.app.SendStart();
-                return 0;
-            });
+                phone.main.Invoke(() =>
+                {
+                    phone.app = create();
+                    phone.app.SendStart();
+                    return 0;
+                });
+            }
+            catch (Exception e)
+            {
+                phone.Crash(e);
+            }
             phone.Settle();
             return phone;
         }

@@ -74,7 +74,8 @@ namespace PhoneHost
             return e != null && names.TryGetValue(e, out var name) ? name : null;
         }
 
-        static string Quote(string text) => "\"" + (text ?? "") + "\"";
+        // One line per element: a line break in a text shows as \n.
+        static string Quote(string text) => "\"" + (text ?? "").Replace("\r\n", "\\n").Replace("\n", "\\n") + "\"";
 
         void Walk(Element e, int depth)
         {
@@ -105,7 +106,7 @@ namespace PhoneHost
                     Add(button, "Button", "[" + button.Text + "]", depth, disabled);
                     break;
                 case ImageButton imageButton:
-                    Add(imageButton, "ImageButton", SourceOf(imageButton.Source), depth, disabled);
+                    Add(imageButton, "ImageButton", null, depth, SourceOf(imageButton.Source) + disabled);
                     break;
                 case Switch toggle:
                     Add(toggle, "Switch", toggle.IsToggled ? "on" : "off", depth, disabled);
@@ -136,7 +137,7 @@ namespace PhoneHost
                     break;
                 case Image image:
                     if (NameOf(image) != null || image.GestureRecognizers.Count > 0)
-                        Add(image, "Image", SourceOf(image.Source), depth);
+                        Add(image, "Image", null, depth, SourceOf(image.Source));
                     break;
                 case ListView list:
                     WalkList(list, depth);
