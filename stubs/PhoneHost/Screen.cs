@@ -158,7 +158,11 @@ namespace PhoneHost
                 case IndicatorView _:
                     break;
                 default:
-                    foreach (var child in ((IElementController)e).LogicalChildren.ToList())
+                    var children = ((IElementController)e).LogicalChildren.ToList();
+                    // A grid reads row by row, left to right.
+                    if (e is Grid)
+                        children = children.OrderBy(c => Grid.GetRow(c)).ThenBy(c => Grid.GetColumn(c)).ToList();
+                    foreach (var child in children)
                         Walk(child, depth);
                     break;
             }
@@ -220,8 +224,9 @@ namespace PhoneHost
         void WalkItems(ItemsView items, int depth)
         {
             var carousel = items as CarouselView;
+            var structured = items as StructuredItemsView;
             Add(items, carousel != null ? "Carousel" : "List", null, depth);
-            if (items is StructuredItemsView structured)
+            if (structured != null)
                 WalkHeader(items, structured.Header, structured.HeaderTemplate, depth + 1);
             var list = items.ItemsSource?.Cast<object>().ToList() ?? new List<object>();
             if (list.Count == 0)
@@ -241,8 +246,16 @@ namespace PhoneHost
                 row.Element = (Element)view ?? items;
                 row.Text = Quote(string.Join(" | ", lines.Skip(start).Where(l => l.Text != null).Select(l => l.Text.Trim('"'))));
             }
-            if (items is StructuredItemsView footer)
-                WalkHeader(items, footer.Footer, footer.FooterTemplate, depth + 1);
+            if (structured != null)
+                WalkHeader(items, structured.Footer, structured.FooterTemplate, depth + 1);
+            // The views of items that left the list go, as a renderer recycles them.
+            var keep = new List<object>(list) { items.EmptyView, structured?.Header, structured?.Footer };
+            if (realized.TryGetValue(items, out var views))
+                foreach (var gone in views.Keys.Where(k => !keep.Contains(k)).ToList())
+                {
+                    items.RemoveLogicalChild(views[gone]);
+                    views.Remove(gone);
+                }
         }
 
         void WalkHeader(ItemsView items, object content, DataTemplate template, int depth)
