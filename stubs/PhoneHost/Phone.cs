@@ -38,8 +38,8 @@ namespace PhoneHost
 
         /// <summary>
         /// What the phone does to start an app (MainActivity: Forms.Init, then LoadApplication): sets up the headless
-        /// platform, lets register add the app's DependencyService implementations, creates the app with create and
-        /// starts it.
+        /// platform, then on the main thread runs create (the app's DependencyService implementations and the app
+        /// itself) and starts the app.
         /// </summary>
         public static Phone Start(Func<Application> create, TextWriter output)
         {
