@@ -4,6 +4,7 @@
 using System;
 using API.Mobile.CT3;
 using API.Mobile.CT3.Droid;
+using API.Mobile.CT3.Model;
 using PortableLibraries;
 using ProtoType;
 using Xamarin.Forms;
