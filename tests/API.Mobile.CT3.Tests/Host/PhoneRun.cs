@@ -58,8 +58,15 @@ namespace API.Mobile.CT3.Tests.Host
         /// <summary>Types one command and returns the screen printed after it (with any alert that opened).</summary>
         public string Do(string command)
         {
-            process.StandardInput.WriteLine(command);
-            process.StandardInput.Flush();
+            try
+            {
+                process.StandardInput.WriteLine(command);
+                process.StandardInput.Flush();
+            }
+            catch (IOException)
+            {
+                // The host has ended: Read says so, with what it printed last.
+            }
             return Screen = Read();
         }
 
