@@ -1,3 +1,5 @@
+extern alias gateway;
+
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
@@ -11,7 +13,7 @@ using System.Threading.Tasks;
 using API.Mobile.CT3.Droid;
 using LanriLin.Communication.Facp;
 using Xunit;
-using GatewayStandIn = Gateway;
+using GatewayStandIn = gateway::Gateway;
 
 namespace API.Mobile.CT3.Tests.Gateway
 {
