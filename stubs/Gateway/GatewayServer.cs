@@ -80,7 +80,6 @@ namespace Gateway
             // supported, and one the data file lacks has no data.
             _subscriptions = SubscriptionManager.Create(_server, _tree);
             _subscriptions.GetDataElements += (s, e) => e.Response.Values = Read(e.Addresses, true);
-            _server.Subscribe += AnswerSubscribe;
             _transactions = TransactionManager.Create(_server, file.TransactionTypes);
             _transactions.PerformTransaction += (s, e) =>
             {
@@ -138,22 +137,6 @@ namespace Gateway
                     responses.Add(new DataElementResponse(value == null ? DataRetrievalResult.HasNoData : DataRetrievalResult.Success, new DataElement(address, value)));
                 }
             return responses;
-        }
-
-        /// <summary>
-        /// SubscriptionManager answers Success for every element it read (the manager's handler runs
-        /// first); the answer for an element without data is HasNoData.
-        /// </summary>
-        private void AnswerSubscribe(object sender, SubscribeEventArgs e)
-        {
-            var responses = new List<SubscriptionResponse>();
-            lock (_lock)
-                foreach (var address in e.Addresses)
-                {
-                    byte[] value = Value(address);
-                    responses.Add(new SubscriptionResponse(value == null ? SubscriptionResult.HasNoData : SubscriptionResult.Success, new DataElement(address, value)));
-                }
-            e.Response.Values = responses;
         }
 
         /// <summary>

@@ -131,7 +131,7 @@ namespace LanriLin.Communication.Facp.Managers {
                             if (!subscriptionItem.Clients.Contains(client)) {
                                 subscriptionItem.Clients.Add(client);
                             }
-                            e.Response.Values.Add(new SubscriptionResponse(DataRetrievalResult.Success, entry.DataElement));
+                            e.Response.Values.Add(new SubscriptionResponse(entry.Result, entry.DataElement));
                         }
                         else {
                             // Elements outside the supported tree are reported but never get a
@@ -159,7 +159,7 @@ namespace LanriLin.Communication.Facp.Managers {
                             if (!subscriptionItem.Clients.Contains(client)) {
                                 subscriptionItem.Clients.Add(client);
                             }
-                            e.Response.Values.Add(new SubscriptionResponse(DataRetrievalResult.Success, entry.DataElement));
+                            e.Response.Values.Add(new SubscriptionResponse(entry.Result, entry.DataElement));
                         }
                         else {
                             e.Response.Values.Add(new SubscriptionResponse(DataRetrievalResult.InvalidDataElement, entry.DataElement));
