@@ -10,7 +10,8 @@ namespace API.Mobile.CT3
         CT3 = 1,
         TunnelModeCT2,
         Valve_CT3,
-        None
+        None,
+        Emulator
     }
 
     public enum AlarmEngineState

@@ -9,6 +9,7 @@ namespace API.Mobile.CT3.Model
         private string _switchStateText;
         private string _outputLabel;
         private bool _switchChecked;
+        private Color _activeColor, _activeTextColor, _activeBorderColor;
         public event PropertyChangedEventHandler PropertyChanged;
         /// <summary>
         /// The number is kept only as text. For example, 3 becomes "3". By default the switch

@@ -352,8 +352,8 @@ namespace API.Mobile.CT3.Model.Clocks
 						TimeOffAtText =
 							UnitConverter.ConvertTimeToUIString(_timeOffAt.GetValue(),
 								UnitConverter.CurrentClockType == ClockType.Hour12
-									? UnitConverter.TimeFormat.Clock12Seconds
-									: UnitConverter.TimeFormat.Clock24Seconds);
+									? UnitConverter.TimeFormat.Clock12WithSeconds
+									: UnitConverter.TimeFormat.Clock24WithSeconds);
 					}
 					return;
 				}

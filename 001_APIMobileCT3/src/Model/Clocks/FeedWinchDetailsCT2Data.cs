@@ -210,7 +210,7 @@ namespace API.Mobile.CT3.Model.Clocks
                         // A copy is handed over so later changes to the bound collection do not
                         // alter the chart's input.
                         _onOffChart.SetCT2OnOffData(
-                            new List<ClockDetailsDataItemBase>(validEvents), isCT2: true);
+                            new List<ClockDetailsDataItemBase>(validEvents), useRuntime: true);
                     }
                     catch (ObjectDisposedException)
                     {

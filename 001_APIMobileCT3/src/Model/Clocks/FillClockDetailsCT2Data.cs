@@ -286,7 +286,7 @@ namespace API.Mobile.CT3.Model.Clocks
 				{
 					try
 					{
-						_onOffChart.SetCT2OnOffData(new System.Collections.Generic.List<ClockDetailsDataItemBase>(validEvents), isCT2: true);
+						_onOffChart.SetCT2OnOffData(new System.Collections.Generic.List<ClockDetailsDataItemBase>(validEvents), useRuntime: true);
 					}
 					catch (ObjectDisposedException) { }
 				});

@@ -41,13 +41,13 @@ namespace API.Mobile.CT3.Model.Clocks
                     _timeStart.SetValue(time);
                     // The text is only refreshed for the 12-hour and 24-hour clock types. With any
                     // other clock type the previous text stays.
-                    if (Model.UnitConverter.CurrentClockType == Model.ClockType.Hour12)
+                    if (UnitConverter.CurrentClockType == ClockType.Hour12)
                     {
-                        TimeStartText = Model.UnitConverter.ConvertTimeToUIString(_timeStart.GetValue(), UnitConverter.TimeFormat.Clock12);
+                        TimeStartText = UnitConverter.ConvertTimeToUIString(_timeStart.GetValue(), UnitConverter.TimeFormat.Clock12);
                     }
-                    if (Model.UnitConverter.CurrentClockType == Model.ClockType.Hour24)
+                    if (UnitConverter.CurrentClockType == ClockType.Hour24)
                     {
-                        TimeStartText = Model.UnitConverter.ConvertTimeToUIString(_timeStart.GetValue(), UnitConverter.TimeFormat.Clock24);
+                        TimeStartText = UnitConverter.ConvertTimeToUIString(_timeStart.GetValue(), UnitConverter.TimeFormat.Clock24);
                     }
                 }
                 else

@@ -326,7 +326,7 @@ namespace API.Mobile.CT3.Model.CurrentConditions
                         {
                             // CT2 mode codes are translated to CT3 modes before they are turned
                             // into text.
-                            CurrentHouseMode = API.Mobile.CT3.Model.UnitConverterHelpers.ModeToString(UnitConverterHelpers.CT2CurrentModeToCT3(BitConverter.ToInt32(dataElement.Value, 0)));
+                            CurrentHouseMode = API.Mobile.CT3.UnitConverterHelpers.ModeToString(UnitConverterHelpers.CT2CurrentModeToCT3(BitConverter.ToInt32(dataElement.Value, 0)));
                         }
                         else
                         {
@@ -355,7 +355,7 @@ namespace API.Mobile.CT3.Model.CurrentConditions
                     }
                     else if (dataElement.Address.AreEqual(Addresses.House.SetpointTemperature.Setpoint, false))
                     {
-                        SetTemp.Value = API.Mobile.CT3.Model.UnitConverter.ConvertTemperatureToUI(BitConverter.ToInt32(dataElement.Value, 0), false);
+                        SetTemp.Value = API.Mobile.CT3.UnitConverter.ConvertTemperatureToUI(BitConverter.ToInt32(dataElement.Value, 0), false);
                     }
                     else if (dataElement.Address.AreEqual(Addresses.House.VentilationMode.TempValue, false))
                     {
@@ -386,7 +386,7 @@ namespace API.Mobile.CT3.Model.CurrentConditions
                         }
 
                         // The raw value is converted to the user's pressure unit.
-                        StaticPressure.Value = API.Mobile.CT3.Model.UnitConverter.ConvertPressureToUI(value32temp);
+                        StaticPressure.Value = API.Mobile.CT3.UnitConverter.ConvertPressureToUI(value32temp);
                         
                     }
                     else if (dataElement.Address.AreEqual(Addresses.Domain.RHSensor.Value, false))

@@ -340,9 +340,9 @@ namespace API.Mobile.CT3.Model.FarmConditions
                 {
                     // Only 1 to 256 are cast to CurrentMode. Anything else shows as Unknown.
                     if (current_mode >= 1 && current_mode <= 256)
-                        CurrentHouseMode = UnitConverterHelpers.ModeToString((Model.CurrentMode)current_mode);
+                        CurrentHouseMode = UnitConverterHelpers.ModeToString((CurrentMode)current_mode);
                     else
-                        CurrentHouseMode = UnitConverterHelpers.ModeToString(Model.CurrentMode.Unknown);
+                        CurrentHouseMode = UnitConverterHelpers.ModeToString(CurrentMode.Unknown);
                 }
             }
             // alarm state

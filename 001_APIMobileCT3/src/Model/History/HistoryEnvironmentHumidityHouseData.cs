@@ -90,11 +90,11 @@ namespace API.Mobile.CT3.Model.History
 
         private HistoryEnvironmentHumidityHouseDataItem TodaysValues { get; }
 
-        public string DayResourceText => Resx.History_Environment_ModeTemperature_DayText;
+        public string DayResourceText => Resx.AppResources.History_Environment_ModeTemperature_DayText;
 
-        public string TimeResourceText => Resx.History_Environment_ModeTemperature_TimeText;
+        public string TimeResourceText => Resx.AppResources.History_Environment_ModeTemperature_TimeText;
 
-        public string RhResourceText => Resx.History_Environment_HumidityHouse_RHText;
+        public string RhResourceText => Resx.AppResources.History_Environment_HumidityHouse_RHText;
 
         public HistoryEnvironmentListViewItem SelectedHistoryEnvironmentItem { get; set; }
 

@@ -206,7 +206,7 @@ namespace API.Mobile.CT3.Model.History
             TodaysDataElementsBaseAddress = new DataElementAddress(House.Heater.History.TodaysValues.Root);
             // Today's values are marked as actual values, unlike the history items made in
             // CreateItem.
-            TodaysValues = new HistoryEnvironmentRunTimesHeatZonesDataItem(TodaysDataElementsBaseAddress, isActualValues: true);
+            TodaysValues = new HistoryEnvironmentRunTimesHeatZonesDataItem(TodaysDataElementsBaseAddress, todaysValues: true);
 
             _dayNumberDataElement = new DataElementAddress(House.Heater.History.HistoryEntry.Age);
             _dayNumberEndAddress = DataElementAddress.CreateRangeEndAddress(_dayNumberDataElement, new ushort[] { 3 });
@@ -235,7 +235,7 @@ namespace API.Mobile.CT3.Model.History
         /// <returns></returns>
         private HistoryEnvironmentRunTimesHeatZonesDataItem CreateItem(IDataElementAddress baseAddress)
         {
-            return new HistoryEnvironmentRunTimesHeatZonesDataItem(baseAddress,isActualValues: false);
+            return new HistoryEnvironmentRunTimesHeatZonesDataItem(baseAddress,todaysValues: false);
         }
 
         /// <summary>
@@ -257,7 +257,7 @@ namespace API.Mobile.CT3.Model.History
                     await _sorter.SubscribeIndex();
                 }
 
-                bool res1 = await App.CommunicationManager.Subscribe(_subscriptionAddresses, Callback, clearCache: false);
+                bool res1 = await App.CommunicationManager.Subscribe(_subscriptionAddresses, Callback);
                 await SubscribeRanges();
             }
             catch (Exception)
@@ -322,7 +322,7 @@ namespace API.Mobile.CT3.Model.History
             try
             {
                 // The address list is released first, then the sorter index, then the zone ranges.
-                await App.CommunicationManager.Unsubscribe(_subscriptionAddresses, Callback, clearCache: false);
+                await App.CommunicationManager.Unsubscribe(_subscriptionAddresses, Callback);
                 await _sorter.UnsubscribeIndex();
                 await UnsubscribeRanges();
             }
@@ -434,7 +434,7 @@ namespace API.Mobile.CT3.Model.History
                 CheckHouseAddressing(dataElement))
             {
                 var address = dataElement.Address;
-                if (DataElementAddress.AreEqual(address, House.FactoryHeater.NumberOf, checkIndex: false))
+                if (DataElementAddress.AreEqual(address, House.FactoryHeater.NumberOf, use0Index: false))
                 {
                     // The zone count is read from the first four bytes of the value.
                     NumberOfHeatZones = (int)(BitConverter.ToUInt32(dataElement.Value, 0));
@@ -446,7 +446,7 @@ namespace API.Mobile.CT3.Model.History
                         await ChangeSensorIndex(0);
                     }
                 }
-                else if (DataElementAddress.AreEqual(address, CounterAddress, checkIndex: false))
+                else if (DataElementAddress.AreEqual(address, CounterAddress, use0Index: false))
                 {
                     OnCounterChanged(BitConverter.ToInt32(dataElement.Value, 0));
                 }

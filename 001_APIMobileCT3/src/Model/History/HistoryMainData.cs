@@ -19,10 +19,10 @@ namespace API.Mobile.CT3.Model.History
 		/// <summary>
 		/// Index sets the display position used by Sort.
 		/// </summary>
-		private readonly HistoryCellItem _environment = new HistoryCellItem(index: 0, buttonText: AppResources.History_MainScreenEnvironmentButtonText, imageName: "historyenvironment.png", typeof(HistoryEnvironmentMain));
-		private readonly HistoryCellItem _production = new HistoryCellItem(index: 1, buttonText: AppResources.History_MainScreenProductionButtonText, imageName: "historyproduction.png", typeof(HistoryProductionMain));
-		private readonly HistoryCellItem _birds = new HistoryCellItem(index: 2, buttonText: AppResources.History_MainScreenBirdsButtonText, imageName: "historyproduction.png", typeof(HistoryBirds));
-		private readonly HistoryCellItem _reset = new HistoryCellItem(index: 3, buttonText: AppResources.History_MainScreenResetButtonText, imageName: "reset.png");
+		private readonly HistoryCellItem _environment = new HistoryCellItem(nodeIndex: 0, name: AppResources.History_MainScreenEnvironmentButtonText, icon: "historyenvironment.png", typeof(HistoryEnvironmentMain));
+		private readonly HistoryCellItem _production = new HistoryCellItem(nodeIndex: 1, name: AppResources.History_MainScreenProductionButtonText, icon: "historyproduction.png", typeof(HistoryProductionMain));
+		private readonly HistoryCellItem _birds = new HistoryCellItem(nodeIndex: 2, name: AppResources.History_MainScreenBirdsButtonText, icon: "historyproduction.png", typeof(HistoryBirds));
+		private readonly HistoryCellItem _reset = new HistoryCellItem(nodeIndex: 3, name: AppResources.History_MainScreenResetButtonText, icon: "reset.png", null);
 
 		private bool _initialSubscribe;
 		private DataElement _historyResetDataElement;
@@ -72,7 +72,7 @@ namespace API.Mobile.CT3.Model.History
 			{
 				// Without a connection nothing is subscribed and no error is reported.
 				if ((App.FACPClient?.IsConnected ?? false))
-					await App.CommunicationManager.Subscribe(elementAddresses: _subscriptionAddresses, callback: Callback);
+					await App.CommunicationManager.Subscribe(addresses: _subscriptionAddresses, callback: Callback);
 			}
 			catch (Exception) { }
 		}
@@ -82,7 +82,7 @@ namespace API.Mobile.CT3.Model.History
 			try
 			{
 				if ((App.FACPClient?.IsConnected ?? false))
-					await App.CommunicationManager.Unsubscribe(elementAddresses: _subscriptionAddresses, callback: Callback);
+					await App.CommunicationManager.Unsubscribe(addresses: _subscriptionAddresses, callback: Callback);
 			}
 			catch (Exception) { }
 

@@ -99,14 +99,14 @@ public class FlockStandardDataItem : INotifyPropertyChanged, IComparable
     public void TryUpdate(IDataElement dataElement)
     {
         IDataElementAddress addr = dataElement.Address;
-        if (DataElementAddress.AreEqual(addr, this._bpDayDataElement.Address, checkDataElementType: false)) {
+        if (DataElementAddress.AreEqual(addr, this._bpDayDataElement.Address, use0Index: false)) {
             // The day is read from the first four bytes of the value.
             this._bpDay = BitConverter.ToInt32(dataElement.Value, 0);
             this.OnPropertyChanged("DayWeekDisplayValue");
             return;
         }
 
-        if (DataElementAddress.AreEqual(addr, this._bpWeightDataElement.Address, checkDataElementType: false)) {
+        if (DataElementAddress.AreEqual(addr, this._bpWeightDataElement.Address, use0Index: false)) {
             this._bpWeight = UnitConverter.ConvertWeightToUI(BitConverter.ToUInt32(dataElement.Value, 0));
             this.OnPropertyChanged("StandardDisplayValue");
         }

@@ -33,13 +33,13 @@ namespace API.Mobile.CT3.Model.Management
         /// The first argument is the fixed display position. The order runs from Mortality as 0 to
         /// Reset as 7.
         /// </summary>
-        private readonly ManagementCellItem _mortality = new ManagementCellItem(0, "Mortality", "mortality.png", typeof (ManagementMortality));
+        private readonly ManagementCellItem _mortality = new ManagementCellItem(0, "Mortality", "mortality.png", typeof (global::API.Mobile.CT3.ManagementMortality));
         private readonly ManagementCellItem _water = new ManagementCellItem(1, "Water", "water.png", typeof (ManagementWater));
         private readonly ManagementCellItem _feed = new ManagementCellItem(2, "Feed", "feed.png", typeof(ManagementFeed));
         private readonly ManagementCellItem _relationships = new ManagementCellItem(3, "Relationships", "relationships.png", typeof(ManagementRelationships));
         private readonly ManagementCellItem _inventory = new ManagementCellItem(4, "Inventory", "inventory.png", typeof(ManagementInventory));
         private readonly ManagementCellItem _flock = new ManagementCellItem(5, "Flock", "flock.png", typeof(ManagementFlockMenu));
-        private readonly ManagementCellItem _egg = new ManagementCellItem(6, "Egg", "egg.png", typeof(ManagementEgg));
+        private readonly ManagementCellItem _egg = new ManagementCellItem(6, "Egg", "egg.png", typeof(global::API.Mobile.CT3.ManagementEgg));
         /// <summary>
         /// Reset has no page type.
         /// </summary>

@@ -12,6 +12,7 @@ namespace API.Mobile.CT3.Model.OutputsAndTemperatures
         private DataDouble _onVal;
         private DataDouble _offVal;
         private double _avgVal;
+        private Color _color, _textColor;
 
         public event PropertyChangedEventHandler PropertyChanged;
 

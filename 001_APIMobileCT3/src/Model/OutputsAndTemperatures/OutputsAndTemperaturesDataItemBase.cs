@@ -46,6 +46,7 @@ namespace API.Mobile.CT3.Model.OutputsAndTemperatures
 
 
         private bool _relayAssigned;
+        private Color _color, _borderColor, _activeTextColor;
 
         public OutputsAndTemperaturesDataItemBase(IDataElementAddress baseAddress, int onMinDeviationRaw, int onMaxDeviationRaw,
             int offMinDeviationRaw, int offMaxDeviationRaw)

@@ -19,13 +19,13 @@ namespace API.Mobile.CT3.Model.OutputsAndTemperatures
 		/// All four deviations are zero, so no limit for this item is relative to a setpoint.
 		/// </summary>
 		public OutputsAndTemperaturesDrinkerTempDataItem(IOutputsAndTemperaturesDataItemLinks DataItemLinks, IDataElementAddress baseAddress)
-			: base(addresses: new DataElementAddress(baseAddress: baseAddress, length: BaseAddressLength),
-				   rawMaxOnDeviation: 0,
-				   rawMinOnDeviation: 0,
-				   rawMaxOffDeviation: 0,
-				   rawMinOffDeviation: 0)
+			: base(baseAddress: new DataElementAddress(address: baseAddress, count: BaseAddressLength),
+				   onMinDeviationRaw: 0,
+				   onMaxDeviationRaw: 0,
+				   offMinDeviationRaw: 0,
+				   offMaxDeviationRaw: 0)
 		{
-            this.OnTemperatureAddress = new DataElementAddress(baseAddress: this.BaseAddress, SubAddress: House.PDSFlushingClock.Temperature);
+            this.OnTemperatureAddress = new DataElementAddress(baseAddress: this.BaseAddress, specificAddress: House.PDSFlushingClock.Temperature);
          
 
 			this._onTemperature = new DataDouble(0, dataElement: this.dfv, unit: UnitType.TemperatureUnit);

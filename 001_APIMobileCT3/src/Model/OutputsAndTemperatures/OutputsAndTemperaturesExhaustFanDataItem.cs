@@ -17,8 +17,8 @@ namespace API.Mobile.CT3.Model.OutputsAndTemperatures
 		private const int BaseAddressLength = 2;
 
 		/// <summary>
-		/// These are raw deviations. The base receives them with min and max swapped by name, so
-		/// any change must keep that pairing.
+		/// These are raw deviations, passed to the base by their names (as CoolPad's, the off pair
+		/// runs from the on temperature down by 0.27).
 		/// </summary>
 		private const int OnMinDeviationRaw = 27;
 		private const int OnMaxDeviationRaw = 1666;
@@ -26,14 +26,14 @@ namespace API.Mobile.CT3.Model.OutputsAndTemperatures
 		private const int OffMaxDeviationRaw = -27;
 
 		public OutputsAndTemperaturesExhaustFanDataItem(IOutputsAndTemperaturesDataItemLinks DataItemLinks, IDataElementAddress baseAddress, bool isCT2)
-			: base(addresses: new DataElementAddress(baseAddress: baseAddress, length: 2),
-				   rawMaxOnDeviation: OnMinDeviationRaw,
-				   rawMinOnDeviation: OnMaxDeviationRaw,
-				   rawMaxOffDeviation: OffMinDeviationRaw,
-				   rawMinOffDeviation: OffMaxDeviationRaw)
+			: base(baseAddress: new DataElementAddress(address: baseAddress, count: 2),
+				   onMinDeviationRaw: OnMinDeviationRaw,
+				   onMaxDeviationRaw: OnMaxDeviationRaw,
+				   offMinDeviationRaw: OffMinDeviationRaw,
+				   offMaxDeviationRaw: OffMaxDeviationRaw)
 		{
-			this.OffTemperatureAddress = new DataElementAddress(baseAddress: this.BaseAddress, SubAddress: House.ExhaustFan.TempOff);
-			this.OnTemperatureAddress = new DataElementAddress(baseAddress: this.BaseAddress, SubAddress: House.ExhaustFan.TempOn);
+			this.OffTemperatureAddress = new DataElementAddress(baseAddress: this.BaseAddress, specificAddress: House.ExhaustFan.TempOff);
+			this.OnTemperatureAddress = new DataElementAddress(baseAddress: this.BaseAddress, specificAddress: House.ExhaustFan.TempOn);
             this.TimerUsedAddress = new DataElementAddress(this.BaseAddress, House.ExhaustFan.TimerLink);
 
             this._onTemperature = new DataDouble(0, dataElement: this.dfv, unit: UnitType.TemperatureUnit);

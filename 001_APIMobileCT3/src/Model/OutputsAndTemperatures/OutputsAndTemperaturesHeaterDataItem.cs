@@ -28,15 +28,15 @@ namespace API.Mobile.CT3.Model.OutputsAndTemperatures
         bool _isCT2;
 
 		public OutputsAndTemperaturesHeaterDataItem(IOutputsAndTemperaturesDataItemLinks DataItemLinks, IDataElementAddress baseAddress, bool isCT2)
-			: base(addresses: new DataElementAddress(baseAddress: baseAddress,
-                                                    length: BaseAddressLength),
-				    rawMaxOnDeviation: OnMinDeviationRaw,
-				    rawMinOnDeviation: OnMaxDeviationRaw,
-				    rawMaxOffDeviation: OffMinDeviationRaw,
-				    rawMinOffDeviation: OffMaxDeviationRaw)
+			: base(baseAddress: new DataElementAddress(address: baseAddress,
+                                                    count: BaseAddressLength),
+				    onMinDeviationRaw: OnMinDeviationRaw,
+				    onMaxDeviationRaw: OnMaxDeviationRaw,
+				    offMinDeviationRaw: OffMinDeviationRaw,
+				    offMaxDeviationRaw: OffMaxDeviationRaw)
 		{
-			this.OffTemperatureAddress = new DataElementAddress(baseAddress: this.BaseAddress, SubAddress: House.Heater.TempOff);
-			this.OnTemperatureAddress = new DataElementAddress(baseAddress: this.BaseAddress, SubAddress: House.Heater.TempOn);
+			this.OffTemperatureAddress = new DataElementAddress(baseAddress: this.BaseAddress, specificAddress: House.Heater.TempOff);
+			this.OnTemperatureAddress = new DataElementAddress(baseAddress: this.BaseAddress, specificAddress: House.Heater.TempOn);
 
 			this._onTemperature = new DataDouble(0, dataElement: this.dfv, unit: UnitType.TemperatureUnit);
 			this._offTemperature = new DataDouble(0, dataElement: this.dfu, unit: UnitType.TemperatureUnit);

@@ -29,25 +29,25 @@ namespace API.Mobile.CT3.Model.OutputsAndTemperatures
 		private readonly IDataElement[] _onTemperatureDataElement = new IDataElement[6];
 
 		public OutputsAndTemperaturesMainCurtainRangeDataItem(IOutputsAndTemperaturesDataItemLinks DataItemLinks, IDataElementAddress baseAddress)
-			: base(addresses: new DataElementAddress(baseAddress: baseAddress, length: BaseAddressLength),
-				   rawMaxOnDeviation: OnMinDeviationRaw,
-				   rawMinOnDeviation: OnMaxDeviationRaw,
-				   rawMaxOffDeviation: OffMinDeviationRaw,
-				   rawMinOffDeviation: OffMaxDeviationRaw)
+			: base(baseAddress: new DataElementAddress(address: baseAddress, count: BaseAddressLength),
+				   onMinDeviationRaw: OnMinDeviationRaw,
+				   onMaxDeviationRaw: OnMaxDeviationRaw,
+				   offMinDeviationRaw: OffMinDeviationRaw,
+				   offMaxDeviationRaw: OffMaxDeviationRaw)
 		{
 			// The natural mode deviation is converted as a difference, using the extra flag,
 			// rather than as an absolute temperature.
 			this._onMinDeviationNatural = UnitConverter.ConvertTemperatureToUI(OnMinDeviationNaturalRaw, true);
 
-			this.OffTemperatureAddress = new DataElementAddress(baseAddress: this.BaseAddress, SubAddress: House.MainCurtain.TempOff);
-			this.OnTemperatureAddress = new DataElementAddress(baseAddress: this.BaseAddress, SubAddress: House.MainCurtain.TempOn);
+			this.OffTemperatureAddress = new DataElementAddress(baseAddress: this.BaseAddress, specificAddress: House.MainCurtain.TempOff);
+			this.OnTemperatureAddress = new DataElementAddress(baseAddress: this.BaseAddress, specificAddress: House.MainCurtain.TempOn);
 
 			// Six on and six off elements are built, one for each index at sub-addresses 0xc1 and
 			// 0xc0. Only element 0 backs the displayed values.
 			for (ushort i = 0; i < 6; i++)
 			{
-				this._onTemperatureDataElement[i] = new DataElement(dataElementAddress: new DataElementAddress(new ushort[] { 0x0a, 0x00, 0x022e, i, 0xc1, 0x00 }), value: null);
-				this._offTemperatureDataElement[i] = new DataElement(dataElementAddress: new DataElementAddress(new ushort[] { 0x0a, 0x00, 0x022e, i, 0xc0, 0x00 }), value: null);
+				this._onTemperatureDataElement[i] = new DataElement(address: new DataElementAddress(new ushort[] { 0x0a, 0x00, 0x022e, i, 0xc1, 0x00 }), value: null);
+				this._offTemperatureDataElement[i] = new DataElement(address: new DataElementAddress(new ushort[] { 0x0a, 0x00, 0x022e, i, 0xc0, 0x00 }), value: null);
 
 				// These display settings are the same on every pass through the loop.
 				this.Description = "Main Curtain Range";

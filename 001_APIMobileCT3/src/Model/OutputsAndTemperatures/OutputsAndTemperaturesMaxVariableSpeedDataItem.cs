@@ -55,7 +55,7 @@ namespace API.Mobile.CT3.Model.OutputsAndTemperatures
             {
                 // Converted with fractions enabled on every read, so a unit change shows up
                 // without rebuilding the item.
-                _tempUnitValue = UnitConverter.ConvertTemperatureToUI(OnSecondMaxDeviationRaw, enablefractional: true, factoryValues: null);
+                _tempUnitValue = UnitConverter.ConvertTemperatureToUI(OnSecondMaxDeviationRaw, relative: true, unitValue: null);
                 return _tempUnitValue;
             } 
         }

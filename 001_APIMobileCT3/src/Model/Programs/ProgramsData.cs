@@ -6,6 +6,7 @@ using System.Text;
 using ChtFacp = LanriLin.Communication.Facp;
 using DataElement = LanriLin.Communication.Facp.DataElement;
 using Addresses = Valroza.CT3.UI.Application.Model.Addresses;
+using addresses = Valroza.CT3.UI.Application.Model.Addresses.Programs;
 using System.ComponentModel;
 namespace API.Mobile.CT3.Model.Programs
 {
@@ -43,7 +44,6 @@ namespace API.Mobile.CT3.Model.Programs
 
         public ProgramsData()
         {
-            var addresses = Valroza.CT3.UI.Application.Model.Addresses.Programs;
             _currentProgramNumberAddress = new ChtFacp.DataElementAddress(addresses.CurrentProgram);
             _lastActivatedProgramNumberAddress = new ChtFacp.DataElementAddress(addresses.LastActivatedProgram);
             _programNamesAddress = new ChtFacp.DataElementAddress(addresses.ProgramInfo.Name);

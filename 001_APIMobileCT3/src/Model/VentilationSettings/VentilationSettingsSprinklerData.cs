@@ -189,7 +189,7 @@ namespace API.Mobile.CT3.Model.VentilationSettings
             {
                 // Demo houses have no live connection, so they are refreshed at once. This check
                 // must stay ahead of the connection check below, or they would never refresh.
-                if (App.GatewayModel.CurrentHouse.Type == ConnectionType.Emulator) //Subscriptions may be unnecessary for Emulator
+                if (App.GatewayModel.CurrentHouse.Type == HouseType.Emulator) //Subscriptions may be unnecessary for Emulator
                 {
                     OnHouseDataChanged(EventArgs.Empty);
                     return;
