@@ -1,14 +1,15 @@
 using Valroza.CT3.UI.Application.Model;
-using Valroza.CT3.UI.Application.Model.Addresses;
+using static Valroza.CT3.UI.Application.Model.Addresses;
 using System;
 using System.Collections.Generic;
 using System.Linq;
 using LanriLin.Communication.Facp;
 using Xamarin.Forms;
-using Valroza.CT3.UI.Application.Main;
 
 namespace API.Mobile.CT3.Model.Clocks
 {
+    using House = global::Valroza.CT3.UI.Application.Model.Addresses.House;
+    using ClockAddresses = global::Valroza.CT3.UI.Application.Model.Addresses.House.FemaleFeedClock;
     /// <summary>
     /// Detail row for one female-feed event on the older controller, whose addresses come from the
     /// CT2 address set and carry a start time besides the on, off and run-for times.

@@ -5,12 +5,12 @@ using System.Linq;
 using System.Threading.Tasks;
 using LanriLin.Communication.Facp;
 using Xamarin.Forms;
-using Valroza.CT3.UI.Application.Model.Addresses;
-using Valroza.CT3.Shared.Model.House;
+using static Valroza.CT3.UI.Application.Model.Addresses;
 using BitConverter = System.BitConverter;
 
 namespace API.Mobile.CT3.Model.Clocks
 {
+	using House = global::Valroza.CT3.UI.Application.Model.Addresses.House;
 	/// <summary>
 	/// Fill clock details for CT2 controllers. It reads up to 24 events and tracks dump and
 	/// mechanical scale genders to decide whether the fill preset reset is shown.
@@ -286,7 +286,7 @@ namespace API.Mobile.CT3.Model.Clocks
 				{
 					try
 					{
-						_onOffChart.SetCT2OnOffData(new System.Collections.Generic.List<ClockDetailsDataItemBase>(validEvents), isCT2: true);
+						_onOffChart.SetCT2OnOffData(new System.Collections.Generic.List<ClockDetailsDataItemBase>(validEvents), useRuntime: true);
 					}
 					catch (ObjectDisposedException) { }
 				});

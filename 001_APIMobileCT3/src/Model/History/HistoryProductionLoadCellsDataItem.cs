@@ -1,8 +1,9 @@
 namespace API.Mobile.CT3.Model.History
 {
+	using House = global::Valroza.CT3.UI.Application.Model.Addresses.House;
 	using System.Threading.Tasks;
 	using LanriLin.Communication.Facp;
-	using Valroza.CT3.UI.Application.Model.Addresses.House;
+	using static Valroza.CT3.UI.Application.Model.Addresses.House;
 
 	public class HistoryProductionLoadCellsDataItem : HistoryProductionDataItemBase
 	{

@@ -1,5 +1,4 @@
-using Valroza.CT3.UI.Application.Model.Addresses;
-using API.Mobile.CT3.Model.DataModel;
+using static Valroza.CT3.UI.Application.Model.Addresses;
 using LanriLin.Communication.Facp;
 using System;
 using System.Collections.Generic;
@@ -7,6 +6,7 @@ using System.Threading.Tasks;
 
 namespace API.Mobile.CT3.Model.History
 {
+	using House = global::Valroza.CT3.UI.Application.Model.Addresses.House;
 	/// <summary>
 	/// View model for water meter consumption history of one house, switching between day and week
 	/// history on the same subscription.

@@ -1,12 +1,11 @@
-using API.Mobile.CT3.Model.DataModel;
-using Valroza.CT3.UI.Application.Core.Data.Items;
-using Valroza.CT3.UI.Application.Model.Addresses;
+using static Valroza.CT3.UI.Application.Model.Addresses;
 using LanriLin.Communication.Facp;
 using System;
 using System.Collections.Generic;
 
 namespace API.Mobile.CT3.Model.History
 {
+    using House = global::Valroza.CT3.UI.Application.Model.Addresses.House;
     /// <summary>
     /// One history row for water consumption, plus the production day total that goes with it.
     /// </summary>

@@ -2,7 +2,7 @@ using System;
 using System.ComponentModel;
 using System.Globalization;
 using LanriLin.Communication.Facp;
-using Valroza.CT3.UI.Application.Model.Addresses.House.BirdWeigher.StandardDays;
+using static Valroza.CT3.UI.Application.Model.Addresses.House.BirdWeigher.StandardDays;
 
 namespace API.Mobile.CT3.Model.Management;
 
@@ -99,14 +99,14 @@ public class FlockStandardDataItem : INotifyPropertyChanged, IComparable
     public void TryUpdate(IDataElement dataElement)
     {
         IDataElementAddress addr = dataElement.Address;
-        if (DataElementAddress.AreEqual(addr, this._bpDayDataElement.Address, checkDataElementType: false)) {
+        if (DataElementAddress.AreEqual(addr, this._bpDayDataElement.Address, use0Index: false)) {
             // The day is read from the first four bytes of the value.
             this._bpDay = BitConverter.ToInt32(dataElement.Value, 0);
             this.OnPropertyChanged("DayWeekDisplayValue");
             return;
         }
 
-        if (DataElementAddress.AreEqual(addr, this._bpWeightDataElement.Address, checkDataElementType: false)) {
+        if (DataElementAddress.AreEqual(addr, this._bpWeightDataElement.Address, use0Index: false)) {
             this._bpWeight = UnitConverter.ConvertWeightToUI(BitConverter.ToUInt32(dataElement.Value, 0));
             this.OnPropertyChanged("StandardDisplayValue");
         }

@@ -2,11 +2,12 @@ using System;
 using System.Threading.Tasks;
 using System.Collections.Generic;
 using LanriLin.Communication.Facp;
-using Valroza.CT3.UI.Application.Model.Addresses;
+using static Valroza.CT3.UI.Application.Model.Addresses;
 using System.Runtime.CompilerServices;
 
 namespace API.Mobile.CT3.Model.Management
 {
+    using House = global::Valroza.CT3.UI.Application.Model.Addresses.House;
     /// <summary>
     /// Keeps a house's water-management values in sync with the controller. On CT2 breeders it can
     /// follow the male (index 1) or female (index 2) values instead of the combined ones (index 0).

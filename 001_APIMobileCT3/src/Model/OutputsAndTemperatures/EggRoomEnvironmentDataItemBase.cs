@@ -1,5 +1,5 @@
 using LanriLin.Communication.Facp;
-using Valroza.CT3.UI.Application.Model.Addresses;
+using static Valroza.CT3.UI.Application.Model.Addresses;
 using System.ComponentModel;
 using System.Runtime.CompilerServices;
 using Xamarin.Forms;
@@ -12,6 +12,7 @@ namespace API.Mobile.CT3.Model.OutputsAndTemperatures
         private DataDouble _onVal;
         private DataDouble _offVal;
         private double _avgVal;
+        private Color _color, _textColor;
 
         public event PropertyChangedEventHandler PropertyChanged;
 

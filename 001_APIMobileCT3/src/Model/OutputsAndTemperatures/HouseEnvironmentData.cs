@@ -2,13 +2,14 @@ using API.Mobile.CT3.Resx;
 using LanriLin.Communication;
 using LanriLin.Communication.Facp;
 using Valroza.CT3.UI.Application;
-using Valroza.CT3.UI.Application.Model.Addresses;
+using static Valroza.CT3.UI.Application.Model.Addresses;
 using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;
 
 namespace API.Mobile.CT3.Model.OutputsAndTemperatures
 {
+    using House = global::Valroza.CT3.UI.Application.Model.Addresses.House;
     /// <summary>
     /// Drinker flushing and water regulator values for the house, refreshed by controller
     /// subscriptions.

@@ -1,14 +1,14 @@
 using LanriLin.Communication.Facp;
 using System;
 using System.Collections.Generic;
-using Valroza.CT3.UI.Application.Model.Addresses;
-using LanriLin.CommonUtilities.Extensions;
+using static Valroza.CT3.UI.Application.Model.Addresses;
 using System.Threading.Tasks;
 using System.Collections.ObjectModel;
 
 
 namespace API.Mobile.CT3.Model.VentilationSettings
 {
+    using House = global::Valroza.CT3.UI.Application.Model.Addresses.House;
     public class VentilationSettingsCoolPadData:BaseModel
     {
         private int _SelectedIndex;

@@ -1,6 +1,6 @@
 using LanriLin.Communication.Facp;
 using Valroza.CT3.UI.Application.Model;
-using Valroza.CT3.UI.Application.Model.Addresses;
+using static Valroza.CT3.UI.Application.Model.Addresses;
 using System;
 using System.ComponentModel;
 using System.Linq;
@@ -8,6 +8,7 @@ using Xamarin.Forms;
 
 namespace API.Mobile.CT3.Model.VentilationSettings
 {
+    using House = global::Valroza.CT3.UI.Application.Model.Addresses.House;
     /// <summary>
     /// Model for one variable-speed fan, fed by TryUpdate with elements whose addresses start with
     /// this fan's base address.
