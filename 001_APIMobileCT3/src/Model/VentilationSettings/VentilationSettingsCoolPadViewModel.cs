@@ -1,7 +1,7 @@
 using LanriLin.Communication.Facp;
 using System;
 using System.ComponentModel;
-using Valroza.CT3.UI.Application.Model.Addresses.House;
+using static Valroza.CT3.UI.Application.Model.Addresses.House;
 using API.Mobile.CT3.Resx;
 
 namespace API.Mobile.CT3.Model.VentilationSettings {
