@@ -3,10 +3,11 @@ using System.Threading.Tasks;
 
 using LanriLin.Communication.Facp;
 
-using Valroza.CT3.UI.Application.Model.Addresses;
+using static Valroza.CT3.UI.Application.Model.Addresses;
 
 namespace API.Mobile.CT3.Model.Clocks
 {
+    using House = global::Valroza.CT3.UI.Application.Model.Addresses.House;
     /// <summary>
     /// Overview list of feed winch clocks, showing description, status and assigned relay.
     /// </summary>

@@ -5,10 +5,11 @@ using System.Linq;
 using System.Text;
 using System.Threading.Tasks;
 using LanriLin.Communication.Facp;
-using Valroza.CT3.UI.Application.Model.Addresses;
+using static Valroza.CT3.UI.Application.Model.Addresses;
 
 namespace API.Mobile.CT3.Model.Curves
 {
+    using House = global::Valroza.CT3.UI.Application.Model.Addresses.House;
     public class CurvesPDSFlushingClockData : BaseModel
     {
         #region Constants and Fields

@@ -6,13 +6,14 @@ using System.Collections.ObjectModel;
 using System.Linq;
 using System.Threading.Tasks;
 using LanriLin.Communication.Facp;
-using Valroza.CT3.UI.Application.Model.Addresses;
+using static Valroza.CT3.UI.Application.Model.Addresses;
 using Xamarin.Forms;
 
 #endregion
 
 namespace API.Mobile.CT3.Model.Curves
 {
+    using House = global::Valroza.CT3.UI.Application.Model.Addresses.House;
     public class CurvesRunForClockData : BaseModel
     {
         #region Constants

@@ -2,16 +2,16 @@ using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;
 using LanriLin.Communication.Facp;
-using Valroza.CT3.UI.Application.Model.Addresses;
+using static Valroza.CT3.UI.Application.Model.Addresses;
 using API.Mobile.CT3.Resx;
 using System.Collections.Specialized;
-using Valroza.CT3.UI.Application.Model.Addresses.Domain;
+using static Valroza.CT3.UI.Application.Model.Addresses.Domain;
 using System.Collections.ObjectModel;
-using LanriLin.Helpers;
 using System.Linq;
 
 namespace API.Mobile.CT3.Model.History
 {
+	using House = global::Valroza.CT3.UI.Application.Model.Addresses.House;
 	/// <summary>
 	/// History environment data.
 	/// </summary>

@@ -1,9 +1,10 @@
 using LanriLin.Communication.Facp;
-using Valroza.CT3.UI.Application.Model.Addresses.House;
+using static Valroza.CT3.UI.Application.Model.Addresses.House;
 using System;
 using System.Text;
 using static Valroza.CT3.UI.Application.Model.Addresses.House.BinManagement;
 using Addresses = Valroza.CT3.UI.Application.Model.Addresses.House;
+using SiloBin = Valroza.CT3.UI.Application.Model.Addresses.House.BinManagement.SiloBin;
 
 namespace API.Mobile.CT3.Model.Management
 {

@@ -1,10 +1,11 @@
 using LanriLin.Communication.Facp;
 using Valroza.CT3.UI.Application.Model;
-using Valroza.CT3.UI.Application.Model.Addresses;
+using static Valroza.CT3.UI.Application.Model.Addresses;
 using System;
 
 namespace API.Mobile.CT3.Model.OutputsAndTemperatures
 {
+    using House = global::Valroza.CT3.UI.Application.Model.Addresses.House;
     /// <summary>
     /// Attic air on/off item. Its limits come from the house set temperature or the tunnel mode
     /// temperature, depending on whether tunnel is installed.
@@ -39,8 +40,8 @@ namespace API.Mobile.CT3.Model.OutputsAndTemperatures
             OffTemperatureAddress = new DataElementAddress(BaseAddress, House.AtticControl.TempOff);
             OnTemperatureAddress = new DataElementAddress(BaseAddress, House.AtticControl.TempOn);
 
-            _onTemperature = new DataDouble(0, _onTemperatureDataElement, UnitType.TemperatureUnit);
-            _offTemperature = new DataDouble(0, _offTemperatureDataElement, UnitType.TemperatureUnit);
+            _onTemperature = new DataDouble(0, dfv, UnitType.TemperatureUnit);
+            _offTemperature = new DataDouble(0, dfu, UnitType.TemperatureUnit);
 
             Description = "Use Attic Air";
             AllowVisible = false;

@@ -1,13 +1,14 @@
 using LanriLin.Communication.Facp;
 using Valroza.CT3.UI.Application;
 using Valroza.CT3.UI.Application.Model;
-using Valroza.CT3.UI.Application.Model.Addresses;
+using static Valroza.CT3.UI.Application.Model.Addresses;
 using System;
 using System.Text;
 using Xamarin.Forms;
 
 namespace API.Mobile.CT3.Model.OutputsAndTemperatures
 {
+    using House = global::Valroza.CT3.UI.Application.Model.Addresses.House;
     /// <summary>
     /// Cool stage item. Its on range sits above the house set temperature, and its relay flags
     /// decide whether an output is assigned.
@@ -36,8 +37,8 @@ namespace API.Mobile.CT3.Model.OutputsAndTemperatures
             OnTemperatureAddress = new DataElementAddress(BaseAddress, House.Cool.TempOn);
             TimerUsedAddress = new DataElementAddress(BaseAddress, House.Cool.TimerLink);
 
-            _onTemperature = new DataDouble(0, _onTemperatureDataElement, UnitType.TemperatureUnit);
-            _offTemperature = new DataDouble(0, _offTemperatureDataElement, UnitType.TemperatureUnit);
+            _onTemperature = new DataDouble(0, dfv, UnitType.TemperatureUnit);
+            _offTemperature = new DataDouble(0, dfu, UnitType.TemperatureUnit);
             // -1 is the starting timer link until the controller reports one.
             _timerUsed = new DataInt(-1, _timerUsedDataElement, UnitType.Unitless);
 

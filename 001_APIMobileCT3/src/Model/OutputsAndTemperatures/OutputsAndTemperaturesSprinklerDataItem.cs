@@ -1,14 +1,12 @@
 using System;
 using LanriLin.Communication.Facp;
 using Valroza.CT3.UI.Application.Model;
-using Valroza.CT3.UI.Application.Model.Addresses;
-using Valroza.CT3.UI.Application.Model.Commands;
-using Valroza.CT3.UI.Application.Model.Messages.Receive;
-using Valroza.CT3.UI.Application.Resources;
+using static Valroza.CT3.UI.Application.Model.Addresses;
 using Xamarin.Forms;
 
 namespace API.Mobile.CT3.Model.OutputsAndTemperatures
 {
+    using House = global::Valroza.CT3.UI.Application.Model.Addresses.House;
     /// <summary>
     /// Display item for the sprinkler, which can drive up to four relays and counts as assigned
     /// when any of them is.
