@@ -6,7 +6,6 @@ using Xamarin.Forms.Xaml;
 
 namespace API.Mobile.CT3
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
 
     public partial class VentilationSettingsCoolPad : BasePage
     {
