@@ -11,7 +11,6 @@ using API.Mobile.CT3.App_Screens.Controls;
 
 namespace API.Mobile.CT3
 {
-    [XamlFilePath("AppScreens/Curves/CurvesCT2RunForClock.xaml")]
     public partial class CurvesCT2RunForClock : BasePage
     {
         private bool _modalPush = false;

@@ -11,7 +11,6 @@ using Xamarin.Forms.Xaml;
 
 namespace API.Mobile.CT3
 {
-    [XamlFilePath("AppScreens/Curves/CurvesDrinkerPressure.xaml")]
     public partial class CurvesDrinkerPressure : BasePage
     {
         #region Fields
