@@ -215,7 +215,7 @@ namespace API.Mobile.CT3
       }
 
       // Metric users get the 24-hour editor, all others the 12-hour editor.
-      if (UnitConverter.CurrentClockType == UnitConverter.UnitSystemType.Metric)
+      if (UnitConverter.CurrentClockType == UnitConverter.ClockType.Hour24)
       {
         clockFormat = UnitConverter.TimeFormat.Clock24;
       }

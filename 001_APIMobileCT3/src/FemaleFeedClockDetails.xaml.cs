@@ -221,7 +221,7 @@ namespace API.Mobile.CT3
             var viewData =
                 (FemaleFeedClockDetailsDataItem)tappedLabel.Parent.Parent.Parent.BindingContext;
 
-            if (UnitConverter.CurrentClockType == ProgramType.ClockType.Clock24Hr)
+            if (UnitConverter.CurrentClockType == ClockType.Clock24Hr)
             {
                 timeFormat = UnitConverter.TimeFormat.Clock24;
             }
@@ -249,7 +249,7 @@ namespace API.Mobile.CT3
             var viewData =
                 (FemaleFeedClockDetailsDataItem)tappedLabel.BindingContext;
 
-            if (UnitConverter.CurrentClockType == ProgramType.ClockType.Clock24Hr)
+            if (UnitConverter.CurrentClockType == ClockType.Clock24Hr)
             {
                 timeFormat = UnitConverter.TimeFormat.Clock24WithSeconds;
             }

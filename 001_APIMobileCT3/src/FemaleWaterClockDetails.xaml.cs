@@ -204,7 +204,7 @@ namespace API.Mobile.CT3
 			// The on-time label sits three layout levels below the row whose binding context is
 			// the schedule item, while the other labels are bound to the item directly.
 			var item = (FemaleWaterClockDetailsDataItem) label.Parent.Parent.Parent.BindingContext;
-			if (UnitConverter.CurrentClockType == ProgramType.ClockType.Clock24) format = UnitConverter.TimeFormat.Clock24;
+			if (UnitConverter.CurrentClockType == ClockType.Clock24) format = UnitConverter.TimeFormat.Clock24;
 			_popoverBindingContext = new ClocksPopoverViewModel(AppResources.Clocks_BaseHeaderOnAtText, label.Text, "TimeOnAt", format, item.TimeOnAt);
 			ClocksTimeEditor.BindingContext = _popoverBindingContext;
 			ClocksTimeEditor.IsVisible = true;
@@ -216,7 +216,7 @@ namespace API.Mobile.CT3
 			var label = (Label) sender;
 			var format = UnitConverter.TimeFormat.Clock12WithSeconds;
 			var item = ((FemaleWaterClockDetailsDataItem)label.BindingContext);
-			if (UnitConverter.CurrentClockType == ProgramType.ClockType.Clock24) format = UnitConverter.TimeFormat.Clock24WithSeconds;
+			if (UnitConverter.CurrentClockType == ClockType.Clock24) format = UnitConverter.TimeFormat.Clock24WithSeconds;
 			_popoverBindingContext = new ClocksPopoverViewModel(AppResources.Clocks_BaseHeaderOffAtText, label.Text, "TimeOffAt", format, item.TimeOffAt, true);
 			ClocksTimeEditor.BindingContext = _popoverBindingContext;
 			ClocksTimeEditor.IsVisible = true;

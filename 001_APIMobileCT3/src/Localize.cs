@@ -18,7 +18,7 @@ namespace API.Mobile.CT3
 
         public static string GetString(string key, string comment)
         {
-            ResourceManager resmgr = new ResourceManager("App.CT3.Mobile.Resx.AppResources", typeof(Localize).GetTypeInfo().Assembly);
+            ResourceManager resmgr = new ResourceManager("API.Mobile.CT3.Resx.AppResources", typeof(Localize).GetTypeInfo().Assembly);
             return resmgr.GetString(key, ci);
         }
 

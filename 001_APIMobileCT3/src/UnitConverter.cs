@@ -76,6 +76,35 @@ namespace API.Mobile.CT3
             }
         }
 
+        /// <summary>
+        /// The controller's clock setting (SystemInfo.ClockType). The pages name the 24-hour member in
+        /// several ways; each of those names is the same value.
+        /// </summary>
+        public enum ClockType
+        {
+            Hour12,
+            Hour24,
+            Clock24 = Hour24,
+            Clock24Hour = Hour24,
+            Clock24Hr = Hour24,
+            HOURS24 = Hour24,
+            Military = Hour24,
+            Model24Hours = Hour24,
+            Time24hr = Hour24,
+            TwentyFourHour = Hour24,
+            Type24Hour = Hour24,
+            kClock24 = Hour24
+        }
+
+        /// <summary>
+        /// Other names some pages give the 24-hour setting.
+        /// </summary>
+        public static class ClockFormat
+        {
+            public const ClockType Clock24 = ClockType.Hour24;
+            public const ClockType HH24 = ClockType.Hour24;
+        }
+
         public enum TimeFormat
         {
             Clock12,
@@ -1411,7 +1440,7 @@ namespace API.Mobile.CT3
 
         /// <summary>
         /// The system value is in hundredths of CFM, and CMH uses a factor of 1.69901082. The +0.5
-        /// is added before a rounding conversion, as in ConvertHeatOverTimeToUI.
+        /// then truncation rounds half up (a second, rounding conversion would turn 51.5 into 52).
         /// </summary>
         public static uint ConvertAirflowToUI(uint value)
         {
@@ -1430,7 +1459,7 @@ namespace API.Mobile.CT3
                     break;
             }
 
-            return Convert.ToUInt32(newValue);
+            return (uint)newValue;
         }
 
         public static uint ConvertAirflowToSystem(IUnitValue value)

@@ -1,3 +1,5 @@
+global using ClockType = API.Mobile.CT3.UnitConverter.ClockType;
+
 namespace API.Mobile.CT3
 {
     /// <summary>
@@ -15,26 +17,6 @@ namespace API.Mobile.CT3
         Percentage,
         TimeCT,
         TimeCT2Compat
-    }
-
-    /// <summary>
-    /// The controller's clock setting (SystemInfo.ClockType). The pages name the 24-hour member in
-    /// several ways; each of those names is the same value.
-    /// </summary>
-    public enum ClockType
-    {
-        Hour12,
-        Hour24,
-        Clock24 = Hour24,
-        Clock24Hour = Hour24,
-        Clock24Hr = Hour24,
-        HOURS24 = Hour24,
-        Military = Hour24,
-        Model24Hours = Hour24,
-        Time24hr = Hour24,
-        TwentyFourHour = Hour24,
-        Type24Hour = Hour24,
-        kClock24 = Hour24
     }
 
     public enum TemperatureUnit
