@@ -291,11 +291,11 @@ namespace API.Mobile.CT3
                         // The value is set before sending so that SendData carries the new switch
                         // state.
                         App.AlarmsEnvironmentData.MinAirspeedInTunnelEnabled.SetValue(AirspeedControlSwitch.On);
-                        await App.AlarmsEnvironmentData.MinAirspeedInTunnelEnabled.SendData(doAll: false);
+                        await App.AlarmsEnvironmentData.MinAirspeedInTunnelEnabled.SendData(sendToAll: false);
                         break;
                     case "All Houses":
                         App.AlarmsEnvironmentData.MinAirspeedInTunnelEnabled.SetValue(AirspeedControlSwitch.On);
-                        await App.AlarmsEnvironmentData.MinAirspeedInTunnelEnabled.SendData(doAll: true);
+                        await App.AlarmsEnvironmentData.MinAirspeedInTunnelEnabled.SendData(sendToAll: true);
                         break;
                     default:
                         // Nothing was sent, so the switch is restored to the stored value to keep

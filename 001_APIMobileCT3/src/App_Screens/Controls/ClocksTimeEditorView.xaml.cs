@@ -53,7 +53,7 @@ namespace API.Mobile.CT3.App_Screens.Controls
             // Send to all is shown only when the view model allows it, the house is not CT2, and
             // the server reports major version 3 or higher with a revision above 316.
             if (viewModel.DisableSendToAll || 
-                App.GatewayModel?.CurrentHouse?.Type == Model.HouseType.CT2 || 
+                App.GatewayModel?.CurrentHouse?.Type == HouseType.CT2 || 
                 version == null || 
                 version.Major < 3 || 
                 version.Revision <= 316)

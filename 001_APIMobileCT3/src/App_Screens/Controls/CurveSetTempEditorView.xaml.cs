@@ -41,7 +41,7 @@ namespace API.Mobile.CT3.App_Screens.Controls
 
             // Send to all is hidden for CT2 houses, for a missing version, and for servers below
             // major version 3 or with revision 316 or lower.
-            if (App.GatewayModel?.CurrentHouse?.Type == Model.HouseType.CT2)
+            if (App.GatewayModel?.CurrentHouse?.Type == HouseType.CT2)
             {
                 this.SendToAllButton.IsVisible = false;
             }

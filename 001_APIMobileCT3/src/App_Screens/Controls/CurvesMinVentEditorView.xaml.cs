@@ -42,7 +42,7 @@ namespace API.Mobile.CT3.App_Screens.Controls
             //Determine which servier version is being used
             Version ver = App.GatewayModel.CurrentGateway.MobileServer.ParsedVersion;
             // CT2 houses never get Send to All, whatever the server version.
-            if (App.GatewayModel?.CurrentHouse?.Type == Model.HouseType.CT2)
+            if (App.GatewayModel?.CurrentHouse?.Type == HouseType.CT2)
             {
                 SendToAllButton.IsVisible = false;
             }
