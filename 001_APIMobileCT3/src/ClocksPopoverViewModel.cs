@@ -22,27 +22,32 @@ namespace API.Mobile.CT3
         private bool _secondsZero;
         private int _ampmPickerIndex;
 
-        /// <param name="headerText">The editor's heading, e.g. "Time On At".</param>
-        /// <param name="titleText">The value as shown on the page before editing.</param>
-        /// <param name="propertyName">The name of the edited property of the page's row.</param>
-        /// <param name="format">How the value is shown; it decides which fields the editor offers.</param>
-        /// <param name="data">The value that OK writes and sends.</param>
-        /// <param name="shouldShowAlertMessage">Whether the page warns before the value is sent.</param>
-        public ClocksPopoverViewModel(string headerText, string titleText, string propertyName,
-            UnitConverter.TimeFormat format, DataUInt data, bool shouldShowAlertMessage = true)
+        /// <param name="header">The editor's heading, e.g. "Time On At".</param>
+        /// <param name="currentValue">The value as shown on the page before editing.</param>
+        /// <param name="property">The name of the edited property of the page's row.</param>
+        /// <param name="timeFormat">How the value is shown; it decides which fields the editor offers.</param>
+        /// <param name="clockTime">The value that OK writes and sends.</param>
+        /// <param name="runTime">Whether the page warns before the value is sent; the pages pass
+        /// it by position, or by the name shouldShowAlertMessage.</param>
+        /// <param name="shouldShowAlertMessage">The same warning flag, under the name some pages use.</param>
+        /// <param name="fieldIsNeg">Taken for the numeric editors' argument list; a time is never
+        /// negative, so it changes nothing.</param>
+        public ClocksPopoverViewModel(string header, string currentValue, string property,
+            UnitConverter.TimeFormat timeFormat, DataUInt clockTime, bool runTime = true,
+            bool shouldShowAlertMessage = true, bool fieldIsNeg = false)
         {
-            HeaderText = headerText;
-            TitleText = titleText;
-            PropertyName = propertyName;
-            Format = format;
-            Data = data;
-            ShouldShowAlertMessage = shouldShowAlertMessage;
+            HeaderText = header;
+            TitleText = currentValue;
+            PropertyName = property;
+            Format = timeFormat;
+            Data = clockTime;
+            ShouldShowAlertMessage = runTime && shouldShowAlertMessage;
 
-            uint value = data != null ? data.GetValue() : 0u;
+            uint value = clockTime != null ? clockTime.GetValue() : 0u;
             SysTime = value;
             // A minutes:seconds duration has no hours field, so all whole minutes stay in
             // Minutes (e.g. 90 minutes shows as 90:00).
-            if (format == UnitConverter.TimeFormat.MinutesSeconds)
+            if (timeFormat == UnitConverter.TimeFormat.MinutesSeconds)
             {
                 _hours = 0;
                 _minutes = (int)(value / 60);
