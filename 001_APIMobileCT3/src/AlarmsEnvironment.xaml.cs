@@ -9,7 +9,6 @@ using Xamarin.Forms.Xaml;
 
 namespace API.Mobile.CT3
 {
-    [XamlFilePath("AppScreens\\Alarms\\AlarmsEnvironment.xaml")]
     public partial class AlarmsEnvironment : BasePage
     {
         /// <summary>
