@@ -5,6 +5,7 @@ using static Valroza.CT3.UI.Application.Model.Addresses;
 
 namespace API.Mobile.CT3.Model.OutputsAndTemperatures
 {
+    using House = global::Valroza.CT3.UI.Application.Model.Addresses.House;
     /// <summary>
     /// Display item for one maximum variable fan speed; its on temperature is bounded by the
     /// matching minimum item below and by the set or tunnel temperature above.
@@ -54,7 +55,7 @@ namespace API.Mobile.CT3.Model.OutputsAndTemperatures
             {
                 // Converted with fractions enabled on every read, so a unit change shows up
                 // without rebuilding the item.
-                _tempUnitValue = UnitConverter.ConvertTemperatureToUI(OnSecondMaxDeviationRaw, enablefractional: true, factoryValues: null);
+                _tempUnitValue = UnitConverter.ConvertTemperatureToUI(OnSecondMaxDeviationRaw, relative: true, unitValue: null);
                 return _tempUnitValue;
             } 
         }
