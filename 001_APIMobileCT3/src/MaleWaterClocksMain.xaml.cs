@@ -10,7 +10,6 @@ using API.Mobile.CT3.Resx;
 namespace API.Mobile.CT3
 {
     [XamlCompilation(XamlCompilationOptions.Skip)]
-    [XamlFilePath("AppScreens/Clocks/MaleWaterClocksMain.xaml")]
     public partial class MaleWaterClocksMain
     {
         /// <summary>
