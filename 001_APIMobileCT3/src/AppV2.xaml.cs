@@ -355,13 +355,16 @@ namespace API.Mobile.CT3
         /// </summary>
         public static System.Net.Http.HttpClient HttpClient => AuthServerData?.AuthServerClient;
 
-        public string DefaultIPAddress => _ipAddress;
+        public string DefaultIPAddress => GatewayAddress;
 
         #endregion
 
         #region Private Declarations
 
-        private string _ipAddress = "169.254.80.80";
+        /// <summary>
+        /// The gateway address the sign-in screen starts with.
+        /// </summary>
+        public static string GatewayAddress { get; set; } = "169.254.80.80";
         /// <summary>
         /// Starts true, meaning no sleep period is pending. OnSleep clears it and OnResume sets it
         /// again.
@@ -478,7 +481,7 @@ namespace API.Mobile.CT3
                 Device.BeginInvokeOnMainThread(() =>
                 {
                     var page = new MainPage();
-                    page.Detail = new HouseManagement();
+                    page.Detail = new NavigationPage(new HouseManagement());
                     MainPage = page;
                 });
               

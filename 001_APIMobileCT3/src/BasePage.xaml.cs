@@ -57,7 +57,7 @@ namespace API.Mobile.CT3
             }
 
             // A null Messages list makes the comparison false, so the plain icon stays.
-            if (App.GatewayModel.CurrentGateway.MessagesData.Messages?.Count > 0)
+            if (App.GatewayModel.CurrentGateway?.MessagesData.Messages?.Count > 0)
             {
                 messageIconName = "messageAlertRed.png";
             }
@@ -102,12 +102,12 @@ namespace API.Mobile.CT3
                 }),
 
                 IconImageSource = houseIconName,
-                Text = App.GatewayModel.CurrentGateway.GatewayName + " - " + App.GatewayModel.CurrentHouse?.FullHouseName,
+                Text = App.GatewayModel.CurrentGateway?.GatewayName + " - " + App.GatewayModel.CurrentHouse?.FullHouseName,
                 Priority = 0,
                 Order = ToolbarItemOrder.Primary
             };
 
-            var version = App.GatewayModel.CurrentGateway.MobileServer.ParsedVersion;
+            var version = App.GatewayModel.CurrentGateway?.MobileServer?.ParsedVersion;
 
             // Both checks must hold. For example, Major 3 with Revision 317 shows the Messages
             // button, but Revision 316 does not.
@@ -169,10 +169,10 @@ namespace API.Mobile.CT3
             App.GatewayModel.HouseChanged += GatewayModel_HouseChanged;
             App.GatewayModel.GatewayChanged += GatewayModel_GatewayChanged;
 
-            HouseSelectorToolbarItem.Text = App.GatewayModel.CurrentGateway.GatewayName + " - " + App.GatewayModel.CurrentHouse?.FullHouseName;
+            HouseSelectorToolbarItem.Text = App.GatewayModel.CurrentGateway?.GatewayName + " - " + App.GatewayModel.CurrentHouse?.FullHouseName;
             Title = App.GatewayModel.CurrentHouse?.FullHouseName;
 
-            if (App.GatewayModel.CurrentGateway.MessagesData.Messages?.Count > 0)
+            if (App.GatewayModel.CurrentGateway?.MessagesData.Messages?.Count > 0)
             {
                 MessageToolbarItem.IconImageSource = "messageAlertRed.png";
             }
@@ -207,7 +207,7 @@ namespace API.Mobile.CT3
 
 
                 await Device.InvokeOnMainThreadAsync(()=>{
-                    if (App.GatewayModel.CurrentGateway.MessagesData.Messages?.Count > 0)
+                    if (App.GatewayModel.CurrentGateway?.MessagesData.Messages?.Count > 0)
                     {
                         MessageToolbarItem.IconImageSource = "messageAlertRed.png";
                     }

@@ -7,6 +7,7 @@ using System.Runtime.CompilerServices;
 using System.Net.Sockets;
 using API.Mobile.CT3.Model;
 using System.Net.NetworkInformation;
+using AppTask = LanriLin.Communication.RelayClient.NetworkTask;
 
 namespace API.Mobile.CT3
 {
@@ -23,6 +24,13 @@ namespace API.Mobile.CT3
         public RelayClient RelayClient { get; set; }
 
         public bool UsingIpv6 { get; set; } = false;
+
+        /// <summary>
+        /// The relay server every RelayClient connects to.
+        /// </summary>
+        public static string RelayHost { get; set; } = "messaging-hub.example";
+
+        public static int RelayPort { get; set; } = 10037;
 
         /// <summary>
         /// Any exception from starting is reported as false.
@@ -153,7 +161,7 @@ namespace API.Mobile.CT3
 
         private async Task ConnectToServer()
         {
-            await RelayClient.Connect("messaging-hub.example", 10037);
+            await RelayClient.Connect(RelayHost, RelayPort);
         }
 
         public void StopRelayClient()

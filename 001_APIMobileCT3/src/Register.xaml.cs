@@ -178,11 +178,12 @@ namespace API.Mobile.CT3
                 LoginStatus.Text = "Logging into Authentication Server...";
                 if (await App.AuthServerData.LoginAsync(App.AuthServerData.LoginData))
                 {
+                    App.AuthServerData.ClientId = LoginManager.CreateClientId(registerData.Username);
                     LoginStatus.Text = "Acquiring Mobile Servers...";
                     App.AuthServerData.MobileServers = await App.AuthServerData.GetMyMobileServers("api/MobileServers");
                     // With no mobile servers there is nothing to connect to, so the user goes to
                     // house management to add one.
-                    if (App.AuthServerData.MobileServers.Count > 0)
+                    if (App.AuthServerData.MobileServers?.Count > 0)
                     {
 
                         App.LoginManager.StartConnecting(false);
@@ -206,7 +207,7 @@ namespace API.Mobile.CT3
                               return item.TargetType != typeof(App_Screens.LoginScreen) && item.TargetType != typeof(HouseManagement);
                           });
 
-                        masterPage.Detail = new HouseManagement();
+                        masterPage.Detail = new NavigationPage(new HouseManagement());
 
                         Application.Current.MainPage = masterPage;
                     }
@@ -362,7 +363,7 @@ namespace API.Mobile.CT3
                           return item.TargetType != typeof(App_Screens.LoginScreen) && item.TargetType != typeof(HouseManagement);
                       });
 
-                    masterPage.Detail = new HouseManagement();
+                    masterPage.Detail = new NavigationPage(new HouseManagement());
 
                     Application.Current.MainPage = masterPage;
                     Logging.LogMsg("Created screens, return false");

@@ -300,27 +300,7 @@ namespace API.Mobile.CT3.Model
 
                 if (useRelayServer)
                 {
-
-                    Client = LanriLin.Communication.Facp.FacpClient.Create();
-                    Client.Client = new FacpSocket();
-                    _algProvider = DependencyService.Get<IAlgorithmProvider>(DependencyFetchTarget.NewInstance);
-                    Client.AlgorithmProvider = _algProvider;
-                    Client.Client.UseSSL = true;
-                    Client.WaitForResponse = false;
-                    
-                    try
-                    {
-                        await Client.Connect(Address.ToString(), Port);
-
-                        App.GatewayModel.UpdateStatus(this, ConnectionStatus.ConnectedSuccessfully);
-
-                        await Task.Delay(1000);
-
-                    }
-                    catch (Exception ex)
-                    {
-                        Logging.LogMsg("TURN Connection Exception {0}", ex);
-                    }
+                    await ConnectClient();
                 }
                 else
                 {
@@ -383,43 +363,79 @@ namespace API.Mobile.CT3.Model
                 // Responses for other servers leave it attached, and Connecting stays true.
                 App.ConnectionManager.RelayClient.CreateTurnCoupleResponded -= RelayClient_CreateTurnCoupleResponded;
 
-                if (Client != null && Client.IsConnected)
-                {
-                    LastConnected = true;
-
-                    GatewayConnectionChanged?.Invoke(this, new EventArgs());
-
-                    Logging.LogMsg(LogLevel.Info, "{0}: {1} Connected!", DateTime.Now, Address);
-
-                    // The login request is built from the current Login object at connect time, so
-                    // credentials must be set before the couple responds. The subscribe to
-                    // LoginResult comes before the request is sent, so the result is not missed.
-                    LoginRequestElement.Value = Encoding.UTF8.GetBytes(JsonConvert.SerializeObject(Login));
-
-                    App.GatewayModel.UpdateStatus(this, ConnectionStatus.AutenticatingMobileServer);
-
-                    Logging.LogMsg("Subscribing...");
-                    await FACPHelper.Subscribe(Client, Addresses.MobileApp.LoginResult, Callback);
-                    Logging.LogMsg("Set data element");
-                    await FACPHelper.SetDataElement(Client, LoginRequestElement);
-                    Logging.LogMsg("Done connecting");
-                }
+                await SendLogin();
 
                 Connecting = false;
             }
         }
 
         /// <summary>
+        /// A new FACP client over TLS to Address:Port, the relayed address or, for a direct
+        /// connection, the gateway's own. A failed connect is logged and leaves Client unconnected.
+        /// </summary>
+        private async Task ConnectClient()
+        {
+            Client = LanriLin.Communication.Facp.FacpClient.Create();
+            Client.Client = new FacpSocket();
+            _algProvider = DependencyService.Get<IAlgorithmProvider>(DependencyFetchTarget.NewInstance);
+            Client.AlgorithmProvider = _algProvider;
+            Client.Client.UseSSL = true;
+            Client.WaitForResponse = false;
+            
+            try
+            {
+                await Client.Connect(Address.ToString(), Port);
+
+                App.GatewayModel.UpdateStatus(this, ConnectionStatus.ConnectedSuccessfully);
+
+                await Task.Delay(1000);
+
+            }
+            catch (Exception ex)
+            {
+                Logging.LogMsg("TURN Connection Exception {0}", ex);
+            }
+        }
+
+        /// <summary>
+        /// Once connected, asks the gateway to log in; its answer arrives in Callback.
+        /// </summary>
+        private async Task SendLogin()
+        {
+            if (Client != null && Client.IsConnected)
+            {
+                LastConnected = true;
+
+                GatewayConnectionChanged?.Invoke(this, new EventArgs());
+
+                Logging.LogMsg(LogLevel.Info, "{0}: {1} Connected!", DateTime.Now, Address);
+
+                // The login request is built from the current Login object at connect time, so
+                // credentials must be set before the couple responds. The subscribe to
+                // LoginResult comes before the request is sent, so the result is not missed.
+                LoginRequestElement.Value = Encoding.UTF8.GetBytes(JsonConvert.SerializeObject(Login));
+
+                App.GatewayModel.UpdateStatus(this, ConnectionStatus.AutenticatingMobileServer);
+
+                Logging.LogMsg("Subscribing...");
+                await FACPHelper.Subscribe(Client, Addresses.MobileApp.LoginResult, Callback);
+                Logging.LogMsg("Set data element");
+                await FACPHelper.SetDataElement(Client, LoginRequestElement);
+                Logging.LogMsg("Done connecting");
+            }
+        }
+
+        /// <summary>
         /// Returns Failed if reaching the relay server or requesting the couple throws or fails.
         /// Only that failure disconnects from the relay server and clears Connecting. With no
-        /// MobileServer, it only waits for a connection made elsewhere.
+        /// MobileServer, or for a direct connection, it connects to Address:Port itself.
         /// </summary>
         public async Task<ConnectResult> Connect(ConnectionManager connectionManager)
         {
 
             Connecting = true;
 
-            if(MobileServer != null)
+            if(MobileServer != null && !DirectConnection)
             {
                 try
                 {
@@ -445,6 +461,13 @@ namespace API.Mobile.CT3.Model
                     return ConnectResult.Failed;
                 }
             }
+            else
+            {
+                // Direct: the gateway itself at Address:Port, with the relay path's connect and login.
+                await ConnectClient();
+                await SendLogin();
+                Connecting = false;
+            }
 
             // Wait for the create turn connection succeeds
             int connectionCount = 0;
@@ -467,6 +490,7 @@ namespace API.Mobile.CT3.Model
             }
             else
             {
+                Connecting = false;
                 return ConnectResult.Failed;
             }
         }
@@ -513,6 +537,11 @@ namespace API.Mobile.CT3.Model
         public bool IsAuthenticated { get; private set; }
 
         public MobileServer MobileServer { get; set; }
+
+        /// <summary>
+        /// True when the gateway is reached at its own address rather than through the relay.
+        /// </summary>
+        public bool DirectConnection { get; set; }
 
 
         public static int GatewayCount = 0;

@@ -100,6 +100,13 @@ namespace API.Mobile.CT3.App_Screens
             base.OnAppearing();
         }
 
+        protected override void OnDisappearing()
+        {
+            // Undoes OnAppearing's subscription, so only the screen shown handles a failure.
+            App.LoginManager.LoginStatus -= LoginManager_LoginStatusChanged;
+            base.OnDisappearing();
+        }
+
         private void LoginManager_LoginStatusChanged(object sender, LoginEventArgs e)
         {
             if (e.Result == LoginResult.Failed)
@@ -262,15 +269,7 @@ namespace API.Mobile.CT3.App_Screens
                     if (PINNumberSwitch.IsToggled) SetupPinNumber();
 
                     // Create client GUID: Id of Account + Device Name
-                    var idString = App.AuthServerData.LoginData.Username;
-                    // The key is fixed, so changing it changes every ClientId produced from then
-                    // on.
-                    var hash = new HMACMD5(Encoding.UTF8.GetBytes("<client-id-hmac-key>"));
-                    var hmacMd5Bytes = hash.ComputeHash(Encoding.UTF8.GetBytes(idString + DeviceInfo.Name));
-
-                    // HMACMD5 yields 16 bytes, exactly what the Guid(byte[]) constructor needs, so
-                    // the same username and device name always give the same ClientId.
-                    App.AuthServerData.ClientId = new Guid(hmacMd5Bytes);
+                    App.AuthServerData.ClientId = LoginManager.CreateClientId(App.AuthServerData.LoginData.Username);
 
                     // Go get mobile servers data
                     App.LoginManager.StatusText = "Acquiring Mobile Servers...";
@@ -280,7 +279,7 @@ namespace API.Mobile.CT3.App_Screens
 
                     // An empty server list sends the user to house management after a 3 second
                     // pause, with the menu reduced to the login and house management pages.
-                    if (App.AuthServerData.MobileServers.Count > 0)
+                    if (App.AuthServerData.MobileServers?.Count > 0)
                     {
                         App.LoginManager.StartConnecting();
                         Logging.LogMsg("Start LoginScreen.ConnectionCallback: {0}", DateTime.Now);
@@ -294,7 +293,7 @@ namespace API.Mobile.CT3.App_Screens
                         var Login = new MainPage();
                         ((Login.Flyout as MasterPage).ListView.ItemsSource as List<MasterPageItem>).RemoveAll((item) =>
                             !(item.TargetType == typeof(LoginScreen) || item.TargetType == typeof(HouseManagement)));
-                        Login.Detail = new HouseManagement();
+                        Login.Detail = new NavigationPage(new HouseManagement());
                         Application.Current.MainPage = Login;
                     }
                 }

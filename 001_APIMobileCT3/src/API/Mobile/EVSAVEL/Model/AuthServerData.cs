@@ -28,7 +28,7 @@ namespace API.Mobile.CT3.Model
             // read by the App.HttpClient calls.
             AuthServerClient = new HttpClient(CookiesHandler)
             {
-                BaseAddress = new Uri("https://auth-server.example")
+                BaseAddress = new Uri(ServerUrl)
             };
 
 
@@ -36,6 +36,11 @@ namespace API.Mobile.CT3.Model
             AuthServerClient.DefaultRequestHeaders.Accept.Add(new MediaTypeWithQualityHeaderValue("application/json"));
 
         }
+
+        /// <summary>
+        /// The authentication server's base address, read when an AuthServerData is created.
+        /// </summary>
+        public static string ServerUrl { get; set; } = "https://auth-server.example";
 
         public Guid ClientId { get; set; }
 

@@ -2,6 +2,7 @@ using System.Linq;
 using System.Security.Cryptography;
 using System.Text;
 
+[assembly: Xamarin.Forms.Dependency(typeof(API.Mobile.CT3.Droid.AlgorithmProvider_Android))]
 namespace API.Mobile.CT3.Droid
 {
     public class AlgorithmProvider_Android : IAlgorithmProvider

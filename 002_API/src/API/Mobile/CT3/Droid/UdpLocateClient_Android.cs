@@ -5,10 +5,19 @@ using System.Net;
 using ProtoType;
 using PortableLibraries;
 
+[assembly: Xamarin.Forms.Dependency(typeof(API.Mobile.CT3.Droid.UdpLocateClient_Android))]
 namespace API.Mobile.CT3.Droid
 {
     public class UdpLocateClient_Android : PortableLibraries.IUdpLocateClient
     {
+        /// <summary>
+        /// Where the locate request goes: the broadcast address, and the port the caller names
+        /// unless LocatePort is set.
+        /// </summary>
+        public static string LocateAddress { get; set; } = IPAddress.Broadcast.ToString();
+
+        public static int? LocatePort { get; set; }
+
         public string FindMobileServer(int port)
         {
             try
@@ -24,7 +33,7 @@ namespace API.Mobile.CT3.Droid
                     // Broadcasting is enabled first because sending to the broadcast address
                     // otherwise fails, and that failure lands in the catch below, which returns
                     // null.
-                    client.Send(buffer, buffer.Length, new IPEndPoint(IPAddress.Broadcast, port));
+                    client.Send(buffer, buffer.Length, new IPEndPoint(IPAddress.Parse(LocateAddress), LocatePort ?? port));
 
                     // Without this timeout Receive would block forever when no server answers.
                     // With it, Receive gives up after one second and throws, and the catch returns
