@@ -9,6 +9,7 @@ using System.Threading.Tasks;
 using System.Text.RegularExpressions;
 using Xamarin.Forms;
 using PortableLibraries;
+using ProtoType;
 using API.Mobile.CT3.App_Screens.Controls;
 using Xamarin.Auth;
 using Xamarin.Essentials;
