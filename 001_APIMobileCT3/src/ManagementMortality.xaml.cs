@@ -7,7 +7,6 @@ using Xamarin.Forms.Xaml;
 namespace API.Mobile.CT3
 {
 
-    [XamlFilePath("AppScreens\\Management\\ManagementMortality.xaml")]
     public partial class ManagementMortality : BasePage
     {
         #region Private / Protected Fields

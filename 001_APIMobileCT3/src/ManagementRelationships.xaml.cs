@@ -8,7 +8,6 @@ using Xamarin.Forms.Xaml;
 
 namespace API.Mobile.CT3
 {
-    [XamlFilePath("AppScreens\\Management\\ManagementRelationships.xaml")]
     public partial class ManagementRelationships : BasePage
     {
         /// <summary>
