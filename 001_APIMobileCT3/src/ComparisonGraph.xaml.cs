@@ -42,6 +42,13 @@ namespace API.Mobile.CT3
             // earlier than here.
             TeeChartView.Chart = _tChart1;
             Title = AppResources.Management_Water_ComparisonGraph_Title;
+            // The page's chart and series are the model's, which clears and redraws them.
+            App.ManagementComparisonGraphData.ComparisonGraphModel = _tChart1;
+            App.ManagementComparisonGraphData.WaterSeries = _waterSeries;
+            _tChart1.GetAxesChartRect += App.ManagementComparisonGraphData.ComparisonGraphChartModel_GetAxesChartRect;
+            BindingContext = App.ManagementComparisonGraphData;
+            App.ManagementWaterDaylogData.CollectionChanged += ManagementWaterDaylogData_CollectionChanged;
+            App.ManagementWaterDaylogData.Subscribe().ConfigureAwait(false);
             // This handler is removed in OnDisappearing and not added again in OnAppearing, so the
             // page stops reacting to house changes once it has been covered.
             App.GatewayModel.HouseChanged += GatewayModel_HouseChanged;
@@ -81,11 +88,33 @@ namespace API.Mobile.CT3
         protected override void OnAppearing()
         {
             base.OnAppearing();
+            App.ManagementComparisonGraphData.AddEventChanges();
         }
         protected override void OnDisappearing()
         {
             base.OnDisappearing();
             App.GatewayModel.HouseChanged -= GatewayModel_HouseChanged;
+            App.ManagementComparisonGraphData.RemoveEventChanges();
+            App.ManagementWaterDaylogData.CollectionChanged -= ManagementWaterDaylogData_CollectionChanged;
+            App.ManagementWaterDaylogData.Unsubscribe().ConfigureAwait(false);
+        }
+
+        // The model clears the series; the day log's valid entries are then added oldest first.
+        private void ManagementWaterDaylogData_CollectionChanged(object sender, System.Collections.Specialized.NotifyCollectionChangedEventArgs e)
+        {
+            Device.BeginInvokeOnMainThread(() =>
+            {
+                App.ManagementComparisonGraphData.ComparisonGraphChanged();
+                var entries = App.ManagementWaterDaylogData.WaterDaylogData;
+                for (int i = entries.Count - 1; i >= 0; i--)
+                {
+                    if (entries[i] != null && entries[i].IsValid)
+                    {
+                        _waterSeries.Add(entries[i].ActualTime, entries[i].Value);
+                    }
+                }
+                _tChart1.Invalidate();
+            });
         }
 
         private void SetChartSeriesProperties()
