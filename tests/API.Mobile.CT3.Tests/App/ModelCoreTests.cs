@@ -9,13 +9,18 @@ using LanriLin.Communication.Facp;
 using Valroza.CT3.UI.Application.Model;
 using Xunit;
 
-namespace API.Mobile.CT3.Tests.Core
+namespace API.Mobile.CT3.Tests.App
 {
+    using App = global::API.Mobile.CT3.App;
+
     /// <summary>
-    /// Records what the app hands to its FACP client (the gateway connection).
+    /// Records what the app hands to its FACP client (the gateway connection); as the platform's
+    /// services it answers every question with nothing, so that the App's data objects can be made.
     /// </summary>
     public class RecordingClient : DispatchProxy
     {
+        static Xamarin.Forms.Internals.IPlatformServices Platform;
+
         public List<(string Method, object[] Args)> Calls { get; } = new List<(string, object[])>();
 
         protected override object Invoke(MethodInfo method, object[] args)
@@ -39,6 +44,7 @@ namespace API.Mobile.CT3.Tests.Core
         /// </summary>
         public static RecordingClient Install(string gatewayVersion, ushort houseIndex)
         {
+            Platform ??= Xamarin.Forms.Device.PlatformServices = Create<Xamarin.Forms.Internals.IPlatformServices, RecordingClient>();
             var client = Create<IFacpClient, RecordingClient>();
             var gateway = (Gateway)RuntimeHelpers.GetUninitializedObject(typeof(Gateway));
             gateway.MobileServer = new MobileServer { ParsedVersion = Version.Parse(gatewayVersion) };
