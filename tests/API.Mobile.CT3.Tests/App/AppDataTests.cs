@@ -96,7 +96,6 @@ namespace API.Mobile.CT3.Tests.App
         public void AlarmsDataListsActiveAlarmsAndSolvedOnesAsHistory()
         {
             var alarms = new AlarmsData();
-            var alarm = Addr.AlarmEngine.AlarmsActive.Alarm.Root;
             // Alarm 3 is active (NH3 too high), alarm 4 is solved.
             Push(alarms, At(Addr.AlarmEngine.AlarmsActive.Alarm.AlarmID, 2, 3), BitConverter.GetBytes(30u));
             Push(alarms, At(Addr.AlarmEngine.AlarmsActive.Alarm.Number, 2, 3), BitConverter.GetBytes((uint)AlarmMessages.MaxNH3));
@@ -107,7 +106,8 @@ namespace API.Mobile.CT3.Tests.App
 
             AlarmsItemModel active = Assert.Single(alarms.AlarmDataCurrent);
             Assert.Equal(30u, active.AlarmID);
-            Assert.Equal((uint)AlarmMessages.MaxNH3, active.Number);
+            // The message is the string named after the alarm code, or the code's name where none is set.
+            Assert.Equal(API.Mobile.CT3.Resx.AppResources.Alarms_Messages_MaxNH3 ?? "MaxNH3", active.MessageText);
             Assert.True(active.AlarmEntryActive);
             Assert.Equal("1:30", active.OffForText);
 
