@@ -17,7 +17,7 @@ namespace API.Mobile.CT3.Model.Curves
         private readonly IDataElementAddress _baseAddress;
 
         /// <summary>
-        /// The events of one bend point, one per event slot the controller reports.
+        /// The events of one bend point, one per event slot the controller reports a value for.
         /// </summary>
         public class BendPoint
         {
@@ -36,14 +36,14 @@ namespace API.Mobile.CT3.Model.Curves
         {
             _baseAddress[1].Index = curve;
             _baseAddress[2].Index = bendpoint;
-            // The old bend point's events are dropped; the new ones are built as their values or
-            // their count arrive.
+            // The old bend point's events are dropped; the new ones are built as their values
+            // arrive.
             BendPoints[0].Events.Clear();
         }
 
         /// <summary>
-        /// Keeps one event per slot: the maximum number of events sizes the list, and a value for
-        /// a slot beyond it grows the list. Values of other bend points are ignored.
+        /// Keeps one event per slot the controller reports a value for; a smaller maximum number of
+        /// events drops the slots beyond it. Values of other bend points are ignored.
         /// </summary>
         public void TryUpdate(IDataElement value)
         {
@@ -56,25 +56,19 @@ namespace API.Mobile.CT3.Model.Curves
             List<CurvesPDSFlushingClockBendPointEventEntry> events = BendPoints[0].Events;
             if (address.Count == 4 && address[3].Identifier == _MaxNumberOfEventsId)
             {
-                int maxEvents = (int)Math.Min(BitConverter.ToUInt32(value.Value, 0), (uint)ushort.MaxValue + 1);
-                if (maxEvents < events.Count)
-                {
-                    events.RemoveRange(maxEvents, events.Count - maxEvents);
-                }
-                Grow(events, maxEvents);
+                uint maxEvents = BitConverter.ToUInt32(value.Value, 0);
+                events.RemoveAll(e => e.Index >= maxEvents);
             }
             else if (address.Count >= 5 && address[3].Identifier == _EventId)
             {
-                Grow(events, address[3].Index + 1);
-                events[address[3].Index].TryUpdate(value);
-            }
-        }
-
-        private void Grow(List<CurvesPDSFlushingClockBendPointEventEntry> events, int count)
-        {
-            for (int i = events.Count; i < count; i++)
-            {
-                events.Add(new CurvesPDSFlushingClockBendPointEventEntry(new DataElementAddress(_baseAddress, _EventId, (ushort)i)));
+                ushort index = address[3].Index;
+                CurvesPDSFlushingClockBendPointEventEntry entry = events.Find(e => e.Index == index);
+                if (entry == null)
+                {
+                    entry = new CurvesPDSFlushingClockBendPointEventEntry(new DataElementAddress(_baseAddress, _EventId, index));
+                    events.Add(entry);
+                }
+                entry.TryUpdate(value);
             }
         }
     }
