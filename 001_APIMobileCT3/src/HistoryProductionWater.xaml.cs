@@ -40,6 +40,8 @@ namespace API.Mobile.CT3
 
             #region Building actions for the UI elements
             App.HistoryProductionWaterData.CollectionChanged += new NotifyCollectionChangedEventHandler(HistoryProductionData_GeneralListViewCollectionChanged);
+            // The loading started above may have finished before the handler was attached: show what it brought.
+            HistoryProductionData_GeneralListViewCollectionChanged(this, new NotifyCollectionChangedEventArgs(NotifyCollectionChangedAction.Reset));
             App.HistoryProductionWaterData.CurrentHistoryProductionInvalid += new HistoryProductionDataBase.CurrentHistoryProductionInvalidEvent(CurrentHistoryProductionIsInvalid);
             CarouselProduction.PositionChanged += CarouselProduction_PositionChanged;
             GeneralHeaderGrid.BindingContext = App.HistoryProductionWaterData;

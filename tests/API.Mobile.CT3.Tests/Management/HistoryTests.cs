@@ -1,0 +1,40 @@
+using System;
+using Xunit;
+
+namespace API.Mobile.CT3.Tests.Management
+{
+    /// <summary>A15: history, from the menu, against the gateway stand-in.</summary>
+    public sealed class HistoryTests : IClassFixture<HistoryRun>
+    {
+        readonly HistoryRun run;
+
+        public HistoryTests(HistoryRun run)
+        {
+            this.run = run;
+        }
+
+        [Fact]
+        public void WaterHistoryListsAndChartsTheDaysAndTheResetReachesTheGateway()
+        {
+            var phone = run.Phone;
+            phone.Do("menu History");
+            phone.WaitFor("Row: \"Reset\"");
+            phone.Do("tap Production");
+            phone.WaitFor("Row: \"Eggs\"");
+            phone.Do("tap Water");
+            // Today (day 13) first, then the days newest first.
+            var days = phone.WaitFor("Row: \"10 | 12\"").Replace("\r", "");
+            Assert.Contains("Row: \"13 | 5\"", days);
+            Assert.Matches("Row: \"13 \\| 5\"(\n .*)*\n  Row: \"12 \\| 14\"(\n .*)*\n  Row: \"11 \\| 13\"", days);
+            phone.Do("tap Graph");
+            Assert.Contains("Chart HistoryProductionWaterChartView: \"Water\": (0, 12) (1, 13) (2, 14) (3, 5) (4, 0)", phone.Screen);
+
+            phone.Do("back");
+            phone.Do("back");
+            phone.Do("tap Reset");
+            phone.Do("answer Yes");
+            phone.Do("answer \"Current House\"");
+            Assert.True(BitConverter.ToBoolean(run.HeldOnceWritten("10.1/371.0", v => v[0] != 0), 0));
+        }
+    }
+}
