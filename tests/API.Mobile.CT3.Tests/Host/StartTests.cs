@@ -1,4 +1,6 @@
+using System;
 using System.Collections.Generic;
+using System.Threading;
 using Xunit;
 
 namespace API.Mobile.CT3.Tests.Host
@@ -6,7 +8,7 @@ namespace API.Mobile.CT3.Tests.Host
     public class StartTests
     {
         [Fact]
-        public void TheAppStartsOnTheSignInScreenWithItsFields()
+        public void TheAppStartsOnTheSignInScreenWithItsFieldsAndReturnsToItAfterALongSleep()
         {
             using (var phone = new PhoneRun(new Dictionary<string, string> { ["CT3_GATEWAY_ADDRESS"] = "127.0.0.1" }))
             {
@@ -22,6 +24,17 @@ namespace API.Mobile.CT3.Tests.Host
 
                 phone.Do("type AuthServerUsername farmer");
                 Assert.Contains("Button login: [Login]\n", phone.Do("type AuthServerPassword secret").Replace("\r", ""));
+
+                // Back within 20 s the app stays where it was; after more than 20 s (the app reads the clock) it
+                // shows a new sign-in screen.
+                phone.Do("sleep");
+                Assert.Contains("Entry AuthServerUsername: \"farmer\"", phone.Do("resume"));
+                phone.Do("sleep");
+                Thread.Sleep(TimeSpan.FromSeconds(21));
+                screen = phone.Do("resume");
+                Assert.StartsWith("== Login ==", screen);
+                Assert.Contains("Entry IpAddress1: \"127.0.0.1\"", screen);
+                Assert.Contains("Entry AuthServerUsername: \"\" (Username)", screen);
             }
         }
     }
