@@ -1,7 +1,6 @@
 using System;
 using System.Linq;
 using System.Reflection;
-using System.Runtime.CompilerServices;
 using System.Text;
 using API.Mobile.CT3.Model;
 using API.Mobile.CT3.Model.Alarms;
@@ -23,45 +22,10 @@ namespace API.Mobile.CT3.Tests.App
     [Collection("App statics")]
     public class AppDataTests
     {
-        /// <summary>
-        /// What Forms.Init sets up on the phone, reduced to what the models use off it: posts to
-        /// the main thread run at once, timers never fire.
-        /// </summary>
-        private sealed class ModelTestPlatform : Xamarin.Forms.Internals.IPlatformServices
-        {
-            public bool IsInvokeRequired => false;
-            public Xamarin.Forms.OSAppTheme RequestedTheme => Xamarin.Forms.OSAppTheme.Light;
-            public string RuntimePlatform => Xamarin.Forms.Device.Android;
-            public void BeginInvokeOnMainThread(Action action) => action();
-            public void StartTimer(TimeSpan interval, Func<bool> callback) { }
-            public Xamarin.Forms.Internals.Ticker CreateTicker() => throw new NotSupportedException();
-            public Assembly[] GetAssemblies() => AppDomain.CurrentDomain.GetAssemblies();
-            public string GetHash(string input) => input;
-            public string GetMD5Hash(string input) => input;
-            public double GetNamedSize(Xamarin.Forms.NamedSize size, Type targetElementType, bool useOldSizes) => 14;
-            public Xamarin.Forms.Color GetNamedColor(string name) => Xamarin.Forms.Color.Default;
-            public System.Threading.Tasks.Task<System.IO.Stream> GetStreamAsync(Uri uri, System.Threading.CancellationToken cancellationToken) => throw new NotSupportedException();
-            public Xamarin.Forms.Internals.IIsolatedStorageFile GetUserStoreForApplication() => throw new NotSupportedException();
-            public void OpenUriAction(Uri uri) { }
-            public void QuitApplication() { }
-            public Xamarin.Forms.SizeRequest GetNativeSize(Xamarin.Forms.VisualElement view, double widthConstraint, double heightConstraint) => default;
-        }
-
-        static AppDataTests()
-        {
-            // Before App's data objects are first built: some of them post to the main thread.
-            Xamarin.Forms.Device.PlatformServices = new ModelTestPlatform();
-        }
-
         public AppDataTests()
         {
-            // A gateway that reports no version: house addressing is then not checked.
-            if (TheApp.GatewayModel?.CurrentGateway?.MobileServer == null)
-            {
-                var gateway = (Gateway)RuntimeHelpers.GetUninitializedObject(typeof(Gateway));
-                gateway.MobileServer = new MobileServer();
-                TheApp.GatewayModel = new GatewayData(null) { CurrentGateway = gateway };
-            }
+            // House 0 on a gateway that addresses houses (ModelCoreTests' recording client).
+            RecordingClient.Install("3.0.0.317", 0);
             UnitConverter.CurrentTemperatureUnit = TemperatureUnit.Celsius;
         }
 
