@@ -235,7 +235,7 @@ namespace API.Mobile.CT3
 
             // High and low static pressure share the same PressureAlarmMin and PressureAlarmMax
             // bounds.
-            var popOverContext = new SingleNumericEditPopoverViewModel<double>(AppResources.Alarms_EnvironmentSettings_HighText, context.HighStaticPressure, "HighStaticPressure", context.PressureAlarmMin, context.PressureAlarmMax, 2, fieldIsNeg: false);
+            var popOverContext = new SingleNumericEditPopoverViewModel<double>(AppResources.Alarms_EnvironmentSettings_HighText, context.HighStaticPressure, "HighStaticPressure", (double)context.PressureAlarmMin, (double)context.PressureAlarmMax, 2, fieldIsNeg: false);
 
             SingleNumericEditor.BindingContext = popOverContext;
             SingleNumericEditor.IsVisible = true;
@@ -249,7 +249,7 @@ namespace API.Mobile.CT3
             }
             var context = (AlarmsEnvironmentData)((ViewCell)sender).BindingContext;
 
-            var popOverContext = new SingleNumericEditPopoverViewModel<double>(AppResources.Alarms_EnvironmentSettings_LowText, context.LowStaticPressure, "LowStaticPressure", context.PressureAlarmMin, context.PressureAlarmMax, 2, fieldIsNeg: false);
+            var popOverContext = new SingleNumericEditPopoverViewModel<double>(AppResources.Alarms_EnvironmentSettings_LowText, context.LowStaticPressure, "LowStaticPressure", (double)context.PressureAlarmMin, (double)context.PressureAlarmMax, 2, fieldIsNeg: false);
 
             SingleNumericEditor.BindingContext = popOverContext;
             SingleNumericEditor.IsVisible = true;
