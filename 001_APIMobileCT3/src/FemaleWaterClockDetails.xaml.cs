@@ -287,7 +287,7 @@ namespace API.Mobile.CT3
 				switch (sendTo)
 				{
 					case "Current House":
-						await App.FemaleWaterClockDetailsData.CurvePickerIndexChanged();
+						await App.FemaleWaterClockDetailsData.CurvePickerIndexChanged(false);
 						break;
 					case "All Houses":
 						await App.FemaleWaterClockDetailsData.CurvePickerIndexChanged(true);

@@ -356,7 +356,7 @@ namespace API.Mobile.CT3
             switch (actionSheetResult)
             {
                 case "Current House":
-                    await App.MaleWaterClockDetailsData.CurvePickerIndexChanged();
+                    await App.MaleWaterClockDetailsData.CurvePickerIndexChanged(false);
                     break;
                 case "All Houses":
                     await App.MaleWaterClockDetailsData.CurvePickerIndexChanged(true);

@@ -29,8 +29,8 @@ namespace API.Mobile.CT3
 
             // Picker index 0 is the "No" text and index 1 the "Yes" text, so a bound index of 0 or
             // 1 maps to no or yes.
-            _ = PresetPicker.Items.Add(AppResources.Clocks_BaseNoText);
-            _ = PresetPicker.Items.Add(AppResources.Clocks_BaseYesText);
+            PresetPicker.Items.Add(AppResources.Clocks_BaseNoText);
+            PresetPicker.Items.Add(AppResources.Clocks_BaseYesText);
 
             // ClockIndex is zero-based, so clock index 0 is titled as clock 1.
             App.WeighFillClockDetailsData.HeadingText = AppResources.Clocks_WeighFillClocks_ClockDetailsTitle + " " + (App.WeighFillClockDetailsData.ClockIndex + 1);
