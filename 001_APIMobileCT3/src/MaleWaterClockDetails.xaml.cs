@@ -10,7 +10,6 @@ using API.Mobile.CT3.Resx;
 namespace API.Mobile.CT3
 {
     [XamlCompilation(XamlCompilationOptions.Skip)]
-    [XamlFilePath("AppScreens/Clocks/MaleWaterClockDetails.xaml")]
     public partial class MaleWaterClockDetails
     {
         private Int32 _currentPosition;
@@ -357,7 +356,7 @@ namespace API.Mobile.CT3
             switch (actionSheetResult)
             {
                 case "Current House":
-                    await App.MaleWaterClockDetailsData.CurvePickerIndexChanged();
+                    await App.MaleWaterClockDetailsData.CurvePickerIndexChanged(false);
                     break;
                 case "All Houses":
                     await App.MaleWaterClockDetailsData.CurvePickerIndexChanged(true);
