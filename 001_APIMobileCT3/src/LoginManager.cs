@@ -142,6 +142,10 @@ namespace API.Mobile.CT3
             {
                 Logging.LogMsg("Gateway {0} Reconnecting", gateway.Address);
                 await gateway.Connect(App.ConnectionManager);
+
+                // A connect makes a new client: the current gateway's popups follow it.
+                if (gateway == App.GatewayModel.CurrentGateway)
+                    gateway.Client.ShowPopupMessage += _app._client_ShowPopupMessage;
             }
         }
 
