@@ -9,7 +9,6 @@ using Xamarin.Forms.Xaml;
 
 namespace API.Mobile.CT3
 {
-    [XamlFilePath("AppScreens\\Alarms\\AlarmsEnvironment.xaml")]
     public partial class AlarmsEnvironment : BasePage
     {
         /// <summary>
@@ -236,7 +235,7 @@ namespace API.Mobile.CT3
 
             // High and low static pressure share the same PressureAlarmMin and PressureAlarmMax
             // bounds.
-            var popOverContext = new SingleNumericEditPopoverViewModel<double>(AppResources.Alarms_EnvironmentSettings_HighText, context.HighStaticPressure, "HighStaticPressure", context.PressureAlarmMin, context.PressureAlarmMax, 2, fieldIsNeg: false);
+            var popOverContext = new SingleNumericEditPopoverViewModel<double>(AppResources.Alarms_EnvironmentSettings_HighText, context.HighStaticPressure, "HighStaticPressure", (double)context.PressureAlarmMin, (double)context.PressureAlarmMax, 2, fieldIsNeg: false);
 
             SingleNumericEditor.BindingContext = popOverContext;
             SingleNumericEditor.IsVisible = true;
@@ -250,7 +249,7 @@ namespace API.Mobile.CT3
             }
             var context = (AlarmsEnvironmentData)((ViewCell)sender).BindingContext;
 
-            var popOverContext = new SingleNumericEditPopoverViewModel<double>(AppResources.Alarms_EnvironmentSettings_LowText, context.LowStaticPressure, "LowStaticPressure", context.PressureAlarmMin, context.PressureAlarmMax, 2, fieldIsNeg: false);
+            var popOverContext = new SingleNumericEditPopoverViewModel<double>(AppResources.Alarms_EnvironmentSettings_LowText, context.LowStaticPressure, "LowStaticPressure", (double)context.PressureAlarmMin, (double)context.PressureAlarmMax, 2, fieldIsNeg: false);
 
             SingleNumericEditor.BindingContext = popOverContext;
             SingleNumericEditor.IsVisible = true;
@@ -291,11 +290,11 @@ namespace API.Mobile.CT3
                         // The value is set before sending so that SendData carries the new switch
                         // state.
                         App.AlarmsEnvironmentData.MinAirspeedInTunnelEnabled.SetValue(AirspeedControlSwitch.On);
-                        await App.AlarmsEnvironmentData.MinAirspeedInTunnelEnabled.SendData(doAll: false);
+                        await App.AlarmsEnvironmentData.MinAirspeedInTunnelEnabled.SendData(sendToAll: false);
                         break;
                     case "All Houses":
                         App.AlarmsEnvironmentData.MinAirspeedInTunnelEnabled.SetValue(AirspeedControlSwitch.On);
-                        await App.AlarmsEnvironmentData.MinAirspeedInTunnelEnabled.SendData(doAll: true);
+                        await App.AlarmsEnvironmentData.MinAirspeedInTunnelEnabled.SendData(sendToAll: true);
                         break;
                     default:
                         // Nothing was sent, so the switch is restored to the stored value to keep

@@ -3,7 +3,7 @@ using System.Globalization;
 namespace API.Mobile.CT3
 {
     /// <summary>
-    /// The phone's language, given by the platform through DependencyService.
+    /// The phone's current UI culture, which Localize gets through DependencyService.
     /// </summary>
     public interface ILocalize
     {
