@@ -51,6 +51,8 @@ namespace API.Mobile.CT3
             // These handlers are detached in OnDisappearing and not reattached in OnAppearing, so
             // after the page has been covered once it no longer updates.
             App.ManagementWaterDaylogData.CollectionChanged += ManagementWaterDaylogData_CollectionChanged;
+            // The loading started above may have finished before the handler was attached: show what it brought.
+            DaylogDataChanged();
             App.ManagementWaterDaylogData.HouseDataChanged += HouseChanged;
             
         }

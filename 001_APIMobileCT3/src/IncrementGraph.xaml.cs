@@ -52,6 +52,8 @@ namespace API.Mobile.CT3
             // These handlers are detached in OnDisappearing and not reattached in OnAppearing, so
             // the page stops updating once it has been covered.
             App.ManagementWaterIncrementData.CollectionChanged += ManagementWaterIncrementData_CollectionChanged;
+            // The loading started above may have finished before the handler was attached: show what it brought.
+            IncrementDataChanged();
             App.ManagementWaterIncrementData.HouseDataChanged += HouseChanged;
         }
         /// <summary>

@@ -14,7 +14,7 @@ namespace API.Mobile.CT3.Tests.Management
         }
 
         [Fact]
-        public void MortalityShowsTheDayAndAnEnteredCountAndTheResetReachTheGateway()
+        public void MortalityAndWaterShowTheStandInsDayAndAnEnteredCountAndTheResetReachIt()
         {
             var phone = run.Phone;
             phone.Do("menu Management");
@@ -29,6 +29,17 @@ namespace API.Mobile.CT3.Tests.Management
             Assert.Equal(7u, BitConverter.ToUInt32(run.HeldOnceWritten("10.1/273.0/361.0/353.0", v => BitConverter.ToUInt32(v, 0) == 7), 0));
             phone.WaitFor("Entry PickedUpDeadEntry: \"\" (7)");
 
+            // Water: the increment table and the graphs from the stand-in's day logs (06:00, 07:00, 08:00 today).
+            phone.Do("back");
+            phone.Do("tap Water");
+            phone.WaitFor("Increment Table");
+            phone.Do("tap \"Increment Table\"");
+            Assert.Matches("Row: \"13 \\| [^|]*08:00 \\| 600\"[\\s\\S]*\n  Row: \"13 \\| [^|]*07:00 \\| 500\"", phone.WaitFor("| 400\"").Replace("\r", ""));
+            phone.Do("back");
+            phone.Do("tap \"Cumulative Graph\"");
+            Assert.Matches("Chart TeeChartView: \"\": \\([^)]*, 1000\\) \\([^)]*, 1500\\) \\([^)]*, 2100\\)\r?\n", phone.WaitFor("2100)"));
+
+            phone.Do("back");
             phone.Do("back");
             phone.Do("tap Reset");
             phone.Do("answer Yes");
