@@ -47,6 +47,8 @@ namespace API.Mobile.CT3
             BindingContext = App.HistoryProductionMortalityData;
 
             App.HistoryProductionMortalityData.CollectionChanged += HistoryProductionData_GeneralListViewCollectionChanged;
+            // The loading started above may have finished before the handler was attached: show what it brought.
+            HistoryProductionData_GeneralListViewCollectionChanged(this, new System.Collections.Specialized.NotifyCollectionChangedEventArgs(System.Collections.Specialized.NotifyCollectionChangedAction.Reset));
             App.HistoryProductionMortalityData.CurrentHistoryProductionInvalid += CurrentHistoryProductionIsInvalid;
 
             CarouselProduction.PositionChanged += CarouselProduction_PositionChanged;

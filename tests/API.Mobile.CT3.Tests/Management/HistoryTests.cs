@@ -14,7 +14,7 @@ namespace API.Mobile.CT3.Tests.Management
         }
 
         [Fact]
-        public void WaterHistoryListsAndChartsTheDaysAndTheResetReachesTheGateway()
+        public void WaterAndMortalityHistoryListTheDaysTheChartHoldsThemAndTheResetReachesTheGateway()
         {
             var phone = run.Phone;
             phone.Do("menu History");
@@ -28,6 +28,10 @@ namespace API.Mobile.CT3.Tests.Management
             Assert.Matches("Row: \"13 \\| 5\"(\n .*)*\n  Row: \"12 \\| 14\"(\n .*)*\n  Row: \"11 \\| 13\"", days);
             phone.Do("tap Graph");
             Assert.Contains("Chart HistoryProductionWaterChartView: \"Water\": (0, 12) (1, 13) (2, 14) (3, 5) (4, 0)", phone.Screen);
+
+            phone.Do("back");
+            phone.Do("tap Mortality");
+            Assert.Matches("Row: \"13 \\| 2 \\| 1 \\| 3\"[\\s\\S]*\n  Row: \"12 \\| 5 \\| 1 \\| 6\"[\\s\\S]*\n  Row: \"11 \\| 4 \\| 2 \\| 6\"", phone.WaitFor("11 | 4 | 2 | 6").Replace("\r", ""));
 
             phone.Do("back");
             phone.Do("back");
