@@ -28,6 +28,8 @@ namespace API.Mobile.CT3
             BindingContext = App.HistoryProductionAuxiliaryData;
 
             App.HistoryProductionAuxiliaryData.CollectionChanged += HistoryProductionData_GeneralListViewCollectionChanged;
+            // The loading started above may have finished before the handler was attached: show what it brought.
+            HistoryProductionData_GeneralListViewCollectionChanged(this, new NotifyCollectionChangedEventArgs(NotifyCollectionChangedAction.Reset));
             App.HistoryProductionAuxiliaryData.CurrentHistoryProductionInvalid += CurrentHistoryProductionIsInvalid;
 
             CarouselProduction.PositionChanged += CarouselProduction_PositionChanged;

@@ -57,6 +57,8 @@ namespace API.Mobile.CT3
             BindingContext = App.HistoryProductionDumpScalesData;
           
             App.HistoryProductionDumpScalesData.CollectionChanged += HistoryProductionData_GeneralListViewCollectionChanged;
+            // The loading started above may have finished before the handler was attached: show what it brought.
+            HistoryProductionData_GeneralListViewCollectionChanged(this, new NotifyCollectionChangedEventArgs(NotifyCollectionChangedAction.Reset));
 
             App.HistoryProductionDumpScalesData.CurrentHistoryProductionInvalid += CurrentHistoryProductionIsInvalid;
             CarouselProduction.PositionChanged += CarouselProduction_PositionChanged; //GAIA-9544

@@ -133,6 +133,8 @@ namespace API.Mobile.CT3
 			App.HistoryProductionEggProductionData.SubscribeToDayDataElements().ConfigureAwait(false);
 
 			App.HistoryProductionEggProductionData.CollectionChanged += HistoryProductionData_GeneralListViewCollectionChanged;
+			// The loading started above may have finished before the handler was attached: show what it brought.
+			HistoryProductionData_GeneralListViewCollectionChanged(this, new System.Collections.Specialized.NotifyCollectionChangedEventArgs(System.Collections.Specialized.NotifyCollectionChangedAction.Reset));
 
 			// These subscriptions are undone in OnDisappearing, so each visit adds exactly one
 			// handler of each.
