@@ -30,7 +30,7 @@ namespace API.Mobile.CT3
 
     private void GatewayModel_GatewayListChanged(object sender, GatewayListChangedEventArgs e)
     {
-      if (e.ChangeType == GatewayListChangeType.AddHouse)
+      if (e.ChangeType == GatewayListChangeType.AddHouse || e.ChangeType == GatewayListChangeType.RemoveHouse)
       {
         Logging.LogMsg("GatewayModel_GatewayListChanged");
         // The event can be raised off the UI thread, and the grid may only be touched on the main

@@ -35,7 +35,7 @@ namespace API.Mobile.CT3
         {
             // Only an added house triggers a rebuild; other change types leave the grid as it is
             // and rely on the bindings for status updates.
-            if (e.ChangeType == GatewayListChangeType.AddHouse)
+            if (e.ChangeType == GatewayListChangeType.AddHouse || e.ChangeType == GatewayListChangeType.RemoveHouse)
             {
                 Logging.LogMsg("GatewayModel_GatewayListChanged");
                 // The event may be raised off the UI thread, and touching MainGrid children must

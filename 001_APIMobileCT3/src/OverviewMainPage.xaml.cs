@@ -134,7 +134,7 @@ namespace API.Mobile.CT3
                     // letting back close it.
                     return !base.OnBackButtonPressed();
                 }
-                else if (currentPage.CurrentPage.GetType() == typeof(HouseManagement))
+                else if (currentPage.CurrentPage.GetType() == typeof(Overview.OverviewHouseManagement))
                 {
                     // Back from HouseManagement returns to FarmConditions instead of leaving the
                     // app.

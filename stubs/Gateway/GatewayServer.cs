@@ -301,7 +301,10 @@ namespace Gateway
                     return null;
 
                 case RemoveHouse:
-                    _houses.Remove((int)ParseJson(value.Value)["Index"]);
+                    int removed = (int)ParseJson(value.Value)["Index"];
+                    // The house element of a removed house is pushed empty: it has no data any more.
+                    if (_houses.Remove(removed))
+                        changed.Add(new DataElement(new DataElementAddress(MobileApp, 0, House, (ushort)removed), new byte[0]));
                     return null;
 
                 case DismissMessage:

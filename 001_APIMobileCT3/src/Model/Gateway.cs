@@ -176,6 +176,17 @@ namespace API.Mobile.CT3.Model
 
                         GatewayListChangeType ChangeType = GatewayListChangeType.Unknown;
                         int key = dataElement.Address[1].Index;
+                        // An empty value is a house the gateway no longer has: it leaves the list.
+                        if (dataElement.Value.Length == 0)
+                        {
+                            if (Houses.TryGetValue(key, out House removed))
+                            {
+                                Houses.Remove(key);
+                                Remove(removed);
+                                GatewayData.FireChanged(GatewayListChangeType.RemoveHouse, removed);
+                            }
+                            return;
+                        }
                         var newHouse = JsonConvert.DeserializeObject<House>(Encoding.UTF8.GetString(dataElement.Value, 0, dataElement.Value.Length));
                         newHouse.Gateway = this;
 

@@ -4,7 +4,8 @@ namespace API.Mobile.CT3.Model
     {
         Unknown,
         AddHouse,
-        UpdateHouse
+        UpdateHouse,
+        RemoveHouse
     }
 
     public enum ConnectionStatus
