@@ -229,6 +229,9 @@ namespace PhoneHost
             if (structured != null)
                 WalkHeader(items, structured.Header, structured.HeaderTemplate, depth + 1);
             var list = items.ItemsSource?.Cast<object>().ToList() ?? new List<object>();
+            // As a renderer does once a carousel has its items: the item at its position becomes the current one.
+            if (carousel != null && carousel.CurrentItem == null && carousel.Position >= 0 && carousel.Position < list.Count)
+                carousel.CurrentItem = list[carousel.Position];
             if (list.Count == 0)
                 WalkHeader(items, items.EmptyView, items.EmptyViewTemplate, depth + 1);
             for (var i = 0; i < list.Count; i++)

@@ -19,6 +19,7 @@ namespace API.Mobile.CT3.Overview
             App.GatewayModel.HeadingText = "House Management";
             InitializeComponent();
             HouseSelectorView = HouseSelector;
+            Title = "House Management";
             BindingContext = App.GatewayModel;
             HouseManagementLV.ItemsSource = App.GatewayModel.GatewayList;
         }
