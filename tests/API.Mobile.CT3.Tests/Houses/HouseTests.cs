@@ -130,7 +130,8 @@ namespace API.Mobile.CT3.Tests.Houses
             Assert.Contains("Menu: Farm Conditions | Manage Houses | Logout", phone.Do("menu \"Farm Conditions\""));
             Assert.StartsWith("== House Management ==", phone.Do("menu \"Manage Houses\""));
             Assert.Contains("Row: \"Shed 2 | CT3 | 127.0.0.1 | Connected | [Remove]\"", phone.Screen);
-            Assert.StartsWith("== Farm Conditions ==", phone.Do("menu \"Farm Conditions\""));
+            // Back from the overview's house management returns to Farm Conditions.
+            Assert.StartsWith("== Farm Conditions ==", phone.Do("back"));
         }
     }
 }
