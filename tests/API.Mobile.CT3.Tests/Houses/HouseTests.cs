@@ -84,6 +84,10 @@ namespace API.Mobile.CT3.Tests.Houses
             Assert.StartsWith("== Farm Conditions ==", screen);
             Assert.Contains("\"Barn 1 | Age | 22 | Mode | Power | Set Temp | 70.7 °F | Avg Temp | 71.4 °F | Water | 12,345 L | [View House]\"", screen);
             Assert.Contains("\"Shed 2 | Age | 35 | Mode | Tunnel | Set Temp | 75.2 °F | Avg Temp | 76.3 °F | Water | 9,876 L | [View House]\"", screen);
+            // Shed's controller is in alarm, Barn's is not.
+            var shed = screen.IndexOf("\"Shed 2 | Age");
+            Assert.Contains("Image AlarmImage (alarm_green.png)", screen.Substring(0, shed));
+            Assert.Contains("Image AlarmImage (alarm_red.png)", screen.Substring(shed));
 
             phone.Do("tap \"View House\"");
             Assert.Contains("Label TitleLabel: \"Current Conditions\"", phone.WaitFor("Age 22"));
