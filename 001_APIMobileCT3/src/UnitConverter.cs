@@ -1440,7 +1440,7 @@ namespace API.Mobile.CT3
 
         /// <summary>
         /// The system value is in hundredths of CFM, and CMH uses a factor of 1.69901082. The +0.5
-        /// then truncation rounds half up (a second, rounding conversion would turn 51.5 into 52).
+        /// then truncation rounds half up.
         /// </summary>
         public static uint ConvertAirflowToUI(uint value)
         {

@@ -1,8 +1,13 @@
 using System;
 
+using API.Mobile.CT3.Converters;
 using API.Mobile.CT3.Model.VentilationSettings;
+using API.Mobile.CT3.Model.VentilationSettings.VentilationData.DataItemTypes;
+using API.Mobile.CT3.Shared.Enums;
+using API.Mobile.CT3.Shared.Model;
 using System.Linq;
 using API.Mobile.CT3.Resx;
+using StorageManager;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 

@@ -331,27 +331,7 @@ namespace API.Mobile.CT3.Model
                     if (await AuthServerData.UpdateMobileServerAsync(MobileServer))
                     {
 
-                        Client = LanriLin.Communication.Facp.FacpClient.Create();
-                        Client.Client = new FacpSocket();
-                        _algProvider = DependencyService.Get<IAlgorithmProvider>(DependencyFetchTarget.NewInstance);
-                        Client.AlgorithmProvider = _algProvider;
-                        Client.Client.UseSSL = true;
-                        Client.WaitForResponse = false;
-
-                        try
-                        {
-
-                            await Client.Connect(Address.ToString(), Port);
-
-                            App.GatewayModel.UpdateStatus(this, ConnectionStatus.ConnectedSuccessfully);
-
-                            await Task.Delay(1000);
-
-                        }
-                        catch (Exception ex)
-                        {
-                            Logging.LogMsg("TURN Connection Exception {0}", ex);
-                        }
+                        await ConnectClient();
 
                         if (!Client.IsConnected && !useRelayServer)
                         {

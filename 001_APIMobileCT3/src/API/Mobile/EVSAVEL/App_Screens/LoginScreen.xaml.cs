@@ -67,9 +67,7 @@ namespace API.Mobile.CT3.App_Screens
         protected override async void OnAppearing()
         {
             var isPinExisting = true;
-            // The handler is added on every appearance and not removed in the code shown, so
-            // returning to this page adds it again and failures run LoginFailed once per
-            // subscription.
+            // The handler is added on every appearance and removed again in OnDisappearing.
             App.LoginManager.LoginStatus += LoginManager_LoginStatusChanged;
             // Check we have an existing mobile user
             var accounts = await SecureStorageAccountStore.FindAccountsForServiceAsync("LanriLin Mobile");
