@@ -256,6 +256,14 @@ namespace Gateway
                             loginResult = WriteGatewayElement(value, changed) ?? loginResult;
                         else if (value.Address[0].Identifier == MobileApp && value.Address.Count == 2 && value.Address[1].Index == 0)
                             _currentHouse = (int)ParseJson(value.Value)["Index"];
+                        // A controller write with house index 0 is the app's "send to all houses"
+                        else if (value.Address[0].Identifier != MobileApp && value.Address[0].Index == 0)
+                            foreach (int house in _houses.Keys)
+                            {
+                                var element = new DataElement(WithHouse(value.Address, house), value.Value);
+                                _values[GatewayFile.AddressText(element.Address)] = element;
+                                changed.Add(element);
+                            }
                         else
                         {
                             var element = new DataElement(Resolve(value.Address), value.Value);
