@@ -55,6 +55,7 @@ namespace API.Mobile.CT3
             CurveValueText.Text = AppResources.Curves_SetTemperature_TempValueText;
 
             //another method to bind is to set the prebuild data into page itself
+            App.CurvesSetTemperatureData.HeadingText = AppResources.Curves_SetTemperature_Title;
             BindingContext = App.CurvesSetTemperatureData;
             
             //wait 3 seconds for binding and chart to build before populating chart

@@ -183,7 +183,7 @@ namespace API.Mobile.CT3.Model.VentilationSettings
             }
         }
 
-        public string HeadingText { set; get; }
+        public new string HeadingText { set { base.HeadingText = value; } get { return base.HeadingText; } }
 
         /// <summary>
         /// Subscribe to the rhinfluence addresses
