@@ -16,7 +16,8 @@ namespace API.Mobile.CT3
         AirflowUnit,
         Percentage,
         TimeCT,
-        TimeCT2Compat
+        TimeCT2Compat,
+        LengthUnit
     }
 
     public enum TemperatureUnit

@@ -39,7 +39,7 @@ namespace API.Mobile.CT3.Model.Curves
             _index = baseAddress[3].Index;
 
             _BPDay = new DataInt(0, _BPDayDataElement, UnitType.Unitless);
-            _BPRegulatorPressure = new DataUInt(0, _BPRegulatorPressureDataElement, UnitType.Unitless);
+            _BPRegulatorPressure = new DataUInt(0, _BPRegulatorPressureDataElement, UnitType.LengthUnit);
         }
 
         public uint Index => _index;

@@ -20,7 +20,7 @@ namespace API.Mobile.CT3
 
         /// <summary>
         /// Writes the value as a UInt32 in the controller's units, the inverse of what the readers
-        /// do: airflow through UnitConverter, percent in tenths (CT3) and times in minutes (CT2).
+        /// do: airflow and length through UnitConverter, percent in tenths (CT3) and times in minutes (CT2).
         /// </summary>
         public override Task SendData(bool sendToAll = false)
         {
@@ -35,6 +35,9 @@ namespace API.Mobile.CT3
                     break;
                 case UnitType.TimeCT2Compat:
                     value = IsCT2House ? _value / 60 : _value;
+                    break;
+                case UnitType.LengthUnit:
+                    value = UnitConverter.ConvertLengthToSystem(_value);
                     break;
             }
             _dataElement.Value = BitConverter.GetBytes(value);
