@@ -203,11 +203,11 @@ namespace API.Mobile.CT3.Model.Curves
         }
 
         /// <summary>
-        /// Lists the used events (the first NumberOfEvents in time order) and numbers them from 1.
+        /// Lists the used events (the first NumberOfEvents slots, in time order) and numbers them from 1.
         /// </summary>
         private void SortList()
         {
-            List<CurvesLightClockBendPointEventEntry> ordered = _bendPoint.Events.OrderBy(e => e.TimeStart.GetValue()).ToList();
+            List<CurvesLightClockBendPointEventEntry> ordered = _bendPoint.Events.Take(_numberOfEvents.GetValue()).OrderBy(e => e.TimeStart.GetValue()).ToList();
             Collection<CurvesLightClockBendPointEventEntry> events = new Collection<CurvesLightClockBendPointEventEntry>();
             foreach (CurvesLightClockBendPointEventEntry entry in ordered)
             {
