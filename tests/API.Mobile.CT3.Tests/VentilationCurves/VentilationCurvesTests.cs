@@ -130,6 +130,19 @@ namespace API.Mobile.CT3.Tests.VentilationCurves
         }
 
         [Fact]
+        public void LightClockListsTheEventsTheControllerCountsInTimeOrder()
+        {
+            var phone = app.Phone;
+            phone.Do("menu Curves");
+            phone.WaitFor("Row: \"Light Clock\"");
+            phone.Do("tap \"Light Clock\"");
+            // 2 events of 8 slots: the unused slots (time 0:00) stay out of the list
+            var screen = phone.WaitFor("Row: \"2 | 22:00 | off | 0:15 | 0\"");
+            Assert.Contains("Row: \"1 | 6:00 | on | 0:15 | 80\"", screen);
+            Assert.DoesNotContain("Row: \"3 ", screen);
+        }
+
+        [Fact]
         public void DrinkerPressureBendPointsAreShownInCentimetresAndSentInMillimetres()
         {
             var phone = app.Phone;
