@@ -256,6 +256,14 @@ namespace Gateway
                             loginResult = WriteGatewayElement(value, changed) ?? loginResult;
                         else if (value.Address[0].Identifier == MobileApp && value.Address.Count == 2 && value.Address[1].Index == 0)
                             _currentHouse = (int)ParseJson(value.Value)["Index"];
+                        // A controller write with house index 0 is the app's "send to all houses"
+                        else if (value.Address[0].Identifier != MobileApp && value.Address[0].Index == 0)
+                            foreach (int house in _houses.Keys)
+                            {
+                                var element = new DataElement(WithHouse(value.Address, house), value.Value);
+                                _values[GatewayFile.AddressText(element.Address)] = element;
+                                changed.Add(element);
+                            }
                         else
                         {
                             var element = new DataElement(Resolve(value.Address), value.Value);
@@ -301,7 +309,10 @@ namespace Gateway
                     return null;
 
                 case RemoveHouse:
-                    _houses.Remove((int)ParseJson(value.Value)["Index"]);
+                    int removed = (int)ParseJson(value.Value)["Index"];
+                    // The house element of a removed house is pushed empty: it has no data any more.
+                    if (_houses.Remove(removed))
+                        changed.Add(new DataElement(new DataElementAddress(MobileApp, 0, House, (ushort)removed), new byte[0]));
                     return null;
 
                 case DismissMessage:
