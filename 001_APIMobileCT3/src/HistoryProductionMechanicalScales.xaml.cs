@@ -163,6 +163,8 @@ namespace API.Mobile.CT3
                 GeneralHeaderGrid.IsVisible = false;
                 HistoryProductionListView.IsVisible = false;
                 HistoryProductionMechanicalScalesChartView.IsVisible = true;
+                // The day data may already be there (no new collection change comes): draw it.
+                HistoryProductionMechanicalScalesChanged();
                 // The chart's height is set from the page height each time this item is shown,
                 // e.g. a 700-unit page gives a 560-unit chart, and then it is redrawn.
                 HistoryProductionMechanicalScalesChartView.HeightRequest = Height * 0.8;
