@@ -207,6 +207,8 @@ namespace API.Mobile.CT3
                 GeneralHeaderGrid.IsVisible = false;
                 HistoryProductionListView.IsVisible = false;
                 HistoryProductionDumpScalesChartView.IsVisible = true;
+                // The day data may already be there (no new collection change comes): draw it.
+                HistoryProductionDumpScalesChanged();
 
                 // Sizes the chart to 80% of the page height each time it is shown. The page height
                 // is only known after layout, so this is set here and not in InitializeChart.

@@ -159,6 +159,8 @@ namespace API.Mobile.CT3
                 GeneralHeaderGrid.IsVisible = false;
                 HistoryProductionListView.IsVisible = false;
                 HistoryProductionLoadCellsChartView.IsVisible = true;
+                // The day data may already be there (no new collection change comes): draw it.
+                HistoryProductionLoadCellsChanged();
                 // The chart gets 80% of the page height because the header and list are hidden
                 // while it shows. Invalidate forces a redraw at that size.
                 HistoryProductionLoadCellsChartView.HeightRequest = Height * .8;

@@ -176,6 +176,8 @@ namespace API.Mobile.CT3
                 GeneralHeaderGrid.IsVisible = false;
                 HistoryProductionListView.IsVisible = false;
                 HistoryProductionMortalityChartView.IsVisible = true;
+                // The day data may already be there (no new collection change comes): draw it.
+                HistoryProductionMortalityChanged();
                 // The chart takes 80% of the page height. For example, a page 700 units tall gives
                 // a chart 560 units tall.
                 HistoryProductionMortalityChartView.HeightRequest = Height * 0.8;

@@ -189,6 +189,8 @@ namespace API.Mobile.CT3
                 GeneralHeaderGrid.IsVisible = false;
                 HistoryProductionListView.IsVisible = false;
                 HistoryProductionWaterChartView.IsVisible = true;
+                // The day data may already be there (no new collection change comes): draw it.
+                HistoryProductionWaterChanged();
                 // The height is taken from the page height at the moment of switching. Invalidate
                 // forces the chart to redraw at the new size.
                 HistoryProductionWaterChartView.HeightRequest = Height * 0.8;

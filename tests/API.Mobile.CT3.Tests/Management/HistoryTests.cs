@@ -4,11 +4,11 @@ using Xunit;
 namespace API.Mobile.CT3.Tests.Management
 {
     /// <summary>A15: history, from the menu, against the gateway stand-in.</summary>
-    public sealed class HistoryTests : IClassFixture<HistoryRun>
+    public sealed class HistoryTests : IClassFixture<ManagementRun>
     {
-        readonly HistoryRun run;
+        readonly ManagementRun run;
 
-        public HistoryTests(HistoryRun run)
+        public HistoryTests(ManagementRun run)
         {
             this.run = run;
         }

@@ -17,20 +17,16 @@ namespace API.Mobile.CT3.Tests.Management
     /// The app signed in by the direct path to the gateway stand-in holding management.json (a breeder house with
     /// management equipment and history), on a free loopback port; Held reads what the stand-in holds now.
     /// </summary>
-    public class ManagementRun : IDisposable
+    public sealed class ManagementRun : IDisposable
     {
         readonly GatewayStandIn.GatewayServer gateway;
         readonly IFacpClient reader = FacpClient.Create();
 
         public PhoneRun Phone { get; }
 
-        public ManagementRun() : this("management.json")
+        public ManagementRun()
         {
-        }
-
-        protected ManagementRun(string data)
-        {
-            gateway = new GatewayStandIn.GatewayServer(GatewayStandIn.GatewayFile.Load(Path.Combine(AppContext.BaseDirectory, data)));
+            gateway = new GatewayStandIn.GatewayServer(GatewayStandIn.GatewayFile.Load(Path.Combine(AppContext.BaseDirectory, "management.json")));
             var probe = new TcpListener(IPAddress.Loopback, 0);
             probe.Start();
             var port = ((IPEndPoint)probe.LocalEndpoint).Port;
@@ -70,14 +66,6 @@ namespace API.Mobile.CT3.Tests.Management
             Phone.Dispose();
             reader.Disconnect().Wait();
             gateway.Dispose();
-        }
-    }
-
-    /// <summary>The same on history.json: a standard house (its history graphs fill as their days arrive).</summary>
-    public sealed class HistoryRun : ManagementRun
-    {
-        public HistoryRun() : base("history.json")
-        {
         }
     }
 }
