@@ -58,6 +58,8 @@ namespace Gateway
         private readonly List<IDataElementAddress> _tree = new List<IDataElementAddress>();
         private readonly HashSet<string> _treeKeys = new HashSet<string>();
         private readonly List<RangeSubscription> _ranges = new List<RangeSubscription>();
+        // Clients that address houses by part 0's index (gateways from 3.x.x.317 on): their index 0 is "all houses"
+        private readonly HashSet<IFacpServerClient> _houseIndexed = new HashSet<IFacpServerClient>();
         private readonly IFacpServer _server;
         private readonly ISubscriptionManager _subscriptions;
         private readonly ITransactionManager _transactions;
@@ -98,7 +100,10 @@ namespace Gateway
             _server.ClientDisconnected += (s, e) =>
             {
                 lock (_lock)
+                {
                     _ranges.RemoveAll(r => r.Client == e.Client);
+                    _houseIndexed.Remove(e.Client);
+                }
             };
         }
 
@@ -209,6 +214,8 @@ namespace Gateway
                         Read = new DataElementRange(Resolve(range.StartAddress), Resolve(range.EndAddress))
                     };
                     _ranges.Add(subscription);
+                    if (range.StartAddress[0].Identifier != MobileApp && range.StartAddress[0].Index != 0)
+                        _houseIndexed.Add(subscription.Client);
                     responses.Add(new RangeSubscriptionResponse(SubscriptionResult.Success, range, InRange(subscription, Elements())));
                 }
             e.Response.Responses = responses;
@@ -256,6 +263,13 @@ namespace Gateway
                             loginResult = WriteGatewayElement(value, changed) ?? loginResult;
                         else if (value.Address[0].Identifier == MobileApp && value.Address.Count == 2 && value.Address[1].Index == 0)
                             _currentHouse = (int)ParseJson(value.Value)["Index"];
+                        else if (value.Address[0].Identifier != MobileApp && value.Address[0].Index == 0 && _houseIndexed.Contains(client))
+                            foreach (int house in _houses.Keys)
+                            {
+                                var element = new DataElement(WithHouse(value.Address, house), value.Value);
+                                _values[GatewayFile.AddressText(element.Address)] = element;
+                                changed.Add(element);
+                            }
                         else
                         {
                             var element = new DataElement(Resolve(value.Address), value.Value);

@@ -131,6 +131,9 @@ namespace PhoneHost
                 case Stepper stepper:
                     Add(stepper, "Stepper", stepper.Value.ToString(), depth, disabled);
                     break;
+                case Steema.TeeChart.ChartView chart:
+                    Add(chart, "Chart", null, depth, string.Join(" | ", (chart.Chart?.Series ?? Enumerable.Empty<Steema.TeeChart.Styles.Series>()).Where(c => c.Count > 0).Select(c => c.Title + ": " + string.Join(" ", Enumerable.Range(0, c.Count).Select(i => c[i].X + "," + c[i].Y)))));
+                    break;
                 case ActivityIndicator busy:
                     if (busy.IsRunning)
                         Add(busy, "Busy", null, depth);

@@ -1,0 +1,121 @@
+extern alias gateway;
+
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using System.Threading;
+using API.Mobile.CT3.Droid;
+using API.Mobile.CT3.Tests.Host;
+using LanriLin.Communication.Facp;
+using Xunit;
+using GatewayStandIn = gateway::Gateway;
+
+namespace API.Mobile.CT3.Tests.Clocks
+{
+    /// <summary>
+    /// The app signed in to the gateway stand-in (clocks.json: house 1 CT3, house 2 CT2), started once for the class.
+    /// </summary>
+    public sealed class ClocksFixture : IDisposable
+    {
+        public readonly GatewayStandIn.GatewayServer Gateway;
+        public readonly PhoneRun Phone;
+        readonly IFacpClient reader;
+        string current = "Broiler 1";
+
+        public ClocksFixture()
+        {
+            Gateway = new GatewayStandIn.GatewayServer(GatewayStandIn.GatewayFile.Load(Path.Combine(AppContext.BaseDirectory, "clocks.json")));
+            var probe = new TcpListener(IPAddress.Loopback, 0);
+            probe.Start();
+            var port = ((IPEndPoint)probe.LocalEndpoint).Port;
+            probe.Stop();
+            Gateway.Start(port);
+            reader = FacpClient.Create();
+            reader.Client = new FacpSocket { UseSSL = true };
+            reader.AlgorithmProvider = new AlgorithmProvider_Android();
+            reader.WaitForResponse = true;
+            reader.Connect("127.0.0.1", port).Wait();
+
+            Phone = new PhoneRun(new Dictionary<string, string> { ["CT3_GATEWAY_ADDRESS"] = "127.0.0.1", ["CT3_GATEWAY_PORT"] = port.ToString() });
+            for (var i = 0; i < 5; i++)
+                Phone.Do("tap AuthServerLabel");
+            Phone.Do("toggle DirectConnection");
+            Phone.Do("tap login");
+            Phone.WaitFor("North Farm - Broiler 1");
+        }
+
+        /// <summary>Opens Clocks in the house, then the kind's list and the clock's details.</summary>
+        public string Open(string house, string kind, string clock, string shown)
+        {
+            Phone.Do("menu Clocks");
+            if (house != current)
+            {
+                Phone.Do("tap \"North Farm - " + current + "\"");
+                Phone.Do("tap \"" + house + "\"");
+                current = house;
+            }
+            Phone.WaitFor("Row: \"" + kind + "\"");
+            Phone.Do("tap \"" + kind + "\"");
+            Phone.WaitFor(clock);
+            Phone.Do("tap \"" + clock + "\"");
+            return Phone.WaitFor(shown);
+        }
+
+        /// <summary>The stand-in's value at the address once it is the one expected (or the last seen).</summary>
+        public uint Held(string address, uint expected)
+        {
+            uint value = 0;
+            for (var i = 0; i < 50 && value != expected; i++, Thread.Sleep(100))
+                value = BitConverter.ToUInt32(reader.GetDataElements(new[] { GatewayStandIn.GatewayFile.ParseAddress(address) }).Result[0].Value, 0);
+            return value;
+        }
+
+        public void Dispose()
+        {
+            Phone.Dispose();
+            reader.Disconnect().Wait();
+            Gateway.Dispose();
+        }
+    }
+
+    public class ClocksTests : IClassFixture<ClocksFixture>
+    {
+        readonly ClocksFixture app;
+
+        public ClocksTests(ClocksFixture app)
+        {
+            this.app = app;
+        }
+
+        [Fact]
+        public void FeedClockCT3ShowsItsEventsAndSendsEdits()
+        {
+            var screen = app.Open("Broiler 1", "Feed", "Feed 2", "10:10");
+            Assert.Contains("Row: \"6:10 | 6:40:00 | 0:15:00\"", screen);
+            Assert.Contains("Row: \"14:10 | 14:40:00 | 0:15:00\"", screen);
+            Assert.Contains("Entry EventsEntry: \"\" (3)", screen);
+            Assert.Contains("On: 22200,1 24000,0 36600,1 38400,0 51000,1 52800,0 |", screen);
+
+            // An on time sent to all houses, a run time to this one, then the number of events.
+            app.Phone.Do("tap 10:10");
+            app.Phone.Do("type HoursEntry 11");
+            app.Phone.Do("type MinutesEntry 5");
+            app.Phone.Do("tap \"Send to All\"");
+            Assert.Equal(39900u, app.Held("10.1/74.1/134.0/149.1/249.0", 39900));
+            Assert.Equal(39900u, app.Held("10.2/74.1/134.0/149.1/249.0", 39900));
+            app.Phone.WaitFor("11:05 | 10:40:00");
+
+            app.Phone.Do("tap 0:15:00");
+            app.Phone.Do("type MinutesEntry 20");
+            app.Phone.Do("type SecondsEntry 0");
+            app.Phone.Do("tap OK");
+            Assert.Equal(1200u, app.Held("10.1/74.1/134.0/149.0/251.0", 1200));
+
+            app.Phone.Do("type EventsEntry 2");
+            app.Phone.Do("answer \"Current House\"");
+            Assert.Equal(2u, app.Held("10.1/74.1/134.0/174.0", 2));
+        }
+    }
+}
