@@ -3,6 +3,7 @@ extern alias gateway;
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Threading;
@@ -68,7 +69,10 @@ namespace API.Mobile.CT3.Tests.Clocks
         {
             uint value = 0;
             for (var i = 0; i < 50 && value != expected; i++, Thread.Sleep(100))
-                value = BitConverter.ToUInt32(reader.GetDataElements(new[] { GatewayStandIn.GatewayFile.ParseAddress(address) }).Result[0].Value, 0);
+            {
+                var held = reader.GetDataElements(new[] { GatewayStandIn.GatewayFile.ParseAddress(address) }).Result[0].Value;
+                value = BitConverter.ToUInt32(held.Concat(new byte[4]).ToArray(), 0);
+            }
             return value;
         }
 
@@ -116,6 +120,25 @@ namespace API.Mobile.CT3.Tests.Clocks
             app.Phone.Do("type EventsEntry 2");
             app.Phone.Do("answer \"Current House\"");
             Assert.Equal(2u, app.Held("10.1/74.1/134.0/174.0", 2));
+        }
+
+        [Fact]
+        public void FeedClockCT2ShowsItsEventsAndDaysAndSendsEdits()
+        {
+            // A CT2 clock without run times has its eight events, times in minutes.
+            var screen = app.Open("Broiler 2 (CT2)", "Feed", "Feed Clock", "20:00");
+            Assert.Contains("Row: \"8:00 | 8:30\"", screen);
+            Assert.Contains("On: 21600,1 23400,0 28800,1 30600,0 ", screen);
+            Assert.Contains("Label Sunday1: \" \"", screen);
+            Assert.Contains("Label Sunday2: \"X\"", screen);
+
+            app.Phone.Do("tap Sunday1");
+            Assert.Equal(1u, app.Held("796.2/74.0/593.0/592.13", 1));
+            app.Phone.Do("tap 8:00");
+            app.Phone.Do("type HoursEntry 9");
+            app.Phone.Do("type MinutesEntry 15");
+            app.Phone.Do("tap OK");
+            Assert.Equal(555u, app.Held("796.2/74.0/134.0/149.1/249.0", 555));
         }
     }
 }
