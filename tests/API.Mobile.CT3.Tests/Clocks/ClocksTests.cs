@@ -59,9 +59,24 @@ namespace API.Mobile.CT3.Tests.Clocks
             }
             Phone.WaitFor("Row: \"" + kind + "\"");
             Phone.Do("tap \"" + kind + "\"");
-            Phone.WaitFor(clock);
-            Phone.Do("tap \"" + clock + "\"");
+            if (clock != null)
+            {
+                Phone.WaitFor(clock);
+                Phone.Do("tap \"" + clock + "\"");
+            }
             return Phone.WaitFor(shown);
+        }
+
+        /// <summary>Taps the time shown, types it in the editor's fields (those given) and sends it.</summary>
+        public void Time(string shown, string hours, string minutes, string seconds = null, string button = "OK")
+        {
+            Phone.Do("tap " + shown);
+            if (hours != null)
+                Phone.Do("type HoursEntry " + hours);
+            Phone.Do("type MinutesEntry " + minutes);
+            if (seconds != null)
+                Phone.Do("type SecondsEntry " + seconds);
+            Phone.Do("tap \"" + button + "\"");
         }
 
         /// <summary>The stand-in's value at the address once it is the one expected (or the last seen).</summary>
@@ -103,18 +118,12 @@ namespace API.Mobile.CT3.Tests.Clocks
             Assert.Contains("On: 22200,1 24000,0 36600,1 38400,0 51000,1 52800,0 |", screen);
 
             // An on time sent to all houses, a run time to this one, then the number of events.
-            app.Phone.Do("tap 10:10");
-            app.Phone.Do("type HoursEntry 11");
-            app.Phone.Do("type MinutesEntry 5");
-            app.Phone.Do("tap \"Send to All\"");
+            app.Time("10:10", "11", "5", null, "Send to All");
             Assert.Equal(39900u, app.Held("10.1/74.1/134.0/149.1/249.0", 39900));
             Assert.Equal(39900u, app.Held("10.2/74.1/134.0/149.1/249.0", 39900));
             app.Phone.WaitFor("11:05 | 10:40:00");
 
-            app.Phone.Do("tap 0:15:00");
-            app.Phone.Do("type MinutesEntry 20");
-            app.Phone.Do("type SecondsEntry 0");
-            app.Phone.Do("tap OK");
+            app.Time("0:15:00", null, "20", "0");
             Assert.Equal(1200u, app.Held("10.1/74.1/134.0/149.0/251.0", 1200));
 
             app.Phone.Do("type EventsEntry 2");
@@ -134,11 +143,51 @@ namespace API.Mobile.CT3.Tests.Clocks
 
             app.Phone.Do("tap Sunday1");
             Assert.Equal(1u, app.Held("796.2/74.0/593.0/592.13", 1));
-            app.Phone.Do("tap 8:00");
-            app.Phone.Do("type HoursEntry 9");
-            app.Phone.Do("type MinutesEntry 15");
-            app.Phone.Do("tap OK");
+            app.Time("8:00", "9", "15");
             Assert.Equal(555u, app.Held("796.2/74.0/134.0/149.1/249.0", 555));
+        }
+
+        [Fact]
+        public void LightClockShowsItsEventsAndSendsATime()
+        {
+            var screen = app.Open("Broiler 1", "Light", "Light 2", "18:10");
+            Assert.Contains("Row: \"6:10 | on | 0:10 | 80\"", screen);
+            Assert.Contains("On: 0,1 22200,1 43800,0 65400,1 86400,1 |", screen);
+
+            app.Time("12:10", "1", "0");
+            Assert.Equal(46800u, app.Held("10.1/88.1/134.0/149.1/252.0", 46800));
+        }
+
+        [Fact]
+        public void PdsFlushClockShowsItsEventsAndDaysAndSendsOutputs()
+        {
+            var screen = app.Open("Broiler 1", "PDS Flush", null, "14:00");
+            Assert.Contains("Row: \"6:00 | 6:30:00 | 0:15:00 | 1:00:00 | 2/4\"", screen);
+            Assert.Contains("Label Sunday1: \"X\"", screen);
+            Assert.Contains("On: 21600,1 23400,0 36000,1 37800,0 50400,1 52200,0 |", screen);
+
+            app.Phone.Do("tap 2/4");
+            app.Phone.Do("tap \"Select All\"");
+            app.Phone.Do("tap Ok");
+            Assert.Equal(15u, app.Held("10.1/587.0/134.0/149.0/597.0", 15));
+        }
+
+        [Theory]
+        [InlineData("Spare", "100", "6:40:00", 2)]
+        [InlineData("Female Water", "647", "0:15:00", 0)]
+        [InlineData("Male Water", "646", "6:10", 1)]
+        [InlineData("Feeder Fill", "650", "6:40:00", 2)]
+        [InlineData("Weigh Fill", "649", "0:15:00", 0)]
+        public void OnOffClockShowsItsEventsAndSendsATime(string kind, string root, string shown, int field)
+        {
+            var screen = app.Open("Broiler 1", kind, kind + " 2", "14:10");
+            Assert.Contains("Row: \"10:10 | 10:40:00 | 0:15:00\"", screen);
+            Assert.Contains("On: 22200,1 24000,0 36600,1 38400,0 51000,1 52800,0 |", screen);
+
+            // The first event's on time (hh:mm), off time or run time (hh:mm:ss) becomes 7:00.
+            app.Time(shown, field == 0 ? "0" : "7", field == 0 ? "25" : "0", field == 1 ? null : "0");
+            var address = "10.1/" + root + ".1/134.0/149.0/" + new[] { "251.0", "249.0", "248.0" }[field];
+            Assert.Equal(field == 0 ? 1500u : 25200u, app.Held(address, field == 0 ? 1500u : 25200u));
         }
     }
 }

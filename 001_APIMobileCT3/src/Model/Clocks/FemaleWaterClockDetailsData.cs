@@ -44,9 +44,8 @@ namespace API.Mobile.CT3.Model.Clocks
 			_timeRunForDataElement = new DataElementAddress(Valroza.CT3.UI.Application.Model.Addresses.House.FemaleWaterClock.Bendpoint.Event.TimeRunFor);
 			_timeRunForEndAddress = DataElementAddress.CreateRangeEndAddress(_timeRunForDataElement, 3);
 
-			// This local list is never stored or passed on, so these ranges are not what
-			// SubscribeRanges uses.
-			var range = new List<IDataElementRange>
+			// The event ranges SubscribeRanges uses.
+			_ranges = new List<IDataElementRange>
 			{
 				new DataElementRange(_timeOnAtDataElement, _timeOnAtEndAddress),
 				new DataElementRange(_timeOffAtDataElement, _timeOffAtEndAddress),
