@@ -173,21 +173,37 @@ namespace API.Mobile.CT3.Tests.Clocks
         }
 
         [Theory]
-        [InlineData("Spare", "100", "6:40:00", 2)]
-        [InlineData("Female Water", "647", "0:15:00", 0)]
-        [InlineData("Male Water", "646", "6:10", 1)]
-        [InlineData("Feeder Fill", "650", "6:40:00", 2)]
-        [InlineData("Weigh Fill", "649", "0:15:00", 0)]
-        public void OnOffClockShowsItsEventsAndSendsATime(string kind, string root, string shown, int field)
+        [InlineData("Broiler 1", "Spare", "Spare 2", "1/100", "6:40:00", 2)]
+        [InlineData("Broiler 1", "Female Water", "Female Water 2", "1/647", "0:15:00", 0)]
+        [InlineData("Broiler 1", "Male Water", "Male Water 2", "1/646", "6:10", 1)]
+        [InlineData("Broiler 1", "Feeder Fill", "Feeder Fill 2", "1/650", "6:40:00", 2)]
+        [InlineData("Broiler 1", "Weigh Fill", "Weigh Fill 2", "1/649", "0:15:00", 0)]
+        [InlineData("Breeder 3", "Male Feed", "Male Feed 2", "3/644", "6:10", 1)]
+        [InlineData("Breeder 3", "Feed Winch", "Winch 2", "3/648", "0:15:00", 0)]
+        public void OnOffClockShowsItsEventsAndSendsATime(string house, string kind, string clock, string root, string shown, int field)
         {
-            var screen = app.Open("Broiler 1", kind, kind + " 2", "14:10");
+            var screen = app.Open(house, kind, clock, "14:10");
             Assert.Contains("Row: \"10:10 | 10:40:00 | 0:15:00\"", screen);
             Assert.Contains("On: 22200,1 24000,0 36600,1 38400,0 51000,1 52800,0 |", screen);
 
-            // The first event's on time (hh:mm), off time or run time (hh:mm:ss) becomes 7:00.
+            // The first event's run time becomes 0:25:00, its on time (hh:mm) or off time (hh:mm:ss) 7:00.
             app.Time(shown, field == 0 ? "0" : "7", field == 0 ? "25" : "0", field == 1 ? null : "0");
-            var address = "10.1/" + root + ".1/134.0/149.0/" + new[] { "251.0", "249.0", "248.0" }[field];
+            var address = "10." + root + ".1/134.0/149.0/" + new[] { "251.0", "249.0", "248.0" }[field];
             Assert.Equal(field == 0 ? 1500u : 25200u, app.Held(address, field == 0 ? 1500u : 25200u));
+        }
+
+        [Fact]
+        public void FemaleFeedClockShowsItsEventsAndDaysAndSendsADayToAllHouses()
+        {
+            var screen = app.Open("Breeder 3", "Female Feed", "Female Feed 2", "14:10");
+            Assert.Contains("Row: \"6:10 | 6:40:00 | 0:15:00\"", screen);
+            Assert.Contains("Label Monday1: \" \"", screen);
+            Assert.Contains("On: 22200,1 24000,0 36600,1 38400,0 51000,1 52800,0 |", screen);
+
+            app.Phone.Do("tap Monday1");
+            app.Phone.Do("answer \"All Houses\"");
+            Assert.Equal(87u, app.Held("10.3/645.0/593.0/592.0", 87));
+            Assert.Equal(87u, app.Held("10.1/645.0/593.0/592.0", 87));
         }
     }
 }
