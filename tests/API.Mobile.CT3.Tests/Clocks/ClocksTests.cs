@@ -205,5 +205,27 @@ namespace API.Mobile.CT3.Tests.Clocks
             Assert.Equal(87u, app.Held("10.3/645.0/593.0/592.0", 87));
             Assert.Equal(87u, app.Held("10.1/645.0/593.0/592.0", 87));
         }
+
+        [Theory]
+        [InlineData("Broiler 2 (CT2)", "Spare", "CT2 Spare 1", "2/100.0", "249.0")]
+        [InlineData("Broiler 2 (CT2)", "Water", "CT2 Female Water 1", "2/647.0", "252.0")]
+        [InlineData("Broiler 2 (CT2)", "Fill", "Fill", "2/650.0", "252.0")]
+        [InlineData("Breeder 4 (CT2)", "Female Feed", "Female Feed", "4/645.0", "252.0")]
+        [InlineData("Breeder 4 (CT2)", "Male Feed", "Male Feed", "4/644.0", "251.0")]
+        [InlineData("Breeder 4 (CT2)", "Feed Winch", "Feed Winch", "4/648.0", "251.0")]
+        public void CT2ClockShowsItsEightEventsAndSendsATime(string house, string kind, string clock, string root, string field)
+        {
+            var screen = app.Open(house, kind, clock, "Row: \"20:00 | ");
+            Assert.Contains("Row: \"8:00 | ", screen);
+            Assert.Contains("On: 21600,1 2", screen);
+
+            // A run time (seconds) becomes 0:20:00, the second event's on or start time (minutes) 9:15.
+            if (field == "251.0")
+                app.Time("0:15:00", "0", "20", "0");
+            else
+                app.Time("8:00", "9", "15");
+            var address = "796." + root + "/134.0/149." + (field == "251.0" ? "0/" : "1/") + field;
+            Assert.Equal(field == "251.0" ? 1200u : 555u, app.Held(address, field == "251.0" ? 1200u : 555u));
+        }
     }
 }

@@ -85,8 +85,8 @@ namespace API.Mobile.CT3.Model.Clocks
 			_mechScaleDataElement = new DataElementAddress(CT2House.MechanicalScale.Gender);
 			_mechScaleEndAddress = DataElementAddress.CreateRangeEndAddress(_mechScaleDataElement, 1);
 			#endregion
-			// This local list is never stored, so these ranges are not subscribed from here.
-			var range = new List<IDataElementRange>
+			// The event and scale ranges SubscribeRanges uses.
+			_ranges = new List<IDataElementRange>
 			{
 				new DataElementRange(_timeStartDataElement, _timeStartEndAddress),
 				new DataElementRange(_timeRunForDataElement, _timeRunForEndAddress),

@@ -176,7 +176,7 @@ namespace API.Mobile.CT3.Model.Clocks
                 var oldFeedingSeparateSexes = SeparateSexes;
                 SeparateSexes = BitConverter.ToBoolean(dataElement.Value, 0);
 
-                if (oldFeedingSeparateSexes != SeparateSexes)
+                if (oldFeedingSeparateSexes != SeparateSexes || ClocksDataItems.Count == 0)
                 {
                     // Rebuild the list from scratch whenever the separate-sexes status flips, so
                     // items from the other layout never remain.

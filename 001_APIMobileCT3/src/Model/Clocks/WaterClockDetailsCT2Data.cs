@@ -110,8 +110,9 @@ namespace API.Mobile.CT3.Model.Clocks
         }
 
         /// <summary>
-        /// Level 2 of every range is set to the current feed day before subscribing, so only that
-        /// day's events are read. Nothing runs once ranges are marked subscribed.
+        /// Level 1 of every range is set to the clock and level 2 to the current feed day before
+        /// subscribing, so only that clock's and day's events are read. Nothing runs once ranges are
+        /// marked subscribed.
         /// </summary>
         public override async Task SubscribeRanges()
         {
@@ -119,6 +120,8 @@ namespace API.Mobile.CT3.Model.Clocks
             {
                 foreach (var dataElementRange in _ranges)
                 {
+                    dataElementRange.StartAddress[1].Index = ClockIndex;
+                    dataElementRange.EndAddress[1].Index = ClockIndex;
                     dataElementRange.StartAddress[2].Index = FeedDayIndex;
                     dataElementRange.EndAddress[2].Index = FeedDayIndex;
                 }
