@@ -135,7 +135,7 @@ namespace API.Mobile.CT3.Tests.Clocks
         public void FeedClockCT2ShowsItsEventsAndDaysAndSendsEdits()
         {
             // A CT2 clock without run times has its eight events, times in minutes.
-            var screen = app.Open("Broiler 2 (CT2)", "Feed", "Feed Clock", "20:00");
+            var screen = app.Open("Broiler 2 (CT2)", "Feed", "CT2 Feed 1", "20:00");
             Assert.Contains("Row: \"8:00 | 8:30\"", screen);
             Assert.Contains("On: 21600,1 23400,0 28800,1 30600,0 ", screen);
             Assert.Contains("Label Sunday1: \" \"", screen);
@@ -210,9 +210,9 @@ namespace API.Mobile.CT3.Tests.Clocks
         [InlineData("Broiler 2 (CT2)", "Spare", "CT2 Spare 1", "2/100.0", "249.0")]
         [InlineData("Broiler 2 (CT2)", "Water", "CT2 Female Water 1", "2/647.0", "252.0")]
         [InlineData("Broiler 2 (CT2)", "Fill", "Fill", "2/650.0", "252.0")]
-        [InlineData("Breeder 4 (CT2)", "Female Feed", "Female Feed", "4/645.0", "252.0")]
-        [InlineData("Breeder 4 (CT2)", "Male Feed", "Male Feed", "4/644.0", "251.0")]
-        [InlineData("Breeder 4 (CT2)", "Feed Winch", "Feed Winch", "4/648.0", "251.0")]
+        [InlineData("Breeder 4 (CT2)", "Female Feed", "CT2 Female Feed 1", "4/645.0", "252.0")]
+        [InlineData("Breeder 4 (CT2)", "Male Feed", "CT2 Male Feed 1", "4/644.0", "251.0")]
+        [InlineData("Breeder 4 (CT2)", "Feed Winch", "CT2 Winch 1", "4/648.0", "251.0")]
         public void CT2ClockShowsItsEightEventsAndSendsATime(string house, string kind, string clock, string root, string field)
         {
             var screen = app.Open(house, kind, clock, "Row: \"20:00 | ");
