@@ -58,8 +58,6 @@ namespace Gateway
         private readonly List<IDataElementAddress> _tree = new List<IDataElementAddress>();
         private readonly HashSet<string> _treeKeys = new HashSet<string>();
         private readonly List<RangeSubscription> _ranges = new List<RangeSubscription>();
-        // Clients that address houses by part 0's index (gateways from 3.x.x.317 on): their index 0 is "all houses"
-        private readonly HashSet<IFacpServerClient> _houseIndexed = new HashSet<IFacpServerClient>();
         private readonly IFacpServer _server;
         private readonly ISubscriptionManager _subscriptions;
         private readonly ITransactionManager _transactions;
@@ -100,10 +98,7 @@ namespace Gateway
             _server.ClientDisconnected += (s, e) =>
             {
                 lock (_lock)
-                {
                     _ranges.RemoveAll(r => r.Client == e.Client);
-                    _houseIndexed.Remove(e.Client);
-                }
             };
         }
 
@@ -214,8 +209,6 @@ namespace Gateway
                         Read = new DataElementRange(Resolve(range.StartAddress), Resolve(range.EndAddress))
                     };
                     _ranges.Add(subscription);
-                    if (range.StartAddress[0].Identifier != MobileApp && range.StartAddress[0].Index != 0)
-                        _houseIndexed.Add(subscription.Client);
                     responses.Add(new RangeSubscriptionResponse(SubscriptionResult.Success, range, InRange(subscription, Elements())));
                 }
             e.Response.Responses = responses;
@@ -263,7 +256,8 @@ namespace Gateway
                             loginResult = WriteGatewayElement(value, changed) ?? loginResult;
                         else if (value.Address[0].Identifier == MobileApp && value.Address.Count == 2 && value.Address[1].Index == 0)
                             _currentHouse = (int)ParseJson(value.Value)["Index"];
-                        else if (value.Address[0].Identifier != MobileApp && value.Address[0].Index == 0 && _houseIndexed.Contains(client))
+                        // A controller write with house index 0 is the app's "send to all houses"
+                        else if (value.Address[0].Identifier != MobileApp && value.Address[0].Index == 0)
                             foreach (int house in _houses.Keys)
                             {
                                 var element = new DataElement(WithHouse(value.Address, house), value.Value);
@@ -315,7 +309,10 @@ namespace Gateway
                     return null;
 
                 case RemoveHouse:
-                    _houses.Remove((int)ParseJson(value.Value)["Index"]);
+                    int removed = (int)ParseJson(value.Value)["Index"];
+                    // The house element of a removed house is pushed empty: it has no data any more.
+                    if (_houses.Remove(removed))
+                        changed.Add(new DataElement(new DataElementAddress(MobileApp, 0, House, (ushort)removed), new byte[0]));
                     return null;
 
                 case DismissMessage:

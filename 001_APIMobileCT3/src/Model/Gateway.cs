@@ -176,6 +176,17 @@ namespace API.Mobile.CT3.Model
 
                         GatewayListChangeType ChangeType = GatewayListChangeType.Unknown;
                         int key = dataElement.Address[1].Index;
+                        // An empty value is a house the gateway no longer has: it leaves the list.
+                        if (dataElement.Value.Length == 0)
+                        {
+                            if (Houses.TryGetValue(key, out House removed))
+                            {
+                                Houses.Remove(key);
+                                Remove(removed);
+                                GatewayData.FireChanged(GatewayListChangeType.RemoveHouse, removed);
+                            }
+                            return;
+                        }
                         var newHouse = JsonConvert.DeserializeObject<House>(Encoding.UTF8.GetString(dataElement.Value, 0, dataElement.Value.Length));
                         newHouse.Gateway = this;
 
@@ -320,27 +331,7 @@ namespace API.Mobile.CT3.Model
                     if (await AuthServerData.UpdateMobileServerAsync(MobileServer))
                     {
 
-                        Client = LanriLin.Communication.Facp.FacpClient.Create();
-                        Client.Client = new FacpSocket();
-                        _algProvider = DependencyService.Get<IAlgorithmProvider>(DependencyFetchTarget.NewInstance);
-                        Client.AlgorithmProvider = _algProvider;
-                        Client.Client.UseSSL = true;
-                        Client.WaitForResponse = false;
-
-                        try
-                        {
-
-                            await Client.Connect(Address.ToString(), Port);
-
-                            App.GatewayModel.UpdateStatus(this, ConnectionStatus.ConnectedSuccessfully);
-
-                            await Task.Delay(1000);
-
-                        }
-                        catch (Exception ex)
-                        {
-                            Logging.LogMsg("TURN Connection Exception {0}", ex);
-                        }
+                        await ConnectClient();
 
                         if (!Client.IsConnected && !useRelayServer)
                         {
