@@ -47,8 +47,8 @@ namespace API.Mobile.CT3.Tests.Clocks
             Phone.WaitFor("North Farm - Broiler 1");
         }
 
-        /// <summary>Opens Clocks in the house, then the kind's list and the clock's details.</summary>
-        public string Open(string house, string kind, string clock, string shown)
+        /// <summary>Opens Clocks in the house and waits for the text to show.</summary>
+        public string Kinds(string house, string shown)
         {
             Phone.Do("menu Clocks");
             if (house != current)
@@ -57,7 +57,13 @@ namespace API.Mobile.CT3.Tests.Clocks
                 Phone.Do("tap \"" + house + "\"");
                 current = house;
             }
-            Phone.WaitFor("Row: \"" + kind + "\"");
+            return Phone.WaitFor(shown);
+        }
+
+        /// <summary>Opens Clocks in the house, then the kind's list and the clock's details.</summary>
+        public string Open(string house, string kind, string clock, string shown)
+        {
+            Kinds(house, "Row: \"" + kind + "\"");
             Phone.Do("tap \"" + kind + "\"");
             if (clock != null)
             {
@@ -111,6 +117,8 @@ namespace API.Mobile.CT3.Tests.Clocks
         [Fact]
         public void FeedClockCT3ShowsItsEventsAndSendsEdits()
         {
+            app.Kinds("Broiler 1", "Row: \"Light\"\n  Row: \"Feed\"\n  Row: \"PDS Flush\"\n  Row: \"Spare\"\n  Row: \"Female Water\"\n"
+                + "  Row: \"Male Water\"\n  Row: \"Feeder Fill\"\n  Row: \"Weigh Fill\"\n");
             var screen = app.Open("Broiler 1", "Feed", "Feed 2", "10:10");
             Assert.Contains("Row: \"6:10 | 6:40:00 | 0:15:00\"", screen);
             Assert.Contains("Row: \"14:10 | 14:40:00 | 0:15:00\"", screen);
@@ -135,6 +143,7 @@ namespace API.Mobile.CT3.Tests.Clocks
         public void FeedClockCT2ShowsItsEventsAndDaysAndSendsEdits()
         {
             // A CT2 clock without run times has its eight events, times in minutes.
+            app.Kinds("Broiler 2 (CT2)", "Row: \"Spare\"\n  Row: \"Male Water\"\n  Row: \"Water\"\n  Row: \"Weigh Fill\"\n  Row: \"Fill\"\n");
             var screen = app.Open("Broiler 2 (CT2)", "Feed", "CT2 Feed 1", "20:00");
             Assert.Contains("Row: \"8:00 | 8:30\"", screen);
             Assert.Contains("On: 21600,1 23400,0 28800,1 30600,0 ", screen);
