@@ -27,7 +27,7 @@ namespace API.Mobile.CT3.Tests.Management
             Assert.Contains("Row: \"13 | 5\"", days);
             Assert.Matches("Row: \"13 \\| 5\"(\n .*)*\n  Row: \"12 \\| 14\"(\n .*)*\n  Row: \"11 \\| 13\"", days);
             phone.Do("tap Graph");
-            Assert.Contains("Chart HistoryProductionWaterChartView: \"Water\": (0, 12) (1, 13) (2, 14) (3, 5) (4, 0)", phone.Screen);
+            Assert.Contains("Chart HistoryProductionWaterChartView Water: 0,12 1,13 2,14 3,5 4,0", phone.Screen);
 
             phone.Do("back");
             phone.Do("tap Mortality");

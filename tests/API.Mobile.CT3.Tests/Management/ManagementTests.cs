@@ -37,7 +37,7 @@ namespace API.Mobile.CT3.Tests.Management
             Assert.Matches("Row: \"13 \\| [^|]*08:00 \\| 600\"[\\s\\S]*\n  Row: \"13 \\| [^|]*07:00 \\| 500\"", phone.WaitFor("| 400\"").Replace("\r", ""));
             phone.Do("back");
             phone.Do("tap \"Cumulative Graph\"");
-            Assert.Matches("Chart TeeChartView: \"\": \\([^)]*, 1000\\) \\([^)]*, 1500\\) \\([^)]*, 2100\\)\r?\n", phone.WaitFor("2100)"));
+            Assert.Matches("Chart TeeChartView : [^ ]*,1000 [^ ]*,1500 [^ ]*,2100\r?\n", phone.WaitFor(",2100"));
             // A new consumption period is asked about first (it clears the cumulative data and the increments).
             phone.Do("back");
             phone.Do("enter PreviousConsumedPeriodEntry 6");
