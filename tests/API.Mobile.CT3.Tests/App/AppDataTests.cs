@@ -15,6 +15,8 @@ using Addr = Valroza.CT3.UI.Application.Model.Addresses;
 
 namespace API.Mobile.CT3.Tests.App
 {
+    using Gateway = global::API.Mobile.CT3.Model.Gateway;
+
     /// <summary>
     /// App's data objects, and how the model classes written for them turn pushed FACP values into
     /// what the screens show. Values are pushed through each model's own Callback, the way the

@@ -12,6 +12,7 @@ using Xunit;
 namespace API.Mobile.CT3.Tests.App
 {
     using App = global::API.Mobile.CT3.App;
+    using Gateway = global::API.Mobile.CT3.Model.Gateway;
 
     /// <summary>
     /// Records what the app hands to its FACP client (the gateway connection); as the platform's

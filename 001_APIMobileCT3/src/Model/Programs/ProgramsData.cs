@@ -358,6 +358,9 @@ namespace API.Mobile.CT3.Model.Programs
         {
             var sorted = InternalCollection.Where(o => o.InUse == true).OrderBy(o => o.ProgramNumber).ToList();
             DataCollection = new List<ProgramsViewModel>(sorted);
+            // The names can arrive after the numbers: the shown names follow them.
+            OnPropertyChanged("CurrentProgramName");
+            OnPropertyChanged("LastActivatedProgramName");
         }
     }
 }

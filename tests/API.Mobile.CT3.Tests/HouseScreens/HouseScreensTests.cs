@@ -1,0 +1,117 @@
+using System;
+using System.Text;
+using Xunit;
+
+namespace API.Mobile.CT3.Tests.HouseScreens
+{
+    /// <summary>
+    /// Current conditions, outputs and temperatures, alarms, programs and the controller's popups, run from the
+    /// program's start against the gateway stand-in (screens.json; temperatures are shown in °F, held in 0.01 °C).
+    /// </summary>
+    public class HouseScreensTests : IClassFixture<HouseScreensRun>
+    {
+        readonly HouseScreensRun run;
+
+        public HouseScreensTests(HouseScreensRun run)
+        {
+            this.run = run;
+        }
+
+        static byte[] Int(int value) => BitConverter.GetBytes(value);
+
+        static byte[] True => BitConverter.GetBytes(true);
+
+        [Fact]
+        public void CurrentConditionsShowTheHouseAndItsWaterPage()
+        {
+            var phone = run.Phone;
+            phone.Do("menu \"Current Conditions\"");
+            var screen = phone.WaitFor("Row: \"Set Temperature | 70.7 °F\"");
+            Assert.Contains("Row: \"Average Temperature | 71.4 °F\"", screen);
+            Assert.Contains("Row: \"House RH | 53 %\"", screen);
+            Assert.Contains("Row: \"Water | 12,345 L\"", screen);
+            Assert.Contains("Row: \"Feed | 450 kg\"", screen);
+
+            phone.Do("tap Water");
+            Assert.Contains("Label: \"12,345\"", phone.WaitFor("Label TitleLabel: \"Today's Water\""));
+            phone.Do("back");
+        }
+
+        [Fact]
+        public void AnEditedHeaterTemperatureReachesTheGateway()
+        {
+            var phone = run.Phone;
+            phone.Do("menu \"Outputs and Temperatures\"");
+            phone.WaitFor("Row OutputsAndTempsListView: \"Heater 1 | 68.0 | 69.8 | 67.6\"");
+            phone.Do("tap \"Heater 1\"");
+            phone.Do("type OnEntry 59.0");
+            phone.Do("tap OkButton");
+            Assert.Equal(Int(1500), run.Value("10.1/81.0/193.0", Int(1500)));
+            phone.WaitFor("Heater 1 | 59.0 | 69.8");
+        }
+
+        [Fact]
+        public void AlarmsArePausedAcknowledgedAndDisabledOnTheGateway()
+        {
+            var phone = run.Phone;
+            phone.Do("menu Alarms");
+            phone.WaitFor("Row: \"SPFailure | 12/13/2026 14:30 | Off for 0:00\"");
+
+            phone.Do("tap SPFailure");
+            phone.Do("type HoursEntry 1");
+            phone.Do("type MinutesEntry 30");
+            phone.Do("tap OK");
+            Assert.Equal(Int(5400), run.Value("2.1/27.0/325.0/320.0", Int(5400)));
+
+            phone.Do("tap SensorFailure");
+            phone.Do("tap YesButton");
+            Assert.Equal(True, run.Value("2.1/27.0/325.1/321.0", True));
+
+            phone.Do("toggle AlarmModeSwitch");
+            phone.Do("answer Yes");
+            Assert.Equal(BitConverter.GetBytes(false), run.Value("2.1/146.0", BitConverter.GetBytes(false)));
+        }
+
+        [Fact]
+        public void ProgramsAreActivatedSavedAndDeletedOnTheGateway()
+        {
+            var phone = run.Phone;
+            phone.Do("menu Programs");
+            var screen = phone.WaitFor("Row: \"2 | Growing | In use\"");
+            Assert.Contains("Row: \"1 | Brooding | In use\"", screen);
+            Assert.Contains("Label: \"Growing\"", phone.WaitFor("Label: \"Brooding\""));
+
+            phone.Do("tap \"2 | Growing | In use\"");
+            phone.Do("tap ActivateButton");
+            phone.Do("answer OK");
+            Assert.Equal(True, run.Value("413.1/392.0", True));
+            Assert.Equal(Int(2), run.Value("413.1/391.0", Int(2)));
+
+            phone.Do("tap Save");
+            phone.Do("pick ProgramNumberPicker 3");
+            phone.Do("type ProgramNameEntry Laying");
+            phone.Do("tap ActivateButton");
+            phone.Do("answer OK");
+            Assert.Equal(True, run.Value("413.1/395.0", True));
+            Assert.Equal(Int(3), run.Value("413.1/393.0", Int(3)));
+            Assert.Equal("Laying", Encoding.Unicode.GetString(run.Value("413.1/394.0", Encoding.Unicode.GetBytes("Laying"))));
+
+            phone.Do("tap \"1 | Brooding | In use\"");
+            phone.Do("tap DeleteButton");
+            phone.Do("answer OK");
+            Assert.Equal(True, run.Value("413.1/396.0", True));
+            Assert.Equal(Int(1), run.Value("413.1/391.0", Int(1)));
+        }
+
+        [Fact]
+        public void APopupFromTheControllerShowsAsAnAlertNamingTheHouse()
+        {
+            var phone = run.Phone;
+            // 0x0001000A: the history was reset
+            run.Gateway.Popup(0x0001000A, new byte[0]);
+            var screen = phone.WaitFor("Alert: Controller Message - Broiler 1");
+            Assert.Contains("The history has been reset. [Ok]", screen);
+            phone.Do("answer Ok");
+        }
+    }
+}
