@@ -55,15 +55,15 @@ namespace API.Mobile.CT3.Tests.HouseScreens
         {
             var phone = run.Phone;
             phone.Do("menu Alarms");
-            phone.WaitFor("Row: \"SPFailure | 12/13/2026 14:30 | Off for 0:00\"");
+            phone.WaitFor("Row: \"SP failure | 12/13/2026 14:30 | Off for 0:00\"");
 
-            phone.Do("tap SPFailure");
+            phone.Do("tap \"SP failure\"");
             phone.Do("type HoursEntry 1");
             phone.Do("type MinutesEntry 30");
             phone.Do("tap OK");
             Assert.Equal(Int(5400), run.Value("2.1/27.0/325.0/320.0", Int(5400)));
 
-            phone.Do("tap SensorFailure");
+            phone.Do("tap \"Sensor failure\"");
             phone.Do("tap YesButton");
             Assert.Equal(True, run.Value("2.1/27.0/325.1/321.0", True));
 
