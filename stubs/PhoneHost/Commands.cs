@@ -175,8 +175,21 @@ namespace PhoneHost
                     TapRow(touched.First(l => l.Element == cell));
                     return;
                 }
+                if (e is Cell tableCell && TableOf(tableCell) is ITableViewController table)
+                {
+                    // A TableView's cell: the renderer tells the table's model, which raises the cell's Tapped
+                    table.Model.RowSelected(tableCell);
+                    return;
+                }
             }
             throw new CommandException("Tapping " + (shown.Name ?? shown.Text) + " does nothing.");
+        }
+
+        static TableView TableOf(Element element)
+        {
+            while (element != null && !(element is TableView))
+                element = element.Parent;
+            return (TableView)element;
         }
 
         static void TapRow(Shown row)
