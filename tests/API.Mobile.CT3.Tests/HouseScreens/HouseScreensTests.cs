@@ -73,6 +73,27 @@ namespace API.Mobile.CT3.Tests.HouseScreens
         }
 
         [Fact]
+        public void AlarmSettingsShowTheirValuesAndWriteAChange()
+        {
+            var phone = run.Phone;
+            phone.Do("menu Alarms");
+            phone.Do("tap EnvironmentButton");
+            phone.WaitFor("Row: \"Maximum Temperature Relative to Set Temperature | 9.0 (95.0)\"");
+            phone.Do("tap \"Maximum Temperature Relative to Set Temperature\"");
+            phone.Do("type ValueEntry 5.4");
+            phone.Do("tap OkButton");
+            Assert.Equal(Int(300), run.Value("10.1/326.0/178.0/328.0", Int(300)));
+            phone.Do("back");
+
+            phone.Do("tap PDSButton");
+            phone.WaitFor("Row: \"Drinker Pressure Alarm | off\"");
+            phone.Do("toggle DrinkerPressureAlarmSwitch");
+            phone.Do("answer \"Current House\"");
+            Assert.Equal(True, run.Value("10.1/591.0/146.0", True));
+            phone.Do("back");
+        }
+
+        [Fact]
         public void ProgramsAreActivatedSavedAndDeletedOnTheGateway()
         {
             var phone = run.Phone;
