@@ -91,6 +91,21 @@ namespace API.Mobile.CT3.Tests.HouseScreens
             phone.Do("answer \"Current House\"");
             Assert.Equal(True, run.Value("10.1/591.0/146.0", True));
             phone.Do("back");
+
+            phone.Do("tap ProductionButton");
+            phone.WaitFor("Row MaxFlowPerHourViewCell: \"Maximum | 250\"");
+            phone.Do("tap MaxFlowPerHourViewCell");
+            phone.Do("type ValueEntry 300");
+            phone.Do("tap OkButton");
+            Assert.Equal(Int(300), run.Value("10.1/119.0/302.0", Int(300)));
+            phone.Do("back");
+
+            phone.Do("tap GeneratorButton");
+            phone.WaitFor("Row TestEnabledViewCell: \"Test Enabled | off\"");
+            phone.Do("toggle TestEnabledSwitch");
+            phone.Do("answer \"Current House\"");
+            Assert.Equal(True, run.Value("10.1/821.0/146.0", True));
+            phone.Do("back");
         }
 
         [Fact]
