@@ -32,8 +32,23 @@ namespace API.Mobile.CT3.Tests.HouseScreens
             Assert.Contains("Row: \"Water | 12,345 L\"", screen);
             Assert.Contains("Row: \"Feed | 450 kg\"", screen);
 
+            Assert.Contains("Sheet: Average Temperature [* Sensor 1: 71.8] [* Sensor 2: 72.4]", phone.Do("tap \"Average Temperature\""));
+            phone.Do("answer OK");
+
             phone.Do("tap Water");
             Assert.Contains("Label: \"12,345\"", phone.WaitFor("Label TitleLabel: \"Today's Water\""));
+            phone.Do("back");
+            phone.Do("tap \"Bird Weight\"");
+            phone.WaitFor("Row CarouselBirdWeight: \"House | Bird Weight | 1.85 kg");
+            phone.Do("back");
+            phone.Do("tap \"Switch Status\"");
+            phone.WaitFor("Row: \"8\"");
+            phone.Do("back");
+            phone.Do("tap \"Run Times\"");
+            phone.WaitFor("Row: \"Heat Zones | 1:00\"");
+            phone.Do("tap \"Heat Zones\"");
+            phone.WaitFor("Row RuntimeCollectionView: \"Heater 2");
+            phone.Do("tap Close");
             phone.Do("back");
         }
 
