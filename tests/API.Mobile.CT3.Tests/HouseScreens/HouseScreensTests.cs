@@ -71,6 +71,11 @@ namespace API.Mobile.CT3.Tests.HouseScreens
             var phone = run.Phone;
             phone.Do("menu Alarms");
             phone.WaitFor("Row: \"SP failure | 12/13/2026 14:30 | Off for 0:00\"");
+            Assert.DoesNotContain("Powersensor mintemp", phone.Screen);
+            phone.Do("tap SwitchButton");
+            Assert.DoesNotContain("SP failure", phone.WaitFor("Row: \"Powersensor mintemp | 12/13/2026 12:30 | Solved\""));
+            phone.Do("tap SwitchButton");
+            phone.WaitFor("SP failure");
 
             phone.Do("tap \"SP failure\"");
             phone.Do("type HoursEntry 1");
