@@ -63,6 +63,13 @@ namespace API.Mobile.CT3.Tests.HouseScreens
             phone.Do("tap OkButton");
             Assert.Equal(Int(1500), run.Value("10.1/81.0/193.0", Int(1500)));
             phone.WaitFor("Heater 1 | 59.0 | 69.8");
+
+            // Send to All: the house index 0, which the gateway gives to every house
+            phone.Do("tap \"Heater 2\"");
+            phone.Do("type OffEntry 68.0");
+            phone.Do("tap SendToAllButton");
+            Assert.Equal(Int(2000), run.Value("10.1/81.1/192.0", Int(2000)));
+            Assert.Equal(Int(2000), run.Value("10.2/81.1/192.0", Int(2000)));
         }
 
         [Fact]
@@ -157,6 +164,12 @@ namespace API.Mobile.CT3.Tests.HouseScreens
             phone.Do("answer OK");
             Assert.Equal(True, run.Value("413.1/396.0", True));
             Assert.Equal(Int(1), run.Value("413.1/391.0", Int(1)));
+
+            // Program 7 is yesterday's program
+            phone.Do("tap \"7 | Yesterday | In use\"");
+            phone.Do("tap ActivateButton");
+            phone.Do("answer OK");
+            Assert.Equal(True, run.Value("413.1/397.0", True));
         }
 
         [Fact]

@@ -263,7 +263,7 @@ namespace API.Mobile.CT3.Model.OutputsAndTemperatures
         {
             get
             {
-                _onMinDeviation = UnitConverter.ConvertTemperatureToUI(_onMinDeviationRaw);
+                _onMinDeviation = UnitConverter.ConvertTemperatureToUI(_onMinDeviationRaw, true);
                 return _onMinDeviation;
             }
         }
@@ -272,7 +272,7 @@ namespace API.Mobile.CT3.Model.OutputsAndTemperatures
         {
             get
             {
-                _onMaxDeviation = UnitConverter.ConvertTemperatureToUI(_onMaxDeviationRaw);
+                _onMaxDeviation = UnitConverter.ConvertTemperatureToUI(_onMaxDeviationRaw, true);
                 return _onMaxDeviation;
             }
         }
@@ -281,7 +281,7 @@ namespace API.Mobile.CT3.Model.OutputsAndTemperatures
         {
             get
             {
-                _offMinDeviation = UnitConverter.ConvertTemperatureToUI(_offMinDeviationRaw);
+                _offMinDeviation = UnitConverter.ConvertTemperatureToUI(_offMinDeviationRaw, true);
                 return _offMinDeviation;
             }
         }
@@ -290,7 +290,7 @@ namespace API.Mobile.CT3.Model.OutputsAndTemperatures
         {
             get
             {
-                _offMaxDeviation = UnitConverter.ConvertTemperatureToUI(_offMaxDeviationRaw);
+                _offMaxDeviation = UnitConverter.ConvertTemperatureToUI(_offMaxDeviationRaw, true);
                 return _offMaxDeviation;
             }
         }
