@@ -204,6 +204,13 @@ namespace PhoneHost
 
         static void Select(ItemsView view, object item)
         {
+            // A carousel's item is reached by swiping to it.
+            if (view is CarouselView carousel)
+            {
+                carousel.CurrentItem = item;
+                carousel.Position = view.ItemsSource.Cast<object>().ToList().IndexOf(item);
+                return;
+            }
             var items = view as SelectableItemsView ?? throw new CommandException("Tapping that row does nothing.");
             switch (items.SelectionMode)
             {

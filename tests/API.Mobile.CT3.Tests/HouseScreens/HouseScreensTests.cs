@@ -70,6 +70,13 @@ namespace API.Mobile.CT3.Tests.HouseScreens
             phone.Do("tap SendToAllButton");
             Assert.Equal(Int(2000), run.Value("10.1/81.1/192.0", Int(2000)));
             Assert.Equal(Int(2000), run.Value("10.2/81.1/192.0", Int(2000)));
+
+            phone.Do("tap \"House Environment\"");
+            Assert.Contains("Label: \"59.0\"", phone.WaitFor("Entry FlushingSetTempEntry"));
+            phone.Do("type FlushingSetTempEntry 60.8");
+            phone.Do("tap \"Submit Changes\"");
+            phone.Do("answer \"Current House\"");
+            Assert.Equal(Int(1600), run.Value("10.1/587.0/191.0", Int(1600)));
         }
 
         [Fact]
