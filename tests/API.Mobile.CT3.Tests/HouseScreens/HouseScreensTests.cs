@@ -35,6 +35,9 @@ namespace API.Mobile.CT3.Tests.HouseScreens
             Assert.Contains("Sheet: Average Temperature [* Sensor 1: 71.8] [* Sensor 2: 72.4]", phone.Do("tap \"Average Temperature\""));
             phone.Do("answer OK");
 
+            phone.Do("tap Graph");
+            Assert.Contains(", 70.7) (", phone.WaitFor(", 71.6) \"\":"));
+            phone.Do("back");
             phone.Do("tap Water");
             Assert.Contains("Label: \"12,345\"", phone.WaitFor("Label TitleLabel: \"Today's Water\""));
             phone.Do("back");
