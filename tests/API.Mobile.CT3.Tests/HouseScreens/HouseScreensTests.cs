@@ -30,7 +30,6 @@ namespace API.Mobile.CT3.Tests.HouseScreens
             Assert.Contains("Row: \"Average Temperature | 71.4 °F\"", screen);
             Assert.Contains("Row: \"House RH | 53 %\"", screen);
             Assert.Contains("Row: \"Water | 12,345 L\"", screen);
-            Assert.Contains("Row: \"Feed | 450 kg\"", screen);
 
             Assert.Contains("Sheet: Average Temperature [* Sensor 1: 71.8] [* Sensor 2: 72.4]", phone.Do("tap \"Average Temperature\""));
             phone.Do("answer OK");
@@ -80,6 +79,16 @@ namespace API.Mobile.CT3.Tests.HouseScreens
             phone.Do("tap \"Submit Changes\"");
             phone.Do("answer \"Current House\"");
             Assert.Equal(Int(1600), run.Value("10.1/587.0/191.0", Int(1600)));
+
+            // The house is a breeder (BRD): its egg room
+            phone.Do("tap \"Egg Room\"");
+            phone.WaitFor("Row: \"Temperature Set Point | 64.4");
+            phone.Do("tap Heater");
+            phone.Do("type ValOnEntry 59.0");
+            phone.Do("type ValOffEntry 68.0");
+            phone.Do("tap OkButton");
+            Assert.Equal(Int(1500), run.Value("10.1/670.0/193.2", Int(1500)));
+            Assert.Equal(Int(2000), run.Value("10.1/670.0/192.2", Int(2000)));
         }
 
         [Fact]

@@ -89,6 +89,7 @@ namespace API.Mobile.CT3.Model.OutputsAndTemperatures
 
             // Set temperature
             EggRoomSetTemperature.OnIDataElement = new DataElement(House.EggRoomTemperatureMonitor.SetPointTemperature.Setpoint);
+            EggRoomSetTemperature.OnVal = new DataDouble(0, EggRoomSetTemperature.OnIDataElement, UnitType.TemperatureUnit);
             _eggRoomAverageTempDataElement = new DataElement(House.EggRoomTemperatureMonitor.RelTemperature.EggRoomAverageTemp.TempValue);
 
             // Cool
