@@ -157,11 +157,6 @@ namespace PhoneHost
                             WalkCell(cell, depth + 2);
                     }
                     break;
-                case Steema.TeeChart.ChartView chart:
-                    // The chart's series with their points (x, y), as the page filled them.
-                    Add(chart, "Chart", string.Join(" ", chart.Chart.Series.Select(series => Quote(series.Title) + ":" +
-                        string.Concat(Enumerable.Range(0, series.Count).Select(i => " (" + series[i].X + ", " + series[i].Y + ")")))), depth);
-                    break;
                 case BoxView _:
                 case IndicatorView _:
                     break;
