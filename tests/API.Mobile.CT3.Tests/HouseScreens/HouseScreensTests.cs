@@ -35,7 +35,7 @@ namespace API.Mobile.CT3.Tests.HouseScreens
             phone.Do("answer OK");
 
             phone.Do("tap Graph");
-            Assert.Contains(", 70.7) (", phone.WaitFor(", 71.6) \"\":"));
+            Assert.Matches("Chart TeeChartView : [^ ]*,70.7 [^ ]*,71.6", phone.WaitFor(",71.6"));
             phone.Do("back");
             phone.Do("tap Water");
             Assert.Contains("Label: \"12,345\"", phone.WaitFor("Label TitleLabel: \"Today's Water\""));
