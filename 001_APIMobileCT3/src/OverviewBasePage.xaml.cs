@@ -92,7 +92,7 @@ namespace API.Mobile.CT3
             }
             // Refreshed on every appearance; otherwise the label keeps the controller and house
             // that were current when the page was built.
-            HouseSelectorToolbarItem.Text = App.GatewayModel.CurrentGateway.GatewayName + " - " + App.GatewayModel.CurrentHouse?.FullHouseName;
+            HouseSelectorToolbarItem.Text = App.GatewayModel.CurrentGateway?.GatewayName + " - " + App.GatewayModel.CurrentHouse?.FullHouseName;
             base.OnAppearing();
         }
         protected override void OnDisappearing()
