@@ -1,50 +1,19 @@
-extern alias gateway;
-
 using System;
-using System.Collections.Generic;
-using System.IO;
 using System.Linq;
-using System.Net;
-using System.Net.Sockets;
-using System.Threading;
-using API.Mobile.CT3.Droid;
 using API.Mobile.CT3.Tests.Host;
-using LanriLin.Communication.Facp;
 using Xunit;
-using GatewayStandIn = gateway::Gateway;
 
 namespace API.Mobile.CT3.Tests.Clocks
 {
     /// <summary>
     /// The app signed in to the gateway stand-in (clocks.json: house 1 CT3, house 2 CT2), started once for the class.
     /// </summary>
-    public sealed class ClocksFixture : IDisposable
+    public sealed class ClocksFixture : GatewayRun
     {
-        public readonly GatewayStandIn.GatewayServer Gateway;
-        public readonly PhoneRun Phone;
-        readonly IFacpClient reader;
         string current = "Broiler 1";
 
-        public ClocksFixture()
+        public ClocksFixture() : base("clocks.json", "North Farm - Broiler 1")
         {
-            Gateway = new GatewayStandIn.GatewayServer(GatewayStandIn.GatewayFile.Load(Path.Combine(AppContext.BaseDirectory, "clocks.json")));
-            var probe = new TcpListener(IPAddress.Loopback, 0);
-            probe.Start();
-            var port = ((IPEndPoint)probe.LocalEndpoint).Port;
-            probe.Stop();
-            Gateway.Start(port);
-            reader = FacpClient.Create();
-            reader.Client = new FacpSocket { UseSSL = true };
-            reader.AlgorithmProvider = new AlgorithmProvider_Android();
-            reader.WaitForResponse = true;
-            reader.Connect("127.0.0.1", port).Wait();
-
-            Phone = new PhoneRun(new Dictionary<string, string> { ["CT3_GATEWAY_ADDRESS"] = "127.0.0.1", ["CT3_GATEWAY_PORT"] = port.ToString() });
-            for (var i = 0; i < 5; i++)
-                Phone.Do("tap AuthServerLabel");
-            Phone.Do("toggle DirectConnection");
-            Phone.Do("tap login");
-            Phone.WaitFor("North Farm - Broiler 1");
         }
 
         /// <summary>Opens Clocks in the house and waits for the text to show.</summary>
@@ -86,23 +55,9 @@ namespace API.Mobile.CT3.Tests.Clocks
         }
 
         /// <summary>The stand-in's value at the address once it is the one expected (or the last seen).</summary>
-        public uint Held(string address, uint expected)
-        {
-            uint value = 0;
-            for (var i = 0; i < 50 && value != expected; i++, Thread.Sleep(100))
-            {
-                var held = reader.GetDataElements(new[] { GatewayStandIn.GatewayFile.ParseAddress(address) }).Result[0].Value;
-                value = BitConverter.ToUInt32(held.Concat(new byte[4]).ToArray(), 0);
-            }
-            return value;
-        }
+        public uint Held(string address, uint expected) => Number(HeldOnceWritten(address, held => Number(held) == expected));
 
-        public void Dispose()
-        {
-            Phone.Dispose();
-            reader.Disconnect().Wait();
-            Gateway.Dispose();
-        }
+        static uint Number(byte[] held) => BitConverter.ToUInt32(held.Concat(new byte[4]).ToArray(), 0);
     }
 
     public class ClocksTests : IClassFixture<ClocksFixture>

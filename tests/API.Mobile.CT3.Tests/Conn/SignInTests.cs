@@ -23,7 +23,7 @@ namespace API.Mobile.CT3.Tests.Conn
 
         public StandIns()
         {
-            int gatewayPort = FreePort(), authPort = FreePort(), relayPort = FreePort(), locatePort = FreePort();
+            int gatewayPort = GatewayRun.FreePort(), authPort = GatewayRun.FreePort(), relayPort = GatewayRun.FreePort(), locatePort = GatewayRun.FreePort();
             gateway = Start("Gateway", "--port", gatewayPort.ToString(), "--locate-port", locatePort.ToString());
             Start("AuthServer", "--urls", "http://127.0.0.1:" + authPort);
             Start("RelayServer", "--port", relayPort.ToString(), "--gateway-port", gatewayPort.ToString());
@@ -61,15 +61,6 @@ namespace API.Mobile.CT3.Tests.Conn
             process.BeginOutputReadLine();
             processes.Add(process);
             return process;
-        }
-
-        static int FreePort()
-        {
-            var probe = new TcpListener(IPAddress.Loopback, 0);
-            probe.Start();
-            var port = ((IPEndPoint)probe.LocalEndpoint).Port;
-            probe.Stop();
-            return port;
         }
 
         static void WaitForListener(int port)

@@ -1,11 +1,10 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Net;
-using System.Net.Sockets;
 using System.Threading;
 using System.Threading.Tasks;
 using API.Mobile.CT3.Droid;
+using API.Mobile.CT3.Tests.Host;
 using LanriLin.Communication.Facp;
 using LanriLin.Communication.Facp.Managers;
 using LanriLin.Communication.Facp.Messages;
@@ -70,10 +69,7 @@ namespace API.Mobile.CT3.Tests.Facp
             Server.Backup += (s, e) => e.Response.Data = BackupData;
             Server.Restore += (s, e) => RestoredData = e.Data;
 
-            var probe = new TcpListener(IPAddress.Loopback, 0);
-            probe.Start();
-            _port = ((IPEndPoint)probe.LocalEndpoint).Port;
-            probe.Stop();
+            _port = GatewayRun.FreePort();
             Server.Start(_port);
         }
 
@@ -102,11 +98,7 @@ namespace API.Mobile.CT3.Tests.Facp
 
         internal async Task<IFacpClient> Connect(IAlgorithmProvider algorithmProvider = null)
         {
-            var client = FacpClient.Create();
-            client.Client = new FacpSocket { UseSSL = true };
-            client.AlgorithmProvider = algorithmProvider ?? new AlgorithmProvider_Android();
-            client.WaitForResponse = true;
-            client.ResponseTimeout = 2000;
+            var client = GatewayRun.TlsClient(algorithmProvider);
             await client.Connect("127.0.0.1", _port);
             _clients.Add(client);
             // The server adds the client just after its last handshake reply

@@ -1,16 +1,6 @@
-extern alias gateway;
-
 using System;
-using System.Collections.Generic;
-using System.IO;
-using System.Net;
-using System.Net.Sockets;
-using System.Threading;
-using API.Mobile.CT3.Droid;
 using API.Mobile.CT3.Tests.Host;
-using LanriLin.Communication.Facp;
 using Xunit;
-using GatewayStandIn = gateway::Gateway;
 
 namespace API.Mobile.CT3.Tests.VentilationCurves
 {
@@ -18,56 +8,10 @@ namespace API.Mobile.CT3.Tests.VentilationCurves
     /// The gateway stand-in on ventilation-curves.json, the app started by the phone host and connected to it directly,
     /// and a second FACP client that reads what the stand-in holds.
     /// </summary>
-    public sealed class SignedIn : IDisposable
+    public sealed class SignedIn : GatewayRun
     {
-        readonly GatewayStandIn.GatewayServer gateway;
-        readonly IFacpClient reader;
-
-        public PhoneRun Phone { get; }
-
-        public SignedIn()
+        public SignedIn() : base("ventilation-curves.json", "== Broiler 1 ==")
         {
-            gateway = new GatewayStandIn.GatewayServer(GatewayStandIn.GatewayFile.Load(Path.Combine(AppContext.BaseDirectory, "ventilation-curves.json")));
-            var probe = new TcpListener(IPAddress.Loopback, 0);
-            probe.Start();
-            var port = ((IPEndPoint)probe.LocalEndpoint).Port;
-            probe.Stop();
-            gateway.Start(port);
-
-            reader = FacpClient.Create();
-            reader.Client = new FacpSocket { UseSSL = true };
-            reader.AlgorithmProvider = new AlgorithmProvider_Android();
-            reader.WaitForResponse = true;
-            reader.ResponseTimeout = 2000;
-            reader.Connect("127.0.0.1", port).Wait();
-
-            Phone = new PhoneRun(new Dictionary<string, string> { ["CT3_GATEWAY_ADDRESS"] = "127.0.0.1", ["CT3_GATEWAY_PORT"] = port.ToString() });
-            for (var tap = 0; tap < 5; tap++)
-                Phone.Do("tap AuthServerLabel");
-            Phone.Do("toggle DirectConnection");
-            Phone.Do("tap login");
-            Phone.WaitFor("== Broiler 1 ==");
-        }
-
-        /// <summary>The stand-in's value at an address ("id.index/..."), once it is the one expected (a write's way is
-        /// asynchronous).</summary>
-        public byte[] Held(string address, Func<byte[], bool> expected)
-        {
-            var end = DateTime.UtcNow.AddSeconds(5);
-            while (true)
-            {
-                var value = reader.GetDataElements(new[] { GatewayStandIn.GatewayFile.ParseAddress(address) }).Result[0].Value;
-                if (expected(value) || DateTime.UtcNow > end)
-                    return value;
-                Thread.Sleep(100);
-            }
-        }
-
-        public void Dispose()
-        {
-            Phone.Dispose();
-            reader.Disconnect().Wait();
-            gateway.Dispose();
         }
     }
 
@@ -95,8 +39,8 @@ namespace API.Mobile.CT3.Tests.VentilationCurves
             phone.Do("tap WaterIncreaseViewCell");
             phone.Do("type ValueEntry 20");
             phone.Do("tap SendToAllButton");
-            Assert.Equal(20, Int(app.Held("10.1/37.0/135.0/253.0", v => Int(v) == 20)));
-            Assert.Equal(20, Int(app.Held("10.2/37.0/135.0/253.0", v => Int(v) == 20)));
+            Assert.Equal(20, Int(app.HeldOnceWritten("10.1/37.0/135.0/253.0", v => Int(v) == 20)));
+            Assert.Equal(20, Int(app.HeldOnceWritten("10.2/37.0/135.0/253.0", v => Int(v) == 20)));
 
             // The set temperature page's entry sends when left, to the current house only
             phone.Do("back");
@@ -104,8 +48,8 @@ namespace API.Mobile.CT3.Tests.VentilationCurves
             phone.WaitFor("Entry MinVentTimerSettingsOnEntry: \"\" (30)");
             Assert.Contains("Sheet: Send Change To: [Current House] [All Houses]", phone.Do("type MinVentTimerSettingsOnEntry 45"));
             phone.Do("answer \"Current House\"");
-            Assert.Equal(45, Int(app.Held("10.1/89.0/200.0", v => Int(v) == 45)));
-            Assert.Equal(30, Int(app.Held("10.2/89.0/200.0", v => true)));
+            Assert.Equal(45, Int(app.HeldOnceWritten("10.1/89.0/200.0", v => Int(v) == 45)));
+            Assert.Equal(30, Int(app.HeldOnceWritten("10.2/89.0/200.0", v => true)));
         }
 
         [Fact]
@@ -124,8 +68,8 @@ namespace API.Mobile.CT3.Tests.VentilationCurves
             phone.Do("type DayEntry 8");
             phone.Do("type TemperatureEntry 86.0");
             phone.Do("tap OkButton");
-            Assert.Equal(8, Int(app.Held("10.1/97.0/42.0/134.1/224.0", v => Int(v) == 8)));
-            Assert.Equal(3000, Int(app.Held("10.1/97.0/42.0/134.1/195.0", v => Int(v) == 3000)));
+            Assert.Equal(8, Int(app.HeldOnceWritten("10.1/97.0/42.0/134.1/224.0", v => Int(v) == 8)));
+            Assert.Equal(3000, Int(app.HeldOnceWritten("10.1/97.0/42.0/134.1/195.0", v => Int(v) == 3000)));
             phone.WaitFor("Row: \"2 | 8 | 86.0\"");
         }
 
@@ -154,7 +98,7 @@ namespace API.Mobile.CT3.Tests.VentilationCurves
             phone.Do("tap \"15\"");
             phone.Do("type DrinkerPressureEntry 18");
             phone.Do("tap OkButton");
-            Assert.Equal(180, Int(app.Held("10.1/580.0/603.0/134.1/579.0", v => Int(v) == 180)));
+            Assert.Equal(180, Int(app.HeldOnceWritten("10.1/580.0/603.0/134.1/579.0", v => Int(v) == 180)));
         }
     }
 }
