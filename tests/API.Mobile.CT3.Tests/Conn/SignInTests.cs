@@ -178,17 +178,30 @@ namespace API.Mobile.CT3.Tests.Conn
         }
 
         [Fact]
-        public void RegisteringCreatesTheUserSignsInAndConnects()
+        public void RegisteringValidatesTheFieldsThenCreatesTheUserSignsInAndConnects()
         {
             using (var phone = new PhoneRun(standIns.Settings))
             {
+                const string Disabled = "Button RegisterBtn: [Register] (disabled)", Enabled = "Button RegisterBtn: [Register]\n";
                 phone.Do("tap Register");
                 phone.Do("type AuthServerName \"New Farmer\"");
-                phone.Do("type AuthServerEmail new.farmer@example.com");
                 phone.Do("type AuthServerUsername newfarmer");
                 phone.Do("type AuthServerPassword Passw0rdX");
                 phone.Do("type VerifyPasswordEntry Passw0rdX");
                 phone.Do("type GuidEntry 6f1c2a4e-0b7d-4c39-9a52-3d8e1f0a7b21");
+                // Each rule alone keeps Register disabled: a bad e-mail, a short password, an unknown GUID.
+                Assert.Contains(Disabled, phone.Do("type AuthServerEmail new.farmer@"));
+                phone.Do("type AuthServerEmail new.farmer@example.com");
+                phone.WaitFor(Enabled);
+                phone.Do("type AuthServerPassword Pw0x");
+                Assert.Contains(Disabled, phone.Do("type VerifyPasswordEntry Pw0x"));
+                phone.Do("type AuthServerPassword Passw0rdX");
+                phone.Do("type VerifyPasswordEntry Passw0rdX");
+                phone.WaitFor(Enabled);
+                phone.Do("type GuidEntry 00000000-0000-0000-0000-000000000001");
+                phone.WaitFor(Disabled);
+                phone.Do("type GuidEntry 6f1c2a4e-0b7d-4c39-9a52-3d8e1f0a7b21");
+                phone.WaitFor(Enabled);
                 phone.Do("tap RegisterBtn");
                 phone.WaitFor(House);
             }
