@@ -160,7 +160,7 @@ namespace API.Mobile.CT3.Tests.Conn
         }
 
         [Fact]
-        public void AfterLogoutTheSavedPinSignsInAgain()
+        public void AfterLogoutAWrongPinIsRefusedAndTheSavedPinSignsInAgain()
         {
             using (var phone = new PhoneRun(standIns.Settings))
             {
@@ -170,6 +170,12 @@ namespace API.Mobile.CT3.Tests.Conn
                 phone.Do("menu Logout");
                 var screen = phone.WaitFor("Entry PINCodeEntry");
                 Assert.StartsWith("== Login ==", screen);
+
+                phone.Do("type PINCodeEntry 9999");
+                phone.Do("tap login");
+                screen = phone.WaitFor("Label LoginStatus: \"The PIN is incorrect.\"");
+                Assert.StartsWith("== Login ==", screen);
+                Assert.Contains("Button login: [Login]\n", screen.Replace("\r", ""));
 
                 phone.Do("type PINCodeEntry 4321");
                 phone.Do("tap login");

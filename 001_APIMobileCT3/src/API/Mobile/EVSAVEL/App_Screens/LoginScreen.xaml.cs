@@ -220,6 +220,8 @@ namespace API.Mobile.CT3.App_Screens
                         {
                             PINCodeEntry.IsEnabled = true;
                             App.LoginManager.StatusText = AppResources.Pin_Incorrect_Message;
+                            Login.IsEnabled = true;
+                            return;
                         }
                         else
                         {
