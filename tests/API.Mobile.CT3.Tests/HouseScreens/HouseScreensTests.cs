@@ -151,6 +151,7 @@ namespace API.Mobile.CT3.Tests.HouseScreens
             phone.Do("toggle TestEnabledSwitch");
             phone.Do("answer \"Current House\"");
             Assert.Equal(True, run.Value("10.1/821.0/146.0", True));
+            phone.WaitFor("Row TestTimeOfDayViewCell: \"Test Time of Day | 14:00\"");
             phone.Do("back");
         }
 

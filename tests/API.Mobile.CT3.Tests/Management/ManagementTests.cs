@@ -71,6 +71,9 @@ namespace API.Mobile.CT3.Tests.Management
             phone.WaitFor("Bin 01");
             phone.Do("enter DeliveredEntry 700");
             Assert.Equal(700000u, Count("10.1/741.0/374.0/376.0", 700000));
+            // Each bin has its own values (bin index in part 1, 741.K).
+            phone.Do("pick ItemPicker \"Bin 02\"");
+            Assert.Matches("Label: \"Silo South\"[\\s\\S]*Label: \"8200\"\r?\nLabel: \"Last delivered\"\r?\nLabel: \"2500\"", phone.WaitFor("Silo South"));
             phone.Do("back");
             phone.Do("tap Relationships");
             phone.Do("enter EstWeightEntry 2.5");

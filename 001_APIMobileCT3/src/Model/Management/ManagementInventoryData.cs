@@ -48,57 +48,57 @@ namespace API.Mobile.CT3.Model.Management
                 House.SiloBin.Inventory,
                 House.SiloBin.Agreed
             };
-            // Each range runs from the first bin's element to CreateRangeEndAddress on part 2 (the
-            // bin index), so one subscription covers the bin-indexed values of every field.
+            // Each range runs from the first bin's element to CreateRangeEndAddress with offset 1,
+            // so one subscription covers the bin-indexed values of every field.
             _binSubscriptionRanges = new List<IDataElementRange>(8)
             {
                 new DataElementRange(
                     House.BinManagement.SiloBin.Delivered,
                     DataElementAddress.CreateRangeEndAddress(
                         House.BinManagement.SiloBin.Delivered,
-                        2)
+                        1)
                 ),
                 new DataElementRange(
                     House.BinManagement.SiloBin.LastDelivered,
                     DataElementAddress.CreateRangeEndAddress(
                         House.BinManagement.SiloBin.LastDelivered,
-                        2)
+                        1)
                 ),
                 new DataElementRange(
                     House.BinManagement.SiloBin.Inventory,
                     DataElementAddress.CreateRangeEndAddress(
                         House.BinManagement.SiloBin.Inventory,
-                        2)
+                        1)
                 ),
                 new DataElementRange(
                     House.BinManagement.SiloBin.Agreed,
                     DataElementAddress.CreateRangeEndAddress(
                         House.BinManagement.SiloBin.Agreed,
-                        2)
+                        1)
                 ),
                 new DataElementRange(
                     House.BinManagement.SiloBin.ScaleType,
                     DataElementAddress.CreateRangeEndAddress(
                         House.BinManagement.SiloBin.ScaleType,
-                        2)
+                        1)
                 ),
                 new DataElementRange(
                     House.BinManagement.SiloBin.ScaleIndex,
                     DataElementAddress.CreateRangeEndAddress(
                         House.BinManagement.SiloBin.ScaleIndex,
-                        2)
+                        1)
                 ),
                 new DataElementRange(
                     House.BinManagement.SiloBin.Description,
                     DataElementAddress.CreateRangeEndAddress(
                         House.BinManagement.SiloBin.Description,
-                        2)
+                        1)
                 ),
                 new DataElementRange(
                     House.BinManagement.SiloBin.Gender,
                     DataElementAddress.CreateRangeEndAddress(
                         House.BinManagement.SiloBin.Gender,
-                        2)
+                        1)
                 )
             };
             
