@@ -621,6 +621,9 @@ namespace API.Mobile.CT3.Model.Management
                             else
                             {
                                 FeedSeparatedBySexes = separated;
+                                // A CT2 standard program subscribes nothing until the flag is known
+                                // (see IsOldInventory); now it is, so subscribe the single silo.
+                                await SubscribeOldInventory();
                             }
                         }
                     }
