@@ -338,7 +338,7 @@ namespace API.Mobile.CT3
 				//Deselect Row
 				((CollectionView)sender).SelectedItem = null;
 			}
-			else if(OutputsAndTempsCarouselView.Position == 2)
+			else if ((OutputsAndTempsCarouselView.CurrentItem as OutputsAndTemperaturesCarouselViewItem)?.Id == 2)
 			{
 				if(((ListView)sender)?.SelectedItem == null)
 					return;
