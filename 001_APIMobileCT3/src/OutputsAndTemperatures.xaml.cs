@@ -322,8 +322,8 @@ namespace API.Mobile.CT3
 		}
 
 		/// <summary>
-		/// Position 0 is the outputs CollectionView and position 2 is the egg-room ListView; the
-		/// sender is cast to match.
+		/// Position 0 is the outputs CollectionView and the egg-room tab (Id 2) the egg-room ListView;
+		/// the sender is cast to match.
 		/// </summary>
 		private void OnSelection(object sender, SelectedItemChangedEventArgs e)
 		{
