@@ -636,7 +636,7 @@ namespace API.Mobile.CT3.Model.Clocks
             if (!_useRuntime && !IsBreeder) NbrOfEvents.SetValue(8u);
             // Items are re-sorted only when more items exist than the event count. Otherwise
             // SortedEventsDataItems keeps its previous contents.
-            if (EventsDataItems.Count > NbrOfEvents.GetValue())
+            if (EventsDataItems.Count >= NbrOfEvents.GetValue())
             {
                 for (int i = 0; i < NbrOfEvents.GetValue(); ++i)
                 {

@@ -187,7 +187,7 @@ namespace API.Mobile.CT3.Model.Clocks
 
             // Nothing is sorted or charted unless more item slots exist than the event count; at
             // equal counts the previous list stays shown.
-            if (EventsDataItems.Count > NbrOfEvents.GetValue())
+            if (EventsDataItems.Count >= NbrOfEvents.GetValue())
             {
                 for (int eventIndex = 0; 
                            eventIndex < NbrOfEvents.GetValue(); 

@@ -630,7 +630,7 @@ namespace API.Mobile.CT3.Model.Clocks
 
             // Events beyond NbrOfEvents are left out. They are renumbered from 1 and the chart is
             // updated on the UI thread. The chart may already be disposed when the page closes.
-            if (EventsDataItems.Count > NbrOfEvents.GetValue())
+            if (EventsDataItems.Count >= NbrOfEvents.GetValue())
             {
                 for (int i = 0; i < NbrOfEvents.GetValue(); i++)
                 {

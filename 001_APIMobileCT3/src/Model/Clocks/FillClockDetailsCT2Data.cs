@@ -272,7 +272,7 @@ namespace API.Mobile.CT3.Model.Clocks
 			var validEvents = new ObservableCollection<ClockDetailsDataItemBase>();
 			// Nothing is shown until more items exist than NbrOfEvents. With equal counts, the
 			// sort and the chart are skipped.
-			if (EventsDataItems.Count > NbrOfEvents.GetValue())
+			if (EventsDataItems.Count >= NbrOfEvents.GetValue())
 			{
 				for (var i = 0; i < NbrOfEvents.GetValue(); i++)
 				{

@@ -779,9 +779,9 @@ namespace API.Mobile.CT3.Model.Clocks
         public override void Sort()
         {
             ObservableCollection<ClockDetailsDataItemBase> validEvents = new();
-            // The list is only trimmed and redrawn when it holds more items than the current event
-            // count; otherwise the sorted list and chart are left as they are.
-            if (EventsDataItems.Count > NbrOfEvents.GetValue())
+            // The list is only trimmed and redrawn when it holds at least as many items as the
+            // current event count; otherwise the sorted list and chart are left as they are.
+            if (EventsDataItems.Count >= NbrOfEvents.GetValue())
             {
                 for (int i = 0; i < NbrOfEvents.GetValue(); i++)
                 {

@@ -276,7 +276,7 @@ namespace API.Mobile.CT3.Model.Clocks
             }
 
             // Sort occasionally can trigger before initial population of EventsDataItems is complete
-            if (EventsDataItems.Count > NbrOfEvents.GetValue())
+            if (EventsDataItems.Count >= NbrOfEvents.GetValue())
             {
                 for (int i = 0; i < NbrOfEvents.GetValue(); i++)
                 {

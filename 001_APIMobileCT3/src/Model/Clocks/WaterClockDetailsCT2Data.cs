@@ -158,12 +158,12 @@ namespace API.Mobile.CT3.Model.Clocks
 
         /// <summary>
         /// Keeps only the first NbrOfEvents items and renumbers them from 1; e.g. 24 items with 6
-        /// events gives items 1 to 6. Nothing changes unless there are more items than events.
+        /// events gives items 1 to 6. Nothing changes while there are fewer items than events.
         /// </summary>
         public override void Sort()
         {
             var validEvents = new ObservableCollection<ClockDetailsDataItemBase>();
-            if (EventsDataItems.Count > NbrOfEvents.GetValue())
+            if (EventsDataItems.Count >= NbrOfEvents.GetValue())
             {
                 for (var i = 0; i < NbrOfEvents.GetValue(); i++)
                 {
