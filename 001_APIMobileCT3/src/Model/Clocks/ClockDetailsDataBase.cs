@@ -1359,9 +1359,12 @@ namespace API.Mobile.CT3.Model.Clocks
             // The list only grows and is never shrunk. Each new item gets a copy of
             // DataItemBaseAddress with its last index set to the item number. For example, with 3
             // items and MaxNbrOfEvents 5, items 3 and 4 are created.
-            int oldNbrOfEvents = EventsDataItems.Count;
-            if (oldNbrOfEvents < MaxNbrOfEvents)
+            // Subscribe and the MaxNbrOfEvents callback both call this, on different threads: one
+            // at a time grows the list, so no item is added twice.
+            bool added = false;
+            lock (EventsDataItems)
             {
+                int oldNbrOfEvents = EventsDataItems.Count;
                 for (uint index = (uint)oldNbrOfEvents; index < MaxNbrOfEvents; index++)
                 {
                     IDataElementAddress dataItemBaseAddress = new DataElementAddress(DataItemBaseAddress);
@@ -1369,10 +1372,12 @@ namespace API.Mobile.CT3.Model.Clocks
 
                     ClockDetailsDataItemBase eventItem = CreateDataItem(dataItemBaseAddress);
                     EventsDataItems.Add(eventItem);
+                    added = true;
                 }
-                // A Reset is raised only when items were added.
-                OnCollectionChanged(new NotifyCollectionChangedEventArgs(NotifyCollectionChangedAction.Reset));
             }
+            // A Reset is raised only when items were added.
+            if (added)
+                OnCollectionChanged(new NotifyCollectionChangedEventArgs(NotifyCollectionChangedAction.Reset));
             // With no events allowed and ranges already subscribed, there is nothing more to do.
             // In every other case the ranges are requested again, and SubscribeRanges returns
             // early if the flag is already set.
