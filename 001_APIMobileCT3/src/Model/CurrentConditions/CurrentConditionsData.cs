@@ -402,7 +402,7 @@ namespace API.Mobile.CT3.Model.CurrentConditions
                         // An egg room RH of -1 means there is no humidity value, so "#%" is shown
                         // in its place.
                         if (_eggRoomRhValue == -1)
-                            EggRoomBtn.ValueText = _eggRoomAvgTemp?.ToString() + " " + UnitConverterHelpers.UnitToString(typeof(TemperatureUnit)) + " / #%";
+                            EggRoomBtn.ValueText = _eggRoomAvgTemp.Value.ToString() + " " + UnitConverterHelpers.UnitToString(typeof(TemperatureUnit)) + " / #%";
                         else
                             EggRoomBtn.ValueText = _eggRoomAvgTemp.Value.ToString() + " " + UnitConverterHelpers.UnitToString(typeof(TemperatureUnit)) + " / " + _eggRoomRhValue.ToString() + "%";
                     }
@@ -714,7 +714,7 @@ namespace API.Mobile.CT3.Model.CurrentConditions
                         UnitConverter.ConvertTemperatureToUI(BitConverter.ToInt32(dataElement.Value, 0), false, _eggRoomAvgTemp);
 
                         if (_eggRoomRhValue == -1)
-                            EggRoomBtn.ValueText = _eggRoomAvgTemp?.ToString() + " " + UnitConverterHelpers.UnitToString(typeof(TemperatureUnit)) + " / #%";
+                            EggRoomBtn.ValueText = _eggRoomAvgTemp.Value.ToString() + " " + UnitConverterHelpers.UnitToString(typeof(TemperatureUnit)) + " / #%";
                         else
                             EggRoomBtn.ValueText = _eggRoomAvgTemp.Value.ToString() + " " + UnitConverterHelpers.UnitToString(typeof(TemperatureUnit)) + " / " + _eggRoomRhValue.ToString() + "%";
                     }
