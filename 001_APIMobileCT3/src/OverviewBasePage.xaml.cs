@@ -58,7 +58,7 @@ namespace API.Mobile.CT3
                         HouseSelectorView.IsVisible = !HouseSelectorView.IsVisible;
                 })),
                 IconImageSource = housePicName,
-                Text = App.GatewayModel.CurrentGateway.GatewayName + " - " + App.GatewayModel.CurrentHouse?.FullHouseName,
+                Text = App.GatewayModel.CurrentGateway?.GatewayName + " - " + App.GatewayModel.CurrentHouse?.FullHouseName,
                 Priority = 0,
                 Order = ToolbarItemOrder.Primary
             };
