@@ -58,7 +58,7 @@ namespace API.Mobile.CT3.Model.History
             // the address has fewer than three levels.
             var listIndex = baseAddress[baseAddress.Count - 3].Identifier;
             
-            AgeDataElement = new DataElement(new DataElementAddress(BaseAddress, 0x01C2, 0), null);
+            AgeDataElement = new DataElement(new DataElementAddress(BaseAddress, 0x01CA, 0), null);
             TodayDataElement = new DataElement(new DataElementAddress(BaseAddress, 0x02C0, 0), null);
             _totalAddress = new DataElement(new DataElementAddress(BaseAddress, 0x0169, 0), null);
             // Subscribe and Unsubscribe pass this same list, so a change here applies to both.
