@@ -34,7 +34,7 @@ namespace API.Mobile.CT3.Model.History
         // ReSharper disable once UnusedMember.Global
         public HistoryProductionEggRunTimeSwitchDataItem(IDataElementAddress baseAddress, int baseAddressLength, bool todaysValues = false) : base(baseAddress, baseAddressLength, ProductionHistoryUnitType.Weight)
         {
-            AgeDataElement = new DataElement(new DataElementAddress(BaseAddress, 0x01C2, 0), null);
+            AgeDataElement = new DataElement(new DataElementAddress(BaseAddress, 0x01CA, 0), null);
             TodayDataElement = new DataElement(new DataElementAddress(BaseAddress, 0x00F3, 0), null);
             // Only the age and run-time elements are subscribed; this item has no total.
             _subscriptionAddresses = new List<IDataElementAddress>(2)
