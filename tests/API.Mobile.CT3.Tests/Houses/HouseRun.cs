@@ -5,14 +5,14 @@ using Xunit;
 namespace API.Mobile.CT3.Tests.Houses
 {
     /// <summary>
-    /// The gateway stand-in from houses-test.json on a free loopback port, and the app started by the phone host and
+    /// The gateway stand-in from stubs/Gateway/ct3-farm.json on a free loopback port, and the app started by the phone host and
     /// connected to it directly (5 taps on the server label, Connect Directly), open on its first house, Barn.
     /// </summary>
     public sealed class HouseRun : GatewayRun
     {
         public const string Barn = "== Barn 1 ==";
 
-        public HouseRun() : base("houses-test.json", Barn)
+        public HouseRun() : base("ct3-farm.json", Barn)
         {
         }
 

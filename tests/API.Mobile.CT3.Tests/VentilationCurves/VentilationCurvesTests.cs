@@ -5,12 +5,12 @@ using Xunit;
 namespace API.Mobile.CT3.Tests.VentilationCurves
 {
     /// <summary>
-    /// The gateway stand-in on ventilation-curves.json, the app started by the phone host and connected to it directly,
+    /// The gateway stand-in on stubs/Gateway/gateway.json, the app started by the phone host and connected to it directly,
     /// and a second FACP client that reads what the stand-in holds.
     /// </summary>
     public sealed class SignedIn : GatewayRun
     {
-        public SignedIn() : base("ventilation-curves.json", "== Broiler 1 ==")
+        public SignedIn() : base("gateway.json", "== Broiler 1 ==")
         {
         }
     }
