@@ -103,8 +103,9 @@ namespace API.Mobile.CT3
         {
             // Act only when the switch differs from the curve's stored value, so programmatic
             // toggles that match the stored value, such as the revert in the default case below,
-            // do not prompt or send again.
-            if (App.CurvesFeederWindowData.FeederCurves[CurveSelection.SelectedIndex].CurveActive.GetValue() != App.CurvesFeederWindowData.CurveActive)
+            // do not prompt or send again. A toggle raised by the binding before the picker has a
+            // curve (while the page builds) is not the user's and is ignored.
+            if (CurveSelection.SelectedIndex >= 0 && App.CurvesFeederWindowData.FeederCurves[CurveSelection.SelectedIndex].CurveActive.GetValue() != App.CurvesFeederWindowData.CurveActive)
             {
                 string action = "";
                 try

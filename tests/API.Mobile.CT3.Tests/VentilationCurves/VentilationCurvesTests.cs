@@ -71,6 +71,21 @@ namespace API.Mobile.CT3.Tests.VentilationCurves
             Assert.Equal(8, Int(app.HeldOnceWritten("10.1/97.0/42.0/134.1/224.0", v => Int(v) == 8)));
             Assert.Equal(3000, Int(app.HeldOnceWritten("10.1/97.0/42.0/134.1/195.0", v => Int(v) == 3000)));
             phone.WaitFor("Row: \"2 | 8 | 86.0\"");
+
+            // The feeder window's curve is active: the page opens with its switch on, again after back, and asks nothing
+            phone.Do("back");
+            phone.Do("tap \"Feeder Window\"");
+            phone.WaitFor("Switch SetActiveSwitch: on");
+            phone.Do("back");
+            phone.Do("tap \"Feeder Window\"");
+            Assert.DoesNotContain("Sheet:", phone.WaitFor("Switch SetActiveSwitch: on"));
+            // Turned off by hand, it asks where to and is sent
+            Assert.Contains("Sheet: Send Change To: [Current House] [All Houses]", phone.Do("toggle SetActiveSwitch"));
+            phone.Do("answer \"Current House\"");
+            Assert.False(BitConverter.ToBoolean(app.HeldOnceWritten("10.1/75.0/140.0", v => !BitConverter.ToBoolean(v, 0)), 0));
+            phone.Do("back");
+            phone.Do("tap \"Feeder Window\"");
+            phone.WaitFor("Switch SetActiveSwitch: off");
         }
 
         [Fact]

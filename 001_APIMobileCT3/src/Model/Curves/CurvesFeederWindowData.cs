@@ -174,9 +174,20 @@ namespace API.Mobile.CT3.Model.Curves
                 }
                 else
                 {
+                    foreach (var curve in FeederCurves)
+                    {
+                        // Curves are matched by the index in address element 1. An element whose
+                        // index matches no curve is dropped without any error.
+                        if (curve.Index == address[1].Index)
+                        {
+                            curve.TryUpdate(dataElement);
+                            break;
+                        }
+                    }
                     // Only elements for the selected curve update the summary properties. Every
-                    // element is still passed on to its own curve below, so switching curves later
-                    // can read values that were already stored.
+                    // element is first passed on to its own curve above, so switching curves later
+                    // can read values that were already stored, and the page's switch, told of the
+                    // summary's change, finds the curve already holding it.
                     if(address[1].Index == _selectedCurve)
                     { 
                         // The trailing arguments compare the address in a way that treats the
@@ -197,16 +208,6 @@ namespace API.Mobile.CT3.Model.Curves
                             var stat = (CurrentStatus)BitConverter.ToUInt32(dataElement.Value, 0);
                             CurrentStatusText = stat.ToString();
                             OnPropertyChanged("CurrentStatusText");
-                        }
-                    }
-                    foreach (var curve in FeederCurves)
-                    {
-                        // Curves are matched by the index in address element 1. An element whose
-                        // index matches no curve is dropped without any error.
-                        if (curve.Index == address[1].Index)
-                        {
-                            curve.TryUpdate(dataElement);
-                            break;
                         }
                     }
                 }
