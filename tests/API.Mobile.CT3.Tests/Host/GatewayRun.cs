@@ -23,16 +23,15 @@ namespace API.Mobile.CT3.Tests.Host
         readonly IFacpClient reader = TlsClient();
 
         public PhoneRun Phone { get; }
-        public int Port { get; }
 
         public GatewayRun(string data, string firstScreen)
         {
             Gateway = new GatewayStandIn.GatewayServer(GatewayStandIn.GatewayFile.Load(Path.Combine(AppContext.BaseDirectory, data)));
-            Port = FreePort();
-            Gateway.Start(Port);
-            reader.Connect("127.0.0.1", Port).Wait();
+            var port = FreePort();
+            Gateway.Start(port);
+            reader.Connect("127.0.0.1", port).Wait();
 
-            Phone = new PhoneRun(new Dictionary<string, string> { ["CT3_GATEWAY_ADDRESS"] = "127.0.0.1", ["CT3_GATEWAY_PORT"] = Port.ToString() });
+            Phone = new PhoneRun(new Dictionary<string, string> { ["CT3_GATEWAY_ADDRESS"] = "127.0.0.1", ["CT3_GATEWAY_PORT"] = port.ToString() });
             for (var tap = 0; tap < 5; tap++)
                 Phone.Do("tap AuthServerLabel");
             Phone.Do("toggle DirectConnection");

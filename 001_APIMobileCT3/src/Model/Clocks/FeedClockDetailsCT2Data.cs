@@ -634,8 +634,8 @@ namespace API.Mobile.CT3.Model.Clocks
             // Without runtime, and for non-breeder programs, the event count is forced to 8 before
             // trimming.
             if (!_useRuntime && !IsBreeder) NbrOfEvents.SetValue(8u);
-            // Items are re-sorted only when more items exist than the event count. Otherwise
-            // SortedEventsDataItems keeps its previous contents.
+            // Items are re-sorted only when at least as many items exist as the event count.
+            // Otherwise SortedEventsDataItems keeps its previous contents.
             if (EventsDataItems.Count >= NbrOfEvents.GetValue())
             {
                 for (int i = 0; i < NbrOfEvents.GetValue(); ++i)

@@ -185,8 +185,8 @@ namespace API.Mobile.CT3.Model.Clocks
             ObservableCollection<ClockDetailsDataItemBase> validEvents =
                                     new ObservableCollection<ClockDetailsDataItemBase>();
 
-            // Nothing is sorted or charted unless more item slots exist than the event count; at
-            // equal counts the previous list stays shown.
+            // Nothing is sorted or charted while fewer item slots exist than the event count; then
+            // the previous list stays shown.
             if (EventsDataItems.Count >= NbrOfEvents.GetValue())
             {
                 for (int eventIndex = 0; 

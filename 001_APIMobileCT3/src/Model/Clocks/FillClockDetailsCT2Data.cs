@@ -270,8 +270,8 @@ namespace API.Mobile.CT3.Model.Clocks
 		public override void Sort()
 		{
 			var validEvents = new ObservableCollection<ClockDetailsDataItemBase>();
-			// Nothing is shown until more items exist than NbrOfEvents. With equal counts, the
-			// sort and the chart are skipped.
+			// Nothing is shown until as many items exist as NbrOfEvents. With fewer, the sort
+			// and the chart are skipped.
 			if (EventsDataItems.Count >= NbrOfEvents.GetValue())
 			{
 				for (var i = 0; i < NbrOfEvents.GetValue(); i++)
