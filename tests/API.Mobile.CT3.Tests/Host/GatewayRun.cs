@@ -84,6 +84,10 @@ namespace API.Mobile.CT3.Tests.Host
             return value;
         }
 
+        /// <summary>Writes a value to the stand-in as a second client (or the controller) would; the stand-in pushes it to the app.</summary>
+        public void Write(string address, byte[] value) =>
+            reader.SetDataElements(new[] { new DataElement(GatewayStandIn.GatewayFile.ParseAddress(address), value) }).Wait();
+
         public string HeldText(string address)
         {
             var value = Held(address);

@@ -125,6 +125,9 @@ namespace API.Mobile.CT3.Tests.HouseScreens
             phone.Do("menu Alarms");
             phone.Do("tap EnvironmentButton");
             phone.WaitFor("Row: \"Maximum Temperature Relative to Set Temperature | 9.0 (95.0)\"");
+            // The controller sends a new absolute maximum alone (its set temperature moved): the row shows it
+            run.Write("10.1/326.0/178.0/327.0", Int(4000));
+            phone.WaitFor("Row: \"Maximum Temperature Relative to Set Temperature | 9.0 (104.0)\"");
             phone.Do("tap \"Maximum Temperature Relative to Set Temperature\"");
             phone.Do("type ValueEntry 5.4");
             phone.Do("tap OkButton");

@@ -650,11 +650,13 @@ namespace API.Mobile.CT3.Model.Alarms
                 {
                     int raw = BitConverter.ToInt32(dataElement.Value, 0);
                     _maxAbsTempToSetTempPower.SetValue(UnitConverter.ConvertTemperatureToUI(raw, false));
+                    OnPropertyChanged("MaxTempAlarmPowerDisplayText");
                 }
                 else if (DataElementAddress.AreEqual(dataElement.Address, Valroza.CT3.UI.Application.Model.Addresses.House.TemperatureMonitor.PowerMode.AbsMinTemp))
                 {
                     int raw = BitConverter.ToInt32(dataElement.Value, 0);
                     _minAbsTempToSetTempPower.SetValue(UnitConverter.ConvertTemperatureToUI(raw, false));
+                    OnPropertyChanged("MinTempAlarmPowerDisplayText");
                 }
                 else if (DataElementAddress.AreEqual(dataElement.Address, Valroza.CT3.UI.Application.Model.Addresses.House.TemperatureMonitor.PowerMode.AverageTemp.SensorPair, 0, 4))
                 {
@@ -708,11 +710,13 @@ namespace API.Mobile.CT3.Model.Alarms
                 {
                     int raw = BitConverter.ToInt32(dataElement.Value, 0);
                     _maxAbsTempToSetTempNatural.SetValue(UnitConverter.ConvertTemperatureToUI(raw, false));
+                    OnPropertyChanged("MaxTempAlarmNaturalDisplayText");
                 }
                 else if (DataElementAddress.AreEqual(dataElement.Address, Valroza.CT3.UI.Application.Model.Addresses.House.TemperatureMonitor.NaturalMode.AbsMinTemp))
                 {
                     int raw = BitConverter.ToInt32(dataElement.Value, 0);
                     _minAbsTempToSetTempNatural.SetValue(UnitConverter.ConvertTemperatureToUI(raw, false));
+                    OnPropertyChanged("MinTempAlarmNaturalDisplayText");
                 }
                 else if (DataElementAddress.AreEqual(dataElement.Address, Valroza.CT3.UI.Application.Model.Addresses.House.TemperatureMonitor.NaturalMode.AverageTemp.SensorPair, 0, 4))
                 {
@@ -782,11 +786,13 @@ namespace API.Mobile.CT3.Model.Alarms
                 {
                     int raw = BitConverter.ToInt32(dataElement.Value, 0);
                     _maxAbsTempToSetTempTunnel.SetValue(UnitConverter.ConvertTemperatureToUI(raw, false));
+                    OnPropertyChanged("MaxTempAlarmTunnelDisplayText");
                 }
                 else if (DataElementAddress.AreEqual(dataElement.Address, Valroza.CT3.UI.Application.Model.Addresses.House.TemperatureMonitor.TunnelMode.AbsMinTemp))
                 {
                     int raw = BitConverter.ToInt32(dataElement.Value, 0);
                     _minAbsTempToSetTempTunnel.SetValue(UnitConverter.ConvertTemperatureToUI(raw, false));
+                    OnPropertyChanged("MinTempAlarmTunnelDisplayText");
                 }
                 else if (DataElementAddress.AreEqual(dataElement.Address, Valroza.CT3.UI.Application.Model.Addresses.House.SPSafetyLimit.AlarmLimits.LimitHigh))
                 {
