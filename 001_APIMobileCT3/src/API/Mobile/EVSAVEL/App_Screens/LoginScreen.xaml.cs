@@ -209,6 +209,7 @@ namespace API.Mobile.CT3.App_Screens
             // password are used instead.
             if (accounts.Count > 0 && !_forgotPIN)
             {
+                var pinMatched = false;
                 foreach (var account in accounts)
                     if (account != null)
                     {
@@ -227,8 +228,14 @@ namespace API.Mobile.CT3.App_Screens
                         {
                             App.AuthServerData.LoginData.Username = account.Username;
                             App.AuthServerData.LoginData.Password = account.Properties[AppResources.UserLevels_UserLogin_PasswordText];
+                            pinMatched = true;
                         }
                     }
+                if (!pinMatched)
+                {
+                    Login.IsEnabled = true;
+                    return;
+                }
             }
             else
             {
