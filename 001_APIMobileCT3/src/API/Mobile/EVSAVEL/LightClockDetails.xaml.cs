@@ -117,9 +117,10 @@ namespace API.Mobile.CT3
             // skips the clear at the end.
             if (string.IsNullOrEmpty(EventsEntry.Text))
                 return;
-            // Convert.ToUInt32 throws on text that is not a number or is negative. Nothing here
-            // catches that exception.
-            var tempValue = System.Convert.ToUInt32(EventsEntry.Text);
+            // Text that is not a number, is negative or is too large is read as 0, so it is
+            // dropped by the check below.
+            if (!uint.TryParse(EventsEntry.Text, out var tempValue))
+                tempValue = 0;
             // Only counts from 1 to MaxNbrOfEvents are sent. Any other value is dropped without a
             // message, and the entry is still cleared.
             if (tempValue <= App.LightClockDetailsData.MaxNbrOfEvents && tempValue != 0)
