@@ -66,9 +66,10 @@ namespace API.Mobile.CT3.Model
             LocalIpLastUpdatedDate = localIpLastUpdatedDate;
             LastHeartbeatTime = lastHeartbeatTime;
             Version = version;
-            // Throws if version is null or not a dotted number such as "1.2.3", so a reply with a
-            // bad Version fails to deserialize.
-            ParsedVersion = System.Version.Parse(version);
+            // Left null if version is null or not a dotted number such as "1.2.3", so a reply with a
+            // bad Version still deserializes.
+            System.Version parsedVersion;
+            ParsedVersion = System.Version.TryParse(version, out parsedVersion) ? parsedVersion : null;
             UseLegacyConnection = useLegacyConnection;
         }
     }
