@@ -59,7 +59,7 @@ namespace API.Mobile.CT3.AppScreens
                     if(button.BindingContext is FarmConditionsEntry farmConditionsEntry)
                     {
                         // The list is hidden behind the activity indicator while the house switch
-                        // is awaited; if the switch returns false, they stay that way.
+                        // is awaited; if the switch returns false, the list is shown again.
                         MainLayout.IsVisible = false;
                         IndicatorLayout.IsVisible = true;
                         if (await App.GatewayModel.ChangeCurrentHouse(farmConditionsEntry.House, new List<BaseModel>()))
@@ -67,13 +67,20 @@ namespace API.Mobile.CT3.AppScreens
                             MainPage mainPage = new MainPage();
                             Application.Current.MainPage = mainPage;
                         }
+                        else
+                        {
+                            IndicatorLayout.IsVisible = false;
+                            MainLayout.IsVisible = true;
+                        }
                     }
                 }
 
             }
-            catch
+            catch (Exception ex)
             {
-
+                IndicatorLayout.IsVisible = false;
+                MainLayout.IsVisible = true;
+                await DisplayAlert("Error", ex.Message, "OK");
             }
         }
 
