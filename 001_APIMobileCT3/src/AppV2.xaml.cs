@@ -473,6 +473,7 @@ namespace API.Mobile.CT3
                 GatewayModel.ChangeCurrentHouse(GatewayModel.CurrentGateway.FirstHouse, new List<BaseModel>())
                     .ConfigureAwait(false);
 
+                GatewayModel.CurrentHouse.Gateway.Client.ShowPopupMessage -= _client_ShowPopupMessage;
                 GatewayModel.CurrentHouse.Gateway.Client.ShowPopupMessage += _client_ShowPopupMessage;
 
                 // The page swap is queued on the UI thread because this event may be raised
@@ -653,7 +654,7 @@ namespace API.Mobile.CT3
                     // moment, not necessarily the one whose client raised the popup. The title is
                     // SystemPopup_Title, " - ", the full house name and a trailing space.
                     MainPage.DisplayAlert(
-                    API.Mobile.CT3.Resx.AppResources.SystemPopup_Title + " - " + GatewayModel.CurrentHouse.FullHouseName + " ",
+                    API.Mobile.CT3.Resx.AppResources.SystemPopup_Title + " - " + GatewayModel?.CurrentHouse?.FullHouseName + " ",
                         message, "Ok");
                 });
             }
