@@ -478,7 +478,7 @@ namespace API.Mobile.CT3.App_Screens.Controls
                                     // When the second event of a same-second pair switches off,
                                     // the point moves one second earlier, so an event at 0 gives
                                     // -1, just left of the axis.
-                                    _onoffSeries.Add(evt.TimeStart.GetValue() - 1, 0);
+                                    _onoffSeries.Add((double)evt.TimeStart.GetValue() - 1, 0);
                                 }
                             }
                         }
@@ -757,7 +757,7 @@ namespace API.Mobile.CT3.App_Screens.Controls
                             // A full-day event with nothing overlapping switches off one second
                             // before its off time, so the off step does not share its time with
                             // the on step.
-                            onoffEvents.Add(new Tuple<double, double>((double)(evt.TimeOffAt.GetValue() - 1), 0));
+                            onoffEvents.Add(new Tuple<double, double>((double)evt.TimeOffAt.GetValue() - 1, 0));
 
                         }
                     }
