@@ -36,7 +36,7 @@ namespace API.Mobile.CT3.App_Screens.Controls
                 field.Children.Add(new Label()
                 {
                     Text = $"Switch {i + 1}"
-                }, 0, 1);
+                }, 1, 0);
 
                 Switches.Children.Add(field);
             }
