@@ -20,13 +20,25 @@ namespace API.Mobile.CT3.App_Screens.Controls
             //Track Global Variables
             House = App.GatewayModel.CurrentHouse;
             Gateway = App.GatewayModel.CurrentGateway;
-            // These model-wide events are subscribed here and never removed in this class.
+            // These model-wide events are subscribed here and removed while the view has no parent.
             App.GatewayModel.GatewayDisconnected += GatewayModel_GatewayDisconnected;
             App.GatewayModel.HouseDisconnected += GatewayModel_HouseDisconnected;
 
             //Change Activity Color for IOS
             if (Device.RuntimePlatform == Device.iOS)
                 ReconnectingIndicator.Color = Color.Goldenrod;
+        }
+
+        protected override void OnParentSet()
+        {
+            base.OnParentSet();
+            App.GatewayModel.GatewayDisconnected -= GatewayModel_GatewayDisconnected;
+            App.GatewayModel.HouseDisconnected -= GatewayModel_HouseDisconnected;
+            if (Parent != null)
+            {
+                App.GatewayModel.GatewayDisconnected += GatewayModel_GatewayDisconnected;
+                App.GatewayModel.HouseDisconnected += GatewayModel_HouseDisconnected;
+            }
         }
 
         #region Event Handlers
