@@ -341,12 +341,13 @@ namespace API.Mobile.CT3.App_Screens.Controls
         }
 
         /// <summary>
-        /// Only the day and max boxes are cleared here. Text typed into the min box stays, and it
-        /// is still there the next time the panel is shown.
+        /// All three boxes are cleared here, so text typed before Cancel is not there the next
+        /// time the panel is shown.
         /// </summary>
         void CancelButton_Clicked(object sender, System.EventArgs e)
         {
             DayEntry.Text = "";
+            MinWaterflowEntry.Text = "";
             MaxWaterflowEntry.Text = "";
             ErrorLabel.IsVisible = false;
             this.IsVisible = false;
