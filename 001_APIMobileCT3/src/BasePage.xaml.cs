@@ -203,7 +203,7 @@ namespace API.Mobile.CT3
             {
                 // After reconnecting, reload the current house, then refresh the message icon
                 // because the message list may have changed.
-                await App.GatewayModel.ChangeCurrentHouse(App.GatewayModel.CurrentHouse, HouseSelectorView.BaseDataModels);
+                await App.GatewayModel.ChangeCurrentHouse(App.GatewayModel.CurrentHouse, HouseSelectorView?.BaseDataModels ?? new System.Collections.Generic.List<Model.BaseModel>());
 
 
                 await Device.InvokeOnMainThreadAsync(()=>{
