@@ -445,13 +445,14 @@ namespace API.Mobile.CT3
         }
 
         /// <summary>
-        /// Only the start address is set to house 0; the end address keeps its existing index.
+        /// Both the start and end addresses are set to house 0.
         /// </summary>
         public async Task<bool> SubscribeAll(IDataElementRange range, DataElementChangeCallback callback, IFacpClient client = null)
         {
             try
             {
                 range.StartAddress[0].Index = 0;
+                range.EndAddress[0].Index = 0;
                 await App.FACPClient.SubscribeRange(new List<IDataElementRange> { range }, callback);
 
                 return true;
@@ -468,6 +469,7 @@ namespace API.Mobile.CT3
             try
             {
                 range.StartAddress[0].Index = 0;
+                range.EndAddress[0].Index = 0;
                 await App.FACPClient.UnsubscribeRange(new List<IDataElementRange> { range }, callback);
 
                 return true;
@@ -480,7 +482,7 @@ namespace API.Mobile.CT3
         }
 
         /// <summary>
-        /// Only each range's start index is reset, and end indexes are left as they are.
+        /// Both the start and end index of each range are reset to house 0.
         /// </summary>
         public async Task<bool> SubscribeAll(List<IDataElementRange> ranges, DataElementChangeCallback callback, IFacpClient client = null)
         {
@@ -489,6 +491,7 @@ namespace API.Mobile.CT3
                   foreach (var range in ranges)
                   {
                     range.StartAddress[0].Index = 0;
+                    range.EndAddress[0].Index = 0;
                   }
 
                 await App.FACPClient.SubscribeRange(ranges, callback);
@@ -509,6 +512,7 @@ namespace API.Mobile.CT3
                   foreach (var range in ranges)
                   {
                   range.StartAddress[0].Index = 0;
+                  range.EndAddress[0].Index = 0;
                   }
 
                 await App.FACPClient.UnsubscribeRange(ranges, callback);
