@@ -14,11 +14,12 @@ namespace API.Mobile.CT3
     {
         private bool _alreadyCalled = false;
 
+        private bool _hasDisappeared = false;
+
         public CurrentConditionsBirdWeight()
         {
-            // Subscribing starts in the constructor rather than in OnAppearing, so returning to a
-            // page that is still alive does not subscribe again after OnDisappearing has
-            // unsubscribed.
+            // Subscribing starts in the constructor; OnAppearing subscribes again only when
+            // returning to the page after OnDisappearing has unsubscribed.
             App.CurrentConditionsBirdWeightData.Subscribe().ConfigureAwait(false);
 
             // The bindings are deferred by 500 ms through the timer in StopTimer rather than set
@@ -55,12 +56,23 @@ namespace API.Mobile.CT3
         {
             base.OnAppearing();
 
+            if (this._hasDisappeared)
+            {
+                this._hasDisappeared = false;
+                App.CurrentConditionsBirdWeightData.Subscribe().ConfigureAwait(false);
+                App.CurrentConditionsBirdWeightData.CollectionChanged -= new NotifyCollectionChangedEventHandler(this.CurrentConditionsBirdWeightData_CollectionChanged);
+                App.CurrentConditionsBirdWeightData.CollectionChanged += new NotifyCollectionChangedEventHandler(this.CurrentConditionsBirdWeightData_CollectionChanged);
+                App.CurrentConditionsBirdWeightData.BirdScalesNotInstalled -= new System.EventHandler(this.CurrentConditionsBirdWeightData_BirdScalesNotInstalled);
+                App.CurrentConditionsBirdWeightData.BirdScalesNotInstalled += new System.EventHandler(this.CurrentConditionsBirdWeightData_BirdScalesNotInstalled);
+            }
+
             // This should fix when the indicator hides the screen.
             this.CarouselBirdWeight.HeightRequest = this.Height * 0.8;
         }
 
         protected override void OnDisappearing()
         {
+            this._hasDisappeared = true;
             App.CurrentConditionsBirdWeightData.Unsubscribe().ConfigureAwait(false);
             // Removing a new delegate built from the same method detaches the earlier handler,
             // because delegates compare equal by target and method.
