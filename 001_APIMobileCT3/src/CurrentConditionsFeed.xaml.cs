@@ -63,7 +63,7 @@ namespace API.Mobile.CT3
             await this.DisplayAlert("Alert", message, AppResources.GenericPopup_OkButtonText);
             // Unsubscribing before popping stops further updates, and OnDisappearing then
             // unsubscribes a second time.
-            await App.CurrentConditionsTodaysFeedData.Unsubscribe().ConfigureAwait(false);
+            await App.CurrentConditionsTodaysFeedData.Unsubscribe();
             // This returns to the root page, whereas the bird weight page pops only one level.
             await this.Navigation.PopToRootAsync();
         }
