@@ -71,8 +71,8 @@ namespace API.Mobile.CT3
         #region Methods
 
         /// <summary>
-        /// Unhooks everything attached in OnAppearing and stops the polling timer; after this the
-        /// page's timer never restarts, because the flag is never reset.
+        /// Unhooks everything attached in OnAppearing and stops the polling timer; OnAppearing
+        /// subscribes again and restarts the timer when the page returns.
         /// </summary>
         protected override void OnDisappearing()
         {
@@ -87,6 +87,15 @@ namespace API.Mobile.CT3
 
         protected override void OnAppearing()
         {
+            if (this._disposed)
+            {
+                App.CurrentConditionsTemperatureDayLogData.Subscribe().ConfigureAwait(false);
+                App.CurrentConditionsRhDayLogData.Subscribe().ConfigureAwait(false);
+                this._disposed = false;
+                this._firstTimeCalled = true;
+                Device.StartTimer(TimeSpan.FromMilliseconds(2000), Callback);
+            }
+
             App.CurrentConditionsTemperatureDayLogData.PropertyChanged += this._currentConditionsTemperaturedata_Changed;
             App.CurrentConditionsRhDayLogData.PropertyChanged += this._currentConditionsRhdata_Changed;
             // CustomChartRect must be on for the GetAxesChartRect event hooked next to be used for
