@@ -17,6 +17,11 @@ namespace API.Mobile.CT3
         /// </summary>
         private bool _alreadyCalled;
 
+        /// <summary>
+        /// Set when the page disappears, so the subscription and handlers are restored on return.
+        /// </summary>
+        private bool _disappeared;
+
         #endregion
 
         #region Constructor
@@ -57,12 +62,21 @@ namespace API.Mobile.CT3
             App.CurrentConditionsScaleReadOutData.Unsubscribe().ConfigureAwait(false);
             App.CurrentConditionsScaleReadOutData.CollectionChanged -= this.CurrentConditionsScaleReadOutData_CollectionChanged;
             App.CurrentConditionsScaleReadOutData.BirdScalesNotInstalled -= this.CurrentConditionsScaleReadOutData_BirdScalesNotInstalled;
+            this._disappeared = true;
             base.OnDisappearing();
         }
 
         protected override void OnAppearing()
         {
             base.OnAppearing();
+            if (this._disappeared)
+            {
+                this._disappeared = false;
+                App.CurrentConditionsScaleReadOutData.Subscribe().ConfigureAwait(false);
+                App.CurrentConditionsScaleReadOutData.CollectionChanged += this.CurrentConditionsScaleReadOutData_CollectionChanged;
+                App.CurrentConditionsScaleReadOutData.BirdScalesNotInstalled += this.CurrentConditionsScaleReadOutData_BirdScalesNotInstalled;
+            }
+
             // Carousel takes 80% of the page height; Height is read after base.OnAppearing.
             this.CarouselScaleReadOut.HeightRequest = this.Height * 0.8;
         }
