@@ -21,6 +21,7 @@ namespace API.Mobile.CT3
 		private bool _disposed;
 		private bool _seriesChanged;
 		private bool _markerSeriesChanged;
+		private bool _timerRunning;
 		private CurvesAirflowEntry _currentItem;
 		private Chart _tChart1;
 
@@ -78,6 +79,7 @@ namespace API.Mobile.CT3
 			this.TeeChartView.HeightRequest = 200;
 
 			// start a timer to check for switches etc. data/bindings
+			this._timerRunning = true;
 			Device.StartTimer(TimeSpan.FromMilliseconds(1000), this.Callback);
 		}
 
@@ -86,6 +88,25 @@ namespace API.Mobile.CT3
 		/// </summary>
 		protected override void OnAppearing()
 		{
+			if (this._disposed)
+			{
+				// Returning to the page: restore the subscription, series and timer released in
+				// OnDisappearing.
+				App.CurvesAirflowData.Subscribe().ConfigureAwait(false);
+				if (Device.RuntimePlatform != Device.iOS)
+				{
+					this.SetChartSeriesProperties();
+				}
+
+				this._firstTimeCalled = true;
+				this._disposed = false;
+				if (!this._timerRunning)
+				{
+					this._timerRunning = true;
+					Device.StartTimer(TimeSpan.FromMilliseconds(1000), this.Callback);
+				}
+			}
+
 			// Handlers are attached here and removed in OnDisappearing so the shared App data does
 			// not keep this page alive.
 			this.airflowEntriesList.PropertyChanged += this.CurvesSeriesData_Changed;
@@ -138,6 +159,13 @@ namespace API.Mobile.CT3
 				return;
 			}
 
+			int day;
+			if (!int.TryParse(this.SetDayEntry.Text, out day))
+			{
+				this.SetDayEntry.Text = "";
+				return;
+			}
+
 			string choice = "";
 			try
 			{
@@ -161,14 +189,13 @@ namespace API.Mobile.CT3
 			switch (choice)
 			{
 				case "Current House":
-					// Convert.ToInt32 throws on text that is not a whole number, and this async
-					// void handler does not catch it.
-					App.CurvesAirflowData.DayNumber.SetValue(Convert.ToInt32(this.SetDayEntry.Text));
+					// The day was parsed above, so only whole numbers reach this point.
+					App.CurvesAirflowData.DayNumber.SetValue(day);
 					await App.CurvesAirflowData.DayNumber.SendData(false);
 					this._markerSeriesChanged = true;
 					break;
 				case "All Houses":
-					App.CurvesAirflowData.DayNumber.SetValue(Convert.ToInt32(this.SetDayEntry.Text));
+					App.CurvesAirflowData.DayNumber.SetValue(day);
 					await App.CurvesAirflowData.DayNumber.SendData(true);
 					this._markerSeriesChanged = true;
 					break;
@@ -346,7 +373,7 @@ namespace API.Mobile.CT3
 		/// </summary>
 		private bool Callback()
 		{
-			if (this._disposed) { return false; }
+			if (this._disposed) { this._timerRunning = false; return false; }
 
 			bool invalidate = false;
 
