@@ -14,6 +14,7 @@ namespace API.Mobile.CT3
     public partial class CurvesCT2RunForClock : BasePage
     {
         private bool _modalPush = false;
+        private bool _unsubscribed = false;
         private ClockChart _onoffChart;
         private ClocksPopoverViewModel _popoverBindingContext;
 
@@ -70,6 +71,11 @@ namespace API.Mobile.CT3
             BendpointSelection.SelectedIndex = 0;
             // Tell me if there are any changes in the CT3 CT Parameter
             App.CurvesCT2RunForClockData.CurveDataChanged += CurvesCT2RunForClockData_CurveDataChanged;
+            if (_unsubscribed)
+            {
+                _unsubscribed = false;
+                App.CurvesCT2RunForClockData.Subscribe().ConfigureAwait(false);
+            }
 
             base.OnAppearing();
 
@@ -108,6 +114,7 @@ namespace API.Mobile.CT3
             if (_modalPush == false)
             {
                 App.CurvesCT2RunForClockData.Unsubscribe().ConfigureAwait(false);
+                _unsubscribed = true;
             }
             runForCurveList.ItemSelected -= OnListSelection;
             App.CurvesCT2RunForClockData.CurveDataChanged -= CurvesCT2RunForClockData_CurveDataChanged;
@@ -156,7 +163,10 @@ namespace API.Mobile.CT3
                 return;
             }
 
-            App.CurvesCT2RunForClockData.Day = Convert.ToInt32(SetDayEntry.Text);
+            if (int.TryParse(SetDayEntry.Text, out int day))
+            {
+                App.CurvesCT2RunForClockData.Day = day;
+            }
             SetDayEntry.Text = "";// flush out what was typed so not to reload data incorrectly
         }
 
