@@ -16,6 +16,7 @@ namespace API.Mobile.CT3
         #region Fields
 
         private API.Mobile.CT3.Model.Curves.CurvesPDSRegulatorPressureEntry _currentItem;
+        private bool _unsubscribed;
 
         Steema.TeeChart.Chart _tChart1;
         Steema.TeeChart.Styles.Series _pressureSeries = new Line();
@@ -82,6 +83,11 @@ namespace API.Mobile.CT3
         /// </summary>
         protected override void OnAppearing()
         {
+            if (_unsubscribed)
+            {
+                _unsubscribed = false;
+                App.CurvesPDSRegulatorPressureData.Subscribe().ConfigureAwait(false);
+            }
             // The bottom axis is not automatic, so its range is set from the pressure series each
             // time the page appears. For example, points on days 0 to 49 give an axis from 0 to
             // 49.
@@ -110,6 +116,7 @@ namespace API.Mobile.CT3
         {
             // Unsubscribe runs on every disappearance of this page.
             App.CurvesPDSRegulatorPressureData.Unsubscribe().ConfigureAwait(false);
+            _unsubscribed = true;
 
             base.OnDisappearing();
         }
@@ -179,6 +186,12 @@ namespace API.Mobile.CT3
             // An empty entry sends nothing.
             if (string.IsNullOrEmpty(SetDayEntry.Text))
             {
+                return;
+            }
+
+            if (!int.TryParse(SetDayEntry.Text, out _))
+            {
+                SetDayEntry.Text = "";
                 return;
             }
 
