@@ -17,10 +17,6 @@ namespace API.Mobile.CT3
 
         public CurvesFlushingClock()
         {
-            // The subscription is started without being awaited, so the page builds before the
-            // data arrives. OnDisappearing undoes it.
-            App.CurvesPDSFlushingClockData.Subscribe().ConfigureAwait(false); 
-
             this.InitializeComponent();
 
             // This registers the flushing clock model with the house selector so that changing
@@ -52,6 +48,10 @@ namespace API.Mobile.CT3
         {
             base.OnAppearing();
 
+            // The subscription is started without being awaited, so the page builds before the
+            // data arrives. OnDisappearing undoes it.
+            App.CurvesPDSFlushingClockData.Subscribe().ConfigureAwait(false);
+
             //Populate bendpoint picker (since need translated text)
             BendpointSelection.Items.Clear();
             // The items are labelled from 1 to 10, but SelectedIndex stays 0-based. For example,
@@ -68,7 +68,7 @@ namespace API.Mobile.CT3
         protected override void OnDisappearing()
         {
             // The unsubscribe is started without awaiting it. It is the counterpart of the
-            // Subscribe in the constructor.
+            // Subscribe in OnAppearing.
             App.CurvesPDSFlushingClockData.Unsubscribe().ConfigureAwait(false); 
             base.OnDisappearing();
         }
@@ -87,6 +87,12 @@ namespace API.Mobile.CT3
         {
             if (string.IsNullOrEmpty(SetDayEntry.Text))
             {
+                return;
+            }
+
+            if (!int.TryParse(SetDayEntry.Text, out int dayValue))
+            {
+                SetDayEntry.Text = "";
                 return;
             }
 
@@ -119,17 +125,15 @@ namespace API.Mobile.CT3
             {
                 case "Current House":
                     {
-                        // Convert.ToInt32 throws on text that is not a whole number. This line is
-                        // outside the try block, so that exception leaves this async void handler
-                        // uncaught.
-                        App.CurvesPDSFlushingClockData.ActiveFromDay.SetValue(Convert.ToInt32(SetDayEntry.Text));
+                        // The text was parsed above, so only a whole number reaches this point.
+                        App.CurvesPDSFlushingClockData.ActiveFromDay.SetValue(dayValue);
                         await App.CurvesPDSFlushingClockData.ActiveFromDay.SendData(false);
                     }
                     break;
 
                 case "All Houses":
                     {
-                        App.CurvesPDSFlushingClockData.ActiveFromDay.SetValue(Convert.ToInt32(SetDayEntry.Text));
+                        App.CurvesPDSFlushingClockData.ActiveFromDay.SetValue(dayValue);
                         await App.CurvesPDSFlushingClockData.ActiveFromDay.SendData(true);
                     }
                     break;
@@ -146,8 +150,8 @@ namespace API.Mobile.CT3
                 return;
             }
 
-            // Non-numeric text throws here before any range check is made.
-            int tempValue = Convert.ToInt32(SetEventsEntry.Text);
+            // Text that is not a whole number becomes -1, which the range check drops.
+            if (!int.TryParse(SetEventsEntry.Text, out int tempValue)) tempValue = -1;
 
             // Only 0 to 24 events are sent. A value out of range is silently dropped, but the
             // entry is still cleared below.
