@@ -15,6 +15,10 @@ namespace API.Mobile.CT3
     /// subscription.
     /// </summary>
     private bool _modalPush;
+    /// <summary>
+    /// Set when OnDisappearing drops the live-data subscription, so OnAppearing restores it.
+    /// </summary>
+    private bool _unsubscribed;
     private ClocksPopoverViewModel _popoverBindingContext;
     /// <summary>
     /// Sizes the curve picker; the picker index is used as the zero-based curve number.
@@ -26,8 +30,8 @@ namespace API.Mobile.CT3
     private const int _MaxNumberBendPoints = 10;
     public CurvesLightClock()
     {
-      // Subscribes once per page instance, not on each appearance, and is not awaited;
-      // OnDisappearing unsubscribes unless a modal push is in progress.
+      // Subscribes here and is not awaited; OnDisappearing unsubscribes unless a modal push is in
+      // progress, and OnAppearing subscribes again after that.
       App.CurvesLightClockData.Subscribe().ConfigureAwait(false);
 
       this.InitializeComponent();
@@ -72,6 +76,12 @@ namespace API.Mobile.CT3
         }
       }
 
+      if (this._unsubscribed)
+      {
+        this._unsubscribed = false;
+        App.CurvesLightClockData.Subscribe().ConfigureAwait(false);
+      }
+
       // Set the selected indexes
       this.CurveSelection.SelectedIndex = 0;
       // Resetting to the first curve and bend point on every appearance fires the change handlers,
@@ -88,6 +98,7 @@ namespace API.Mobile.CT3
       if (!this._modalPush)
       {
         App.CurvesLightClockData.Unsubscribe().ConfigureAwait(false);
+        this._unsubscribed = true;
       }
 
       base.OnDisappearing();
@@ -109,9 +120,9 @@ namespace API.Mobile.CT3
 
     private async void SetDayEntry_Completed(object sender, EventArgs e)
     {
-      // An empty entry sends nothing. Non-numeric text makes Convert.ToInt32 throw here, inside an
-      // async void handler.
-      if (!String.IsNullOrEmpty(this.SetDayEntry.Text))
+      // An empty entry or text that is not a whole number sends nothing.
+      int dayValue;
+      if (!String.IsNullOrEmpty(this.SetDayEntry.Text) && int.TryParse(this.SetDayEntry.Text, out dayValue))
       {
         // Which house(s) will we send the change to?
         string changeAction = "";
@@ -139,14 +150,14 @@ namespace API.Mobile.CT3
         switch (changeAction)
         {
           case "Current House":
-            App.CurvesLightClockData.ActiveFromDay.SetValue(Convert.ToInt32(this.SetDayEntry.Text));
+            App.CurvesLightClockData.ActiveFromDay.SetValue(dayValue);
             // The flag passed to SendData chooses between the current house (false) and all houses
             // (true).
             await App.CurvesLightClockData.ActiveFromDay.SendData(false);
             break;
 
           case "All Houses":
-            App.CurvesLightClockData.ActiveFromDay.SetValue(Convert.ToInt32(this.SetDayEntry.Text));
+            App.CurvesLightClockData.ActiveFromDay.SetValue(dayValue);
             await App.CurvesLightClockData.ActiveFromDay.SendData(true);
             break;
         }
@@ -159,7 +170,8 @@ namespace API.Mobile.CT3
 
     private async void SetEventsEntry_Completed(object sender, EventArgs e)
     {
-      if (!String.IsNullOrEmpty(this.SetEventsEntry.Text))
+      int eventsValue;
+      if (!String.IsNullOrEmpty(this.SetEventsEntry.Text) && int.TryParse(this.SetEventsEntry.Text, out eventsValue))
       {
         // Which house(s) will we send the change to?
         string changeAction = "";
@@ -184,12 +196,12 @@ namespace API.Mobile.CT3
         switch (changeAction)
         {
           case "Current House":
-            App.CurvesLightClockData.NumberOfEvents.SetValue(Convert.ToInt32(this.SetEventsEntry.Text));
+            App.CurvesLightClockData.NumberOfEvents.SetValue(eventsValue);
             await App.CurvesLightClockData.NumberOfEvents.SendData(false);
             break;
 
           case "All Houses":
-            App.CurvesLightClockData.NumberOfEvents.SetValue(Convert.ToInt32(this.SetEventsEntry.Text));
+            App.CurvesLightClockData.NumberOfEvents.SetValue(eventsValue);
             await App.CurvesLightClockData.NumberOfEvents.SendData(true);
             break;
         }
