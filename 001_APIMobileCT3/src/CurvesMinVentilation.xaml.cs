@@ -156,6 +156,9 @@ namespace API.Mobile.CT3
             if (string.IsNullOrEmpty(SetDayEntry.Text))
                 return;
 
+            if (!int.TryParse(SetDayEntry.Text, out var timerDay))
+                return;
+
             string sendMode = "";
             try
             {
@@ -178,13 +181,13 @@ namespace API.Mobile.CT3
             switch (sendMode)
             {
                 case "Current House":
-                    // Convert.ToInt32 throws on text that is not a whole number in Int32 range,
-                    // and nothing here catches it.
-                    App.CurvesMinimumVentilationTimerData.TimerDay.SetValue(Convert.ToInt32(SetDayEntry.Text));
+                    // The day was parsed before the prompt, so only a whole number in Int32
+                    // range reaches this point.
+                    App.CurvesMinimumVentilationTimerData.TimerDay.SetValue(timerDay);
                     await App.CurvesMinimumVentilationTimerData.TimerDay.SendData();
                     break;
                 case "All Houses":
-                    App.CurvesMinimumVentilationTimerData.TimerDay.SetValue(Convert.ToInt32(SetDayEntry.Text));
+                    App.CurvesMinimumVentilationTimerData.TimerDay.SetValue(timerDay);
                     await App.CurvesMinimumVentilationTimerData.TimerDay.SendData(true);
                     break;
 
@@ -359,6 +362,7 @@ namespace API.Mobile.CT3
                 _markerSeries.Add(App.CurvesMinimumVentilationTimerData.TimerDay.GetValue(), 0);
 
                 _firstTimeCalled = false;
+                redrawChart = true;
             }
             else
             {
