@@ -57,20 +57,26 @@ namespace API.Mobile.CT3
         /// </summary>
         protected override void OnAppearing()
         {
-            // OnAppearing runs on every return to the page, and the picker items are added each
-            // time without clearing, so repeated visits append more entries.
-            for (int i = 1; i <= _MaxNumberCurves; i++)
+            // OnAppearing runs on every return to the page, so the picker items are added only
+            // while the picker is still empty.
+            if (CurveSelection.Items.Count == 0)
             {
-                CurveSelection.Items.Add(AppResources.Curves_FeedClock_CurveText + " " + i);
+                for (int i = 1; i <= _MaxNumberCurves; i++)
+                {
+                    CurveSelection.Items.Add(AppResources.Curves_FeedClock_CurveText + " " + i);
+                }
             }
 
             // Setting the index raises SelectedIndexChanged, which copies the index into the
             // model's SelectedCurve.
             CurveSelection.SelectedIndex = 0;
 
-            for (int i = 1; i <= _MaxNumberBendPoints; i++)
+            if (BendpointSelection.Items.Count == 0)
             {
-                BendpointSelection.Items.Add(AppResources.Curves_FeedClock_BendPointText + " " + i);
+                for (int i = 1; i <= _MaxNumberBendPoints; i++)
+                {
+                    BendpointSelection.Items.Add(AppResources.Curves_FeedClock_BendPointText + " " + i);
+                }
             }
 
             BendpointSelection.SelectedIndex = 0;
@@ -160,6 +166,12 @@ namespace API.Mobile.CT3
                 return;
             }
 
+            if (!int.TryParse(SetDayEntry.Text, out int dayValue))
+            {
+                SetDayEntry.Text = "";
+                return;
+            }
+
 
             string response = "";
             try
@@ -187,15 +199,14 @@ namespace API.Mobile.CT3
             switch (response)
             {
                 case "Current House":
-                    // Convert.ToInt32 throws on non-numeric text. Being in an async void handler,
-                    // that exception is not caught here and the entry is not cleared.
-                    App.CurvesRunForClockData.Day.SetValue(Convert.ToInt32(SetDayEntry.Text));
+                    // The text was parsed above; non-integer text clears the entry and returns.
+                    App.CurvesRunForClockData.Day.SetValue(dayValue);
                     await App.CurvesRunForClockData.Day.SendData(false);
 
                     break;
 
                 case "All Houses":
-                    App.CurvesRunForClockData.Day.SetValue(Convert.ToInt32(SetDayEntry.Text));
+                    App.CurvesRunForClockData.Day.SetValue(dayValue);
                     await App.CurvesRunForClockData.Day.SendData(true);
                     break;
                 default:
@@ -224,7 +235,11 @@ namespace API.Mobile.CT3
 
             // Values above MaxNbrOfEvents and zero are ignored without any message. The entry is
             // still cleared below.
-            int tempValue = Convert.ToInt32(SetEventsEntry.Text);
+            if (!int.TryParse(SetEventsEntry.Text, out int tempValue))
+            {
+                SetEventsEntry.Text = "";
+                return;
+            }
             if (tempValue <= App.CurvesRunForClockData.MaxNbrOfEvents)
             {
                 if (tempValue != 0)
