@@ -157,15 +157,16 @@ namespace API.Mobile.CT3
             catch { sendTo = "Current House"; }
             // Cancel falls through with no send, but the entry is still cleared and the marker
             // still redrawn.
+            if (!int.TryParse(SetTempDayEntry.Text, out int day)) sendTo = "";
             switch(sendTo)
             {
                 case "Current House":
-                    // Convert.ToInt32 throws on non-numeric text; nothing here catches it.
-                    App.CurvesSetTemperatureData.SetTempDay.SetValue(Convert.ToInt32(SetTempDayEntry.Text));
+                    // Text that is not a valid number sends nothing, as with Cancel.
+                    App.CurvesSetTemperatureData.SetTempDay.SetValue(day);
                     await App.CurvesSetTemperatureData.SetTempDay.SendData(false);
                     break;
                 case "All Houses":
-                    App.CurvesSetTemperatureData.SetTempDay.SetValue(Convert.ToInt32(SetTempDayEntry.Text));
+                    App.CurvesSetTemperatureData.SetTempDay.SetValue(day);
                     await App.CurvesSetTemperatureData.SetTempDay.SendData(true);
                     break;
             }
@@ -303,6 +304,7 @@ namespace API.Mobile.CT3
                 _tChart1.Axes.Bottom.Minimum = _temperatureSeries.MinXValue();
                 _tChart1.Axes.Bottom.Maximum = _temperatureSeries.MaxXValue();
 
+                needsRefresh = true;
                 _firstTimeCalled = false;
             }
             else
