@@ -13,6 +13,7 @@ namespace API.Mobile.CT3
     public partial class CurvesWaterflowAlarm : BasePage
     {
         private bool _disposed = false;
+        private bool _timerStopped = false;
         private bool _firstTimeCalled = true;
         private bool _seriesChanged = false;
         private bool _markerSeriesChanged = false;
@@ -72,6 +73,14 @@ namespace API.Mobile.CT3
             waterflowAlarmEntriesList.ItemSelected += OnListSelection;
             SetDayEntry.Completed += SetDayEntry_Completed;
             SetCurveActiveSwitch.Toggled += SetActiveOnChanged;
+            _disposed = false;
+            if (_timerStopped)
+            {
+                _timerStopped = false;
+                _seriesChanged = true;
+                _markerSeriesChanged = true;
+                Device.StartTimer(TimeSpan.FromMilliseconds(1000), Callback);
+            }
             base.OnAppearing();
         }
 
@@ -84,8 +93,8 @@ namespace API.Mobile.CT3
             SetCurveActiveSwitch.Toggled -= SetActiveOnChanged;
             App.CurvesWaterflowAlarmData.Unsubscribe().ConfigureAwait(false);
 
-            // Stops the chart timer on its next tick. OnAppearing adds the handlers again, but the
-            // timer is not restarted and this flag is never reset.
+            // Stops the chart timer on its next tick. OnAppearing adds the handlers again, resets
+            // this flag and restarts the timer if it has stopped.
             _disposed = true;
             base.OnDisappearing();
         }
@@ -145,6 +154,10 @@ namespace API.Mobile.CT3
             {
                 return;
             }
+            if (!int.TryParse(SetDayEntry.Text, out int dayNumber))
+            {
+                return;
+            }
             string option;
             try
             {
@@ -168,13 +181,12 @@ namespace API.Mobile.CT3
             switch (option)
             {
                 case "Current House":
-                    // Convert.ToInt32 throws on text that is not a whole number in Int32 range,
-                    // and in this async void handler that exception is not caught.
-                    App.CurvesWaterflowAlarmData.DayNumber.SetValue(Convert.ToInt32(SetDayEntry.Text));
+                    // Text that is not a whole number in Int32 range was rejected above.
+                    App.CurvesWaterflowAlarmData.DayNumber.SetValue(dayNumber);
                     await App.CurvesWaterflowAlarmData.DayNumber.SendData(false);
                     break;
                 case "All Houses":
-                    App.CurvesWaterflowAlarmData.DayNumber.SetValue(Convert.ToInt32(SetDayEntry.Text));
+                    App.CurvesWaterflowAlarmData.DayNumber.SetValue(dayNumber);
                     await App.CurvesWaterflowAlarmData.DayNumber.SendData(true);
                     break;
             }
@@ -270,7 +282,7 @@ namespace API.Mobile.CT3
             Axis bottomAxis = _tChart1.Axes.Bottom;
             bottomAxis.Visible = true;
             // Turning off automatic scaling on the bottom axis means its minimum and maximum come
-            // only from the first timer tick.
+            // only from the first timer tick that finds data.
             bottomAxis.Automatic = false;
             bottomAxis.Labels.Font = chartFont;
             Axis leftAxis = _tChart1.Axes.Left;
@@ -324,14 +336,15 @@ namespace API.Mobile.CT3
         {
             if (_disposed)
             {
+                _timerStopped = true;
                 return false;
             }
 
             var shouldRefreshChart = false;
 
-            // The first tick always loads both limit series and both markers and fixes the bottom
-            // axis range. Later ticks only redraw the parts flagged as changed, and only those
-            // trigger an Invalidate.
+            // Until data has arrived, each tick loads both limit series and both markers and fixes
+            // the bottom axis range. Later ticks only redraw the parts flagged as changed, and only
+            // those, and the tick that first finds data, trigger an Invalidate.
             if (_firstTimeCalled)
             {
                 _highSeries.Clear();
@@ -340,7 +353,7 @@ namespace API.Mobile.CT3
                 _lowSeries.AssignValues(App.CurvesWaterflowAlarmData.LowSeries);
                 // The bottom axis is not automatic, so its range is taken once from the data. For
                 // example, low points on days 0 to 49 and high points on days 1 to 56 give an axis
-                // from 0 to 56. Data loaded on later ticks does not widen it.
+                // from 0 to 56. Data loaded after the first data has arrived does not widen it.
                 _tChart1.Axes.Bottom.Minimum = Math.Min(_lowSeries.MinXValue(), _highSeries.MinXValue());
                 _tChart1.Axes.Bottom.Maximum = Math.Max(_lowSeries.MaxXValue(), _highSeries.MaxXValue());
                 _markerSeries.Clear();
@@ -353,7 +366,11 @@ namespace API.Mobile.CT3
                 // day 0 to the last day on the bottom axis.
                 _markerSeries2.Add(0, App.CurvesWaterflowAlarmData.UnitWaterFlowRate);
                 _markerSeries2.Add(_tChart1.Axes.Bottom.MaxXValue, App.CurvesWaterflowAlarmData.UnitWaterFlowRate);
-                _firstTimeCalled = false;
+                if (_lowSeries.Count > 0 || _highSeries.Count > 0)
+                {
+                    _firstTimeCalled = false;
+                    shouldRefreshChart = true;
+                }
             }
             else
             {
