@@ -42,7 +42,7 @@ namespace API.Mobile.CT3
             {
                 if (UseSSL)
                 {
-                    return (SecureStream as SslStream).IsMutuallyAuthenticated;
+                    return SecureStream is SslStream sslStream && sslStream.IsAuthenticated && Client?.Client != null && Client.Client.Connected;
                 }
 
                 return Client?.Client != null && Client.Client.Connected;
@@ -148,7 +148,10 @@ namespace API.Mobile.CT3
                     Client = tOptions;
 
                     // Initialize a socket and connect
-                    Client.ConnectAsync(ipAddress, port).Wait(timeout * 1000);
+                    if (!Client.ConnectAsync(ipAddress, port).Wait(timeout * 1000))
+                    {
+                        throw new TimeoutException("Connection attempt timed out.");
+                    }
                 }
                 catch (Exception ex)
                 {
