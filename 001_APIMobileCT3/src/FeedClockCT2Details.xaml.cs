@@ -14,6 +14,7 @@ namespace API.Mobile.CT3
 	{
 		ClocksPopoverViewModel _popoverBindingContext;
 		bool _alreadyCalled;
+		bool _detached;
 
 		public FeedClockCT2Details()
         {
@@ -33,7 +34,7 @@ namespace API.Mobile.CT3
 			App.FeedClockDetailsCT2Data.GraphShowing = true;
 			CurveSwitch.Toggled += CurveSwitch_Toggled;
 			EventsEntry.Unfocused += EventsEntry_Unfocused;
-			// These handlers are attached once, in the constructor; OnDisappearing detaches them.
+			// These handlers are attached here; OnDisappearing detaches them and OnAppearing reattaches them.
 			App.FeedClockDetailsCT2Data.ClockDataChanged += FeedClockDetails_ClockDataChanged;
 			App.FeedClockDetailsCT2Data.ScheduleChanged += FeedClockDetails_ScheduleChanged;
 		}
@@ -138,9 +139,23 @@ namespace API.Mobile.CT3
 			App.FeedClockDetailsCT2Data.NbrOfEvents.SendData(false);
 		}
 
+		protected override void OnAppearing()
+		{
+			base.OnAppearing();
+			if (!_detached)
+				return;
+			_detached = false;
+			CurveSwitch.Toggled += CurveSwitch_Toggled;
+			EventsEntry.Unfocused += EventsEntry_Unfocused;
+			App.FeedClockDetailsCT2Data.ClockDataChanged += FeedClockDetails_ClockDataChanged;
+			App.FeedClockDetailsCT2Data.ScheduleChanged += FeedClockDetails_ScheduleChanged;
+			Task.Run(() => App.FeedClockDetailsCT2Data.Subscribe()).ConfigureAwait(false);
+		}
+
 		protected override void OnDisappearing()
 		{
 			base.OnDisappearing();
+			_detached = true;
 			CurveSwitch.Toggled -= CurveSwitch_Toggled;
 			EventsEntry.Unfocused -= EventsEntry_Unfocused;
 			App.FeedClockDetailsCT2Data.ClockDataChanged -= FeedClockDetails_ClockDataChanged;
