@@ -14,6 +14,7 @@ namespace API.Mobile.CT3
     {
         private ClocksPopoverViewModel _popoverBindingContext;
         private bool _alreadyCalled;
+        private bool _detached;
 
         //---------------------------------------------------------------------
         public FeedClockDetails()
@@ -48,8 +49,7 @@ namespace API.Mobile.CT3
 
             EventsEntry.Unfocused += EventsEntry_Unfocused;
             // Every handler attached here is detached in OnDisappearing. These handlers are
-            // attached only in the constructor, so they are not attached again if the page
-            // reappears.
+            // attached again in OnAppearing if the page reappears.
             App.FeedClockDetailsData.ClockDataChanged += FeedClockDetails_ClockDataChanged;
             CurvePicker.SelectedIndexChanged += this.CurvePicker_OnSelectedIndexChanged;
         }
@@ -127,7 +127,11 @@ namespace API.Mobile.CT3
             {
                 return;
             }
-            var tempValue = Convert.ToUInt32(this.EventsEntry.Text);
+            if (!uint.TryParse(this.EventsEntry.Text, out var tempValue))
+            {
+                this.EventsEntry.Text = "";
+                return;
+            }
             // Only values from 1 to MaxNbrOfEvents are sent. Out-of-range values are dropped
             // silently and the entry is cleared below.
             if (tempValue <= App.FeedClockDetailsData.MaxNbrOfEvents && tempValue != 0)
@@ -168,9 +172,26 @@ namespace API.Mobile.CT3
             this.EventsEntry.Text = "";
         }
         //---------------------------------------------------------------------
+        protected override void OnAppearing()
+        {
+            base.OnAppearing();
+
+            if (this._detached)
+            {
+                this._detached = false;
+                EventsEntry.Unfocused += EventsEntry_Unfocused;
+                App.FeedClockDetailsData.ClockDataChanged += FeedClockDetails_ClockDataChanged;
+                CurvePicker.SelectedIndexChanged += this.CurvePicker_OnSelectedIndexChanged;
+                Task.Run( () => App.FeedClockDetailsData.Subscribe()).ConfigureAwait(false);
+            }
+        }
+
+        //---------------------------------------------------------------------
         protected override void OnDisappearing()
         {
             base.OnDisappearing();
+
+            this._detached = true;
 
             EventsEntry.Unfocused -= EventsEntry_Unfocused;
             App.FeedClockDetailsData.ClockDataChanged -= FeedClockDetails_ClockDataChanged;
