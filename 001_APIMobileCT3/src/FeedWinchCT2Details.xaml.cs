@@ -17,6 +17,7 @@ namespace API.Mobile.CT3
         /// is left only once however many changes follow.
         /// </summary>
         private bool _alreadyCalled;
+        private bool _hasDisappeared;
         ClocksPopoverViewModel _popoverBindingContext;
 
         public FeedWinchCT2Details()
@@ -125,14 +126,14 @@ namespace API.Mobile.CT3
 
         private async void EventsEntry_Unfocused(object sender, FocusEventArgs e)
         {
-            // Only an empty string is skipped here; a null or non-numeric text makes
-            // Convert.ToUInt32 throw.
+            // Only an empty string is skipped here; a null or non-numeric text gives zero and
+            // is refused below.
             if (EventsEntry.Text == string.Empty)
             {
                 return;
             }
 
-            uint tempValue = Convert.ToUInt32(EventsEntry.Text);
+            uint.TryParse(EventsEntry.Text, out uint tempValue);
             // Zero and any count above MaxNbrOfEvents are refused, and the field is cleared rather
             // than sent.
             if ((tempValue <= App.FeedWinchDetailsCT2Data.MaxNbrOfEvents) && (tempValue != 0))
@@ -146,8 +147,21 @@ namespace API.Mobile.CT3
             }
         }
 
+        protected override void OnAppearing()
+        {
+            base.OnAppearing();
+
+            if (_hasDisappeared)
+            {
+                _hasDisappeared = false;
+                Task.Run(App.FeedWinchDetailsCT2Data.Subscribe).ConfigureAwait(false);
+                App.FeedWinchDetailsCT2Data.ClockDataChanged += FeedWinchDetails_ClockDataChanged;
+            }
+        }
+
         protected override void OnDisappearing()
         {
+            _hasDisappeared = true;
 
             // Unhooked here because the data model is shared app-wide and would otherwise keep
             // calling this page after it closes.
