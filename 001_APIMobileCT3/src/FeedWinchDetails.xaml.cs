@@ -124,14 +124,15 @@ namespace API.Mobile.CT3
 
         private async void EventsEntry_Unfocused(object sender, FocusEventArgs e)
         {
-            // Null or empty text is skipped, but non-numeric text still makes Convert.ToUInt32
-            // throw.
+            // Null or empty text is skipped; text that is not a valid number is read as zero and
+            // refused below.
             if (string.IsNullOrEmpty(EventsEntry.Text))
             {
                 return;
             }
 
-            uint tempValue = Convert.ToUInt32(EventsEntry.Text);
+            uint tempValue;
+            uint.TryParse(EventsEntry.Text, out tempValue);
             if ((tempValue <= App.FeedWinchDetailsData.MaxNbrOfEvents) && (tempValue != 0))
             {
                 var sendTo = "";
