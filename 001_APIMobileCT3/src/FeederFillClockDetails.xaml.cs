@@ -127,9 +127,13 @@ namespace API.Mobile.CT3
             {
                 return;
             }
-            // Throws on text that is not a non-negative whole number within UInt32 range; only
-            // empty text is screened out above.
-            var tempValue = Convert.ToUInt32(EventsEntry.Text);
+            // Text that is not a non-negative whole number within UInt32 range clears the entry
+            // and sends nothing.
+            if (!uint.TryParse(EventsEntry.Text, out var tempValue))
+            {
+                EventsEntry.Text = "";
+                return;
+            }
 
             // Accepted range is 1 to MaxNbrOfEvents inclusive; anything else clears the entry and
             // sends nothing.
@@ -188,7 +192,10 @@ namespace API.Mobile.CT3
             {
                 return;
             }
-            var tempValue = Convert.ToUInt32(PresetEntry.Text);
+            if (!uint.TryParse(PresetEntry.Text, out var tempValue))
+            {
+                return;
+            }
             // Zero is stored as the preset amount; the entry is then cleared so the field shows
             // blank.
             App.FeederFillClockDetailsData.PresetAmount = tempValue;
