@@ -11,6 +11,7 @@ namespace API.Mobile.CT3
     public partial class FemaleFeedClockCT2Details : BasePage
     {
         bool _alreadyCalled = false;
+        bool _detached = false;
         private ClocksPopoverViewModel _popoverBindingContext;
 
         public FemaleFeedClockCT2Details()
@@ -157,11 +158,22 @@ namespace API.Mobile.CT3
             // The unsubscribe is started without awaiting it, so the page can close without
             // waiting for the network.
             Task.Run(App.FemaleFeedClockDetailsCT2Data.Unsubscribe).ConfigureAwait(false);
+            _detached = true;
         }
 
         protected override void OnAppearing()
         {
             base.OnAppearing();
+
+            // On a return to this page, the subscription and handlers that OnDisappearing removed
+            // are restored.
+            if (_detached)
+            {
+                _detached = false;
+                Task.Run(App.FemaleFeedClockDetailsCT2Data.Subscribe).ConfigureAwait(false);
+                App.FemaleFeedClockDetailsCT2Data.ClockDataChanged += FemaleFeedClockDetails_ClockDataChanged;
+                App.FemaleFeedClockDetailsCT2Data.ScheduleChanged += FemaleFeedClockDetails_ScheduleChanged;
+            }
         }
 
         /// <summary>
