@@ -141,7 +141,11 @@ namespace API.Mobile.CT3
                 return;
             }
 
-            var tempValue = System.Convert.ToUInt32(EventsEntry.Text);
+            if (!uint.TryParse(EventsEntry.Text, out var tempValue))
+            {
+                EventsEntry.Text = "";
+                return;
+            }
 
             // Zero events and counts above the controller's maximum are rejected by clearing the
             // entry without sending anything.
