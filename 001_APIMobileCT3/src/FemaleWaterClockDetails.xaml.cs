@@ -135,8 +135,12 @@ namespace API.Mobile.CT3
 		{
 			if (string.IsNullOrEmpty(EventsEntry.Text)) return;
 
-			// Convert.ToUInt32 throws on non-numeric or negative text.
-			var tempValue = Convert.ToUInt32(EventsEntry.Text);
+			// Non-numeric, negative or overly large text clears the entry and nothing is sent.
+			if (!uint.TryParse(EventsEntry.Text, out var tempValue))
+			{
+				EventsEntry.Text = "";
+				return;
+			}
 			// The accepted range is 1 to MaxNbrOfEvents; any other value clears the entry and
 			// nothing is sent.
 			if (tempValue > App.FemaleWaterClockDetailsData.MaxNbrOfEvents || tempValue == 0)
@@ -245,8 +249,8 @@ namespace API.Mobile.CT3
 			// tab do not reload the picker.
 			if (ScreenCarouselView.Position == _currentPosition) return;
 			_currentPosition = ScreenCarouselView.Position;
-			// ConfigureAwait(false) means the entry may be cleared off the UI thread.
-			await App.FemaleWaterClockDetailsData.SetFeedDayPickerIndex((ushort)_currentPosition).ConfigureAwait(false);
+			// The continuation stays on the UI thread so the entry can be cleared safely.
+			await App.FemaleWaterClockDetailsData.SetFeedDayPickerIndex((ushort)_currentPosition);
 			EventsEntry.Text = "";
 		}
 
