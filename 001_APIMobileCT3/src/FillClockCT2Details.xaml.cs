@@ -18,11 +18,15 @@ namespace API.Mobile.CT3
         /// root.
         /// </summary>
         private bool _alreadyCalled;
+        /// <summary>
+        /// True after OnDisappearing has removed the handlers and the subscription.
+        /// </summary>
+        private bool _handlersRemoved;
 
         public FillClockCT2Details()
         {
-            // Subscribing starts in the constructor, not in OnAppearing, while unsubscribing is in
-            // OnDisappearing.
+            // Subscribing starts in the constructor and again in OnAppearing after the page has
+            // disappeared, while unsubscribing is in OnDisappearing.
             Task.Run(async () => await App.FillClockDetailsCT2Data.Subscribe()).ConfigureAwait(false);
             InitializeComponent();
 
@@ -45,8 +49,8 @@ namespace API.Mobile.CT3
 
             EventsEntry.Unfocused += EventsEntry_Unfocused;
             PresetEntry.Unfocused += PresetEntry_Unfocused;
-            // Added once in the constructor and removed in OnDisappearing, so the alert can fire
-            // only while this page is shown.
+            // Added in the constructor, removed in OnDisappearing and added again in OnAppearing,
+            // so the alert can fire only while this page is shown.
             App.FillClockDetailsCT2Data.ClockDataChanged += FillClockDetails_ClockDataChanged;
         }
 
@@ -118,8 +122,12 @@ namespace API.Mobile.CT3
             if (EventsEntry.Text == string.Empty)
                 return;
 
-            // Text that is not a whole non-negative number makes Convert.ToUInt32 throw here.
-            uint eventsAmount = Convert.ToUInt32(EventsEntry.Text);
+            // Text that is not a whole non-negative number clears the box and sends nothing.
+            if (!uint.TryParse(EventsEntry.Text, out uint eventsAmount))
+            {
+                EventsEntry.Text = "";
+                return;
+            }
             // Accepted counts run from 1 up to MaxNbrOfEvents; for a maximum of 10, 0 and 11 clear
             // the box and send nothing.
             if (eventsAmount > App.FillClockDetailsCT2Data.MaxNbrOfEvents || eventsAmount == 0)
@@ -138,8 +146,12 @@ namespace API.Mobile.CT3
             if (PresetEntry.Text == string.Empty)
                 return;
 
-            // Text that is not a whole non-negative number makes Convert.ToUInt32 throw here.
-            uint presetAmount = Convert.ToUInt32(PresetEntry.Text);
+            // Text that is not a whole non-negative number clears the box and stores nothing.
+            if (!uint.TryParse(PresetEntry.Text, out uint presetAmount))
+            {
+                PresetEntry.Text = "";
+                return;
+            }
             // The amount is stored before the zero check, so 0 is stored as well and then the box
             // is cleared.
             App.FillClockDetailsCT2Data.PresetAmount = presetAmount;
@@ -150,8 +162,22 @@ namespace API.Mobile.CT3
             }
         }
 
+        protected override void OnAppearing()
+        {
+            base.OnAppearing();
+            if (_handlersRemoved)
+            {
+                _handlersRemoved = false;
+                Task.Run(async () => await App.FillClockDetailsCT2Data.Subscribe()).ConfigureAwait(false);
+                EventsEntry.Unfocused += EventsEntry_Unfocused;
+                PresetEntry.Unfocused += PresetEntry_Unfocused;
+                App.FillClockDetailsCT2Data.ClockDataChanged += FillClockDetails_ClockDataChanged;
+            }
+        }
+
         protected override void OnDisappearing()
         {
+            _handlersRemoved = true;
             EventsEntry.Unfocused -= EventsEntry_Unfocused;
             PresetEntry.Unfocused -= PresetEntry_Unfocused;
             App.FillClockDetailsCT2Data.ClockDataChanged -= FillClockDetails_ClockDataChanged;
