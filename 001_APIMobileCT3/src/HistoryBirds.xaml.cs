@@ -10,6 +10,7 @@ namespace API.Mobile.CT3
     {
         private double _width;
         private double _height;
+        private bool _resubscribe;
 
         /// <summary>
         /// Page showing bird counts by day or week for the selected house, bound to the shared
@@ -33,8 +34,7 @@ namespace API.Mobile.CT3
             // set the title text for the historical report
             App.HistoryBirdsData.HeadingText = Resx.AppResources.History_Birds_Title;
 
-            // Subscribed once here but removed in OnDisappearing, so after the page has
-            // disappeared once, collection updates no longer reach this list.
+            // Subscribed here, removed in OnDisappearing and added again in OnAppearing.
             App.HistoryBirdsData.CollectionChanged += HistoryBirdsData_CollectionChanged;
             BindingContext = App.HistoryBirdsData;
         }
@@ -66,6 +66,13 @@ namespace API.Mobile.CT3
         protected override void OnAppearing()
         {
             base.OnAppearing();
+
+            if (_resubscribe)
+            {
+                _resubscribe = false;
+                App.HistoryBirdsData.Subscribe().ConfigureAwait(false);
+                App.HistoryBirdsData.CollectionChanged += HistoryBirdsData_CollectionChanged;
+            }
 
             // set the picker index to the default day 
             DayWeekPicker.SelectedIndex = 0;
@@ -102,6 +109,7 @@ namespace API.Mobile.CT3
             // stop subscribing to events for this page
             App.HistoryBirdsData.Unsubscribe().ConfigureAwait(false);
             App.HistoryBirdsData.CollectionChanged -= HistoryBirdsData_CollectionChanged;
+            _resubscribe = true;
             base.OnDisappearing();
         }
 
