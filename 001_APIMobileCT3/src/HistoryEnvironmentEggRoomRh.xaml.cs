@@ -40,8 +40,7 @@ namespace API.Mobile.CT3
             // all should be bound to the backing model of this page
             BindingContext = App.HistoryEnvironmentEggRoomRhData;
 
-            // Hooked in the constructor but unhooked in OnDisappearing, so after the page has
-            // disappeared once, house changes are no longer reported.
+            // Hooked in the constructor, unhooked in OnDisappearing and hooked again in OnAppearing.
             App.HistoryEnvironmentEggRoomRhData.HouseDataChanged += HistoryEnvironmentEggRoomRhData_HouseDataChanged;
         }
 
@@ -67,6 +66,8 @@ namespace API.Mobile.CT3
 
             // add for working with the data and the listview
             App.HistoryEnvironmentEggRoomRhData.CollectionChanged += HistoryEnvironmentDataChanged;
+            App.HistoryEnvironmentEggRoomRhData.HouseDataChanged -= HistoryEnvironmentEggRoomRhData_HouseDataChanged;
+            App.HistoryEnvironmentEggRoomRhData.HouseDataChanged += HistoryEnvironmentEggRoomRhData_HouseDataChanged;
         }
 
         protected override void OnDisappearing()
