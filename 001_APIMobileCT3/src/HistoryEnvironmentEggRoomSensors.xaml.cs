@@ -112,6 +112,8 @@ namespace API.Mobile.CT3
         protected override void OnAppearing()
         {
             base.OnAppearing();
+            App.HistoryEnvironmentEggRoomSensorsData.CollectionChanged -= HistoryEnvironmentDataChanged;
+            App.HistoryEnvironmentEggRoomSensorsData.CollectionChanged += HistoryEnvironmentDataChanged;
 
             HistoryEnvironmentTitle.Text = App.HistoryEnvironmentEggRoomSensorsData.SelectedHistoryEnvironmentItem.TitleResourceText;
             GeneralHeaderGrid.BindingContext = App.HistoryEnvironmentEggRoomSensorsData;
@@ -121,14 +123,15 @@ namespace API.Mobile.CT3
         }
 
         /// <summary>
-        /// CollectionChanged is not detached here, so list and picker refreshes can still run after
-        /// the page has gone.
+        /// CollectionChanged is detached here and reattached in OnAppearing, so list and picker
+        /// refreshes stop once the page has gone.
         /// </summary>
         protected override void OnDisappearing()
         {
             base.OnDisappearing();
 
             App.HistoryEnvironmentEggRoomSensorsData.Unsubscribe();
+            App.HistoryEnvironmentEggRoomSensorsData.CollectionChanged -= HistoryEnvironmentDataChanged;
             SensorPicker.SelectedIndexChanged -= Picker_SelectedIndexChanged;
             App.HistoryEnvironmentEggRoomSensorsData.HouseDataChanged -= HistoryEnvironmentEggRoomSensorsData_HouseDataChanged;
         }
