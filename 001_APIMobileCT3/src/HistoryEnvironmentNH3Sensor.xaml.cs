@@ -41,8 +41,8 @@ namespace API.Mobile.CT3
 
             App.HistoryEnvironmentNH3SensorData.HeadingText = AppResources.History_Environment_NH3Sensors_Title;
             BindingContext = App.HistoryEnvironmentNH3SensorData;
-            // Subscribed here rather than in OnAppearing, but removed in OnDisappearing, so after
-            // the page is hidden once it no longer reacts to house changes.
+            // Subscribed here and again in OnAppearing, and removed in OnDisappearing, so the page
+            // reacts to house changes whenever it is shown.
             App.HistoryEnvironmentNH3SensorData.HouseDataChanged += HistoryEnvironmentNH3SensorData_HouseDataChanged;
         }
 
@@ -71,6 +71,8 @@ namespace API.Mobile.CT3
             // CollectionChanged.
             App.HistoryEnvironmentNH3SensorData.Subscribe().ConfigureAwait(false);
             App.HistoryEnvironmentNH3SensorData.CollectionChanged += HistoryEnvironmentDataChanged;
+            App.HistoryEnvironmentNH3SensorData.HouseDataChanged -= HistoryEnvironmentNH3SensorData_HouseDataChanged;
+            App.HistoryEnvironmentNH3SensorData.HouseDataChanged += HistoryEnvironmentNH3SensorData_HouseDataChanged;
         }
 
         protected override void OnDisappearing()
