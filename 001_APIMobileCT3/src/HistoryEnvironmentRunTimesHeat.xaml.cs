@@ -22,6 +22,11 @@ namespace API.Mobile.CT3
         private bool _pickerSetup;
 
         /// <summary>
+        /// True after the page has left the screen and dropped its data subscription.
+        /// </summary>
+        private bool _unsubscribed;
+
+        /// <summary>
         /// Screen showing heater zone run times, with a picker to choose the zone.
         /// </summary>
         public HistoryEnvironmentRunTimesHeat()
@@ -106,9 +111,16 @@ namespace API.Mobile.CT3
         protected override void OnAppearing()
         {
             base.OnAppearing();
+            if (_unsubscribed)
+            {
+                _unsubscribed = false;
+                App.HistoryEnvironmentRunTimesHeatZonesData.Subscribe().ConfigureAwait(false);
+            }
             HistoryEnvironmentHeatZonesListView.ItemsSource =
                 App.HistoryEnvironmentRunTimesHeatZonesData.SortedDataItems;
             App.HistoryEnvironmentRunTimesHeatZonesData.CollectionChanged += HistoryEnvironmentDataChanged;
+            HeatZonePicker.SelectedIndexChanged -= Picker_SelectedIndexChanged;
+            HeatZonePicker.SelectedIndexChanged += Picker_SelectedIndexChanged;
            
         }
 
@@ -117,6 +129,7 @@ namespace API.Mobile.CT3
             base.OnDisappearing();
             App.HistoryEnvironmentRunTimesHeatZonesData.CollectionChanged -= HistoryEnvironmentDataChanged;
             App.HistoryEnvironmentRunTimesHeatZonesData.Unsubscribe().ConfigureAwait(false);
+            _unsubscribed = true;
             // Detaching here while _pickerSetup stays true means the next refill reattaches the
             // handler.
             HeatZonePicker.SelectedIndexChanged -= Picker_SelectedIndexChanged;
