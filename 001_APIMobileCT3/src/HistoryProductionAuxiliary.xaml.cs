@@ -50,9 +50,9 @@ namespace API.Mobile.CT3
             if(cI.Index == 1 
                && App.HistoryProductionAuxiliaryData.IsStandard)
             {
-                await App.HistoryProductionAuxiliaryData.SubscribeToDayDataElements().ConfigureAwait(false);
-                CarouselProduction.Position   = 0;
+                await App.HistoryProductionAuxiliaryData.SubscribeToDayDataElements();
                 _resetPosition = true;
+                CarouselProduction.Position   = 0;
             }
             else
             {                
@@ -140,13 +140,13 @@ namespace API.Mobile.CT3
             
             if (cI.Index == 0)  // Daily
             {
-                await App.HistoryProductionAuxiliaryData.SubscribeToDayDataElements().ConfigureAwait(false);
+                await App.HistoryProductionAuxiliaryData.SubscribeToDayDataElements();
                 GeneralHeaderGrid.IsVisible = true;
                 HistoryProductionListView.IsVisible = true;
             }
             else if (cI.Index == 1)
             {
-                await App.HistoryProductionAuxiliaryData.SubscribeToWeekDataElements().ConfigureAwait(false);
+                await App.HistoryProductionAuxiliaryData.SubscribeToWeekDataElements();
                 GeneralHeaderGrid.IsVisible = true;
                 HistoryProductionListView.IsVisible = true;
             }
