@@ -87,13 +87,16 @@ namespace API.Mobile.CT3
             if (currentCarouselItem.Index == 1 && App.HistoryProductionDumpScalesData.IsStandard)
             {
                 await App.HistoryProductionDumpScalesData.SubscribeToDayDataElements().ConfigureAwait(false);
-                CarouselProduction.Position = 0;
-                _resetPosition = true;
+                Device.BeginInvokeOnMainThread(delegate
+                {
+                    _resetPosition = true;
+                    CarouselProduction.Position = 0;
+                });
             }
             else if (currentCarouselItem.Index == 2 && App.HistoryProductionDumpScalesData.IsCT2)
             {
-                CarouselProduction.Position = 0;
                 _resetPosition = true;
+                CarouselProduction.Position = 0;
             }
             else if (currentCarouselItem.Index != 0)
             {
@@ -131,6 +134,17 @@ namespace API.Mobile.CT3
             // Makes the next collection change take the first-time path in SetPicker, which hooks
             // the picker handler again.
             _pickerSetup = false;
+
+            App.HistoryProductionDumpScalesData.CurrentHistoryProductionInvalid -= CurrentHistoryProductionIsInvalid;
+            App.HistoryProductionDumpScalesData.CurrentHistoryProductionInvalid += CurrentHistoryProductionIsInvalid;
+            App.HistoryProductionDumpScalesData.CollectionChanged -= HistoryProductionData_GeneralListViewCollectionChanged;
+            App.HistoryProductionDumpScalesData.CollectionChanged += HistoryProductionData_GeneralListViewCollectionChanged;
+            App.HistoryProductionDumpScalesData.HouseDataChanged -= HouseChanged;
+            App.HistoryProductionDumpScalesData.HouseDataChanged += HouseChanged;
+            CarouselProduction.PositionChanged -= CarouselProduction_PositionChanged;
+            CarouselProduction.PositionChanged += CarouselProduction_PositionChanged;
+            RemoveEventChanges();
+            AddEventChanges();
         }
 
         private void CurrentHistoryProductionIsInvalid(object sender, EventArgs e)
@@ -186,7 +200,7 @@ namespace API.Mobile.CT3
             // subscribes to day data because the bars are built from days.
             if (currentCarouselItem.Index == 0)
             {
-                await App.HistoryProductionDumpScalesData.SubscribeToDayDataElements().ConfigureAwait(false);
+                await App.HistoryProductionDumpScalesData.SubscribeToDayDataElements().ConfigureAwait(true);
 
                 GeneralHeaderGrid.IsVisible = true;
                 HistoryProductionListView.IsVisible = true;
@@ -194,7 +208,7 @@ namespace API.Mobile.CT3
             }
             else if (currentCarouselItem.Index == 1)
             {
-                await App.HistoryProductionDumpScalesData.SubscribeToWeekDataElements().ConfigureAwait(false);
+                await App.HistoryProductionDumpScalesData.SubscribeToWeekDataElements().ConfigureAwait(true);
 
                 GeneralHeaderGrid.IsVisible = true;
                 HistoryProductionListView.IsVisible = true;
@@ -202,7 +216,7 @@ namespace API.Mobile.CT3
             }
             else if (currentCarouselItem.Index == 2)
             {
-                await App.HistoryProductionDumpScalesData.SubscribeToDayDataElements().ConfigureAwait(false);
+                await App.HistoryProductionDumpScalesData.SubscribeToDayDataElements().ConfigureAwait(true);
 
                 GeneralHeaderGrid.IsVisible = false;
                 HistoryProductionListView.IsVisible = false;
