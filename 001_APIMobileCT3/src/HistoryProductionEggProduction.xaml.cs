@@ -72,8 +72,8 @@ namespace API.Mobile.CT3
 			// Set up the carousel ItemSource
 			CarouselProduction.ItemsSource = App.HistoryProductionEggProductionData.CarouselItems;	
 
-			// Subscribed once in the constructor but removed in OnDisappearing, so after the page
-			// has been hidden once, house changes reach it only if it is constructed again.
+			// Subscribed in the constructor, removed in OnDisappearing and added again in
+			// OnAppearing.
 			App.HistoryProductionEggProductionData.HouseDataChanged += HouseChanged;
 		}
 
@@ -92,19 +92,18 @@ namespace API.Mobile.CT3
 			if (_CarouselItem.Index == 1 && App.HistoryProductionEggProductionData.IsStandard)
 			{
 
-				// ConfigureAwait(false) lets the code that follows resume off the UI thread while
-				// it sets the carousel position.
-				await App.HistoryProductionEggProductionData.SubscribeToDayDataElements().ConfigureAwait(false);
-				CarouselProduction.Position = 0;
-				// Set after assigning Position, so a PositionChanged raised synchronously by that
-				// assignment still sees the old flag value.
+				// Awaited on the captured context so the carousel position is set on the UI thread.
+				await App.HistoryProductionEggProductionData.SubscribeToDayDataElements();
+				// Set before assigning Position, so a PositionChanged raised synchronously by that
+				// assignment sees the new flag value.
 				_resetPosition = true;
+				CarouselProduction.Position = 0;
 			
 			}
 			else if (_CarouselItem.Index == 2 &&  App.HistoryProductionEggProductionData.IsCT2)
 			{
-				CarouselProduction.Position = 0;
 				_resetPosition = true;
+				CarouselProduction.Position = 0;
 			}
 			else if (_CarouselItem.Index != 0 )
 			{
@@ -140,6 +139,8 @@ namespace API.Mobile.CT3
 			// handler of each.
 			App.HistoryProductionEggProductionData.CurrentHistoryProductionInvalid += CurrentHistoryProductionIsInvalid;
 			CarouselProduction.PositionChanged += CarouselProduction_PositionChanged;
+			App.HistoryProductionEggProductionData.HouseDataChanged -= HouseChanged;
+			App.HistoryProductionEggProductionData.HouseDataChanged += HouseChanged;
 
 			// Needed because this way it can unsubscribe or subscribe correctly
 			_pickerSetup = false;
@@ -216,7 +217,7 @@ namespace API.Mobile.CT3
 				// Day and Week both reset HistoryIndex to 0 before subscribing; the runtime view
 				// keeps the counter chosen in the picker.
 				await App.HistoryProductionEggProductionData.ChangeHistoryIndex(0);
-				await App.HistoryProductionEggProductionData.SubscribeToDayDataElements().ConfigureAwait(false);
+				await App.HistoryProductionEggProductionData.SubscribeToDayDataElements();
 				HistoryProductionListView.ItemsSource = App.HistoryProductionEggProductionData.SortedDataItems;
 			}
 			else if (_CarouselItem.Index == 1)
@@ -229,7 +230,7 @@ namespace API.Mobile.CT3
 				_pickerIsVisible = false;
 				App.HistoryProductionEggProductionData.ChangeHeadingText(AppResources.History_EggProduction_Week_Title);
 				await App.HistoryProductionEggProductionData.ChangeHistoryIndex(0);
-				await App.HistoryProductionEggProductionData.SubscribeToWeekDataElements().ConfigureAwait(false);
+				await App.HistoryProductionEggProductionData.SubscribeToWeekDataElements();
 				HistoryProductionListView.ItemsSource = App.HistoryProductionEggProductionData.SortedDataItems;
 			}
 			else if (_CarouselItem.Index == 2 )
