@@ -54,6 +54,15 @@ public partial class HistoryProductionFeedLines : BasePage
     {
         base.OnAppearing();
 
+        App.HistoryProductionFeedLineData.CollectionChanged -= HistoryProductionData_GeneralListViewCollectionChanged;
+        App.HistoryProductionFeedLineData.CollectionChanged += HistoryProductionData_GeneralListViewCollectionChanged;
+
+        App.HistoryProductionFeedLineData.CurrentHistoryProductionInvalid -= CurrentHistoryProductionIsInvalid;
+        App.HistoryProductionFeedLineData.CurrentHistoryProductionInvalid += CurrentHistoryProductionIsInvalid;
+
+        App.HistoryProductionFeedLineData.HouseDataChanged -= HouseChanged;
+        App.HistoryProductionFeedLineData.HouseDataChanged += HouseChanged;
+
         App.HistoryProductionFeedLineData.Subscribe().ConfigureAwait(false);
 
         // Makes the next collection change rebuild the picker from the current feed line count and
