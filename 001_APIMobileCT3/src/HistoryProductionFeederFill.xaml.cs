@@ -43,9 +43,9 @@ namespace API.Mobile.CT3
 			// This means this can be any ViewModel we want. This object will be set for BindingContexct of all the items in this page. A few things we need to cover the editing of individual controls BindingContext's. 
 			BindingContext = App.HistoryProductionFeederFillData;
 
-			// These three handlers are attached only in the constructor but removed in
-			// OnDisappearing, so a hidden and reshown instance no longer receives collection,
-			// invalid or carousel events.
+			// These three handlers are attached here, removed in OnDisappearing and attached
+			// again in OnAppearing, so a hidden and reshown instance still receives collection,
+			// invalid and carousel events.
 			App.HistoryProductionFeederFillData.CollectionChanged += HistoryProductionData_GeneralListViewCollectionChanged;
 			App.HistoryProductionFeederFillData.CurrentHistoryProductionInvalid += CurrentHistoryProductionIsInvalid;
 			CarouselProduction.PositionChanged += CarouselProduction_PositionChanged;
@@ -63,6 +63,13 @@ namespace API.Mobile.CT3
 		protected override void OnAppearing()
 		{
 			base.OnAppearing();
+
+			App.HistoryProductionFeederFillData.CollectionChanged -= HistoryProductionData_GeneralListViewCollectionChanged;
+			App.HistoryProductionFeederFillData.CollectionChanged += HistoryProductionData_GeneralListViewCollectionChanged;
+			App.HistoryProductionFeederFillData.CurrentHistoryProductionInvalid -= CurrentHistoryProductionIsInvalid;
+			App.HistoryProductionFeederFillData.CurrentHistoryProductionInvalid += CurrentHistoryProductionIsInvalid;
+			CarouselProduction.PositionChanged -= CarouselProduction_PositionChanged;
+			CarouselProduction.PositionChanged += CarouselProduction_PositionChanged;
 
 			// Not awaited; Day data is requested each time the page appears, matching the
 			// carousel's default item.
