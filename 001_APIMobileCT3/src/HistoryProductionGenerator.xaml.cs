@@ -55,6 +55,13 @@ public partial class HistoryProductionGenerator : BasePage
     {
         base.OnAppearing();
 
+        App.HistoryProductionGeneratorData.CollectionChanged -= HistoryProductionData_GeneralListViewCollectionChanged;
+        App.HistoryProductionGeneratorData.CollectionChanged += HistoryProductionData_GeneralListViewCollectionChanged;
+        App.HistoryProductionGeneratorData.CurrentHistoryProductionInvalid -= CurrentHistoryProductionIsInvalid;
+        App.HistoryProductionGeneratorData.CurrentHistoryProductionInvalid += CurrentHistoryProductionIsInvalid;
+        App.HistoryProductionGeneratorData.HouseDataChanged -= HouseChanged;
+        App.HistoryProductionGeneratorData.HouseDataChanged += HouseChanged;
+
         App.HistoryProductionGeneratorData.Subscribe().ConfigureAwait(false);
 
         // Makes the next collection change rebuild the picker from the current generator count and
