@@ -60,9 +60,9 @@ namespace API.Mobile.CT3
            {
                // The await finishes before the position is changed, so the day subscription is
                // already active when the position handler runs for position 0.
-               await App.HistoryProductionLoadCellsData.SubscribeToDayDataElements().ConfigureAwait(false);
-               CarouselProduction.Position = 0;
+               await App.HistoryProductionLoadCellsData.SubscribeToDayDataElements();
                _resetPosition = true;
+               CarouselProduction.Position = 0;
            }
            else
            {
@@ -104,6 +104,16 @@ namespace API.Mobile.CT3
        protected override void OnAppearing()
         {
             base.OnAppearing();
+           if (IsActive is false)
+           {
+               App.HistoryProductionLoadCellsData.CollectionChanged +=
+                   HistoryProductionData_GeneralListViewCollectionChanged;
+               App.HistoryProductionLoadCellsData.CurrentHistoryProductionInvalid +=
+                   CurrentHistoryProductionIsInvalid;
+               App.HistoryProductionLoadCellsData.HouseDataChanged +=HouseChanged;
+               CarouselProduction.PositionChanged += CarouselProduction_PositionChanged;
+               AddEventChanges();
+           }
            // This call is not awaited, so OnAppearing returns before the subscription completes.
            App.HistoryProductionLoadCellsData.SubscribeToDayDataElements().ConfigureAwait(false);
            // Clearing the flag makes the next list update take the first-time branch of SetPicker.
@@ -141,21 +151,21 @@ namespace API.Mobile.CT3
             // uses day data and replaces the header and list.
             if (currentItem!.Index is 0)
             {
-                await App.HistoryProductionLoadCellsData.SubscribeToDayDataElements().ConfigureAwait(false);
+                await App.HistoryProductionLoadCellsData.SubscribeToDayDataElements();
                 GeneralHeaderGrid.IsVisible = true;
                 HistoryProductionListView.IsVisible = true;
                 HistoryProductionLoadCellsChartView.IsVisible = false;
             }
             else if (currentItem!.Index is 1)
             {
-                await App.HistoryProductionLoadCellsData.SubscribeToWeekDataElements().ConfigureAwait(false);
+                await App.HistoryProductionLoadCellsData.SubscribeToWeekDataElements();
                 GeneralHeaderGrid.IsVisible = true;
                 HistoryProductionListView.IsVisible = true;
                 HistoryProductionLoadCellsChartView.IsVisible = false;
             }
             else if (currentItem!.Index is 2)
             {
-                await App.HistoryProductionLoadCellsData.SubscribeToDayDataElements().ConfigureAwait(false);
+                await App.HistoryProductionLoadCellsData.SubscribeToDayDataElements();
                 GeneralHeaderGrid.IsVisible = false;
                 HistoryProductionListView.IsVisible = false;
                 HistoryProductionLoadCellsChartView.IsVisible = true;
@@ -221,7 +231,7 @@ namespace API.Mobile.CT3
 
        protected override void OnDisappearing()
        {
-           // These removals pair with the subscriptions made in the constructor. The data
+           // These removals pair with the subscriptions made in the constructor and OnAppearing. The data
            // unsubscription is not awaited.
            App.HistoryProductionLoadCellsData.UnsubscribeAndLeave().ConfigureAwait(false);
            App.HistoryProductionLoadCellsData.CurrentHistoryProductionInvalid -=
