@@ -30,8 +30,8 @@ namespace API.Mobile.CT3
          
             App.HistoryProductionMechanicalScalesData.HeadingText = AppResources.History_Production_MechanicalScales_Title;
             BindingContext = App.HistoryProductionMechanicalScalesData;
-            // These subscriptions are removed in OnDisappearing but added only here, so a page
-            // instance that reappears after disappearing no longer receives them.
+            // These subscriptions are removed in OnDisappearing and added again in OnAppearing
+            // when a page instance reappears after disappearing.
             App.HistoryProductionMechanicalScalesData.CollectionChanged += HistoryProductionData_GeneralListViewCollectionChanged;
             App.HistoryProductionMechanicalScalesData.CurrentHistoryProductionInvalid += CurrentHistoryProductionIsInvalid;
             CarouselProduction.PositionChanged +=CarouselProduction_PositionChanged;
@@ -55,13 +55,13 @@ namespace API.Mobile.CT3
             {
                 await App.HistoryProductionMechanicalScalesData.SubscribeToDayDataElements().ConfigureAwait(false);
                 // Position to 0 until we know if the gateway is available
-                CarouselProduction.Position = 0;
                 _resetPosition = true;
+                Xamarin.Forms.Device.BeginInvokeOnMainThread(() => CarouselProduction.Position = 0);
             }
             else if (selectedItem.Index == 2 && App.HistoryProductionMechanicalScalesData.IsCT2)
             {
-                CarouselProduction.Position = 0;
                 _resetPosition = true;
+                CarouselProduction.Position = 0;
             }
             else if (selectedItem.Index != 0u)
             {
@@ -88,6 +88,14 @@ namespace API.Mobile.CT3
         protected override void OnAppearing()
         {
             base.OnAppearing();
+            if (!IsActive)
+            {
+                App.HistoryProductionMechanicalScalesData.CollectionChanged += HistoryProductionData_GeneralListViewCollectionChanged;
+                App.HistoryProductionMechanicalScalesData.CurrentHistoryProductionInvalid += CurrentHistoryProductionIsInvalid;
+                CarouselProduction.PositionChanged += CarouselProduction_PositionChanged;
+                App.HistoryProductionMechanicalScalesData.HouseDataChanged += HouseChanged;
+                AddEventChanges();
+            }
             App.HistoryProductionMechanicalScalesData.SubscribeToDayDataElements().ConfigureAwait(false);
             // Reset so the next collection change rebuilds the picker and reattaches its handler
             // from scratch.
@@ -145,21 +153,21 @@ namespace API.Mobile.CT3
 
             if (selectedItem.Index == 0u)
             {                
-                await App.HistoryProductionMechanicalScalesData.SubscribeToDayDataElements().ConfigureAwait(false);
+                await App.HistoryProductionMechanicalScalesData.SubscribeToDayDataElements();
                 GeneralHeaderGrid.IsVisible = true;
                 HistoryProductionListView.IsVisible = true;
                 HistoryProductionMechanicalScalesChartView.IsVisible = false;
             }
             else if (selectedItem.Index == 1u)
             {
-                await App.HistoryProductionMechanicalScalesData.SubscribeToWeekDataElements().ConfigureAwait(false);
+                await App.HistoryProductionMechanicalScalesData.SubscribeToWeekDataElements();
                 GeneralHeaderGrid.IsVisible = true;
                 HistoryProductionListView.IsVisible = true;
                 HistoryProductionMechanicalScalesChartView.IsVisible = false;
             }
             else if (selectedItem.Index == 2u)
             {
-                await App.HistoryProductionMechanicalScalesData.SubscribeToDayDataElements().ConfigureAwait(false);
+                await App.HistoryProductionMechanicalScalesData.SubscribeToDayDataElements();
                 GeneralHeaderGrid.IsVisible = false;
                 HistoryProductionListView.IsVisible = false;
                 HistoryProductionMechanicalScalesChartView.IsVisible = true;
