@@ -76,13 +76,13 @@ namespace API.Mobile.CT3
             if (currentItem.Index == 1 && App.HistoryProductionMortalityData.IsStandard)
             {
                 await App.HistoryProductionMortalityData.SubscribeToDayDataElements().ConfigureAwait(false);
-                CarouselProduction.Position = 0;
                 _resetPosition = true;
+                Device.BeginInvokeOnMainThread(() => { CarouselProduction.Position = 0; });
             }
             else if (currentItem.Index == 2 && App.HistoryProductionMortalityData.IsCT2)
             {
-                CarouselProduction.Position = 0;
                 _resetPosition = true;
+                CarouselProduction.Position = 0;
             }
             else if (currentItem.Index != 0)
             {
@@ -158,21 +158,21 @@ namespace API.Mobile.CT3
 
             if (currentItem.Index == 0)
             {
-                await App.HistoryProductionMortalityData.SubscribeToDayDataElements().ConfigureAwait(false);
+                await App.HistoryProductionMortalityData.SubscribeToDayDataElements();
                 GeneralHeaderGrid.IsVisible = true;
                 HistoryProductionListView.IsVisible = true;
                 HistoryProductionMortalityChartView.IsVisible = false;
             }
             else if (currentItem.Index == 1)
             {
-                await App.HistoryProductionMortalityData.SubscribeToWeekDataElements().ConfigureAwait(false);
+                await App.HistoryProductionMortalityData.SubscribeToWeekDataElements();
                 GeneralHeaderGrid.IsVisible = true;
                 HistoryProductionListView.IsVisible = true;
                 HistoryProductionMortalityChartView.IsVisible = false;
             }
             else if(currentItem.Index == 2)
             {
-                await App.HistoryProductionMortalityData.SubscribeToDayDataElements().ConfigureAwait(false);
+                await App.HistoryProductionMortalityData.SubscribeToDayDataElements();
                 GeneralHeaderGrid.IsVisible = false;
                 HistoryProductionListView.IsVisible = false;
                 HistoryProductionMortalityChartView.IsVisible = true;
@@ -186,12 +186,28 @@ namespace API.Mobile.CT3
             }
         }
 
+        protected override void OnAppearing()
+        {
+            base.OnAppearing();
+            // A page shown again after disappearing takes up the day data and the handlers that
+            // OnDisappearing left.
+            if (!IsActive)
+            {
+                _ = App.HistoryProductionMortalityData.SubscribeToDayDataElements();
+                App.HistoryProductionMortalityData.CollectionChanged += HistoryProductionData_GeneralListViewCollectionChanged;
+                App.HistoryProductionMortalityData.CurrentHistoryProductionInvalid += CurrentHistoryProductionIsInvalid;
+                App.HistoryProductionMortalityData.HouseDataChanged += HouseChanged;
+                CarouselProduction.PositionChanged += CarouselProduction_PositionChanged;
+                AddEventChanges();
+            }
+        }
+
         protected override void OnDisappearing()
 		{
             // The returned task is not awaited, so the handlers below are detached without waiting
             // for the unsubscribe to finish.
             App.HistoryProductionMortalityData.UnsubscribeAndLeave().ConfigureAwait(false);
-            // Every handler attached in the constructor is detached here. This stops the shared
+            // Every handler attached in the constructor or OnAppearing is detached here. This stops the shared
             // App data object from keeping this page alive.
             App.HistoryProductionMortalityData.CollectionChanged -= HistoryProductionData_GeneralListViewCollectionChanged;
             App.HistoryProductionMortalityData.CurrentHistoryProductionInvalid -= CurrentHistoryProductionIsInvalid;
