@@ -66,13 +66,16 @@ namespace API.Mobile.CT3
             if (selectedCarouselItem.Index == 1 && App.HistoryProductionWaterData.IsStandard)
             {
                 await App.HistoryProductionWaterData.SubscribeToDayDataElements().ConfigureAwait(false);
-                CarouselProduction.Position = 0;
-                _resetPosition = true;
+                Device.BeginInvokeOnMainThread(() =>
+                {
+                    _resetPosition = true;
+                    CarouselProduction.Position = 0;
+                });
             }
             else if (selectedCarouselItem.Index == 2 && App.HistoryProductionWaterData.IsCT2)
             {
-                CarouselProduction.Position = 0;
                 _resetPosition = true;
+                CarouselProduction.Position = 0;
             }
             else if (selectedCarouselItem.Index != 0)
             {
@@ -93,6 +96,21 @@ namespace API.Mobile.CT3
         protected override void OnAppearing()
         {
             base.OnAppearing();
+
+            // A page shown again after disappearing takes up the day data that OnDisappearing left.
+            if (!IsActive)
+            {
+                App.HistoryProductionWaterData.SubscribeToDayDataElements().ConfigureAwait(false);
+            }
+            AddEventChanges();
+            App.HistoryProductionWaterData.CollectionChanged -= new NotifyCollectionChangedEventHandler(HistoryProductionData_GeneralListViewCollectionChanged);
+            App.HistoryProductionWaterData.CollectionChanged += new NotifyCollectionChangedEventHandler(HistoryProductionData_GeneralListViewCollectionChanged);
+            App.HistoryProductionWaterData.CurrentHistoryProductionInvalid -= new HistoryProductionDataBase.CurrentHistoryProductionInvalidEvent(CurrentHistoryProductionIsInvalid);
+            App.HistoryProductionWaterData.CurrentHistoryProductionInvalid += new HistoryProductionDataBase.CurrentHistoryProductionInvalidEvent(CurrentHistoryProductionIsInvalid);
+            CarouselProduction.PositionChanged -= CarouselProduction_PositionChanged;
+            CarouselProduction.PositionChanged += CarouselProduction_PositionChanged;
+            App.HistoryProductionWaterData.HouseDataChanged -= new BaseModel.HouseDataChangedEvent(HouseChanged);
+            App.HistoryProductionWaterData.HouseDataChanged += new BaseModel.HouseDataChangedEvent(HouseChanged);
 
             // Forces the next collection change to rebuild the picker from the current meter count
             // and HistoryIndex.
@@ -171,21 +189,21 @@ namespace API.Mobile.CT3
             // data.
             if (selectedCarouselItem.Index == 0)
             {
-                await App.HistoryProductionWaterData.SubscribeToDayDataElements().ConfigureAwait(false);
+                await App.HistoryProductionWaterData.SubscribeToDayDataElements();
                 GeneralHeaderGrid.IsVisible = true;
                 HistoryProductionListView.IsVisible = true;
                 HistoryProductionWaterChartView.IsVisible = false;
             }
             else if (selectedCarouselItem.Index == 1)
             {
-                await App.HistoryProductionWaterData.SubscribeToWeekDataElements().ConfigureAwait(false);
+                await App.HistoryProductionWaterData.SubscribeToWeekDataElements();
                 GeneralHeaderGrid.IsVisible = true;
                 HistoryProductionListView.IsVisible = true;
                 HistoryProductionWaterChartView.IsVisible = false;
             }
             else if (selectedCarouselItem.Index == 2)
             {
-                await App.HistoryProductionWaterData.SubscribeToDayDataElements().ConfigureAwait(false);
+                await App.HistoryProductionWaterData.SubscribeToDayDataElements();
                 GeneralHeaderGrid.IsVisible = false;
                 HistoryProductionListView.IsVisible = false;
                 HistoryProductionWaterChartView.IsVisible = true;
