@@ -75,9 +75,10 @@ namespace API.Mobile.CT3
         private void UnrollList(int index)
         {
             int j = 1;
-            int end = index;
-            if (_historyList != null)
+            if (_historyList != null && _historyList.Count > 0)
             {
+                index %= _historyList.Count;
+                int end = index;
                 do
                 {
                     if (index == 0)
