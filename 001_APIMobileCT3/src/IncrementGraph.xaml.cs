@@ -30,6 +30,7 @@ namespace API.Mobile.CT3
         private Steema.TeeChart.Chart _tChart1;
         private Steema.TeeChart.Styles.Series _waterSeries;
         private bool _alreadyCalled;
+        private bool _paused;
 
         public IncrementGraph()
         {
@@ -49,8 +50,8 @@ namespace API.Mobile.CT3
 
             BindingContext = App.ManagementWaterIncrementData;
 
-            // These handlers are detached in OnDisappearing and not reattached in OnAppearing, so
-            // the page stops updating once it has been covered.
+            // These handlers are detached in OnDisappearing and reattached in OnAppearing when
+            // the page is shown again.
             App.ManagementWaterIncrementData.CollectionChanged += ManagementWaterIncrementData_CollectionChanged;
             // The loading started above may have finished before the handler was attached: show what it brought.
             IncrementDataChanged();
@@ -84,11 +85,19 @@ namespace API.Mobile.CT3
         protected override void OnAppearing()
         {
             base.OnAppearing();
+            if (_paused)
+            {
+                _paused = false;
+                App.ManagementWaterIncrementData.SubscribeRanges().ConfigureAwait(false);
+                App.ManagementWaterIncrementData.CollectionChanged += ManagementWaterIncrementData_CollectionChanged;
+                App.ManagementWaterIncrementData.HouseDataChanged += HouseChanged;
+            }
         }
         protected override void OnDisappearing()
         {
             base.OnDisappearing();
 
+            _paused = true;
             App.ManagementWaterIncrementData.UnsubscribeRanges().ConfigureAwait(false);
             App.ManagementWaterIncrementData.CollectionChanged -= ManagementWaterIncrementData_CollectionChanged;
             App.ManagementWaterIncrementData.HouseDataChanged -= HouseChanged;
