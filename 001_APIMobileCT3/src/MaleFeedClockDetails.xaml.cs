@@ -164,9 +164,14 @@ namespace API.Mobile.CT3
                 return;
             }
 
-            // Convert.ToUInt32 throws on non-numeric, negative or too-large text. This is an async
-            // void handler, so such an exception is not caught here.
-            uint tempValue = Convert.ToUInt32( EventsEntry.Text );
+            // Text that is not a whole number in the uint range is dropped and the entry is
+            // cleared.
+            uint tempValue;
+            if( !uint.TryParse( EventsEntry.Text, out tempValue ) )
+            {
+                EventsEntry.Text = "";
+                return;
+            }
             // Only values from 1 to MaxNbrOfEvents are sent. Zero or a larger number is dropped
             // without a message, and the entry is cleared.
             if( tempValue <= App.MaleFeedClockDetailsData.MaxNbrOfEvents && tempValue != 0 )
@@ -348,8 +353,8 @@ namespace API.Mobile.CT3
                 // Thursday=16, Friday=32 and Saturday=64. For example, Sunday plus Wednesday is 9,
                 // and all days is 127.
                 curWeekValue                    &= ~1;
-                // The checkbox text is updated before the send choice, so on Cancel the screen
-                // shows the toggled day while the stored value stays the same.
+                // The checkbox text is updated before the send choice and is put back if the
+                // choice is cancelled, so the screen matches the stored value.
                 App.MaleFeedClockDetailsData.Sunday1 = " ";
             }
             else
@@ -385,6 +390,9 @@ namespace API.Mobile.CT3
                 case "All Houses":
                     App.MaleFeedClockDetailsData.Week1Days.SetValue( Convert.ToUInt32( curWeekValue ) );
                     await App.MaleFeedClockDetailsData.Week1Days.SendData( true );
+                    break;
+                default:
+                    App.MaleFeedClockDetailsData.Sunday1 = ( curWeekValue & 1 ) == 0 ? "X" : " ";
                     break;
             }
 
@@ -440,6 +448,9 @@ namespace API.Mobile.CT3
                     App.MaleFeedClockDetailsData.Week1Days.SetValue( Convert.ToUInt32( curWeekValue ) );
                     await App.MaleFeedClockDetailsData.Week1Days.SendData( true );
                     break;
+                default:
+                    App.MaleFeedClockDetailsData.Monday1 = ( curWeekValue & 2 ) == 0 ? "X" : " ";
+                    break;
             }
 
             // Do highlighting
@@ -493,6 +504,9 @@ namespace API.Mobile.CT3
                 case "All Houses":
                     App.MaleFeedClockDetailsData.Week1Days.SetValue( Convert.ToUInt32( curWeekValue ) );
                     await App.MaleFeedClockDetailsData.Week1Days.SendData( true );
+                    break;
+                default:
+                    App.MaleFeedClockDetailsData.Tuesday1 = ( curWeekValue & 4 ) == 0 ? "X" : " ";
                     break;
             }
 
@@ -548,6 +562,9 @@ namespace API.Mobile.CT3
                     App.MaleFeedClockDetailsData.Week1Days.SetValue( Convert.ToUInt32( curWeekValue ) );
                     await App.MaleFeedClockDetailsData.Week1Days.SendData( true );
                     break;
+                default:
+                    App.MaleFeedClockDetailsData.Wednesday1 = ( curWeekValue & 8 ) == 0 ? "X" : " ";
+                    break;
             }
 
             // Do highlighting
@@ -601,6 +618,9 @@ namespace API.Mobile.CT3
                 case "All Houses":
                     App.MaleFeedClockDetailsData.Week1Days.SetValue( Convert.ToUInt32( curWeekValue ) );
                     await App.MaleFeedClockDetailsData.Week1Days.SendData( true );
+                    break;
+                default:
+                    App.MaleFeedClockDetailsData.Thursday1 = ( curWeekValue & 16 ) == 0 ? "X" : " ";
                     break;
             }
 
@@ -656,6 +676,9 @@ namespace API.Mobile.CT3
                     App.MaleFeedClockDetailsData.Week1Days.SetValue( Convert.ToUInt32( curWeekValue ) );
                     await App.MaleFeedClockDetailsData.Week1Days.SendData( true );
                     break;
+                default:
+                    App.MaleFeedClockDetailsData.Friday1 = ( curWeekValue & 32 ) == 0 ? "X" : " ";
+                    break;
             }
 
             // Do highlighting
@@ -709,6 +732,9 @@ namespace API.Mobile.CT3
                 case "All Houses":
                     App.MaleFeedClockDetailsData.Week1Days.SetValue( Convert.ToUInt32( curWeekValue ) );
                     await App.MaleFeedClockDetailsData.Week1Days.SendData( true );
+                    break;
+                default:
+                    App.MaleFeedClockDetailsData.Saturday1 = ( curWeekValue & 64 ) == 0 ? "X" : " ";
                     break;
             }
 
@@ -770,6 +796,9 @@ namespace API.Mobile.CT3
                     App.MaleFeedClockDetailsData.Week2Days.SetValue( Convert.ToUInt32( curWeekValue ) );
                     await App.MaleFeedClockDetailsData.Week2Days.SendData( true );
                     break;
+                default:
+                    App.MaleFeedClockDetailsData.Sunday2 = ( curWeekValue & 1 ) == 0 ? "X" : " ";
+                    break;
             }
         }
 
@@ -817,6 +846,9 @@ namespace API.Mobile.CT3
                 case "All Houses":
                     App.MaleFeedClockDetailsData.Week2Days.SetValue( Convert.ToUInt32( curWeekValue ) );
                     await App.MaleFeedClockDetailsData.Week2Days.SendData( true );
+                    break;
+                default:
+                    App.MaleFeedClockDetailsData.Monday2 = ( curWeekValue & 2 ) == 0 ? "X" : " ";
                     break;
             }
         }
@@ -866,6 +898,9 @@ namespace API.Mobile.CT3
                     App.MaleFeedClockDetailsData.Week2Days.SetValue( Convert.ToUInt32( curWeekValue ) );
                     await App.MaleFeedClockDetailsData.Week2Days.SendData( true );
                     break;
+                default:
+                    App.MaleFeedClockDetailsData.Tuesday2 = ( curWeekValue & 4 ) == 0 ? "X" : " ";
+                    break;
             }
         }
 
@@ -913,6 +948,9 @@ namespace API.Mobile.CT3
                 case "All Houses":
                     App.MaleFeedClockDetailsData.Week2Days.SetValue( Convert.ToUInt32( curWeekValue ) );
                     await App.MaleFeedClockDetailsData.Week2Days.SendData( true );
+                    break;
+                default:
+                    App.MaleFeedClockDetailsData.Wednesday2 = ( curWeekValue & 8 ) == 0 ? "X" : " ";
                     break;
             }
         }
@@ -962,6 +1000,9 @@ namespace API.Mobile.CT3
                     App.MaleFeedClockDetailsData.Week2Days.SetValue( Convert.ToUInt32( curWeekValue ) );
                     await App.MaleFeedClockDetailsData.Week2Days.SendData( true );
                     break;
+                default:
+                    App.MaleFeedClockDetailsData.Thursday2 = ( curWeekValue & 16 ) == 0 ? "X" : " ";
+                    break;
             }
         }
 
@@ -1010,6 +1051,9 @@ namespace API.Mobile.CT3
                     App.MaleFeedClockDetailsData.Week2Days.SetValue( Convert.ToUInt32( curWeekValue ) );
                     await App.MaleFeedClockDetailsData.Week2Days.SendData( true );
                     break;
+                default:
+                    App.MaleFeedClockDetailsData.Friday2 = ( curWeekValue & 32 ) == 0 ? "X" : " ";
+                    break;
             }
         }
 
@@ -1057,6 +1101,9 @@ namespace API.Mobile.CT3
                 case "All Houses":
                     App.MaleFeedClockDetailsData.Week2Days.SetValue( Convert.ToUInt32( curWeekValue ) );
                     await App.MaleFeedClockDetailsData.Week2Days.SendData( true );
+                    break;
+                default:
+                    App.MaleFeedClockDetailsData.Saturday2 = ( curWeekValue & 64 ) == 0 ? "X" : " ";
                     break;
             }
         }
