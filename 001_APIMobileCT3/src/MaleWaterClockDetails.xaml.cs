@@ -18,6 +18,7 @@ namespace API.Mobile.CT3
         private ObservableCollection<MaleWaterClocksCarouselViewItem> CarouselItems { get; set; }
         
         private bool _alreadyCalled;
+        private bool _disappeared;
         public MaleWaterClockDetails()
         {
             // Subscribing starts before InitializeComponent and is not awaited, so data may arrive
@@ -77,8 +78,8 @@ namespace API.Mobile.CT3
         }
 
         /// <summary>
-        /// The handler is attached in the constructor but detached in OnDisappearing, so a page
-        /// shown again after a push from it no longer receives changes.
+        /// The handler is attached in the constructor, detached in OnDisappearing and attached
+        /// again in OnAppearing when the page is shown again.
         /// </summary>
         private void MaleWaterClockDetails_ClockDataChanged(object sender, EventArgs e)
         {
@@ -102,6 +103,13 @@ namespace API.Mobile.CT3
         protected override void OnAppearing()
         {
             base.OnAppearing();
+
+            if (_disappeared)
+            {
+                _disappeared = false;
+                Task.Run(App.MaleWaterClockDetailsData.Subscribe).ConfigureAwait(false);
+                App.MaleWaterClockDetailsData.ClockDataChanged += MaleWaterClockDetails_ClockDataChanged;
+            }
 
             CarouselItems = new ObservableCollection<MaleWaterClocksCarouselViewItem>
             {
@@ -166,9 +174,9 @@ namespace API.Mobile.CT3
             if (string.IsNullOrEmpty(EventsEntry.Text))
                 return;
 
-            // Convert.ToUInt32 throws on non-numeric, negative or overflowing text; the empty case
-            // is handled above.
-            uint tempValue = Convert.ToUInt32(EventsEntry.Text);
+            // Non-numeric, negative or overflowing text parses as 0 and is dropped below; the empty
+            // case is handled above.
+            uint.TryParse(EventsEntry.Text, out uint tempValue);
 
             // Valid counts run from 1 to MaxNbrOfEvents; 0 or larger values are dropped without
             // sending and the entry is cleared.
@@ -220,6 +228,7 @@ namespace API.Mobile.CT3
         protected override void OnDisappearing()
         {
             base.OnDisappearing();
+            _disappeared = true;
 
             App.MaleWaterClockDetailsData.ClockDataChanged -= MaleWaterClockDetails_ClockDataChanged;
             Task.Run(App.MaleWaterClockDetailsData.Unsubscribe).ConfigureAwait(false);
@@ -315,7 +324,7 @@ namespace API.Mobile.CT3
             
             // Position 0 is the feed-day tab and 1 the non-feed-day tab, in the order of
             // CarouselItems.
-            await App.MaleWaterClockDetailsData.SetFeedDayPickerIndex ((ushort)_currentPosition).ConfigureAwait(false);
+            await App.MaleWaterClockDetailsData.SetFeedDayPickerIndex ((ushort)_currentPosition);
             EventsEntry.Text = "";
         }
         private void EventsEntry_OnCompleted(object sender, EventArgs e)
