@@ -11,6 +11,7 @@ namespace API.Mobile.CT3
         private int _currentPosition;
         private bool _alreadyCalled = false;
         private bool _resetPosition;
+        private bool _detached;
         public ManagementEgg()
         {
             InitializeComponent();
@@ -47,11 +48,11 @@ namespace API.Mobile.CT3
             if (App.ManagementEggData.EggManagementInstalled || _alreadyCalled)
                 return;
 
+            _alreadyCalled = true;
             Device.BeginInvokeOnMainThread(() =>
             {
-                // The flag is set inside the main-thread callback, so two events queued before it
-                // runs can both pass the check above.
-                _alreadyCalled = true;
+                // The flag is set before the main-thread callback is queued, so later events
+                // stop at the check above.
                 AlertMessage();
             });
         }
@@ -91,9 +92,9 @@ namespace API.Mobile.CT3
             if(!string.IsNullOrEmpty(CollectedCulledEntry.Text))
             {
                 // Text containing a dot is discarded without storing anything, though the box is
-                // still cleared. Other non-numeric or negative text makes Convert.ToUInt32 throw.
-                if(!(CollectedCulledEntry.Text.Contains(".")))
-                    App.ManagementEggData.EggData[CarouselEgg.Position].CollectedCulled = Convert.ToUInt32(CollectedCulledEntry.Text);
+                // still cleared. Other non-numeric or negative text is discarded the same way.
+                if(!(CollectedCulledEntry.Text.Contains(".")) && uint.TryParse(CollectedCulledEntry.Text, out uint culled))
+                    App.ManagementEggData.EggData[CarouselEgg.Position].CollectedCulled = culled;
                 
                 CollectedCulledEntry.Text = "";
             }
@@ -103,8 +104,8 @@ namespace API.Mobile.CT3
         {
             if (!string.IsNullOrEmpty(CollectedHatchingEntry.Text))
             {
-                if (!(CollectedHatchingEntry.Text.Contains(".")))
-                    App.ManagementEggData.EggData[CarouselEgg.Position].CollectedHatching = Convert.ToUInt32(CollectedHatchingEntry.Text);
+                if (!(CollectedHatchingEntry.Text.Contains(".")) && uint.TryParse(CollectedHatchingEntry.Text, out uint hatching))
+                    App.ManagementEggData.EggData[CarouselEgg.Position].CollectedHatching = hatching;
 
                 CollectedHatchingEntry.Text = "";
             }
@@ -114,8 +115,8 @@ namespace API.Mobile.CT3
         {
             if (!string.IsNullOrEmpty(CollectedDoubleYolkEntry.Text))
             {
-                if (!(CollectedDoubleYolkEntry.Text.Contains(".")))
-                    App.ManagementEggData.EggData[CarouselEgg.Position].CollectedDoubleYolk = Convert.ToUInt32(CollectedDoubleYolkEntry.Text);
+                if (!(CollectedDoubleYolkEntry.Text.Contains(".")) && uint.TryParse(CollectedDoubleYolkEntry.Text, out uint doubleYolk))
+                    App.ManagementEggData.EggData[CarouselEgg.Position].CollectedDoubleYolk = doubleYolk;
 
                 CollectedDoubleYolkEntry.Text = "";
             }
@@ -156,6 +157,13 @@ namespace API.Mobile.CT3
         protected override void OnAppearing()
         {
             base.OnAppearing();
+            if (_detached)
+            {
+                App.ManagementEggData.EggManagementInstalledChanged += EggManagementInstalledChanged;
+                App.ManagementEggData.HouseDataChanged += ManagementEggData_HouseDataChanged;
+                App.ManagementEggData.Subscribe().ConfigureAwait(false);
+                _detached = false;
+            }
         }
 
         protected override void OnDisappearing()
@@ -166,6 +174,7 @@ namespace API.Mobile.CT3
             App.ManagementEggData.EggManagementInstalledChanged -= EggManagementInstalledChanged;
             App.ManagementEggData.HouseDataChanged -= ManagementEggData_HouseDataChanged;
             App.ManagementEggData.Unsubscribe().ConfigureAwait(false);
+            _detached = true;
         }
     }
 }
