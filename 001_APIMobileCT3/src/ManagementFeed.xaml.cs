@@ -68,9 +68,10 @@ namespace API.Mobile.CT3
             if (string.IsNullOrWhiteSpace(PreviousConsumedPeriodEntry.Text))
                 return;
 
-            // Throws on non-numeric, negative or over-range text, since Convert.ToUInt32 parses
-            // with no fallback.
-            App.ManagementFeedData.PreviousConsumedPeriod = Convert.ToUInt32(PreviousConsumedPeriodEntry.Text);
+            // Non-numeric, negative or over-range text is ignored and the stored value is kept.
+            if (!uint.TryParse(PreviousConsumedPeriodEntry.Text, out var period))
+                return;
+            App.ManagementFeedData.PreviousConsumedPeriod = period;
 
             // The entry is cleared after each commit on every platform except UWP.
             if (Device.RuntimePlatform != "UWP")
@@ -96,11 +97,11 @@ namespace API.Mobile.CT3
                 _alreadyCalled)
                 return;
 
-            // The count event may arrive off the UI thread; the flag and the alert are handled on
-            // the main thread.
+            // The count event may arrive off the UI thread; the flag is set at once and the alert
+            // is shown on the main thread.
+            _alreadyCalled = true;
             Device.BeginInvokeOnMainThread(() =>
             {
-                _alreadyCalled = true;
                 AlertMessage();
             });
         }
