@@ -21,9 +21,22 @@ namespace API.Mobile.CT3
 
             App.ManagementFlockCalibrationData.HeadingText = API.Mobile.CT3.Resx.AppResources.Management_Flock_ZeroCalibration_Title;
             BindingContext = App.ManagementFlockCalibrationData;
-            // Detached only after the no-scales alert; otherwise it stays attached to the shared
-            // App data for the life of the page.
+            // Detached after the no-scales alert and whenever the page disappears; attached again
+            // when the page appears.
             App.ManagementFlockCalibrationData.NumberOfChanged += NumberOfBirdScalesChanged;
+        }
+
+        protected override void OnAppearing()
+        {
+            base.OnAppearing();
+            App.ManagementFlockCalibrationData.NumberOfChanged -= NumberOfBirdScalesChanged;
+            App.ManagementFlockCalibrationData.NumberOfChanged += NumberOfBirdScalesChanged;
+        }
+
+        protected override void OnDisappearing()
+        {
+            App.ManagementFlockCalibrationData.NumberOfChanged -= NumberOfBirdScalesChanged;
+            base.OnDisappearing();
         }
 
         private void CalibrateScale1OnClick(object sender, EventArgs e)
@@ -36,9 +49,9 @@ namespace API.Mobile.CT3
             if (App.ManagementFlockCalibrationData.NumberOfScales != 0 || _alreadyCalled)
                 return;
 
+            _alreadyCalled = true;
             Device.BeginInvokeOnMainThread(() =>
             {
-                _alreadyCalled = true;
                 AlertMessage();
             });
         }
