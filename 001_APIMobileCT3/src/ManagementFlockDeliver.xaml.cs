@@ -34,7 +34,8 @@ namespace API.Mobile.CT3
             if (DeliverWeightEntry.Text == "")
                 return;
 
-            App.ManagementFlockDeliverData.DeliverBirdScaleWeightChanged(Convert.ToDouble(DeliverWeightEntry.Text));
+            if (double.TryParse(DeliverWeightEntry.Text, out double weight))
+                App.ManagementFlockDeliverData.DeliverBirdScaleWeightChanged(weight);
 
             DeliverWeightEntry.Text = "";
         }
@@ -46,8 +47,8 @@ namespace API.Mobile.CT3
 
             // Text with a decimal point is discarded because the age must be a whole day; it is
             // still cleared below.
-            if (!DeliverDayEntry.Text.Contains("."))
-                App.ManagementFlockDeliverData.DeliverAgeDayNumberChanged(Convert.ToInt32(DeliverDayEntry.Text));
+            if (!DeliverDayEntry.Text.Contains(".") && int.TryParse(DeliverDayEntry.Text, out int day))
+                App.ManagementFlockDeliverData.DeliverAgeDayNumberChanged(day);
 
             DeliverDayEntry.Text = "";
         }
