@@ -55,12 +55,15 @@ namespace API.Mobile.CT3
         {
             // Subscribes before the base call and unsubscribes per appearance, so returning from
             // the Setup or Deliver modal subscribes again.
+            App.ManagementFlockInfoData.NumberOfChanged -= NumberOfBirdScalesChanged;
+            App.ManagementFlockInfoData.NumberOfChanged += NumberOfBirdScalesChanged;
             App.ManagementFlockInfoData.Subscribe().ConfigureAwait(false);
             base.OnAppearing();
         }
 
         protected override void OnDisappearing()
         {
+            App.ManagementFlockInfoData.NumberOfChanged -= NumberOfBirdScalesChanged;
             App.ManagementFlockInfoData.Unsubscribe().ConfigureAwait(false);
             base.OnDisappearing();
         }
