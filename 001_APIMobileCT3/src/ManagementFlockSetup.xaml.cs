@@ -49,10 +49,10 @@ namespace API.Mobile.CT3
 			}
 
 			// Text with a decimal point is dropped without converting, but the entry is still
-			// cleared. Other non-numeric text reaches Convert and throws.
-			if (!FlockNumberEntry.Text.Contains ("."))
+			// cleared. Other non-numeric text is dropped the same way.
+			if (!FlockNumberEntry.Text.Contains (".") && uint.TryParse (FlockNumberEntry.Text, out uint flockNumber))
 			{
-				App.ManagementFlockSetupData.TempFlockNumber = Convert.ToUInt32 (FlockNumberEntry.Text);
+				App.ManagementFlockSetupData.TempFlockNumber = flockNumber;
 			}
 			FlockNumberEntry.Text = "";
 			App.ManagementFlockSetupData.UpdateProperty (nameof (App.ManagementFlockSetupData.TempFlockNumber));
@@ -86,7 +86,10 @@ namespace API.Mobile.CT3
 			}
 
 			// No decimal-point check here, because the weight is fractional.
-			App.ManagementFlockSetupData.TempInitialWeight = Convert.ToDouble (InitialWeightEntry.Text);
+			if (double.TryParse (InitialWeightEntry.Text, out double initialWeight))
+			{
+				App.ManagementFlockSetupData.TempInitialWeight = initialWeight;
+			}
 			InitialWeightEntry.Text = "";
 			// An empty property name is raised so that every binding refreshes.
 			App.ManagementFlockSetupData.UpdateProperty ("");
