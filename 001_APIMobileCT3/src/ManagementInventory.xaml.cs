@@ -47,7 +47,7 @@ namespace API.Mobile.CT3
 		{
 			// Only plain non-negative whole numbers are accepted; text with '.' or '-' is ignored.
 			// Other non-digits still throw in ToUInt32.
-			if ((DeliveredEntry.Text == "") || (DeliveredEntry.Text.Contains (".") || (DeliveredEntry.Text.Contains ("-"))))
+			if (string.IsNullOrEmpty (DeliveredEntry.Text) || (DeliveredEntry.Text.Contains (".") || (DeliveredEntry.Text.Contains ("-"))))
 			{
 				return;
 			}
@@ -71,6 +71,10 @@ namespace API.Mobile.CT3
 
 			Device.BeginInvokeOnMainThread (() =>
 			{
+				if (_alreadyCalled)
+				{
+					return;
+				}
 				_alreadyCalled = true;
 				AlertMessage ();
 			});
