@@ -76,11 +76,11 @@ namespace API.Mobile.CT3
 
             // Text with a "." is rejected as not a whole count, but the entry is still cleared
             // below.
-            if (!PickedUpDeadEntry.Text.Contains("."))
+            if (!PickedUpDeadEntry.Text.Contains(".") && uint.TryParse(PickedUpDeadEntry.Text, out uint pickedUpDead))
             {
                 // Writes to the entry for the visible carousel position, so values go to the
                 // currently shown category.
-                App.ManagementMortalityData.MortalityData[CarouselMortality.Position].PickedUpDead = Convert.ToUInt32(PickedUpDeadEntry.Text);
+                App.ManagementMortalityData.MortalityData[CarouselMortality.Position].PickedUpDead = pickedUpDead;
             }
 
             PickedUpDeadEntry.Text = "";
@@ -134,9 +134,9 @@ namespace API.Mobile.CT3
             if (string.IsNullOrEmpty(PartialTakenOutEntry.Text))
                 return;
 
-            if (!PartialTakenOutEntry.Text.Contains("."))
+            if (!PartialTakenOutEntry.Text.Contains(".") && uint.TryParse(PartialTakenOutEntry.Text, out uint partialTakenOut))
             {
-                App.ManagementMortalityData.MortalityData[CarouselMortality.Position].PartialTakenOut = Convert.ToUInt32(PartialTakenOutEntry.Text);
+                App.ManagementMortalityData.MortalityData[CarouselMortality.Position].PartialTakenOut = partialTakenOut;
             }
 
             PartialTakenOutEntry.Text = "";
@@ -147,9 +147,9 @@ namespace API.Mobile.CT3
             if (string.IsNullOrEmpty(InitialHousedEntry.Text))
                 return;
 
-            if (!InitialHousedEntry.Text.Contains("."))
+            if (!InitialHousedEntry.Text.Contains(".") && uint.TryParse(InitialHousedEntry.Text, out uint initialHoused))
             {
-                App.ManagementMortalityData.MortalityData[CarouselMortality.Position].InitialHoused = Convert.ToUInt32(InitialHousedEntry.Text);
+                App.ManagementMortalityData.MortalityData[CarouselMortality.Position].InitialHoused = initialHoused;
             }
 
             InitialHousedEntry.Text = "";
@@ -159,9 +159,9 @@ namespace API.Mobile.CT3
             if (string.IsNullOrEmpty(PickedUpCulledEntry.Text))
                 return;
 
-            if (!PickedUpCulledEntry.Text.Contains("."))
+            if (!PickedUpCulledEntry.Text.Contains(".") && uint.TryParse(PickedUpCulledEntry.Text, out uint pickedUpCulled))
             {
-                App.ManagementMortalityData.MortalityData[CarouselMortality.Position].PickedUpCulled = Convert.ToUInt32(PickedUpCulledEntry.Text);
+                App.ManagementMortalityData.MortalityData[CarouselMortality.Position].PickedUpCulled = pickedUpCulled;
             }
 
             PickedUpCulledEntry.Text = "";
