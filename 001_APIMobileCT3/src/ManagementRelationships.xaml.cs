@@ -98,8 +98,11 @@ namespace API.Mobile.CT3
             if(EstWeightEntry.Text != "")
             {
               
-                App.ManagementRelationsData.EstimatedWeight = Convert.ToDouble(EstWeightEntry.Text);
-                EstWeightEntry.Text = "";
+                if (double.TryParse(EstWeightEntry.Text, out double estWeight))
+                {
+                    App.ManagementRelationsData.EstimatedWeight = estWeight;
+                    EstWeightEntry.Text = "";
+                }
             }
         }
 
