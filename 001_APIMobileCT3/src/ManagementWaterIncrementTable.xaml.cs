@@ -27,9 +27,14 @@ namespace API.Mobile.CT3
             App.ManagementWaterIncrementData.HeadingText = AppResources.Management_Water_IncrementTable_Title;
 
             BindingContext = App.ManagementWaterIncrementData;
+        }
 
-            // Subscribed in the constructor but unsubscribed in OnDisappearing, so returning to
-            // this same instance does not subscribe again.
+        protected override void OnAppearing()
+        {
+            base.OnAppearing();
+
+            // Subscribed here and unsubscribed in OnDisappearing, so returning to this same
+            // instance subscribes again.
             App.ManagementWaterIncrementData.Subscribe().ConfigureAwait(false);
 
             App.ManagementWaterIncrementData.CollectionChanged += ManagementWaterIncrementData_CollectionChanged;
