@@ -127,6 +127,7 @@ namespace API.Mobile.CT3.Model
                         await App.CommunicationManager.Subscribe(this.SubscriptionAddresses, this.Callback);
                     if (this.SubscriptionRanges.Count > 0)
                         await App.CommunicationManager.Subscribe(this.SubscriptionRanges, this.Callback);
+                    App.GatewayModel.GatewayChanged -= GatewayModel_GatewayChanged;
                     App.GatewayModel.GatewayChanged += GatewayModel_GatewayChanged;
                 }
             }
@@ -148,8 +149,8 @@ namespace API.Mobile.CT3.Model
                         await App.CommunicationManager.Unsubscribe(this.SubscriptionAddresses, this.Callback);
                     if (this.SubscriptionRanges.Count > 0)
                         await App.CommunicationManager.Unsubscribe(this.SubscriptionRanges, this.Callback);
-                    App.GatewayModel.GatewayChanged -= GatewayModel_GatewayChanged;
                 }
+                App.GatewayModel.GatewayChanged -= GatewayModel_GatewayChanged;
             }
             catch { }
         }
