@@ -151,7 +151,6 @@ namespace API.Mobile.CT3.Model.Clocks {
 					// Cleared before awaiting, so a repeated call does not unsubscribe the same
 					// ranges twice.
 					_rangesSubscribed = false;
-					await App.CommunicationManager.Unsubscribe(CounterAddress, Callback);
 					await App.CommunicationManager.Unsubscribe(new DataElementRange(DescriptionStartAddress, DescriptionEndAddress), Callback);
 					await App.CommunicationManager.Unsubscribe(new DataElementRange(StatusStartAddress, StatusEndAddress), Callback);
 					await App.CommunicationManager.Unsubscribe(new DataElementRange(RelayAssignedStartAddress, RelayAssignedEndAddress), Callback);
