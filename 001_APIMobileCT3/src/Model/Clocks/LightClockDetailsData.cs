@@ -349,7 +349,14 @@ namespace API.Mobile.CT3.Model.Clocks
 
         public async void ResubscribeDimmerRanges()
         {
-            await UnsubscribeDimmer();
+            if (_dimmerSubscribed)
+            {
+                _dimmerSubscribed = false;
+
+                await App.CommunicationManager.Unsubscribe(new DataElementRange(_dimmerTimeStartDataElement, _dimmerTimeStartEndAddress), Callback);
+                await App.CommunicationManager.Unsubscribe(new DataElementRange(_dimmerDimPercentageDataElement, _dimmerDimPercentageEndAddress), Callback);
+            }
+
             await SubscribeDimmer();
         }
 
