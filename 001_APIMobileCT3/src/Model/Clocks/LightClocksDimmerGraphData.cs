@@ -141,11 +141,11 @@ namespace API.Mobile.CT3.Model.Clocks
                 foreach (var item in list)
                 {
                     // A zero start time on any event other than the first marks unused slots, and
-                    // they sort to the front. Reaching the first one stops the list, so any later
-                    // real events are left out too. If there are no items, SortedEventsDataItems
+                    // they sort to the front. Each unused slot is skipped, so any later real
+                    // events are still kept. If there are no items, SortedEventsDataItems
                     // stays as it was.
                     if (item.Index != 0 && item.TimeStart == 0)
-                        break;
+                        continue;
                     collection.Add(item);
                 }
                 SortedEventsDataItems = collection;
