@@ -48,6 +48,7 @@ namespace API.Mobile.CT3.Model.Clocks
             {
                 if (value != _timeStart)
                 {
+                    _timeStart = value;
                     _timeStartDataElement.Value = BitConverter.GetBytes(value);
                     App.CommunicationManager.SetDataElement(_timeStartDataElement);
                 }
