@@ -18,9 +18,9 @@ namespace API.Mobile.CT3.Model.Clocks
         {
             NbrOfThisClockAddress = new DataElementAddress(House.FactoryMaleFeedClock.NumberOf);
             MaxNbrOfEventsAddress = new DataElementAddress(House.MaleFeedClock.Bendpoint.MaxNumberOfEvents);
-            // This address is built from the PDS flushing clock's curve number, not a male feed
-            // one. Only level 1 is set to this clock's index.
-            _currentBendpointAddress = new DataElementAddress(House.PDSFlushingClock.CurveNumber);
+            // This address is built from the male feed clock's curve number. Only level 1 is set
+            // to this clock's index.
+            _currentBendpointAddress = new DataElementAddress(House.MaleFeedClock.CurveNumber);
             _currentBendpointAddress[1].Index = ClockIndex;
 
             _timeOnAtDataElement = new DataElementAddress(House.MaleFeedClock.Bendpoint.Event.TimeOnAt);
