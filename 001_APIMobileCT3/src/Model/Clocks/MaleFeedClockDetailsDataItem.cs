@@ -21,8 +21,8 @@ namespace API.Mobile.CT3.Model.Clocks
         #region - Methods -
         #region - Protected -
         /// <summary>
-        /// Copies levels 1 and 3 from the row's base address so that each element belongs to the
-        /// same clock and event.
+        /// Copies levels 1, 2 and 3 from the row's base address so that each element belongs to the
+        /// same clock, day and event.
         /// </summary>
         protected override void InitializeDataElements(IDataElementAddress baseAddress)
         {
@@ -31,10 +31,13 @@ namespace API.Mobile.CT3.Model.Clocks
             TimeRunForDataElement = new DataElement(House.MaleFeedClock.Bendpoint.Event.TimeRunFor);
 
             TimeOnAtDataElement.Address[1].Index = baseAddress[1].Index;
+            TimeOnAtDataElement.Address[2].Index = baseAddress[2].Index;
             TimeOnAtDataElement.Address[3].Index = baseAddress[3].Index;
             TimeOffAtDataElement.Address[1].Index = baseAddress[1].Index;
+            TimeOffAtDataElement.Address[2].Index = baseAddress[2].Index;
             TimeOffAtDataElement.Address[3].Index = baseAddress[3].Index;
             TimeRunForDataElement.Address[1].Index = baseAddress[1].Index;
+            TimeRunForDataElement.Address[2].Index = baseAddress[2].Index;
             TimeRunForDataElement.Address[3].Index = baseAddress[3].Index;
         }
         #endregion
