@@ -198,7 +198,7 @@ namespace API.Mobile.CT3.Model.Clocks
                 // to the base callback.
                 if (DataElementAddress.AreEqual(dataElement.Address, _pauseTimeAddress, BaseAddress.Count, 1, false))
                 {
-                    PauseTime = 5;
+                    PauseTime = BitConverter.ToUInt32(dataElement.Value, 0);
                 }
                 else if (DataElementAddress.AreEqual(dataElement.Address, _currentBendpointAddress, BaseAddress.Count, 1, false))
                 {
