@@ -130,9 +130,8 @@ namespace API.Mobile.CT3.Model.Clocks
                         _outputsEnabled |= ((ulong)BitConverter.ToUInt32(value.Value, 0)) << 32;       
                     }
 
-                    // The text is set on the field, not the property, so no change notice is
-                    // raised here.
-                    _outputsEnabledText = String.Format("{0}/{1}", BitHelper.BitMaskToUInt16(_outputsEnabled), BitHelper.BitMaskToUInt16(_outputsMask));
+                    // The text is set through the property, so a change notice is raised here.
+                    OutputsEnabledText = String.Format("{0}/{1}", BitHelper.BitMaskToUInt16(_outputsEnabled), BitHelper.BitMaskToUInt16(_outputsMask));
                 }
                 else
                 {
@@ -147,7 +146,7 @@ namespace API.Mobile.CT3.Model.Clocks
                     // "enabled/total" (for example 5 outputs give 0x1F).
                     _outputsMask = BitHelper.UInt16ToBitMask(BitConverter.ToUInt16(value.Value, 0));
 
-                    _outputsEnabledText = String.Format("{0}/{1}", BitHelper.BitMaskToUInt16(_outputsEnabled), BitHelper.BitMaskToUInt16(_outputsMask));
+                    OutputsEnabledText = String.Format("{0}/{1}", BitHelper.BitMaskToUInt16(_outputsEnabled), BitHelper.BitMaskToUInt16(_outputsMask));
                 }
                 else
                 {
