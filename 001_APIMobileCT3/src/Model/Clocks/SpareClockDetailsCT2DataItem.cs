@@ -38,7 +38,9 @@ namespace API.Mobile.CT3.Model.Clocks
             {
                 if (DataElementAddress.AreEqual(address as IDataElementAddress, TimeStartDataElement.Address, _baseAddressLength, 1))
                 {
-                    BitConverter.ToUInt32(dataElement.Value, 0);
+                    // The controller sends minutes; stored values are seconds, e.g. 90 becomes
+                    // 5400.
+                    _timeStart.SetValue(BitConverter.ToUInt32(dataElement.Value, 0) * 60);
                     
                     // The start text follows the current 12 or 24 hour setting; for any other
                     // clock type the text is left as it was.
