@@ -75,10 +75,16 @@ namespace API.Mobile.CT3.Model.CurrentConditions
         }
 
         private async void SubscribeRanges() {
-            await App.CommunicationManager.Subscribe(new List<IDataElementRange> {
-                new DataElementRange(_RhTimeDataElement, _RhTimeEndAddress),
-                new DataElementRange(_RhValueDataElement, _RhValueEndAddress),
-            }, Callback);
+            try {
+                await App.CommunicationManager.Subscribe(new List<IDataElementRange> {
+                    new DataElementRange(_RhTimeDataElement, _RhTimeEndAddress),
+                    new DataElementRange(_RhValueDataElement, _RhValueEndAddress),
+                }, Callback);
+            }
+            catch (Exception) {
+                // Cleared so the next counter update tries the ranges again.
+                _rangesSubscribed = false;
+            }
         }
 
         public override async Task Unsubscribe() {
