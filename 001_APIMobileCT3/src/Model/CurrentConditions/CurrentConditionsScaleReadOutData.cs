@@ -176,18 +176,20 @@ namespace API.Mobile.CT3.Model.CurrentConditions
 
 			if ((NumberOfScales < 2) && (CarouselDataItems.Count >= 2))
 			{
+				var removedItem = CarouselDataItems[1];
 				CarouselDataItems.RemoveAt(1);
 
-				OnCollectionChanged(new NotifyCollectionChangedEventArgs(NotifyCollectionChangedAction.Remove));
+				OnCollectionChanged(new NotifyCollectionChangedEventArgs(NotifyCollectionChangedAction.Remove, removedItem, 1));
 
 				return true;
 			}
 
 			if ((NumberOfScales >= 2) && (CarouselDataItems.Count < 2))
 			{
-				CarouselDataItems.Add(new ScaleReadOutCarouselItem(1));
+				var addedItem = new ScaleReadOutCarouselItem(1);
+				CarouselDataItems.Add(addedItem);
 
-				OnCollectionChanged(new NotifyCollectionChangedEventArgs(NotifyCollectionChangedAction.Add));
+				OnCollectionChanged(new NotifyCollectionChangedEventArgs(NotifyCollectionChangedAction.Add, addedItem, 1));
 
 				return true;
 			}
