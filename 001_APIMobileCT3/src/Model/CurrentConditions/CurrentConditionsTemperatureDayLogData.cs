@@ -89,8 +89,14 @@ namespace API.Mobile.CT3.Model.CurrentConditions
 
         private async void SubscribeRanges()
         {
-
-            await App.CommunicationManager.Subscribe(_ranges, Callback);
+            try
+            {
+                await App.CommunicationManager.Subscribe(_ranges, Callback);
+            }
+            catch (Exception ex)
+            {
+                _rangesSubscribed = false;
+            }
 
         }
 
