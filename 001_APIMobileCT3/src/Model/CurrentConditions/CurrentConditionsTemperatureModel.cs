@@ -56,6 +56,10 @@ namespace API.Mobile.CT3.Model.CurrentConditions
                     result = false;
                 }
             }
+            else
+            {
+                result = false;
+            }
 
             return result;
         }
