@@ -200,10 +200,12 @@ namespace API.Mobile.CT3.Model.CurrentConditions
                 while (SensorData.Count < _totalRunTimes)
                 {
                     // Each sensor address is the start address minus its last element, with the
-                    // element three from the end set to a running index. For example, when the
+                    // element three from the end (two for feed lines, generator and egg belt) set
+                    // to a running index. For example, when the
                     // total is 3, three sensors are created with indexes 0, 1 and 2.
                     DataElementAddress newAddresses = new DataElementAddress(_startAddressRunTime, _startAddressRunTime.Count - 1);
-                    newAddresses[newAddresses.Count - 3].Index = index++;
+                    int indexOffset = (runTimeType == RunTimeTypes.FeedLines || runTimeType == RunTimeTypes.Generator || runTimeType == RunTimeTypes.EggBelt) ? 2 : 3;
+                    newAddresses[newAddresses.Count - indexOffset].Index = index++;
 
                     RunTimesSensorData sensor = new RunTimesSensorData(newAddresses, runTimeType);
                     SensorData.Add(sensor);
