@@ -163,6 +163,10 @@ namespace API.Mobile.CT3.Model.CurrentConditions
 			{
 				IconVisible = false;
 			}
+			else
+			{
+				IconVisible = true;
+			}
 
 			// The active tab image marks this page's position: the first tab for scale 1, the
 			// second tab for scale 2.
