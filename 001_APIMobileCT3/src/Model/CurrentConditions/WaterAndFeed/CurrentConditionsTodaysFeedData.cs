@@ -450,13 +450,13 @@ namespace API.Mobile.CT3.Model.CurrentConditions.WaterAndFeed
             {
                 // With IsCT2 and IsBreeder both true, this total is ignored. The dump-scale total
                 // is then the sum of the per-scale amounts, built in the per-entry branch below.
-                if (_dumpScaleInstalled && (!IsCT2 || !IsBreeder))
+                if (_dumpScaleInstalled && (!IsCT2 || !IsBreeder) && dataElement.Value.Length >= sizeof(uint))
                 {
                     if (IsCT2)
                     {
                         // With IsCT2 the raw value is used as it is. With IsBreeder it goes
                         // through the weight unit conversion. BitConverter needs at least four
-                        // bytes here, and this branch does not check the length first.
+                        // bytes here, so shorter values are skipped by the check above.
                         DumpScaleAmountTotal = BitConverter.ToUInt32(dataElement.Value, 0);
 
                     }
