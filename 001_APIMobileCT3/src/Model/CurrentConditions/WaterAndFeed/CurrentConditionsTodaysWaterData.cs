@@ -103,7 +103,14 @@ namespace API.Mobile.CT3.Model.CurrentConditions.WaterAndFeed
         /// </summary>
         private async void SubscribeRanges()
         {
-            await App.CommunicationManager.Subscribe(_ranges, Callback).ConfigureAwait(false);
+            try
+            {
+                await App.CommunicationManager.Subscribe(_ranges, Callback).ConfigureAwait(false);
+            }
+            catch
+            {
+                // ignored
+            }
         }
 
         /// <summary>
