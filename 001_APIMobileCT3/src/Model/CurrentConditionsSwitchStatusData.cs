@@ -173,6 +173,7 @@ namespace API.Mobile.CT3.Model
                         Xamarin.Forms.Device.BeginInvokeOnMainThread(() =>
                         {
                             UpdateRelayCount();
+                            DataChanged();
                         });
                     }
 
@@ -182,6 +183,8 @@ namespace API.Mobile.CT3.Model
                     // Drops the last address level so every field of one board maps to the same
                     // board base address; the board is then matched by the index at level 1.
                     var clonedAddress = new DataElementAddress(elementAddress, elementAddress.Count - 1);
+                    lock (SwitchData)
+                    {
                     var found = false;
 
                     foreach (var entry in SwitchData)
@@ -202,6 +205,7 @@ namespace API.Mobile.CT3.Model
                         entry.TryUpdate(dataElement);
 
                         SwitchData.Add(entry);
+                    }
                     }
 
                     // Rows are refreshed once per batch instead of once per element, so a board is
@@ -244,6 +248,7 @@ namespace API.Mobile.CT3.Model
         /// </summary>
         public void DataChanged()
         {
+            lock (SwitchData)
             foreach (var output in SwitchData)
             {
                 // A board is used only if its first relay number is between 1 and the relay count
