@@ -197,7 +197,16 @@ namespace API.Mobile.CT3.Model.Curves
             }
             else if (DataElementAddress.AreEqual(updateAddress, _BPLowDataElement.Address))
             {
-                _BPLow.SetValue(BitConverter.ToUInt32(value.Value, 0));
+                var tempValue = BitConverter.ToUInt32(value.Value, 0);
+                _BPLow.SetValue(UnitConverter.ConvertAirflowToUI(tempValue));
+                if(tempValue > 150000000)
+                {
+                    _bPLowText = "-";
+                }
+                else
+                {
+                    _bPLowText = _BPLow.ToString();
+                }
                 OnPropertyChanged(nameof(BPLowText));
             }
             else if (DataElementAddress.AreEqual(updateAddress, _BPHighDataElement.Address))
