@@ -207,6 +207,7 @@ namespace API.Mobile.CT3.Model.Curves
         {
             BaseAddress[1].Index = curve;
             BaseAddress[2].Index = bendpoint;
+            _index = bendpoint;
 
             _dayNumberDataElement.Address[1].Index = curve;
             _dayNumberDataElement.Address[2].Index = bendpoint;
