@@ -54,6 +54,8 @@ namespace API.Mobile.CT3.Model.Curves
             {
                 if (value != _timeStart)
                 {
+                    _timeStart = value;
+
                     // The four bytes are in the platform's byte order, as BitConverter produces
                     // them.
                     _timeStartDataElement.Value = BitConverter.GetBytes(value);
@@ -75,8 +77,8 @@ namespace API.Mobile.CT3.Model.Curves
                 {
                     _dimmerPercentage = value;
 
-                    // The controller holds tenths of a percent, so 45 is sent as 450.
-                    _dimPercentageDataElement.Value = BitConverter.GetBytes(_dimmerPercentage * 10);
+                    // A CT3 controller holds tenths of a percent, so 45 is sent as 450; CT2 values are sent as they are.
+                    _dimPercentageDataElement.Value = BitConverter.GetBytes(_isCT2 ? _dimmerPercentage : _dimmerPercentage * 10);
                     App.CommunicationManager.SetDataElement(_dimPercentageDataElement);
                 }
             }
