@@ -98,7 +98,7 @@ namespace API.Mobile.CT3.Model.Curves
 		public void TryUpdate(IDataElement value)
 		{
 			IDataElementAddress address = value.Address;
-			if (DataElementAddress.AreEqual(address, BaseAddress, 0, 3, false))
+			if (DataElementAddress.AreEqual(address, BaseAddress, 0, _BaseAddressLength, false))
 			{
 				if (DataElementAddress.AreEqual(address, _timeOnAtDataElement.Address, false))
 				{
@@ -136,10 +136,10 @@ namespace API.Mobile.CT3.Model.Curves
 					TimeRunForTotalText = UnitConverter.ConvertTimeToUIString(_timeRunForTotal, UnitConverter.TimeFormat.HoursMinutesSeconds);
 					OnPropertyChanged("TimeRunForTotalText");
 				}
-				else if (DataElementAddress.AreEqual(address, _outputsEnabledLowDataElement.Address, 2, 1, false))
+				else if (DataElementAddress.AreEqual(address, _outputsEnabledLowDataElement.Address, 4, 1, false)
+					|| DataElementAddress.AreEqual(address, _outputsEnabledHighDataElement.Address, 4, 1, false))
 				{
-					// Position 4 of the incoming address picks which 32-bit half to replace. Any
-					// other index changes nothing, but the text is still rebuilt.
+					// Position 4 of the incoming address picks which 32-bit half to replace.
 					UInt16 parameterIndex = address[4].Index;
 					if (parameterIndex == 0)
 					{
