@@ -348,13 +348,15 @@ namespace API.Mobile.CT3.Model.FarmConditions
             // alarm state
             else if (DataElementAddress.AreEqual(dataElement.Address, _alarmStateAddress, false))
             {
-                AlarmEngineState = (AlarmEngineState)BitConverter.ToUInt16(dataElement.Value, 0);
+                var state = (AlarmEngineState)BitConverter.ToUInt16(dataElement.Value, 0);
 
                 // in CT2 mode, don't handle recover state
-                if (House.Type == HouseType.TunnelModeCT2 && _state == AlarmEngineState.Recovered)
+                if (House.Type == HouseType.TunnelModeCT2 && state == AlarmEngineState.Recovered)
                 {
-                    _state = AlarmEngineState.Alarm;
+                    state = AlarmEngineState.Alarm;
                 }
+
+                AlarmEngineState = state;
             }
             // age
             else if (DataElementAddress.AreEqual(dataElement.Address, _birdAgeAddress, false))
