@@ -62,7 +62,7 @@ namespace API.Mobile.CT3.Model.FarmConditions
             {
                 FarmConditionsEntry entry = new FarmConditionsEntry(h);
                 await entry.SubscribeElements(this.Gateway.Client);
-                _entries.Add(entry);
+                await Device.InvokeOnMainThreadAsync(() => { _entries.Add(entry); });
             }
         }
 
