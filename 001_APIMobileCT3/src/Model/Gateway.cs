@@ -444,6 +444,10 @@ namespace API.Mobile.CT3.Model
 
                         }
                     }
+                    else
+                    {
+                        throw new Exception("Connecting to relay server failed.");
+                    }
                 }
                 catch
                 {
