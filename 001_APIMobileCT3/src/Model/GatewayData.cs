@@ -373,8 +373,9 @@ namespace API.Mobile.CT3.Model
                         }
 
                         // This also switches CurrentGateway through the CurrentHouse setter.
+                        var oldHouse = CurrentHouse;
                         CurrentHouse = h;
-                        HouseChanged?.Invoke(this, new HouseChangedEventArgs(h, CurrentHouse));
+                        HouseChanged?.Invoke(this, new HouseChangedEventArgs(h, oldHouse));
                         await App.HouseData.Subscribe(CurrentHouse.Type);  // Subscribe to the data of the new house
                         await App.UnitConverterData.Subscribe().ConfigureAwait(false);
 
