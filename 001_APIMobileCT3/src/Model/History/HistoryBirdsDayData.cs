@@ -165,8 +165,8 @@ public class HistoryBirdsDayData : BaseModel
     {
         try
         {
-            // Nothing is subscribed while disconnected. Any failure is swallowed and leaves
-            // _subscribed unchanged.
+            // Nothing is subscribed while disconnected. Any failure is swallowed and clears
+            // _subscribed, so the next counter change tries again.
             if (App.FACPClient?.IsConnected ?? false)
             {
                 await App.CommunicationManager.Subscribe(_ranges, Callback, null);
@@ -176,8 +176,12 @@ public class HistoryBirdsDayData : BaseModel
 
                 _subscribed = true;
             }
+            else
+            {
+                _subscribed = false;
+            }
         }
-        catch (Exception) { }
+        catch (Exception) { _subscribed = false; }
     }
 
     #endregion Subscribe
