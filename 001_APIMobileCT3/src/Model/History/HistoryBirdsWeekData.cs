@@ -96,10 +96,14 @@ namespace API.Mobile.CT3.Model.History
 
                     _subscribed = true;
                 }
+                else
+                {
+                    _subscribed = false;
+                }
             }
             catch (Exception)
             {
-
+                _subscribed = false;
             }
         }
         public override async Task Unsubscribe()
@@ -110,7 +114,7 @@ namespace API.Mobile.CT3.Model.History
                 {
                     await App.CommunicationManager.Unsubscribe(_ranges, Callback);
                     await TodaysValues.Unsubscribe().ConfigureAwait(false);
-                    await App.CommunicationManager.Subscribe(Valroza.CT3.UI.Application.Model.Addresses.House.BirdWeigher.HistoryWeek.NextEntry, Callback, false);
+                    await App.CommunicationManager.Unsubscribe(Valroza.CT3.UI.Application.Model.Addresses.House.BirdWeigher.HistoryWeek.NextEntry, Callback);
                 }
             }
             catch (Exception)
