@@ -118,7 +118,7 @@ namespace API.Mobile.CT3.Model.History
                     }
                 }
             }
-            else
+            else if (!TodaysValues)
             {
                 // The prefix check over BaseAddressLength segments skips elements that belong to
                 // other items before the exact match is tried.
