@@ -187,6 +187,7 @@ namespace API.Mobile.CT3.Model.History
                             // at index n, so entry 3 uses index 3.
                             baseAddress[baseAddress.Count - 1].Index = (ushort)index;
                             HistoryEnvironmentAuxSensorDataItem item = CreateItem(baseAddress);
+                            item.SensorIndex = (ushort)_sensorIndex;
                             HistoryDataItems.Add(item);
                         }
                         SortItems();
@@ -284,6 +285,8 @@ namespace API.Mobile.CT3.Model.History
                 for (int index = (numberOfExistingItems - 1); index >= requiredNumberOfItems; index--)
                 {
                     HistoryEnvironmentAuxSensorDataItem item = HistoryDataItems[index];
+                    HistoryDataItems.Remove(item);
+                    item.Dispose();
                 }
                 OnCollectionChanged(new NotifyCollectionChangedEventArgs(NotifyCollectionChangedAction.Reset));
             }
@@ -294,6 +297,7 @@ namespace API.Mobile.CT3.Model.History
                     IDataElementAddress baseAddress = new DataElementAddress(ItemBaseAddress);
                     baseAddress[baseAddress.Count - 1].Index = (ushort)index;
                     HistoryEnvironmentAuxSensorDataItem item = CreateItem(baseAddress);
+                    item.SensorIndex = (ushort)_sensorIndex;
                     HistoryDataItems.Add(item);                    
                 }
                 OnCollectionChanged(new NotifyCollectionChangedEventArgs(NotifyCollectionChangedAction.Reset));
