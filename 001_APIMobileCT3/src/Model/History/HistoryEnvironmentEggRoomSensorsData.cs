@@ -253,7 +253,7 @@ namespace API.Mobile.CT3.Model.History
 		/// <param name="baseAddress">Base address.</param>
 		private HistoryEnvironmentTempSensorDataItem CreateItem(IDataElementAddress baseAddress)
 		{
-			return new HistoryEnvironmentTempSensorDataItem(baseAddress, false);
+			return new HistoryEnvironmentTempSensorDataItem(baseAddress, false) { SensorIndex = (ushort)_sensorIndex };
 		}
 
 		/// <summary>
