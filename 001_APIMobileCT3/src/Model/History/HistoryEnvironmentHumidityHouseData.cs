@@ -285,7 +285,7 @@ namespace API.Mobile.CT3.Model.History
             if (dataElement.Value != null && dataElement.Value.Length > 0 &&
                 CheckHouseAddressing(dataElement))
             {
-                if (DataElementAddress.AreEqual(
+                if (!IsCT2 && DataElementAddress.AreEqual(
                     dataElement.Address,
                     CounterAddress,
                     false))
