@@ -196,6 +196,7 @@ namespace API.Mobile.CT3.Model.History
         private HistoryEnvironmentTempSensorDataItem CreateItem(IDataElementAddress baseAddress)
         {
             var item = new HistoryEnvironmentTempSensorDataItem(baseAddress, false);
+            item.SensorIndex = (ushort)_sensorIndex;
             return item;
         }
 
