@@ -215,13 +215,14 @@ namespace API.Mobile.CT3.Model.History
                         }
                     }
 
-                    // Exceptions are swallowed, so _actuallySubscribed can stay true even when the
-                    // subscribe call failed.
+                    // Exceptions are swallowed; _actuallySubscribed is cleared when the subscribe
+                    // call failed, so a later call can try again.
                     await App.CommunicationManager.Subscribe(_subscriptionAddresses, Callback, false);
                     await SubscribeRanges();
                 }
                 catch (Exception)
                 {
+                    _actuallySubscribed = false;
                 }
             }
         }
