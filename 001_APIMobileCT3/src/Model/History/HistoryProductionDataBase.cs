@@ -132,12 +132,14 @@ namespace API.Mobile.CT3.Model.History
             get => _historyIndex;
             set
             {
-                // These calls are not awaited and run alongside the rest of the setter. The flag
-                // is cleared here so the SubscribeRanges call below does not return early. Unlike
-                // ChangeHistoryIndex, setting the same value still resubscribes.
+                // These calls are not awaited by the setter; subscribing starts only after the
+                // unsubscribe has completed. The flag is cleared here so the SubscribeRanges call
+                // below does not return early. Unlike ChangeHistoryIndex, setting the same value
+                // still resubscribes.
+                Task unsubscribeTask = Task.CompletedTask;
                 if (_subscribed)
                 {
-                    UnsubscribeRanges().ConfigureAwait(false);
+                    unsubscribeTask = UnsubscribeRanges();
                     _subscribed = false;
                 }
 
@@ -151,9 +153,21 @@ namespace API.Mobile.CT3.Model.History
 
                 _historyIndex = value;
 
-                SubscribeRanges().ConfigureAwait(false);
+                SubscribeAfter(unsubscribeTask).ConfigureAwait(false);
 
                 OnPropertyChanged();
+            }
+        }
+
+        private async Task SubscribeAfter(Task unsubscribeTask)
+        {
+            try
+            {
+                await unsubscribeTask;
+            }
+            finally
+            {
+                await SubscribeRanges();
             }
         }
 
@@ -280,15 +294,12 @@ namespace API.Mobile.CT3.Model.History
                 }
 
                 await TodaysValuesDataItem.Subscribe().ConfigureAwait(false);
+
+                // The flag becomes true only when every subscribe call has completed.
+                _subscribed = true;
             }
             catch (Exception)
             {
-            }
-            finally
-            {
-                // The flag becomes true even when a subscribe call throws, so later calls return
-                // early until UnsubscribeRanges runs.
-                _subscribed = true;
             }
         }
 
@@ -402,12 +413,14 @@ namespace API.Mobile.CT3.Model.History
             {
                 CurrentHistoryProductionIsInvalid();
             }
-            else if (dataElement.Address.Count <= 7 && dataElement.Address.Count > 3 && HistoryDataItems.Count != 0)
+            else if (dataElement.Address.Count <= 7 && dataElement.Address.Count > 3 && HistoryDataItems.Count != 0
+                && address[EntryBaseAddress.Count - 1].Index < HistoryDataItems.Count)
             {
                 // The entry number is read from the address part at the position of
                 // EntryBaseAddress's last part, which AddItems set to the item's index. This maps
                 // the element to the HistoryDataItems entry with that number. Only addresses with
-                // 4 to 7 parts are routed here.
+                // 4 to 7 parts are routed here; an entry number at or past the list length is
+                // skipped.
                 uint index = address[EntryBaseAddress.Count - 1].Index;
                 HistoryDataItems[(int)index].TryUpdate(dataElement, first, last);
             }
