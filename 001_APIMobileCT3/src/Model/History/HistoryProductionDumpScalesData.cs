@@ -190,8 +190,8 @@ namespace API.Mobile.CT3.Model.History
         }
 
         /// <summary>
-        /// Exceptions are swallowed, so a failed subscribe leaves actuallySubscribed true and later
-        /// calls return early.
+        /// Exceptions are swallowed; a failed subscribe clears actuallySubscribed so a later call
+        /// can try again.
         /// </summary>
         public override async Task Subscribe()
         {
@@ -233,7 +233,7 @@ namespace API.Mobile.CT3.Model.History
 
                 await SubscribeRanges();
             }
-            catch (Exception) { }
+            catch (Exception) { actuallySubscribed = false; }
         }
 
         public override async Task SubscribeRanges()
