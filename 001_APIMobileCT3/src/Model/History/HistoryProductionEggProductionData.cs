@@ -92,8 +92,6 @@ namespace API.Mobile.CT3.Model.History
                 return;
             }
 
-            subscribingToEggRuntimeSwitch = false;
-
             // Only one of the three views is subscribed at a time. The old view's addresses are
             // released first, while the fields still hold them, because the fields below overwrite
             // them.
@@ -103,6 +101,8 @@ namespace API.Mobile.CT3.Model.History
                 weekDataIsSubscribed = false;
                 EggRuntimeSwitchDataIsSubscribed = false;
             }
+
+            subscribingToEggRuntimeSwitch = false;
 
             HistoryAdressPartNumber = 1;
             ResourceText = AppResources.History_Production_DayText;
@@ -153,15 +153,14 @@ namespace API.Mobile.CT3.Model.History
                 return;
             }
 
-            subscribingToEggRuntimeSwitch = false;
-
-
             if (dayDataIsSubscribed || EggRuntimeSwitchDataIsSubscribed)
             {
                 await this.Unsubscribe();
                 dayDataIsSubscribed = false;
                 EggRuntimeSwitchDataIsSubscribed = false;
             }
+
+            subscribingToEggRuntimeSwitch = false;
 
             HistoryAdressPartNumber = 1;
             ResourceText = AppResources.History_Production_WeekText;
@@ -256,11 +255,11 @@ namespace API.Mobile.CT3.Model.History
             TodaysValuesDataItem = new HistoryProductionEggRunTimeSwitchDataItem(TodaysValueAddress, 4, true);
             _subscriptionAddresses = new List<IDataElementAddress> { CounterAddress, Valroza.CT3.UI.Application.Model.Addresses.House.FactoryEggCounter.NumberOf };
 
-            await Subscribe();
-
-            // This flag is set only after Subscribe has finished, so CreateDataItem still builds
-            // egg production items for anything it creates during that call.
+            // This flag is set before Subscribe, so CreateDataItem builds runtime switch items
+            // for anything it creates during that call.
             EggRuntimeSwitchDataIsSubscribed = true;
+
+            await Subscribe();
         }
 
         protected override HistoryProductionDataItemBase CreateDataItem(IDataElementAddress baseAddress)
@@ -332,6 +331,7 @@ namespace API.Mobile.CT3.Model.History
             }
             catch (Exception)
             {
+                actuallySubscribed = false;
                 // Unable to subscribe.
             }
         }
