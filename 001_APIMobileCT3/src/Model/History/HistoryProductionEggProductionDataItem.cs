@@ -35,7 +35,7 @@ namespace API.Mobile.CT3.Model.History
         private int _total;
 
         /// <summary>
-        /// Raises no property change, so a bound view is not told when the total changes.
+        /// Raises a property change, so a bound view is told when the total changes.
         /// </summary>
         public int Total
         {
@@ -44,6 +44,7 @@ namespace API.Mobile.CT3.Model.History
             {
                 if (value == _total) { return; }
                 _total = value;
+                OnPropertyChanged(nameof(Total));
             }
         }
 
