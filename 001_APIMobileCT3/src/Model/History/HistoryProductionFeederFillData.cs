@@ -167,13 +167,14 @@ namespace API.Mobile.CT3.Model.History
                     bool result = await App.CommunicationManager.Subscribe(_subscriptionAddresses, Callback);
                     await SubscribeRanges();
 
-                    // Any exception from the communication layer is swallowed. The flag stays true
-                    // afterwards, so a later Subscribe call will not retry.
+                    // Any exception from the communication layer is swallowed. The flag is cleared
+                    // afterwards, so a later Subscribe call will retry.
                     return;
                 }
             }
             catch (Exception)
             {
+                actuallySubscribed = false;
             }
 
         }
