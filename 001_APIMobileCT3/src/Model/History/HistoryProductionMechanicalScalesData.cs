@@ -259,12 +259,12 @@ namespace API.Mobile.CT3.Model.History
             // subscribe to the ranges
             try
             {
-                // Failures in range subscription are swallowed, so the subscribed flag stays true
-                // even if no ranges were registered.
+                // Failures in range subscription are swallowed; the subscribed flag is cleared,
+                // so a later Subscribe tries again.
                 await SubscribeRanges();
             }
             catch (Exception)
-            { }
+            { actuallySubscribed = false; }
         }
 
         /// <summary>
@@ -354,10 +354,11 @@ namespace API.Mobile.CT3.Model.History
                     }
                 }
                 // Checks if dataElements contain values for partNumber 2 or heigher
-                else if (dataElement.Address.Count >= 7 && HistoryDataItems.Count != 0)
+                else if (dataElement.Address.Count >= 7 && HistoryDataItems.Count != 0
+                    && (int)dataElement.Address[5].Index < HistoryDataItems.Count)
                 {
                     // The index at address part 5 selects the entry. An index at or past the list
-                    // length throws here.
+                    // length is skipped.
                     HistoryDataItems[(int)dataElement.Address[5].Index].TryUpdate(dataElement, first, last);
                 }
             }
