@@ -75,7 +75,10 @@ namespace API.Mobile.CT3.Model.History
             if (TodaysValues && CheckHouseAddressing(dataElement)
                 && DataElementAddress.AreEqual(dataElement.Address, _totalTodayAddress))
             {
-                TotalValue = CalculateUnitTypeValue(BitConverter.ToUInt32(dataElement.Value, 0));
+                if (IsCT2)
+                    TotalValue = BitConverter.ToUInt32(dataElement.Value, 0);
+                else
+                    TotalValue = CalculateUnitTypeValue(BitConverter.ToUInt32(dataElement.Value, 0));
             }
             // If the total scales didn't send total value due to running a batch.
             else if (DataElementAddress.AreEqual(dataElement.Address, TotalDataElementAddress, 0, 4) && 
