@@ -445,7 +445,7 @@ namespace API.Mobile.CT3.Model.History
                 //Subscribe to Ranges
                 await SubscribeRanges();
             }
-            catch(Exception e) { return; }
+            catch(Exception e) { await Unsubscribe(); return; }
         }
 
         public override async Task SubscribeRanges()
