@@ -74,7 +74,7 @@ namespace API.Mobile.CT3.Model.History
             base.TryUpdate(dataElement, first, last);
 
             //Today total of the Productionday.
-            if (TodaysValues && CheckHouseAddressing(dataElement) && DataElementAddress.AreEqual(dataElement.Address, House.WaterManagement.Consumption.TotalManagement.History.TodaysValue.Today, 0, 4, false))
+            if (TodaysValues && CheckHouseAddressing(dataElement) && DataElementAddress.AreEqual(dataElement.Address, _totalTodayAddress, 0, 4, false))
             {
                 if (dataElement.Address[5].Index == BaseAddress[3].Index)
                 {
