@@ -41,9 +41,9 @@ namespace API.Mobile.CT3.Model
 
         public override bool UpdateValue(IDataElement element) {
             if (ValueAddress != null && DataElementAddress.AreEqual(element.Address, ValueAddress)) {
-                // Received values also pass through the setter, so each incoming update is written
-                // back to the controller.
-                Value = BitConverter.ToUInt32(element.Value, 0);
+                // Received values bypass the setter, so incoming updates are not written back to
+                // the controller.
+                base.Value = BitConverter.ToUInt32(element.Value, 0);
                 return true;
             }
             return false;
