@@ -91,7 +91,7 @@ public class FlockStandardDataItem : INotifyPropertyChanged, IComparable
         set {
             if (this._listIndex == value) { return; }
             this._listIndex = value;
-            this.OnPropertyChanged("ListNumber");
+            this.OnPropertyChanged("LineNumber");
         }
     }
 
@@ -115,7 +115,7 @@ public class FlockStandardDataItem : INotifyPropertyChanged, IComparable
     public string EnteredStandardValue {
         set {
             if (string.IsNullOrEmpty(value)) { return; }
-            var newValue = Convert.ToDouble(value);
+            if (!double.TryParse(value, out var newValue)) { return; }
             if (newValue > 9999 || newValue < 0) { return; }
             this.BpWeight = newValue;
         }
@@ -124,7 +124,7 @@ public class FlockStandardDataItem : INotifyPropertyChanged, IComparable
     public string EnteredDayWeekValue {
         set {
             if (string.IsNullOrEmpty(value)) { return; }
-            int newValue = Convert.ToInt32(value);
+            if (!int.TryParse(value, out int newValue)) { return; }
             // Input is limited to 0–999. In week mode it is multiplied by 7, so 999 weeks gives
             // day 6993.
             if (newValue > 999 || newValue < 0) { return; }
