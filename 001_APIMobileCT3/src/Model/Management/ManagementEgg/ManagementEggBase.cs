@@ -205,7 +205,7 @@ namespace API.Mobile.CT3.Model.Management.ManagementEgg
                     return;
                 else
                     _agreed = value;
-                App.CommunicationManager.SetDataElement(new DataElement(AgreedAddress, BitConverter.GetBytes(true)), null);
+                App.CommunicationManager.SetDataElement(new DataElement(AgreedAddress, BitConverter.GetBytes(value)), null);
             }
         }
         public bool SeparateSexes
