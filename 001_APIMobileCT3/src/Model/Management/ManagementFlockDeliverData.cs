@@ -315,14 +315,17 @@ namespace API.Mobile.CT3.Model.Management
             }
 
 
-            // The payload is ignored and the last bird-scale weight is copied in without raising
-            // PropertyChanged, so bound views keep showing the old weight.
+            // The payload is ignored; the delivery weight is prefilled from the last received
+            // bird-scale weight, so its value depends on BirdWeight arriving first.
             if (DataElementAddress.AreEqual(
                     dataElement.Address,
                     Addresses.House.BirdWeigher.DeliverWeight,
                     false))
             {
                 _deliverWeight = DeliverBirdScaleWeight;
+
+                OnPropertyChanged(
+                    nameof(DeliverWeight));
             }
 
             #endregion
