@@ -100,7 +100,7 @@ namespace API.Mobile.CT3.Model.Management.ManagementMortality
                 }
 
                 _agreed = value;
-                App.CommunicationManager.SetDataElement(new DataElement(AgreedAddress, BitConverter.GetBytes(true)));
+                App.CommunicationManager.SetDataElement(new DataElement(AgreedAddress, BitConverter.GetBytes(value)));
             }
         }
 
