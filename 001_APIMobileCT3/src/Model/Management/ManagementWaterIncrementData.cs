@@ -239,9 +239,10 @@ namespace API.Mobile.CT3.Model.Management
                 kn.Value = BitConverter.GetBytes(int.MinValue);
                 App.CommunicationManager.SetDataElement(kn, null);
             }
-            // After this, callbacks throw on every index until OnCounterChanged refills the list.
+            // The list is rebuilt with fresh entries, so the values reported back are received.
             // SortedWaterIncrementData is left untouched, and no change notification is raised.
             WaterIncrementData.Clear();
+            OnCounterChanged(_entryCount);
         }
 
         public event NotifyCollectionChangedEventHandler CollectionChanged;
