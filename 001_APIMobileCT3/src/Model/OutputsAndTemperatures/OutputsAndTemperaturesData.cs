@@ -161,6 +161,7 @@ namespace API.Mobile.CT3.Model.OutputsAndTemperatures
 					// Clear old values and temperature items
 					await Device.InvokeOnMainThreadAsync(() => { OutputEntries.Clear(); });
 					UnsortedOutputEntries.Clear();
+					_minVariableSpeedEntries.Clear();
 
 					// UnsortedOutputEntries has no change notification, so a Reset is raised to
 					// make listeners drop the old entries.
@@ -265,18 +266,21 @@ namespace API.Mobile.CT3.Model.OutputsAndTemperatures
 					this.UnsubscribeOnAddressRange(Valroza.CT3.UI.Application.Model.Addresses.House.Cool.Status);
 					this.UnsubscribeOnAddressRange(Valroza.CT3.UI.Application.Model.Addresses.House.Cool.Description);
 					this.UnsubscribeOnAddressRange(Valroza.CT3.UI.Application.Model.Addresses.House.Cool.TimerLink);
+					this.UnsubscribeOnAddressRangeMultiRelay(Valroza.CT3.UI.Application.Model.Addresses.House.Cool.Relay);
 
 					this.UnsubscribeOnAddressRange(Valroza.CT3.UI.Application.Model.Addresses.House.Sprinkler.SprinklerWaterTimer.TempOn);
 					this.UnsubscribeOnAddressRange(Valroza.CT3.UI.Application.Model.Addresses.House.Sprinkler.SprinklerWaterTimer.TempOff);
 					this.UnsubscribeOnAddressRange(Valroza.CT3.UI.Application.Model.Addresses.House.Sprinkler.SprinklerWaterTimer.AverageTemp.TempValue);
 					this.UnsubscribeOnAddressRange(Valroza.CT3.UI.Application.Model.Addresses.House.Sprinkler.Status);
 					this.UnsubscribeOnAddressRange(Valroza.CT3.UI.Application.Model.Addresses.House.Sprinkler.Description);
+					this.UnsubscribeOnAddressRangeMultiRelay(Valroza.CT3.UI.Application.Model.Addresses.House.Sprinkler.Relay);
 
 					this.UnsubscribeOnAddressRange(Valroza.CT3.UI.Application.Model.Addresses.House.Coolpad.CoolpadWaterTimer.TempOn);
 					this.UnsubscribeOnAddressRange(Valroza.CT3.UI.Application.Model.Addresses.House.Coolpad.CoolpadWaterTimer.TempOff);
 					this.UnsubscribeOnAddressRange(Valroza.CT3.UI.Application.Model.Addresses.House.Coolpad.CoolpadWaterTimer.AverageTemp.TempValue);
 					this.UnsubscribeOnAddressRange(Valroza.CT3.UI.Application.Model.Addresses.House.Coolpad.Status);
 					this.UnsubscribeOnAddressRange(Valroza.CT3.UI.Application.Model.Addresses.House.Coolpad.Description);
+					this.UnsubscribeOnAddressRangeMultiRelay(Valroza.CT3.UI.Application.Model.Addresses.House.Coolpad.Relay);
 
 					this.UnsubscribeOnAddressRange(Valroza.CT3.UI.Application.Model.Addresses.House.TunnelFan.TempOn);
 					this.UnsubscribeOnAddressRange(Valroza.CT3.UI.Application.Model.Addresses.House.TunnelFan.TempOff);
@@ -285,6 +289,7 @@ namespace API.Mobile.CT3.Model.OutputsAndTemperatures
 					this.UnsubscribeOnAddressRange(Valroza.CT3.UI.Application.Model.Addresses.House.TunnelFan.Description);
 					this.UnsubscribeOnAddressRange(Valroza.CT3.UI.Application.Model.Addresses.House.TunnelFan.TimerLink);
 					this.UnsubscribeOnAddressRange(Valroza.CT3.UI.Application.Model.Addresses.House.TunnelFan.AllowedVentilationModes);
+					this.UnsubscribeOnAddressRange(Valroza.CT3.UI.Application.Model.Addresses.House.TunnelFan.Relay);
 
 					this.UnsubscribeOnAddressRange(Valroza.CT3.UI.Application.Model.Addresses.House.StirFan.TempOn);
 					this.UnsubscribeOnAddressRange(Valroza.CT3.UI.Application.Model.Addresses.House.StirFan.TempOff);
@@ -292,6 +297,7 @@ namespace API.Mobile.CT3.Model.OutputsAndTemperatures
 					this.UnsubscribeOnAddressRange(Valroza.CT3.UI.Application.Model.Addresses.House.StirFan.Status);
 					this.UnsubscribeOnAddressRange(Valroza.CT3.UI.Application.Model.Addresses.House.StirFan.Description);
 					this.UnsubscribeOnAddressRange(Valroza.CT3.UI.Application.Model.Addresses.House.StirFan.TimerLink);
+					this.UnsubscribeOnAddressRange(Valroza.CT3.UI.Application.Model.Addresses.House.StirFan.Relay);
 
 					this.UnsubscribeOnAddressRange(Valroza.CT3.UI.Application.Model.Addresses.House.ExhaustFan.TempOn);
 					this.UnsubscribeOnAddressRange(Valroza.CT3.UI.Application.Model.Addresses.House.ExhaustFan.TempOff);
@@ -300,6 +306,7 @@ namespace API.Mobile.CT3.Model.OutputsAndTemperatures
 					this.UnsubscribeOnAddressRange(Valroza.CT3.UI.Application.Model.Addresses.House.ExhaustFan.Description);
 					this.UnsubscribeOnAddressRange(Valroza.CT3.UI.Application.Model.Addresses.House.ExhaustFan.TimerLink);
 					this.UnsubscribeOnAddressRange(Valroza.CT3.UI.Application.Model.Addresses.House.ExhaustFan.AllowedVentilationModes);
+					this.UnsubscribeOnAddressRange(Valroza.CT3.UI.Application.Model.Addresses.House.ExhaustFan.Relay);
 
 					this.UnsubscribeOnAddressRange(Valroza.CT3.UI.Application.Model.Addresses.House.VariableFan.TempMax);
 					this.UnsubscribeOnAddressRange(Valroza.CT3.UI.Application.Model.Addresses.House.VariableFan.TempMin);
@@ -312,6 +319,7 @@ namespace API.Mobile.CT3.Model.OutputsAndTemperatures
 					this.UnsubscribeOnAddressRange(Valroza.CT3.UI.Application.Model.Addresses.House.Heater.AverageTemp.TempValue);
 					this.UnsubscribeOnAddressRange(Valroza.CT3.UI.Application.Model.Addresses.House.Heater.Status);
 					this.UnsubscribeOnAddressRange(Valroza.CT3.UI.Application.Model.Addresses.House.Heater.Description);
+					this.UnsubscribeOnAddressRange(Valroza.CT3.UI.Application.Model.Addresses.House.Heater.Relay);
 
 					// Clear any left
 					this.UnsortedOutputEntries.Clear();
@@ -1194,10 +1202,16 @@ namespace API.Mobile.CT3.Model.OutputsAndTemperatures
 		private async void SubscribeOnAddressRange(IDataElementAddress startAddress)
 		{
 			// This method is async void, so callers continue before the subscription completes. An
-			// exception here does not reach the caller's try/catch.
-			IDataElementAddress startElementAddresss = new DataElementAddress(startAddress);
-			IDataElementAddress endElementAddress = DataElementAddress.CreateRangeEndAddress(startElementAddresss, 1);
-			await App.CommunicationManager.Subscribe(new DataElementRange(startElementAddresss, endElementAddress), Callback);
+			// exception here does not reach the caller's try/catch, so it is caught here.
+			try
+			{
+				IDataElementAddress startElementAddresss = new DataElementAddress(startAddress);
+				IDataElementAddress endElementAddress = DataElementAddress.CreateRangeEndAddress(startElementAddresss, 1);
+				await App.CommunicationManager.Subscribe(new DataElementRange(startElementAddresss, endElementAddress), Callback);
+			}
+			catch (Exception)
+			{
+			}
 		}
 
 		/// <summary>
@@ -1206,8 +1220,14 @@ namespace API.Mobile.CT3.Model.OutputsAndTemperatures
 		/// <param name="startAddress">Start address</param>
 		private async void SubscribeOnAddressRangeMultiRelay(IDataElementAddress startAddress)
 		{
-			IDataElementAddress endElementAddress = DataElementAddress.CreateRangeEndAddress(new DataElementAddress(startAddress), 1, 2);
-			await App.CommunicationManager.Subscribe(new DataElementRange(startAddress, endElementAddress), Callback);
+			try
+			{
+				IDataElementAddress endElementAddress = DataElementAddress.CreateRangeEndAddress(new DataElementAddress(startAddress), 1, 2);
+				await App.CommunicationManager.Subscribe(new DataElementRange(startAddress, endElementAddress), Callback);
+			}
+			catch (Exception)
+			{
+			}
 		}
 		
 
@@ -1254,8 +1274,30 @@ namespace API.Mobile.CT3.Model.OutputsAndTemperatures
 		/// <param name="startAddress">Start address</param>
 		private async void UnsubscribeOnAddressRange(IDataElementAddress startAddress)
 		{
-			IDataElementAddress endElementAddress = DataElementAddress.CreateRangeEndAddress(startAddress, 1);
-			await App.CommunicationManager.Unsubscribe(new DataElementRange(startAddress, endElementAddress), Callback);
+			try
+			{
+				IDataElementAddress endElementAddress = DataElementAddress.CreateRangeEndAddress(startAddress, 1);
+				await App.CommunicationManager.Unsubscribe(new DataElementRange(startAddress, endElementAddress), Callback);
+			}
+			catch (Exception)
+			{
+			}
+		}
+
+		/// <summary>
+		/// Unsubscribe on address range, multirelay
+		/// </summary>
+		/// <param name="startAddress">Start address</param>
+		private async void UnsubscribeOnAddressRangeMultiRelay(IDataElementAddress startAddress)
+		{
+			try
+			{
+				IDataElementAddress endElementAddress = DataElementAddress.CreateRangeEndAddress(new DataElementAddress(startAddress), 1, 2);
+				await App.CommunicationManager.Unsubscribe(new DataElementRange(startAddress, endElementAddress), Callback);
+			}
+			catch (Exception)
+			{
+			}
 		}
 
 
