@@ -146,6 +146,7 @@ namespace API.Mobile.CT3.Model.OutputsAndTemperatures
 				{
 					// Fan descriptions are always decoded as UTF-16, whatever the controller type.
 					this._description = Encoding.Unicode.GetString(dataElement.Value, 0, dataElement.Value.Length);
+					this.OnPropertyChanged("Description");
 				}
                 else if (DataElementAddress.AreEqual(address, House.ExhaustFan.TimerLink, BaseAddressLength, 1, false))
                 {
