@@ -74,9 +74,9 @@ namespace API.Mobile.CT3.Model.OutputsAndTemperatures
                 }
                 else if (DataElementAddress.AreEqual(address, House.SPSelect.SecondSPEnabled, 2, 1, false))
                 {
-                    // Changing this flag raises no property change, so a bound view sees it only
-                    // on its next read of Visible.
+                    // Changing this flag raises a property change for Visible so a bound view updates.
                     _selectedForAverage = BitConverter.ToBoolean(value.Value, 0);
+                    OnPropertyChanged("Visible");
                 }
             }
         }
