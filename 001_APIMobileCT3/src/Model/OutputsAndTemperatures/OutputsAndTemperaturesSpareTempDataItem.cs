@@ -71,8 +71,9 @@ namespace API.Mobile.CT3.Model.OutputsAndTemperatures
                 }
                 else if (DataElementAddress.AreEqual(address, House.FactorySpareTempOutput.NumberOf, 2, 1, false))
                 {
-                    // Any nonzero count makes the item visible; no property change is raised.
+                    // Any nonzero count makes the item visible.
                     _selectedForAverage = (BitConverter.ToUInt32(dataElement.Value, 0) != 0);
+                    OnPropertyChanged("Visible");
                 }
                 else if (DataElementAddress.AreEqual(address, House.SpareTempOutput.Relay, 2, 1, false))
                 {
