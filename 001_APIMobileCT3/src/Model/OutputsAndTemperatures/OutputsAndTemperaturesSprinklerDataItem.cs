@@ -57,8 +57,8 @@ namespace API.Mobile.CT3.Model.OutputsAndTemperatures
                 if (3 <= address.Count)
                 {
                     index = address[2].Index;
-                    // This changes the caller's address object itself, so the third level reads 0
-                    // after the call returns.
+                    // This changes the caller's address object itself; the third level is restored
+                    // before the call returns.
                     address[2].Index = 0;
                 }
 
@@ -102,13 +102,20 @@ namespace API.Mobile.CT3.Model.OutputsAndTemperatures
                     }
                     else if (DataElementAddress.AreEqual(address, House.Sprinkler.Description, 2, 1, false))
                     {
-                        // The description field is set directly, so no property change is raised.
                         _description = System.Text.Encoding.Unicode.GetString(dataElement.Value, 0, dataElement.Value.Length);
+                        OnPropertyChanged("Description");
                     }
                 }
             }
             catch
             {
+            }
+            finally
+            {
+                if (3 <= address.Count)
+                {
+                    address[2].Index = (ushort)index;
+                }
             }
         }
     }
