@@ -40,11 +40,11 @@ namespace API.Mobile.CT3.Model.Programs
             }
             set
             {
-                // Stores the value as given, without removing the one the getter adds, and raises
-                // the change only when the stored value differs.
-                if (value != _ProgramNumber)
+                // Removes the one the getter adds before storing, and raises the change only when
+                // the stored value differs.
+                if (value - 1 != _ProgramNumber)
                 {
-                    _ProgramNumber = value;
+                    _ProgramNumber = value - 1;
                     OnPropertyChanged("ProgramNumber");
                 }
             }
