@@ -22,9 +22,9 @@ namespace API.Mobile.CT3.Model
             get => base.Value;
             set
             {
-                // Reference comparison on boxed values, so an edit that boxes an equal number
-                // still passes and is written again.
-                if (base.Value != value)
+                // Value comparison on boxed values, so only an edit that changes the number
+                // is written.
+                if (!Equals(base.Value, value))
                 {
                     base.Value = value;
                     // The cast to double throws unless the boxed value is a double.
@@ -38,9 +38,9 @@ namespace API.Mobile.CT3.Model
         {
             if (ValueAddress != null && DataElementAddress.AreEqual(element.Address, ValueAddress, false))
             {
-                // Assigning through Value also runs the setter, so a value received from the
-                // controller is written back unless it equals the current one by reference.
-                Value = UnitConverter.ConvertTemperatureToUI(BitConverter.ToInt32(element.Value, 0), Relative, null);
+                // Assigning through base.Value skips this class's setter, so a value received
+                // from the controller is not written back.
+                base.Value = UnitConverter.ConvertTemperatureToUI(BitConverter.ToInt32(element.Value, 0), Relative, null);
                 return true;
             }
             return false;
