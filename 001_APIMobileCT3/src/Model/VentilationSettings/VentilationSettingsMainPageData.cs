@@ -246,7 +246,7 @@ namespace API.Mobile.CT3.Model.VentilationSettings
                 }
 
                 //lastitem => sort the viewmodellist
-                if (lastItem && VentilationSettingsMenuData.Count > 1)
+                if (lastItem)
                 {
                     // This is queued after the updateItem adds and removes from the same batch,
                     // which were also posted to the main thread, so sort sees the final
