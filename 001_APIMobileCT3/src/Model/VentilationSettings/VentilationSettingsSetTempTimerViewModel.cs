@@ -607,9 +607,9 @@ namespace API.Mobile.CT3.Model.VentilationSettings
 
         /// <summary>
         /// This property reads and writes the same _measuredAirSpeed field as MeasuredAirSpeed, so
-        /// both getters always return the same text. A set here raises only
-        /// CurrentEstimateAirSpeed, and a set of MeasuredAirSpeed raises only MeasuredAirSpeed, so
-        /// each binding is told only about the name that was assigned.
+        /// both getters always return the same text. A set here raises both
+        /// CurrentEstimateAirSpeed and MeasuredAirSpeed, while a set of MeasuredAirSpeed raises
+        /// only MeasuredAirSpeed.
         /// </summary>
         public string CurrentEstimateAirSpeed
         {
@@ -620,6 +620,7 @@ namespace API.Mobile.CT3.Model.VentilationSettings
                 {
                     _measuredAirSpeed = value;
                     OnPropertyChanged("CurrentEstimateAirSpeed");
+                    OnPropertyChanged("MeasuredAirSpeed");
                 }
             }
         }
@@ -681,9 +682,10 @@ namespace API.Mobile.CT3.Model.VentilationSettings
             CurrentAirflow = "-";
             HeatFromBirds = "-";
             TunnelEstimateAirflow = "-";
-            // This writes the field shared with MeasuredAirSpeed. The next line then finds the
-            // field already "-" and raises no MeasuredAirSpeed event. Swapping the two lines would
-            // notify MeasuredAirSpeed instead and leave CurrentEstimateAirSpeed silent.
+            // This writes the field shared with MeasuredAirSpeed and notifies both names. The
+            // MeasuredAirSpeed line below then finds the field already "-" and raises nothing.
+            // Swapping the two lines would notify MeasuredAirSpeed only and leave
+            // CurrentEstimateAirSpeed silent.
             CurrentEstimateAirSpeed = "-";
             TunnelTheoreticalAirSpeed = "-";
             MeasuredAirSpeed = "-";
