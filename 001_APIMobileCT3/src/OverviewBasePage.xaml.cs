@@ -88,6 +88,7 @@ namespace API.Mobile.CT3
             MessageIconUpdate();
             foreach (Gateway g in App.GatewayModel.GatewayList)
             {
+                g.MessagesData.MessageListChanged -= MessagesData_MessageListChanged;
                 g.MessagesData.MessageListChanged += MessagesData_MessageListChanged;
             }
             // Refreshed on every appearance; otherwise the label keeps the controller and house
@@ -115,7 +116,7 @@ namespace API.Mobile.CT3
             bool hasMessages = false;
             foreach (Gateway g in App.GatewayModel.GatewayList)
             {
-                if (g.MessagesData.Messages?.Count != 0)
+                if ((g.MessagesData.Messages?.Count ?? 0) != 0)
                     hasMessages = true;
             }
             if (hasMessages)
