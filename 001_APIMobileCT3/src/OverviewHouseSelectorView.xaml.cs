@@ -25,8 +25,8 @@ namespace API.Mobile.CT3
             BaseDataModels = new List<BaseModel>();
             InitializeComponent();
             SetHouseData();
-            // The handler stays attached to the shared GatewayModel for as long as that model
-            // lives; nothing here removes it, so every instance keeps rebuilding its grid.
+            // The handler stays attached to the shared GatewayModel until a house selection
+            // replaces the main page, where it is removed before the page is discarded.
             App.GatewayModel.GatewayListChanged += GatewayModel_GatewayListChanged;
             BackgroundColor = Color.Transparent;
         }
@@ -217,6 +217,7 @@ namespace API.Mobile.CT3
                     this.IsVisible = false;
 
                     // Replacing the whole main page reloads every screen for the new house.
+                    App.GatewayModel.GatewayListChanged -= GatewayModel_GatewayListChanged;
                     Application.Current.MainPage = new MainPage();
                 }
             }
