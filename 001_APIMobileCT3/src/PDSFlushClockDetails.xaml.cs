@@ -38,8 +38,9 @@ namespace API.Mobile.CT3
 			// time the graph is shown again after being hidden.
 			App.PDSFlushClockDetailsData.GraphHeight = ClockChartView.HeightRequest;
 
-            // The handler is added once, in the constructor, and removed in OnDisappearing. Any
-            // new subscription point must keep these two calls paired.
+            // The handler is added in the constructor, removed in OnDisappearing and added again
+            // in OnAppearing when the page is shown again. Any new subscription point must keep
+            // these calls paired.
             App.PDSFlushClockDetailsData.ClockDataChanged += PDSFlushClockClockDetails_ClockDataChanged;
         }
 	#endregion
@@ -80,12 +81,22 @@ namespace API.Mobile.CT3
 		// The highlight is refreshed each time the page appears, because the date or the data may
 		// have changed while the page was hidden.
 		HighlightCurDay();
+
+		// What OnDisappearing removed is restored when the page is shown again.
+		if ( _disappeared )
+		{
+			_disappeared = false;
+			Task.Run( App.PDSFlushClockDetailsData.Subscribe ).ConfigureAwait( false );
+			App.PDSFlushClockDetailsData.ClockDataChanged += PDSFlushClockClockDetails_ClockDataChanged;
+		}
 	}
 
 	protected override void OnDisappearing()
 	{
 		// Call the base OnDisappearing as we want to fire any base class events
 		base.OnDisappearing();
+
+		_disappeared = true;
 
         // The handler is removed before the data unsubscribe starts, so no alert can be raised
         // while the page is being left.
@@ -233,7 +244,7 @@ namespace API.Mobile.CT3
 			return;
 
 		// Convert to unsigned
-		uint tempValue = Convert.ToUInt32( EventsEntry.Text );
+		uint.TryParse( EventsEntry.Text, out uint tempValue );
 		
 		// Within limits of an unint?
 		if ( ( tempValue <= App.PDSFlushClockDetailsData.MaxNbrOfEvents ) && ( tempValue != 0 ) )
@@ -976,6 +987,7 @@ namespace API.Mobile.CT3
 	OutputSelectionViewModel _outputSelectionBindingContext;
 
 	private bool _alreadyCalled = false;
+	private bool _disappeared = false;
 	#endregion
 	}
 }
