@@ -84,6 +84,7 @@ namespace API.Mobile.CT3
 
         private void AuthServerCredentials_TextChanged(object sender, TextChangedEventArgs args)
         {
+            _passwordVerified = (AuthServerPassword.Text == VerifyPasswordEntry.Text) ? true : false;
             try
             {
                 // Length 6 to 128; the regex then needs at least one digit, one lowercase and one
@@ -110,8 +111,8 @@ namespace API.Mobile.CT3
 
         private void VerifyPasswordEntry_TextChanged(object sender, TextChangedEventArgs args)
         {
-            // Only checked when the confirm field changes; editing the first password afterwards
-            // leaves this flag stale.
+            // Checked when the confirm field changes; AuthServerCredentials_TextChanged rechecks
+            // it when the first password changes.
             _passwordVerified = (AuthServerPassword.Text == VerifyPasswordEntry.Text) ? true : false;
         }
 
