@@ -12,6 +12,7 @@ namespace API.Mobile.CT3
     {
         private ClocksPopoverViewModel _popoverBindingContext;
         bool _alreadyCalled;
+        bool _disappeared;
 
         /// <summary>
         /// Page for a CT2 spare clock. It edits the shared App.SpareClockDetailsCT2Data, which the
@@ -123,14 +124,18 @@ namespace API.Mobile.CT3
 
         /// <summary>
         /// An empty entry leaves the value as it is. Text that is not a whole number, or is
-        /// negative, makes Convert.ToUInt32 throw.
+        /// negative, clears the entry.
         /// </summary>
         private void EventsEntry_Unfocused(object sender, FocusEventArgs e)
         {
             if (EventsEntry.Text == string.Empty)
                 return;
 
-            var tempValue = Convert.ToUInt32(EventsEntry.Text);
+            if (!uint.TryParse(EventsEntry.Text, out var tempValue))
+            {
+                EventsEntry.Text = "";
+                return;
+            }
 
 
             // Only 1 to MaxNbrOfEvents is accepted. For example, with a max of 8, both 0 and 9
@@ -144,9 +149,23 @@ namespace API.Mobile.CT3
                 EventsEntry.Text = "";
         }
 
+        protected override void OnAppearing()
+        {
+            base.OnAppearing();
+
+            // What OnDisappearing removed is restored when the page is shown again.
+            if (_disappeared)
+            {
+                _disappeared = false;
+                Task.Run(App.SpareClockDetailsCT2Data.Subscribe).ConfigureAwait(false);
+                App.SpareClockDetailsCT2Data.ClockDataChanged += SpareClockDetails_ClockDataChanged;
+            }
+        }
+
         protected override void OnDisappearing()
         {
             base.OnDisappearing();
+            _disappeared = true;
 
             // Unhooking here prevents this page from reacting to changes to the shared data model
             // after it is gone.
