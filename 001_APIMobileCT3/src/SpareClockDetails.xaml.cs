@@ -10,6 +10,7 @@ namespace API.Mobile.CT3
     {
         private ClocksPopoverViewModel _popoverBindingContext;
         private bool _alreadyCalled;
+        private bool _disappeared;
 
         /// <summary>
         /// Page for a CT3 spare clock. It edits the shared App.SpareClockDetailsData.
@@ -119,7 +120,7 @@ namespace API.Mobile.CT3
             if (string.IsNullOrEmpty(EventsEntry.Text))
                 return;
 
-            var tempValue = System.Convert.ToUInt32(EventsEntry.Text);
+            uint.TryParse(EventsEntry.Text, out var tempValue);
 
 
             if (tempValue <= App.SpareClockDetailsData.MaxNbrOfEvents && tempValue != 0)
@@ -158,9 +159,23 @@ namespace API.Mobile.CT3
             EventsEntry.Text = "";
         }
 
+        protected override void OnAppearing()
+        {
+            base.OnAppearing();
+
+            // What OnDisappearing removed is restored when the page is shown again.
+            if (_disappeared)
+            {
+                _disappeared = false;
+                Task.Run(App.SpareClockDetailsData.Subscribe).ConfigureAwait(false);
+                App.SpareClockDetailsData.ClockDataChanged += SpareClockDetails_ClockDataChanged;
+            }
+        }
+
         protected override void OnDisappearing()
         {
             base.OnDisappearing();
+            _disappeared = true;
 
             App.SpareClockDetailsData.ClockDataChanged -= SpareClockDetails_ClockDataChanged;
 
