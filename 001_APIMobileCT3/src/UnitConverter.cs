@@ -274,28 +274,38 @@ namespace API.Mobile.CT3
         /// <summary>
         /// System pressure is in tenths of a pascal. The inch-water-column factor is 0.0040146 per
         /// pascal, so 2490 (249.0 Pa) shows as 1.00. The result is rounded to 2 decimals for inches
-        /// and to whole pascals otherwise. The unitValue argument is not written to.
+        /// and to whole pascals otherwise. When unitValue is given, it receives the value, format
+        /// and step; the value is returned either way, as callers assign it to Value.
         /// </summary>
         public static double ConvertPressureToUI(int value, IUnitValue unitValue = null)
         {
             double pressure = Convert.ToDouble(value) / 10.0;
 
             double newValue;
+            string format;
             double step;
             if (_currentPressureUnit == PressureUnit.Pascal)
             {
+                format   = FormatStringPressurePascal;
                 step     = StepSizePressurePascal;
                 newValue = pressure;
             }
             else
             {
+                format   = FormatStringPressureInchWater;
                 step     = StepSizePressureInchWater;
                 newValue = pressure * 0.0040146;
             }
 
             // The unit is read back from the chosen step size, so both branches must keep
             // different step constants.
-            return Math.Round(newValue, step == StepSizePressureInchWater ? 2 : 0);
+            newValue = Math.Round(newValue, step == StepSizePressureInchWater ? 2 : 0);
+
+            if (unitValue != null)
+            {
+                unitValue.Update(newValue, format, step);
+            }
+            return newValue;
         }
 
         public static int ConvertPressureToSystem(double value)
@@ -1196,10 +1206,9 @@ namespace API.Mobile.CT3
         {
             uint newValue;
 
-            // "24:00:00" cannot be parsed by DateTime, so it maps straight to 86400, one past the
-            // last second of a day. "24:00" is not matched here; ConvertTimeStringToDateTime turns
-            // it into default(DateTime), so it becomes 0.
-            if (uiTimeString == "24:00:00")
+            // "24:00:00", and "24:00" in hours-minutes format, cannot be parsed by DateTime, so
+            // they map straight to 86400, one past the last second of a day.
+            if (uiTimeString == "24:00:00" || (uiTimeString == "24:00" && format == TimeFormat.HoursMinutes))
             {
                 newValue = 86400;
             }
