@@ -208,7 +208,7 @@ namespace Valroza.CT3.UI.Application
                 internal const string LCID = "zh-HANS";
                 internal const ushort CultureID = 0x0804; // 2052 in decimal
                 /// <summary>
-                /// Unlike the other languages, Chinese uses a font file with an .ac3 extension, not
+                /// Unlike most other languages, Chinese uses a font file with an .ac3 extension, not
                 /// .ttf.
                 /// </summary>
                 internal const string FontName = "simsun.ac3";
@@ -267,7 +267,7 @@ namespace Valroza.CT3.UI.Application
                 internal const string Prefix = "ja";
                 internal const string LCID = "ja-JP";
                 internal const ushort CultureID = 0x0411; // 1041 in decimal
-                internal const string FontName = "tahoma.ttf";
+                internal const string FontName = "simsun.ac3";
             } // static class Japanese
             
         } // static class Languages
