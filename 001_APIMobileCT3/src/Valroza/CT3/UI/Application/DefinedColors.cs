@@ -39,7 +39,7 @@ namespace Valroza.CT3.UI.Application
             TextForegroundDisabled = Color.FromRgb(128, 128, 128);
             TextBackgroundDisabled = Color.FromRgb(255, 255, 255);
 
-            Transparant = Color.FromRgb(255, 255, 255);
+            Transparant = Color.FromRgba(255, 255, 255, 0);
 
             EditBackground = Color.FromRgb(255, 255, 255);
             EditBackgroundSelected = Color.FromRgb(230, 230, 230);
