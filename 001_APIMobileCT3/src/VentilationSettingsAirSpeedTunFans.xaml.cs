@@ -189,8 +189,16 @@ namespace API.Mobile.CT3
         protected override async void OnAppearing()
         {
             base.OnAppearing();
-            // The model subscribes for live data each time the page appears. Handlers attached in
-            // the constructor are not attached again here.
+            // The model subscribes for live data each time the page appears. Handlers removed in
+            // OnDisappearing are attached again here, once each.
+            App.VentilationSettingsAirspeedAndMinTunFansData.InstalledChanged -= VentilationSettingsAirspeedAndMinTunFansData_InstalledChanged;
+            App.VentilationSettingsAirspeedAndMinTunFansData.InstalledChanged += VentilationSettingsAirspeedAndMinTunFansData_InstalledChanged;
+            FansOffAboveViewCell.Tapped -= FansOffAboveViewCell_Tapped;
+            FansOffAboveViewCell.Tapped += FansOffAboveViewCell_Tapped;
+            FansOnBelowViewCell.Tapped -= FansOnBelowViewCell_Tapped;
+            FansOnBelowViewCell.Tapped += FansOnBelowViewCell_Tapped;
+            MinNumOfTunFansViewCell.Tapped -= MinNumOfTunFansViewCell_Tapped;
+            MinNumOfTunFansViewCell.Tapped += MinNumOfTunFansViewCell_Tapped;
             await App.VentilationSettingsAirspeedAndMinTunFansData.Subscribe().ConfigureAwait(false);
         }
 
