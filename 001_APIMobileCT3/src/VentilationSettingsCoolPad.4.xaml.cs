@@ -83,6 +83,10 @@ namespace API.Mobile.CT3
                 default:  App.VentilationSettingsCoolPadPageData.Equipment_1_2_3_Visible = false;
                     break;
             }
+            App.VentilationSettingsCoolPadPageData.Equipment_1 = false;
+            App.VentilationSettingsCoolPadPageData.Equipment_2 = false;
+            App.VentilationSettingsCoolPadPageData.Equipment_3 = false;
+            App.VentilationSettingsCoolPadPageData.Equipment_4 = false;
             switch (((Picker)sender).SelectedIndex)
             {
                 case 1:  App.VentilationSettingsCoolPadPageData.Equipment_1 = true;
