@@ -117,9 +117,10 @@ namespace API.Mobile.CT3
         {
             if (!string.IsNullOrEmpty(EventsEntry.Text))
             {
-                // Convert.ToUInt32 throws on non-numeric, negative or values above uint.MaxValue;
-                // nothing here catches that.
-                uint tempValue = System.Convert.ToUInt32(EventsEntry.Text);
+                // Non-numeric, negative or values above uint.MaxValue are read as 0, so they are
+                // dropped by the check below.
+                if (!uint.TryParse(EventsEntry.Text, out uint tempValue))
+                    tempValue = 0;
 
                 // Accepts only 1 through MaxNbrOfEvents; zero or larger values are dropped and the
                 // box is cleared without sending.
