@@ -176,6 +176,12 @@ namespace API.Mobile.CT3
             // next unfocus sends nothing.
             if (string.IsNullOrEmpty(SetDayEntry.Text)) return;
 
+            if (!int.TryParse(SetDayEntry.Text, out int day))
+            {
+                SetDayEntry.Text = "";
+                return;
+            }
+
             string action = "";
             try
             {
@@ -200,13 +206,13 @@ namespace API.Mobile.CT3
             switch (action)
             {
                 case "Current House":
-                    // Convert.ToInt32 throws on text that is not a whole number.
-                    App.CurvesFeederWindowData.CurrentDay.SetValue(Convert.ToInt32(SetDayEntry.Text));
+                    // The day was parsed above, so only a whole number reaches this point.
+                    App.CurvesFeederWindowData.CurrentDay.SetValue(day);
                     await App.CurvesFeederWindowData.CurrentDay.SendData(false);
                     break;
 
                 case "All Houses":
-                    App.CurvesFeederWindowData.CurrentDay.SetValue(Convert.ToInt32(SetDayEntry.Text));
+                    App.CurvesFeederWindowData.CurrentDay.SetValue(day);
                     await App.CurvesFeederWindowData.CurrentDay.SendData(true);
                     break;
             }
@@ -222,7 +228,8 @@ namespace API.Mobile.CT3
         {
             if (string.IsNullOrEmpty(SetCurvePositionEntry.Text)) return;
 
-            int newPosition = Convert.ToInt32(SetCurvePositionEntry.Text);
+            // Text that is not a whole number is read as 0, which the check below drops.
+            if (!int.TryParse(SetCurvePositionEntry.Text, out int newPosition)) newPosition = 0;
             // Only positions 1 through 10 are accepted; anything else is dropped silently and the
             // entry is still cleared.
             if ((newPosition >= 1) && (newPosition <= 10))
