@@ -120,6 +120,23 @@ namespace API.Mobile.CT3.Tests.Clocks
 
             app.Time("12:10", "1", "0");
             Assert.Equal(46800u, app.Held("10.1/88.1/134.0/149.1/252.0", 46800));
+
+            // A count the keypad allows but no clock has (-1) is dropped, and the page takes the next one.
+            app.Phone.Do("type EventsEntry -1");
+            app.Phone.Do("type EventsEntry 2");
+            app.Phone.Do("answer \"Current House\"");
+            Assert.Equal(2u, app.Held("10.1/88.1/134.0/174.0", 2));
+        }
+
+        [Fact]
+        public void WeighFillClockDropsANegativeNumberOfEvents()
+        {
+            // Weigh Fill 1, so that Weigh Fill 2 keeps its three events for OnOffClockShowsItsEventsAndSendsATime.
+            app.Open("Broiler 1", "Weigh Fill", "Weigh Fill 1", "Entry EventsEntry");
+            app.Phone.Do("type EventsEntry -1");
+            app.Phone.Do("type EventsEntry 2");
+            app.Phone.Do("answer \"Current House\"");
+            Assert.Equal(2u, app.Held("10.1/649.0/134.0/174.0", 2));
         }
 
         [Fact]
