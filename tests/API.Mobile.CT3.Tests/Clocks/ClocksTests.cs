@@ -95,6 +95,14 @@ namespace API.Mobile.CT3.Tests.Clocks
         }
 
         [Fact]
+        public void FeedClockCT3ClearsAnEventsCountThatIsNoNumber()
+        {
+            app.Open("Broiler 1", "Feed", "Feed 2", "10:10");
+            app.Phone.Do("type EventsEntry 2x");
+            Assert.Contains("Entry EventsEntry: \"\" (3)", app.Phone.WaitFor("Entry EventsEntry: \"\""));
+        }
+
+        [Fact]
         public void FeedClockCT2ShowsItsEventsAndDaysAndSendsEdits()
         {
             // A CT2 clock without run times has its eight events, times in minutes.

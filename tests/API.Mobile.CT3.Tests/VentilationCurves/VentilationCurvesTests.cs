@@ -89,6 +89,19 @@ namespace API.Mobile.CT3.Tests.VentilationCurves
         }
 
         [Fact]
+        public void SetTemperatureCurveClearsADayThatIsNoNumber()
+        {
+            var phone = app.Phone;
+            phone.Do("menu Curves");
+            phone.WaitFor("Row: \"PDS Flushing Clock\"");
+            phone.Do("tap \"Set Temperature\"");
+            phone.WaitFor("Row: \"1 | 0 | 89.6\"");
+            phone.Do("enter SetTempDayEntry 7x");
+            phone.Do("answer \"Current House\"");
+            phone.WaitFor("Entry SetTempDayEntry: \"\"");
+        }
+
+        [Fact]
         public void LightClockListsTheEventsTheControllerCountsInTimeOrder()
         {
             var phone = app.Phone;
