@@ -182,6 +182,15 @@ namespace API.Mobile.CT3.Tests.Clocks
         }
 
         [Fact]
+        public void MaleFeedClockShowsTheDayAsHeldWhenItsSendIsCancelled()
+        {
+            app.Open("Breeder 3", "Male Feed", "Male Feed 2", "Label Monday1: \" \"");
+            app.Phone.Do("tap Monday1");
+            app.Phone.Do("answer Cancel");
+            Assert.Contains("Label Monday1: \" \"", app.Phone.Screen);
+        }
+
+        [Fact]
         public void FemaleFeedClockShowsItsEventsAndDaysAndSendsADayToAllHouses()
         {
             var screen = app.Open("Breeder 3", "Female Feed", "Female Feed 2", "14:10");
