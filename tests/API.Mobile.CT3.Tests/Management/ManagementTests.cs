@@ -63,6 +63,8 @@ namespace API.Mobile.CT3.Tests.Management
             Assert.Equal(9u, Count("10.1/706.0/712.0/354.0", 9));
             phone.Do("back");
             phone.Do("tap Feed");
+            // A period that is not a whole number is left out (it used to stop the app).
+            phone.Do("enter PreviousConsumedPeriodEntry 5.5");
             phone.Do("enter PreviousConsumedPeriodEntry 5");
             Assert.Equal(5u, Count("10.1/77.0/264.0/382.0", 5));
             phone.Do("back");
