@@ -24,9 +24,9 @@ namespace API.Mobile.CT3.Model.CurrentConditions
         public RunTimesSensorData(IDataElementAddress address, RunTimeTypes type)
         {
             BaseAddress = address;
-            // The item index comes from the third-to-last element of the address, so the address
-            // needs at least three elements.
-            _index = BaseAddress[BaseAddress.Count - 3].Index;
+            // The item index comes from the third-to-last element of the address (the second-to-last
+            // for feed lines, generator and egg belt), so the address needs at least three elements.
+            _index = BaseAddress[BaseAddress.Count - ((type == RunTimeTypes.FeedLines || type == RunTimeTypes.Generator || type == RunTimeTypes.EggBelt) ? 2 : 3)].Index;
             _type = type;
         }
 
