@@ -122,7 +122,7 @@ namespace API.Mobile.CT3.Model.Clocks
 
            // Callbacks for this address are dropped in Callback, matching on the part just past
            // the base address.
-           _currentBendpointAddress = new DataElementAddress(House.PDSFlushingClock.CurveNumber);
+           _currentBendpointAddress = new DataElementAddress(House.FemaleFeedClock.CurveNumber);
            _currentBendpointAddress[1].Index = ClockIndex;
 
            _timeOnAtDataElement = new DataElementAddress(House.FemaleFeedClock.Bendpoint.Event.TimeOnAt);
