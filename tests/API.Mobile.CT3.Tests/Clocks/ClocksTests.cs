@@ -225,5 +225,21 @@ namespace API.Mobile.CT3.Tests.Clocks
             var address = "796." + root + "/134.0/149." + (field == "251.0" ? "0/" : "1/") + field;
             Assert.Equal(field == "251.0" ? 1200u : 555u, app.Held(address, field == "251.0" ? 1200u : 555u));
         }
+
+        [Fact]
+        public void CT2SpareClockInRuntimeModeShowsItsStartTimes()
+        {
+            // In runtime mode the rows show start (minutes) and run time instead of on and off.
+            app.Write("796.2/100.0/797.0", BitConverter.GetBytes(true));
+            try
+            {
+                var screen = app.Open("Broiler 2 (CT2)", "Spare", "CT2 Spare 1", "Row: \"20:00 | ");
+                Assert.Contains("Row: \"6:00 | 0:15:00\"", screen);
+            }
+            finally
+            {
+                app.Write("796.2/100.0/797.0", BitConverter.GetBytes(false));
+            }
+        }
     }
 }
