@@ -39,9 +39,8 @@ namespace API.Mobile.CT3.Model
 
             if (DataElementAddress.AreEqual(element.Address, ValueAddress))
             {
-                // Goes through the setter, so a value read from the panel is also written back to
-                // it.
-                Value = BitConverter.ToBoolean(element.Value, 0);
+                // Bypasses the setter, so a value read from the panel is not written back to it.
+                base.Value = BitConverter.ToBoolean(element.Value, 0);
                 return true;
             }
 
