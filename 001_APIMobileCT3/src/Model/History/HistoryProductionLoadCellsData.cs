@@ -172,8 +172,8 @@ namespace API.Mobile.CT3.Model.History
         {
             if (!actuallySubscribed)
             {
-                // The flag is set even if the subscription then throws, so a later Subscribe does
-                // nothing until Unsubscribe clears it.
+                // The flag is set before the awaits and cleared again if the subscription throws,
+                // so a later Subscribe tries again.
                 actuallySubscribed = true;
                 try
                 {
@@ -183,6 +183,7 @@ namespace API.Mobile.CT3.Model.History
                 catch (Exception)
                 {
                     // do nothing if a base address index is pointing to a non-existent entry
+                    actuallySubscribed = false;
                 }
             }
         }
