@@ -40,5 +40,20 @@ namespace API.Mobile.CT3.Tests.Management
             phone.Do("answer \"Current House\"");
             Assert.True(BitConverter.ToBoolean(run.HeldOnceWritten("10.1/371.0", v => v[0] != 0), 0));
         }
+
+        [Fact]
+        public void EggHistoryShowsTodaysTotalAsTheControllerCountsOn()
+        {
+            var phone = run.Phone;
+            phone.Do("menu History");
+            phone.WaitFor("Row: \"Reset\"");
+            phone.Do("tap Production");
+            phone.WaitFor("Row: \"Eggs\"");
+            phone.Do("tap Eggs");
+            phone.WaitFor("Row: \"10 | 113 | 110\"");
+            // Today's total (10.1/706.0/349.0/347.0/361.0) changes on the controller while the page is open.
+            run.Write("10.1/706.0/349.0/347.0/361.0", BitConverter.GetBytes(70));
+            Assert.Contains("Row: \"0 | 70\"", phone.WaitFor("| 70\""));
+        }
     }
 }
