@@ -112,6 +112,8 @@ namespace API.Mobile.CT3.Tests.Management
             Assert.Matches("Entry DayWeekEntry: \"\" \\(7\\)\n    Entry StandardEntry: \"\" \\(0.18\\)", standard);
             phone.Do("enter StandardEntry 0.12");
             Assert.Equal(120u, Count("10.1/450.0/459.0/134.3/457.0", 120));
+            // A day typed with a decimal point is not a day: it is left out, and the page stays.
+            Assert.Contains("Entry DayWeekEntry", phone.Do("enter DayWeekEntry 7.5"));
             phone.Do("back");
             phone.Do("tap Calibration");
             phone.Do("tap Calibrate");
