@@ -80,8 +80,8 @@ namespace API.Mobile.CT3.Model.OutputsAndTemperatures
             {
 
                 // The third address level carries the relay or array index. It is saved and then
-                // zeroed on the caller's address object so the matches below ignore it, which
-                // changes that object for any later reader.
+                // zeroed on the caller's address object so the matches below ignore it, and it is
+                // restored before the method returns.
                 if (dataElementAddress.Count >= 3)
                 {
                     index = dataElementAddress[2].Index;
@@ -140,6 +140,7 @@ namespace API.Mobile.CT3.Model.OutputsAndTemperatures
                         // The description payload is decoded as UTF-16 over its whole length, with
                         // no trimming of terminators.
                         _description = Encoding.Unicode.GetString(dataElement.Value, 0, dataElement.Value.Length);
+                        OnPropertyChanged(nameof(Description));
                         return;
                     }
                     else if (DataElementAddress.AreEqual(dataElementAddress,
@@ -155,6 +156,13 @@ namespace API.Mobile.CT3.Model.OutputsAndTemperatures
             catch
             {
                 // Just catch it for now
+            }
+            finally
+            {
+                if (dataElementAddress.Count >= 3)
+                {
+                    dataElementAddress[2].Index = (ushort)index;
+                }
             }
         }
         #endregion //Public Methods
