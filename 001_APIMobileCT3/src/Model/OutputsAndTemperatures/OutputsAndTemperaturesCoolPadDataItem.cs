@@ -78,12 +78,13 @@ namespace API.Mobile.CT3.Model.OutputsAndTemperatures
 
         public override void TryUpdate(IDataElement dataElement)
         {
+            ushort[] mainSetAddressIndexes = new ushort[0];
             try
             {
                 // Address positions from BaseAddressLength onward are instance indexes; they are
                 // saved here and zeroed in the element's own address so the comparisons below
                 // match any instance. For a 4-part address this yields two saved indexes.
-                ushort[] mainSetAddressIndexes = new ushort[(dataElement.Address.Count > BaseAddressLength) ? dataElement.Address.Count - BaseAddressLength : 0];
+                mainSetAddressIndexes = new ushort[(dataElement.Address.Count > BaseAddressLength) ? dataElement.Address.Count - BaseAddressLength : 0];
                 for (int i = BaseAddressLength; i < dataElement.Address.Count; i++)
                 {
                     // i - 2 equals i - BaseAddressLength only while BaseAddressLength stays 2.
@@ -138,14 +139,23 @@ namespace API.Mobile.CT3.Model.OutputsAndTemperatures
                     }
                     else if (DataElementAddress.AreEqual(dataElement.Address, Coolpad.Description, BaseAddressLength, 1, false))
                     {
-                        // The name is read as UTF-16 text over the whole value, and no property
-                        // change is raised for it.
+                        // The name is read as UTF-16 text over the whole value.
                         _description = System.Text.Encoding.Unicode.GetString(dataElement.Value, 0, dataElement.Value.Length);
+                        OnPropertyChanged("Description");
                     }
                     
                 }
             }
             catch { }
+            finally
+            {
+                // The saved indexes are put back, so later readers of this element see its own
+                // address.
+                for (int i = 0; i < mainSetAddressIndexes.Length; i++)
+                {
+                    dataElement.Address[BaseAddressLength + i].Index = mainSetAddressIndexes[i];
+                }
+            }
         }
     }
 }
