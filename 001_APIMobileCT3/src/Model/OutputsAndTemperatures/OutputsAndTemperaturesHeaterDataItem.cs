@@ -116,6 +116,7 @@ namespace API.Mobile.CT3.Model.OutputsAndTemperatures
                     }
                     else
                         this._description = Encoding.Unicode.GetString(dataElement.Value, 0, dataElement.Value.Length);
+					this.OnPropertyChanged("Description");
 				}
 				else if (DataElementAddress.AreEqual(address, House.Heater.Status, BaseAddressLength, 1, false))		//Status
 				{
