@@ -129,6 +129,7 @@ namespace API.Mobile.CT3.Model.OutputsAndTemperatures
                     // Description bytes are UTF-16, so an odd-length buffer would lose its last
                     // byte.
                     _description = Encoding.Unicode.GetString(value.Value, 0, value.Value.Length);
+                    OnPropertyChanged(nameof(Description));
                 }// If the address is this fan's timer link
                 else if (DataElementAddress.AreEqual(valueAddress, Addresses.StirFan.TimerLink, BaseAddressLength, 1))
                 {
