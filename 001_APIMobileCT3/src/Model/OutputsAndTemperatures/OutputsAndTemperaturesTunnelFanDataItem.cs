@@ -164,6 +164,7 @@ namespace API.Mobile.CT3.Model.OutputsAndTemperatures
                 else if (DataElementAddress.AreEqual(valueAddress, Addresses.TunnelFan.Description, BaseAddressLength, 1))
                 {
                     _description = Encoding.Unicode.GetString(value.Value, 0, value.Value.Length);
+                    OnPropertyChanged(nameof(Description));
                 }// If the address is this fan's timer link
                 else if (DataElementAddress.AreEqual(valueAddress, Addresses.TunnelFan.TimerLink, BaseAddressLength, 1))
                 {
