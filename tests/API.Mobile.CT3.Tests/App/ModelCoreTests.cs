@@ -87,6 +87,22 @@ namespace API.Mobile.CT3.Tests.App
             Assert.Equal(shown, UnitConverter.ConvertTemperatureToUI(BitConverter.ToInt32(sent.Value, 0), relative));
         }
 
+        [Fact]
+        public void PressureFillsTheBoundValueAndStillReturnsIt()
+        {
+            var bound = new UnitValue();
+            bound.Value = UnitConverter.ConvertPressureToUI(1000, bound);
+
+            Assert.Equal(UnitConverter.ConvertPressureToUI(1000), bound.Value);
+            Assert.NotEqual(0.0, bound.StepSize);
+        }
+
+        [Fact]
+        public void TwentyFourHoursInHoursAndMinutesIsAWholeDay()
+        {
+            Assert.Equal(86400u, UnitConverter.ConvertUiTimeStringToSystem("24:00", UnitConverter.TimeFormat.HoursMinutes));
+        }
+
         [Theory]
         [InlineData(AirflowUnit.CFM, 51u)]
         [InlineData(AirflowUnit.CMH, 50u)]
