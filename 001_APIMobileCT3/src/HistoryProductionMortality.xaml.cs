@@ -186,28 +186,12 @@ namespace API.Mobile.CT3
             }
         }
 
-        protected override void OnAppearing()
-        {
-            base.OnAppearing();
-            // A page shown again after disappearing takes up the day data and the handlers that
-            // OnDisappearing left.
-            if (!IsActive)
-            {
-                _ = App.HistoryProductionMortalityData.SubscribeToDayDataElements();
-                App.HistoryProductionMortalityData.CollectionChanged += HistoryProductionData_GeneralListViewCollectionChanged;
-                App.HistoryProductionMortalityData.CurrentHistoryProductionInvalid += CurrentHistoryProductionIsInvalid;
-                App.HistoryProductionMortalityData.HouseDataChanged += HouseChanged;
-                CarouselProduction.PositionChanged += CarouselProduction_PositionChanged;
-                AddEventChanges();
-            }
-        }
-
         protected override void OnDisappearing()
 		{
             // The returned task is not awaited, so the handlers below are detached without waiting
             // for the unsubscribe to finish.
             App.HistoryProductionMortalityData.UnsubscribeAndLeave().ConfigureAwait(false);
-            // Every handler attached in the constructor or OnAppearing is detached here. This stops the shared
+            // Every handler attached in the constructor is detached here. This stops the shared
             // App data object from keeping this page alive.
             App.HistoryProductionMortalityData.CollectionChanged -= HistoryProductionData_GeneralListViewCollectionChanged;
             App.HistoryProductionMortalityData.CurrentHistoryProductionInvalid -= CurrentHistoryProductionIsInvalid;

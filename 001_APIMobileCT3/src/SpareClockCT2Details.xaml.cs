@@ -12,7 +12,6 @@ namespace API.Mobile.CT3
     {
         private ClocksPopoverViewModel _popoverBindingContext;
         bool _alreadyCalled;
-        bool _disappeared;
 
         /// <summary>
         /// Page for a CT2 spare clock. It edits the shared App.SpareClockDetailsCT2Data, which the
@@ -149,23 +148,9 @@ namespace API.Mobile.CT3
                 EventsEntry.Text = "";
         }
 
-        protected override void OnAppearing()
-        {
-            base.OnAppearing();
-
-            // What OnDisappearing removed is restored when the page is shown again.
-            if (_disappeared)
-            {
-                _disappeared = false;
-                Task.Run(App.SpareClockDetailsCT2Data.Subscribe).ConfigureAwait(false);
-                App.SpareClockDetailsCT2Data.ClockDataChanged += SpareClockDetails_ClockDataChanged;
-            }
-        }
-
         protected override void OnDisappearing()
         {
             base.OnDisappearing();
-            _disappeared = true;
 
             // Unhooking here prevents this page from reacting to changes to the shared data model
             // after it is gone.

@@ -10,7 +10,6 @@ namespace API.Mobile.CT3
     {
         private ClocksPopoverViewModel _popoverBindingContext;
         private bool _alreadyCalled;
-        private bool _disappeared;
 
         /// <summary>
         /// Page for a CT3 spare clock. It edits the shared App.SpareClockDetailsData.
@@ -159,23 +158,9 @@ namespace API.Mobile.CT3
             EventsEntry.Text = "";
         }
 
-        protected override void OnAppearing()
-        {
-            base.OnAppearing();
-
-            // What OnDisappearing removed is restored when the page is shown again.
-            if (_disappeared)
-            {
-                _disappeared = false;
-                Task.Run(App.SpareClockDetailsData.Subscribe).ConfigureAwait(false);
-                App.SpareClockDetailsData.ClockDataChanged += SpareClockDetails_ClockDataChanged;
-            }
-        }
-
         protected override void OnDisappearing()
         {
             base.OnDisappearing();
-            _disappeared = true;
 
             App.SpareClockDetailsData.ClockDataChanged -= SpareClockDetails_ClockDataChanged;
 
