@@ -201,10 +201,14 @@ namespace API.Mobile.CT3.Model.Programs
         {
             get
             {
-                foreach (var p in InternalCollection)
+                // The list is read here on the main thread while the subscription adds to it.
+                lock (InternalCollection)
                 {
-                    if (p.ProgramNumber == _currentProgramNumber)
-                        return p.ProgramName;
+                    foreach (var p in InternalCollection)
+                    {
+                        if (p.ProgramNumber == _currentProgramNumber)
+                            return p.ProgramName;
+                    }
                 }
                 return "-";
             }
@@ -243,10 +247,14 @@ namespace API.Mobile.CT3.Model.Programs
         {
             get
             {
-                foreach (var p in InternalCollection)
+                // The list is read here on the main thread while the subscription adds to it.
+                lock (InternalCollection)
                 {
-                    if (p.ProgramNumber == _lastActivatedProgramNumber)
-                        return p.ProgramName;
+                    foreach (var p in InternalCollection)
+                    {
+                        if (p.ProgramNumber == _lastActivatedProgramNumber)
+                            return p.ProgramName;
+                    }
                 }
                 return "-";
             }
@@ -314,7 +322,8 @@ namespace API.Mobile.CT3.Model.Programs
                 // created here rather than dropped.
                 if (!nameFound)
                 {
-                    InternalCollection.Add(new ProgramsViewModel(nameIndex, name, false));
+                    lock (InternalCollection)
+                        InternalCollection.Add(new ProgramsViewModel(nameIndex, name, false));
 
                 }
             }
@@ -340,7 +349,8 @@ namespace API.Mobile.CT3.Model.Programs
                 if (!inUseFound)
                 {
                     ProgramsViewModel newProgram = new ProgramsViewModel(inUseIndex, "--", inUse);
-                    InternalCollection.Add(newProgram);
+                    lock (InternalCollection)
+                        InternalCollection.Add(newProgram);
                 }
             }
             else if (DataElementAddress.AreEqual(dataElement.Address, _currentProgramNumberAddress, false))
