@@ -78,7 +78,7 @@ namespace API.Mobile.CT3.Tests.Clocks
             Assert.Contains("Row: \"6:10 | 6:40:00 | 0:15:00\"", screen);
             Assert.Contains("Row: \"14:10 | 14:40:00 | 0:15:00\"", screen);
             Assert.Contains("Entry EventsEntry: \"\" (3)", screen);
-            Assert.Contains("On: 22200,1 24000,0 36600,1 38400,0 51000,1 52800,0 |", screen);
+            app.Phone.WaitFor("On: 22200,1 24000,0 36600,1 38400,0 51000,1 52800,0 |");
 
             // An on time sent to all houses, a run time to this one, then the number of events.
             app.Time("10:10", "11", "5", null, "Send to All");
@@ -109,7 +109,7 @@ namespace API.Mobile.CT3.Tests.Clocks
             app.Kinds("Broiler 2 (CT2)", "Row: \"Spare\"\n  Row: \"Male Water\"\n  Row: \"Water\"\n  Row: \"Weigh Fill\"\n  Row: \"Fill\"\n");
             var screen = app.Open("Broiler 2 (CT2)", "Feed", "CT2 Feed 1", "20:00");
             Assert.Contains("Row: \"8:00 | 8:30\"", screen);
-            Assert.Contains("On: 21600,1 23400,0 28800,1 30600,0 ", screen);
+            app.Phone.WaitFor("On: 21600,1 23400,0 28800,1 30600,0 ");
             Assert.Contains("Label Sunday1: \" \"", screen);
             Assert.Contains("Label Sunday2: \"X\"", screen);
 
@@ -124,7 +124,7 @@ namespace API.Mobile.CT3.Tests.Clocks
         {
             var screen = app.Open("Broiler 1", "Light", "Light 2", "18:10");
             Assert.Contains("Row: \"6:10 | on | 0:10 | 80\"", screen);
-            Assert.Contains("On: 0,1 22200,1 43800,0 65400,1 86400,1 |", screen);
+            app.Phone.WaitFor("On: 0,1 22200,1 43800,0 65400,1 86400,1 |");
 
             app.Time("12:10", "1", "0");
             Assert.Equal(46800u, app.Held("10.1/88.1/134.0/149.1/252.0", 46800));
@@ -153,7 +153,7 @@ namespace API.Mobile.CT3.Tests.Clocks
             var screen = app.Open("Broiler 1", "PDS Flush", null, "14:00");
             Assert.Contains("Row: \"6:00 | 6:30:00 | 0:15:00 | 1:00:00 | 2/4\"", screen);
             Assert.Contains("Label Sunday1: \"X\"", screen);
-            Assert.Contains("On: 21600,1 23400,0 36000,1 37800,0 50400,1 52200,0 |", screen);
+            app.Phone.WaitFor("On: 21600,1 23400,0 36000,1 37800,0 50400,1 52200,0 |");
 
             app.Phone.Do("tap 2/4");
             app.Phone.Do("tap \"Select All\"");
@@ -173,7 +173,7 @@ namespace API.Mobile.CT3.Tests.Clocks
         {
             var screen = app.Open(house, kind, clock, "14:10");
             Assert.Contains("Row: \"10:10 | 10:40:00 | 0:15:00\"", screen);
-            Assert.Contains("On: 22200,1 24000,0 36600,1 38400,0 51000,1 52800,0 |", screen);
+            app.Phone.WaitFor("On: 22200,1 24000,0 36600,1 38400,0 51000,1 52800,0 |");
 
             // The first event's run time becomes 0:25:00, its on time (hh:mm) or off time (hh:mm:ss) 7:00.
             app.Time(shown, field == 0 ? "0" : "7", field == 0 ? "25" : "0", field == 1 ? null : "0");
@@ -196,7 +196,7 @@ namespace API.Mobile.CT3.Tests.Clocks
             var screen = app.Open("Breeder 3", "Female Feed", "Female Feed 2", "14:10");
             Assert.Contains("Row: \"6:10 | 6:40:00 | 0:15:00\"", screen);
             Assert.Contains("Label Monday1: \" \"", screen);
-            Assert.Contains("On: 22200,1 24000,0 36600,1 38400,0 51000,1 52800,0 |", screen);
+            app.Phone.WaitFor("On: 22200,1 24000,0 36600,1 38400,0 51000,1 52800,0 |");
 
             app.Phone.Do("tap Monday1");
             app.Phone.Do("answer \"All Houses\"");
@@ -215,7 +215,7 @@ namespace API.Mobile.CT3.Tests.Clocks
         {
             var screen = app.Open(house, kind, clock, "Row: \"20:00 | ");
             Assert.Contains("Row: \"8:00 | ", screen);
-            Assert.Contains("On: 21600,1 2", screen);
+            app.Phone.WaitFor("On: 21600,1 2");
 
             // A run time (seconds) becomes 0:20:00, the second event's on or start time (minutes) 9:15.
             if (field == "251.0")
