@@ -49,9 +49,9 @@ namespace API.Mobile.CT3
             this.CheckTempEveryValue.Text = DateTime.MinValue.AddSeconds(CheckRate).ToString("mm:ss");
 
 
-            // InitializeComponent already added "Sprinkler 1", so after this loop the picker holds
-            // it twice, followed by outputs 2 to 8.
-            for (int i = 1; i < 9; i++)
+            // InitializeComponent already added "Sprinkler 1", so this loop adds outputs 2 to 8
+            // after it.
+            for (int i = 2; i < 9; i++)
             {
                 SprinklerPicker.Items.Add("Sprinkler " + i.ToString());
             }
@@ -222,6 +222,8 @@ namespace API.Mobile.CT3
                 TextColor = Color.Black,
                 WidthRequest = 120
             };
+            this.btnGeneral.Clicked += this.GeneralButtonClicked;
+            this.btnControl.Clicked += this.ControlButtonClicked;
 
             Grid tabGrid = new Grid
             {
