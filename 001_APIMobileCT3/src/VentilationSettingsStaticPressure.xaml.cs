@@ -654,6 +654,29 @@ public partial class VentilationSettingsStaticPressure : BasePage
             // disappears, so it is attached once while visible.
             App.VentilationSettingsStaticPressureData.NumberOfChanged += VentilationSettingsStaticPressureData_NumberOfChanged;
 
+            // The Unfocused handlers are removed first so they are attached once, whether this is
+            // the first appearance or a later one after OnDisappearing removed them.
+            TunnelWindDelayValue.Unfocused -= TunnelWindDelayValue_Unfocused;
+            TunnelWindDelayValue.Unfocused += TunnelWindDelayValue_Unfocused;
+            FanStartupTimeValue.Unfocused -= FanStartupTimeValue_Unfocused;
+            FanStartupTimeValue.Unfocused += FanStartupTimeValue_Unfocused;
+            TunnelLowControlLimitValue.Unfocused -= TunnelLowControlLimitValue_Unfocused;
+            TunnelLowControlLimitValue.Unfocused += TunnelLowControlLimitValue_Unfocused;
+            TunnelHighControlLimitValue.Unfocused -= TunnelHighControlLimitValue_Unfocused;
+            TunnelHighControlLimitValue.Unfocused += TunnelHighControlLimitValue_Unfocused;
+            PowerAtticLowControlLimitValue.Unfocused -= PowerAtticLowControlLimitValue_Unfocused;
+            PowerAtticLowControlLimitValue.Unfocused += PowerAtticLowControlLimitValue_Unfocused;
+            PowerAtticHighControlLimitValue.Unfocused -= PowerAtticHighControlLimitValue_Unfocused;
+            PowerAtticHighControlLimitValue.Unfocused += PowerAtticHighControlLimitValue_Unfocused;
+            PowerSecondLowControlLimitValue.Unfocused -= PowerSecondLowControlLimitValue_Unfocused;
+            PowerSecondLowControlLimitValue.Unfocused += PowerSecondLowControlLimitValue_Unfocused;
+            PowerSecondHighControlLimitValue.Unfocused -= PowerSecondHighControlLimitValue_Unfocused;
+            PowerSecondHighControlLimitValue.Unfocused += PowerSecondHighControlLimitValue_Unfocused;
+            PowerFirstLowControlLimitValue.Unfocused -= PowerFirstLowControlLimitValue_Unfocused;
+            PowerFirstLowControlLimitValue.Unfocused += PowerFirstLowControlLimitValue_Unfocused;
+            PowerFirstHighControlLimitValue.Unfocused -= PowerFirstHighControlLimitValue_Unfocused;
+            PowerFirstHighControlLimitValue.Unfocused += PowerFirstHighControlLimitValue_Unfocused;
+
             base.OnAppearing();
         }
 
@@ -663,8 +686,8 @@ public partial class VentilationSettingsStaticPressure : BasePage
             App.VentilationSettingsStaticPressureData.Unsubscribe().ConfigureAwait(false);
             App.VentilationSettingsStaticPressureData.NumberOfChanged -= VentilationSettingsStaticPressureData_NumberOfChanged;
 
-            // The Unfocused handlers are attached only in the constructor. After this removal they
-            // stay off if the same page instance is shown again.
+            // The Unfocused handlers are attached in the constructor and again in OnAppearing, so
+            // this removal lasts only while the page is hidden.
             TunnelWindDelayValue.Unfocused -= TunnelWindDelayValue_Unfocused;
             FanStartupTimeValue.Unfocused -= FanStartupTimeValue_Unfocused;
             TunnelLowControlLimitValue.Unfocused -= TunnelLowControlLimitValue_Unfocused;
