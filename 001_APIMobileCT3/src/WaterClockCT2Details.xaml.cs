@@ -181,7 +181,7 @@ namespace API.Mobile.CT3
             // line after it may run off the main thread.
             await App.WaterClockDetailsCT2Data.SetFeedDayPickerIndex((ushort) _currentPosition).ConfigureAwait(false);
             // Clears the event count typed for the previous schedule.
-            EventsEntry.Text = "";
+            Device.BeginInvokeOnMainThread(() => EventsEntry.Text = "");
         }
 
         private void EventsEntry_OnCompleted(object sender, EventArgs e)
