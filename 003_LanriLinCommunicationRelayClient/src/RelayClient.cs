@@ -256,8 +256,8 @@ namespace LanriLin.Communication.RelayClient
             Message message = null;
             while (message == null && _socket?.IsConnected == true)
             {
-                var n = await _socket.ReadAsync(memory);
-                memory = (await Encrypt.DecryptAsync(memory.Slice(0, n)));
+                var n = await _socket.ReadAsync(buf.AsMemory());
+                memory = (await Encrypt.DecryptAsync(buf.AsMemory(0, n)));
                 // The size is an Int32 at offset 4, so at least 8 decrypted bytes are needed to
                 // read it. A size beyond the decrypted length counts as a failed attempt.
                 if (memory.Length >= 8)
@@ -286,6 +286,7 @@ namespace LanriLin.Communication.RelayClient
         #region Heartbeat
         private void StartHeartbeat()
         {
+            _lastHeartBeatTime = DateTime.UtcNow;
             _heartbeatActive = true;
             _heartbeatSendTask.Start();
             _heartbeatReceiveTask.Start();
@@ -513,6 +514,10 @@ namespace LanriLin.Communication.RelayClient
                 };
             }
             IsConnecting = true;
+            if (_socket == null)
+            {
+                _socket = new ClientSocket();
+            }
             try
             {
                 await _socket.ConnectAsync(address, port, CancellationToken.None);
@@ -589,6 +594,10 @@ namespace LanriLin.Communication.RelayClient
                 }
                 // This must be set before the read task starts, because ReadThread returns without
                 // reading while _isConnected is false.
+                lock (_stopLock)
+                {
+                    _stopSignalled = false;
+                }
                 _isConnected = true;
                 StartHeartbeat();
                 _readThreadExit = false;
