@@ -45,7 +45,7 @@ namespace LanriLin.Communication.RelayClient
         }
         catch (Exception)
         {
-
+          await Task.Delay(TaskSleepTime);
         }
       }
     }
