@@ -17,13 +17,15 @@ namespace LanriLin.Communication.RelayClient
     /// </summary>
     protected override async Task TaskMain()
     {
+      // This run's token, as in the base loop: a loop left from an earlier run ends at its next check.
+      var runToken = Token.Token;
       await FirstActions();
       while (true)
       {
         try
         {
           DateTime start = DateTime.Now;
-          if (MustStop)
+          if (MustStop || runToken.IsCancellationRequested)
           {
             break;
           }

@@ -20,7 +20,7 @@ namespace LanriLin.Communication.RelayClient
     /// </summary>
     public TimeSpan Timeout { get; set; } = TimeSpan.FromMilliseconds(InitialSleepDurationMs + InitialTimeoutMs);
     public int TimeoutCount { get; set; } = 3;
-    public CancellationTokenSource Token { get; } = new CancellationTokenSource();
+    public CancellationTokenSource Token { get; private set; } = new CancellationTokenSource();
     public bool UseCancellation { get; set; } = true;
 
     protected WatchedTask()
@@ -63,6 +63,7 @@ namespace LanriLin.Communication.RelayClient
 
     public void Cancel()
     {
+      MustStop = true;
       Token.Cancel();
     }
     public void Dispose()
@@ -85,6 +86,11 @@ namespace LanriLin.Communication.RelayClient
     public virtual void Start()
     {
       MustStop = false;
+      if (Token.IsCancellationRequested)
+      {
+        Token.Dispose();
+        Token = new CancellationTokenSource();
+      }
       // Kicking before start keeps TimedOut false until the first pass can finish.
       Kick();
       Task = Task.Factory.StartNew(TaskMain, Token.Token).Unwrap();
@@ -92,8 +98,8 @@ namespace LanriLin.Communication.RelayClient
     public virtual void Stop()
     {
       MustStop = true;
-      // Cancelling the shared source also ends the Task.Factory start; Token cannot be reset, so a
-      // restart after Stop uses an already cancelled token.
+      // Cancelling the shared source also ends the Task.Factory start; Start replaces a cancelled
+      // Token, so a restart after Stop gets a fresh one.
       Token.Cancel();
     }
 
@@ -101,6 +107,9 @@ namespace LanriLin.Communication.RelayClient
     
     protected virtual async Task TaskMain()
     {
+      // This run's token: Start replaces a cancelled Token, so a loop left from an earlier run
+      // ends at its next check instead of running beside the new one.
+      var runToken = Token.Token;
       await FirstActions();
       while (true)
       {
@@ -112,7 +121,7 @@ namespace LanriLin.Communication.RelayClient
         try
         {
           DateTime start = DateTime.Now;
-          if (MustStop)
+          if (MustStop || runToken.IsCancellationRequested)
           {
             break;
           }
@@ -144,6 +153,10 @@ namespace LanriLin.Communication.RelayClient
         }
         catch
         {
+          if (TaskSleepTime != TimeSpan.FromSeconds(0))
+          {
+            await Task.Delay(TaskSleepTime);
+          }
           continue;
         }
         finally
