@@ -16,7 +16,7 @@ namespace PortableLibraries
         {
             // Only the field is set here, so Timeout keeps its 21 s initializer until the
             // TaskSleepTime setter runs.
-            this._taskSleepTime = TimeSpan.FromMilliseconds(InitialTimeout);
+            this._taskSleepTime = TimeSpan.FromMilliseconds(InitialSleepDurationMs);
         }
 
         #endregion
@@ -29,6 +29,8 @@ namespace PortableLibraries
         private const int InitialTimeoutMs = (InitialTimeout * 1000);
 
         private TimeSpan _taskSleepTime;
+        private int _runId;
+        private readonly AsyncLocal<int> _loopRunId = new AsyncLocal<int>();
 
         #endregion
 
@@ -112,8 +114,7 @@ namespace PortableLibraries
 
         public virtual void Restart()
         {
-            // MustStop is cleared again by Start, so a loop still between checks may keep running
-            // beside the new one.
+            // Start begins a new run, so a loop from the earlier run leaves at its next check.
             Stop();
             Start();
         }
@@ -121,9 +122,10 @@ namespace PortableLibraries
         public virtual void Start()
         {
             this.MustStop = false;
+            var runId = Interlocked.Increment(ref _runId);
             Kick();
             // Not awaited; faults thrown by FirstActions are not observed by the caller.
-            Task.Run(TaskMain);
+            Task.Run(() => { _loopRunId.Value = runId; return TaskMain(); });
         }
 
         public virtual void Stop()
@@ -148,7 +150,7 @@ namespace PortableLibraries
                 {
                     var start = DateTime.Now;
 
-                    if (this.MustStop)
+                    if (this.MustStop || (_loopRunId.Value != 0 && _loopRunId.Value != Volatile.Read(ref _runId)))
                     {
                         break;
                     }
