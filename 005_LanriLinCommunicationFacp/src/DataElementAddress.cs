@@ -183,7 +183,15 @@ namespace LanriLin.Communication.Facp
         }
         public override int GetHashCode()
         { 
-            return (GetHashCode(Count));
+            // Skips the first part's index, which Equals does not compare.
+            int hash = 0;
+
+            for (int i = AddressPartCountLength; i < _data.Length; i++)
+            {
+                if ((i == AddressPartCountLength + 2) || (i == AddressPartCountLength + 3)) { continue; }
+                hash = _data[i] + (hash << 6) + (hash << 16) - hash;
+            }
+            return (hash);
         }
         public override string ToString()
         {
