@@ -30,8 +30,11 @@ namespace LanriLin.Communication.Facp
 
         public void Add(BaseMessage message)
         {
-            _messageQueue.Enqueue(message);
-            _messageQueueFilled.Set();
+            lock (_messageQueue)
+            {
+                _messageQueue.Enqueue(message);
+                _messageQueueFilled.Set();
+            }
         }
 
         /// <summary>
@@ -41,14 +44,17 @@ namespace LanriLin.Communication.Facp
         {
             BaseMessage message = null;
 
-            if (_messageQueue.Count > 0)
+            lock (_messageQueue)
             {
-                message = _messageQueue.Dequeue();
-                if (_messageQueue.Count == 0)
+                if (_messageQueue.Count > 0)
                 {
-                    // Reset only after the last message is taken, so the handle stays signalled
-                    // while messages remain.
-                    _messageQueueFilled.Reset();
+                    message = _messageQueue.Dequeue();
+                    if (_messageQueue.Count == 0)
+                    {
+                        // Reset only after the last message is taken, so the handle stays signalled
+                        // while messages remain.
+                        _messageQueueFilled.Reset();
+                    }
                 }
             }
 
@@ -57,8 +63,11 @@ namespace LanriLin.Communication.Facp
 
         public void Clear()
         {
-            _messageQueue.Clear();
-            _messageQueueFilled.Reset();
+            lock (_messageQueue)
+            {
+                _messageQueue.Clear();
+                _messageQueueFilled.Reset();
+            }
         }
 
         private void Dispose(bool disposing)
