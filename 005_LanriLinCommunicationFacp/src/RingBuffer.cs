@@ -69,7 +69,7 @@ namespace LanriLin.Communication.Facp
 			var length = 0;
 			// When the free space wraps, only the part up to the array end is handed out, and the
 			// rest is offered on the next call.
-			if (nextDataOffset >= _dataStart)
+			if (nextDataOffset >= _dataStart && _dataSize < _bufferSize)
 			{
 				length = _bufferSize - nextDataOffset;
 			}
