@@ -183,7 +183,7 @@ namespace LanriLin.Communication.Facp
                 if (_timerThreadEvent != null)
                 {
                     _timerThreadEvent.Set();
-                    _timerThreadEvent.WaitOne();
+                    _timerThread.Wait();
 
                     while (_timerThread.IsCompleted == false)
                     {
