@@ -70,8 +70,13 @@ namespace turn.net
             var state = (StateObject)ar.AsyncState;
             var sock = state.workSocket;
             // Whatever is received is sent straight back and a new receive is started with the
-            // same state, so the echo continues until the socket fails.
+            // same state, so the echo continues until the socket fails or the remote side closes.
             int i = sock.EndReceive(ar);
+            if (i == 0)
+            {
+                sock.Close();
+                return;
+            }
             sock.Send(state.buffer, 0, i, SocketFlags.None);
             sock.BeginReceive(
                 state.buffer,
