@@ -162,6 +162,14 @@ namespace turn.net
             Array.Copy(this.TransactionID.ToByteArray(), 0, msg, offset, 16);
             offset += 16;
 
+            // Prepend the REST timestamp before the username attribute is written
+            if (this.UseRest == true && this.Attributes.ContainsKey(AttributeType.Username) && this.Attributes.ContainsKey(AttributeType.Realm)
+                && (!string.IsNullOrEmpty(this.Password) || (!string.IsNullOrEmpty(this.SharedSecret) && !string.IsNullOrEmpty(this.Timestamp)))
+                && !(this.Attributes[AttributeType.Username] as string).Contains(this.Timestamp + ":"))
+            {
+                this.Attributes[AttributeType.Username] = this.Timestamp + ":" + (this.Attributes[AttributeType.Username] as string);
+            }
+
             foreach (var attribute in this.Attributes)
             {
                 switch (attribute.Key)
@@ -213,7 +221,7 @@ namespace turn.net
                     if (this.Attributes.ContainsKey(AttributeType.Realm))
                     {
                         // Reserve integrity field
-                        this.Attributes.Add(AttributeType.MessageIntegrity, new byte[20]);
+                        this.Attributes[AttributeType.MessageIntegrity] = new byte[20];
                         // The integrity attribute is written as 20 zero bytes first, so the length
                         // field computed next already counts it, as the hash input requires.
                         this.StoreRawBytes(AttributeType.MessageIntegrity, new byte[20], msg, ref offset);
@@ -386,7 +394,13 @@ namespace turn.net
                 case AttributeType.ReflectedFrom:
                     {
                         EnsureAvailable(data, offset, 8);
-                        message.Attributes.Add(AttributeType, ParseEndPoint(data, ref offset));
+                        if (data[offset + 1] == 2)
+                        {
+                            EnsureAvailable(data, offset, 20);
+                            message.Attributes.Add(AttributeType, ParseEndPointV6(data, ref offset, null));
+                        }
+                        else
+                            message.Attributes.Add(AttributeType, ParseEndPoint(data, ref offset));
                     }
                     break;
                 case AttributeType.XorPeerAddress:
@@ -394,7 +408,13 @@ namespace turn.net
                 case AttributeType.XorMappedAddress:
                     {
                         EnsureAvailable(data, offset, 8);
-                        message.Attributes.Add(AttributeType, ParseXorEndPoint(data, ref offset));
+                        if (data[offset + 1] == 2)
+                        {
+                            EnsureAvailable(data, offset, 20);
+                            message.Attributes.Add(AttributeType, ParseEndPointV6(data, ref offset, message.TransactionID.ToByteArray()));
+                        }
+                        else
+                            message.Attributes.Add(AttributeType, ParseXorEndPoint(data, ref offset));
                     }
                     break;
                 case AttributeType.Username:
@@ -474,6 +494,21 @@ namespace turn.net
             // The port is XORed with the top 16 bits of the magic cookie, 0x2112.
             var port = xoredPort ^ (StunMagicCookieBytes[0] << 8 | StunMagicCookieBytes[1]);
             return new IPEndPoint(new IPAddress(new byte[] { (byte)(data[offset++] ^ StunMagicCookieBytes[0]), (byte)(data[offset++] ^ StunMagicCookieBytes[1]), (byte)(data[offset++] ^ StunMagicCookieBytes[2]), (byte)(data[offset++] ^ StunMagicCookieBytes[3]) }), port);
+        }
+
+        /// <summary>
+        /// Parses IPv6 endpoint information, XORed with the given 16-byte key when it is set.
+        /// </summary>
+        private static IPEndPoint ParseEndPointV6(byte[] data, ref int offset, byte[] xorKey)
+        {
+            offset += 2; // reserved and family
+            var port = data[offset++] << 8 | data[offset++];
+            if (xorKey != null)
+                port ^= (xorKey[0] << 8 | xorKey[1]);
+            var addr = new byte[16];
+            for (int i = 0; i < 16; i++)
+                addr[i] = (byte)(data[offset++] ^ (xorKey != null ? xorKey[i] : 0));
+            return new IPEndPoint(new IPAddress(addr), port);
         }
 
         /// <summary>
