@@ -12,6 +12,8 @@ namespace API.Mobile.CT3
 
         private bool _alreadyCalled;
 
+        private System.Threading.Tasks.Task _unsubscribeTask;
+
         // Constructor
         public WeighFillClockDetails()
         {
@@ -45,8 +47,8 @@ namespace API.Mobile.CT3
             EventsEntry.Unfocused += EventsEntry_Unfocused;
             PresetEntry.Unfocused += PresetEntry_Unfocused;
 
-            // Subscribed here in the constructor but removed in OnDisappearing, so a page that
-            // reappears without being rebuilt no longer gets this event.
+            // Subscribed here in the constructor, removed in OnDisappearing and added again in
+            // OnAppearing when the page reappears.
             App.WeighFillClockDetailsData.ClockDataChanged += WeighFillClockDetails_ClockDataChanged;
         }
 
@@ -162,7 +164,8 @@ namespace API.Mobile.CT3
             // A null Text passes this check and reaches the conversion below.
             if (PresetEntry.Text != string.Empty)
             {
-                uint RawValue = System.Convert.ToUInt32(PresetEntry.Text);
+                uint RawValue = 0;
+                if (PresetEntry.Text != null && !uint.TryParse(PresetEntry.Text, out RawValue)) return;
                 App.WeighFillClockDetailsData.PresetAmount = RawValue;
                 // A preset of zero is still stored, but the box is emptied.
                 if (RawValue == 0)
@@ -172,13 +175,24 @@ namespace API.Mobile.CT3
             }
         }
 
+        protected override void OnAppearing()
+        {
+            base.OnAppearing();
+            if (_unsubscribeTask != null)
+            {
+                App.WeighFillClockDetailsData.ClockDataChanged += WeighFillClockDetails_ClockDataChanged;
+                _ = _unsubscribeTask.ContinueWith(t => App.WeighFillClockDetailsData.Subscribe());
+                _unsubscribeTask = null;
+            }
+        }
+
         // Event triggered when the view is unloaded
         protected override void OnDisappearing()
         {
             base.OnDisappearing();
             App.WeighFillClockDetailsData.ClockDataChanged -= WeighFillClockDetails_ClockDataChanged;
             // Unsubscribing is started without waiting, so the page closes at once.
-            _ = System.Threading.Tasks.Task.Run(App.WeighFillClockDetailsData.Unsubscribe).ConfigureAwait(false);
+            _unsubscribeTask = System.Threading.Tasks.Task.Run(App.WeighFillClockDetailsData.Unsubscribe);
         }
 
         private void OnTimeOnAtLabelTapped(object sender, System.EventArgs e)
