@@ -137,7 +137,7 @@ namespace API.Mobile.CT3.Tests.Clocks
         }
 
         [Fact]
-        public void WeighFillClockDropsANegativeNumberOfEvents()
+        public void WeighFillClockDropsANegativeNumberOfEventsAndPreset()
         {
             // Weigh Fill 1, so that Weigh Fill 2 keeps its three events for OnOffClockShowsItsEventsAndSendsATime.
             app.Open("Broiler 1", "Weigh Fill", "Weigh Fill 1", "Entry EventsEntry");
@@ -145,6 +145,11 @@ namespace API.Mobile.CT3.Tests.Clocks
             app.Phone.Do("type EventsEntry 2");
             app.Phone.Do("answer \"Current House\"");
             Assert.Equal(2u, app.Held("10.1/649.0/134.0/174.0", 2));
+
+            // The preset in kilograms, sent in grams.
+            app.Phone.Do("type PresetEntry -1");
+            app.Phone.Do("type PresetEntry 11");
+            Assert.Equal(11000u, app.Held("10.1/649.0/729.0", 11000));
         }
 
         [Fact]
