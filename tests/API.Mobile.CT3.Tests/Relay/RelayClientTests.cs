@@ -46,6 +46,27 @@ namespace API.Mobile.CT3.Tests.Relay
         }
 
         [Fact]
+        public async Task App_ConnectsAgainAfterDisconnect()
+        {
+            using var relay = StartRelay();
+            var app = new RelayClient(Guid.NewGuid());
+            await app.Connect("127.0.0.1", relay.Port);
+            app.Disconnect();
+            // Disconnect runs on by itself and lets go of the socket last.
+            while (app.Socket != null)
+            {
+                await Task.Delay(10);
+            }
+
+            await app.Connect("127.0.0.1", relay.Port);
+            var answered = new TaskCompletionSource<TurnCoupleEventArgs>();
+            app.CreateTurnCoupleResponded += (sender, args) => answered.TrySetResult(args);
+            await app.SendMessage(new CreateTurnCoupleRequest(false, 12, app.ClientId));
+            Assert.Equal(12, (await answered.Task.WaitAsync(Wait)).ServerId);
+            app.Disconnect();
+        }
+
+        [Fact]
         public async Task TurnServerRelayRequest_ReachesServer_AndItsResponseComesBackToApp()
         {
             using var relay = StartRelay();
