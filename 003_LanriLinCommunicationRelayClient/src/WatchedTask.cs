@@ -63,7 +63,6 @@ namespace LanriLin.Communication.RelayClient
 
     public void Cancel()
     {
-      MustStop = true;
       Token.Cancel();
     }
     public void Dispose()
