@@ -22,7 +22,7 @@ namespace API.Mobile.CT3.Tests.App
             while (!File.Exists(Path.Combine(dir.FullName, "CT3.slnx"))) dir = dir.Parent;
             var names = Strings.GetProperties(BindingFlags.Static | BindingFlags.NonPublic).Select(p => p.Name).ToHashSet();
             var sep = Path.DirectorySeparatorChar;
-            return Directory.GetFiles(Path.Combine(dir.FullName, "001_APIMobileCT3"), "*.*", SearchOption.AllDirectories)
+            return Directory.GetFiles(Path.Combine(dir.FullName, "API.Mobile.CT3"), "*.*", SearchOption.AllDirectories)
                 .Where(f => (f.EndsWith(".cs") || f.EndsWith(".xaml")) && !f.Contains(sep + "Resx" + sep))
                 .SelectMany(f =>
                 {
