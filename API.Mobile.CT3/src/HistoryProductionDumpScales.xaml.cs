@@ -43,14 +43,14 @@ namespace API.Mobile.CT3
     
             InitializeComponent();
 
-            // GAIA-9501: Set the Global variables to restore previous selected House
+            // Set the Global variables to restore previous selected House
             HouseSelector.BaseDataModels.Add(App.HistoryProductionDumpScalesData);
             // The base page uses these views. They must be set after InitializeComponent has
             // created them.
             HouseSelectorView = HouseSelector;
             DisconnectedView = DisconnectView;
 
-            // GAIA-9703: Fix binding problem from HistoryProductionDumpScalesData. 
+            // Fix binding problem from HistoryProductionDumpScalesData. 
             App.HistoryProductionDumpScalesData.UpdateCarouselItems();
             App.HistoryProductionDumpScalesData.HeadingText = AppResources.History_Production_DumpScales_Title;
 
@@ -61,7 +61,7 @@ namespace API.Mobile.CT3
             HistoryProductionData_GeneralListViewCollectionChanged(this, new NotifyCollectionChangedEventArgs(NotifyCollectionChangedAction.Reset));
 
             App.HistoryProductionDumpScalesData.CurrentHistoryProductionInvalid += CurrentHistoryProductionIsInvalid;
-            CarouselProduction.PositionChanged += CarouselProduction_PositionChanged; //GAIA-9544
+            CarouselProduction.PositionChanged += CarouselProduction_PositionChanged;
 
             GeneralHeaderGrid.BindingContext = App.HistoryProductionDumpScalesData;
 
@@ -71,7 +71,6 @@ namespace API.Mobile.CT3
             InitializeChart();
             AddEventChanges();
 
-            //GAIA-9501:
             App.HistoryProductionDumpScalesData.HouseDataChanged += HouseChanged;
         }
         #endregion
@@ -287,9 +286,9 @@ namespace API.Mobile.CT3
 
             App.HistoryProductionDumpScalesData.CollectionChanged -= HistoryProductionData_GeneralListViewCollectionChanged;
 
-            App.HistoryProductionDumpScalesData.HouseDataChanged -= HouseChanged; //GAIA-9501:
+            App.HistoryProductionDumpScalesData.HouseDataChanged -= HouseChanged;
 
-            CarouselProduction.PositionChanged -= CarouselProduction_PositionChanged; //GAIA-9544
+            CarouselProduction.PositionChanged -= CarouselProduction_PositionChanged;
             base.OnDisappearing();
             // Detaches the chart rectangle handler and clears IsActive once the page has left.
             RemoveEventChanges();
@@ -316,7 +315,7 @@ namespace API.Mobile.CT3
                     HistoryProductionListView.ItemsSource = App.HistoryProductionDumpScalesData.SortedDataItems;
                     // Redraws the chart only while it is visible or for a standard house.
                     // Otherwise the series is left as it was until the next change.
-                    if (HistoryProductionDumpScalesChartView.IsVisible || App.HistoryProductionDumpScalesData.IsStandard) // GAIA-9766
+                    if (HistoryProductionDumpScalesChartView.IsVisible || App.HistoryProductionDumpScalesData.IsStandard)
                     {
                         HistoryProductionDumpScalesChanged();
                     }
@@ -325,7 +324,6 @@ namespace API.Mobile.CT3
             catch { }
         }
 
-        //GAIA-8301
         #region Cartesian Chart
         private Series DumpScalesSeries
         {
@@ -484,7 +482,7 @@ namespace API.Mobile.CT3
             // points. With 14 or more items it adds one bar (at 14) or none.
             for (int i = sortedList.Count; i <= 14; i++)
             {
-                DumpScalesSeries.Add(0, "", Color.Transparent); // GAIA-9830
+                DumpScalesSeries.Add(0, "", Color.Transparent);
             }
         }
         #endregion
