@@ -24,7 +24,7 @@ namespace API.Mobile.CT3
         /// </summary>
         private int _currentPosition;
 
-        private ObservableCollection<ManagementCarouselItem> Test { get; set; }
+        private ObservableCollection<ManagementCarouselItem> CarouselItems { get; set; }
 
         public ManagementFeed()
         {
@@ -39,7 +39,7 @@ namespace API.Mobile.CT3
             PreviousConsumedPeriodEntry.Unfocused += PreviousConsumedPeriodEntry_Unfocused;
             // Three tabs in fixed order Total, Male, Female; carousel position 0, 1, 2 is passed
             // straight to ChangeBaseIndex, so reordering changes which data set each tab shows.
-            Test = new ObservableCollection<ManagementCarouselItem>
+            CarouselItems = new ObservableCollection<ManagementCarouselItem>
             {
                 new ManagementCarouselItem("Total")
                 {
@@ -54,7 +54,7 @@ namespace API.Mobile.CT3
                     TabImage1 = "inactiveicon.png", TabImage2 = "inactiveicon.png", TabImage3 = "activeicon.png"
                 }
             };
-            CarouselCategories.ItemsSource = Test;
+            CarouselCategories.ItemsSource = CarouselItems;
             CarouselCategories.Position = 0;
             CarouselCategories.PositionChanged += CarouselCategories_PositionChanged;
             CarouselCategories.PropertyChanged += CarouselCategories_PropertyChanged;

@@ -14,7 +14,7 @@ namespace API.Mobile.CT3
         /// Tab definitions for the carousel: position 0 Total, 1 Male, 2 Female, each marking its
         /// own tab icon active.
         /// </summary>
-        ObservableCollection<ManagementCarouselItem> Test { get; set; }
+        ObservableCollection<ManagementCarouselItem> CarouselItems { get; set; }
 
         /// <summary>
         /// Set once the missing-equipment alert is queued so it is shown and the page popped only
@@ -37,14 +37,14 @@ namespace API.Mobile.CT3
             BindingContext = App.ManagementRelationsData;
             EstWeightEntry.Completed += EstWeightEntry_Completed;
 
-            Test = new ObservableCollection<ManagementCarouselItem>
+            CarouselItems = new ObservableCollection<ManagementCarouselItem>
             {
                 new ManagementCarouselItem("Total") { TabImage1 = "activeicon.png", TabImage2 = "inactiveicon.png", TabImage3 = "inactiveicon.png" },
                 new ManagementCarouselItem("Male") { TabImage1 = "inactiveicon.png", TabImage2 = "activeicon.png", TabImage3 = "inactiveicon.png" },
                 new ManagementCarouselItem("Female") { TabImage1 = "inactiveicon.png", TabImage2 = "inactiveicon.png", TabImage3 = "activeicon.png" }
             };
 
-            CarouselCategories.ItemsSource = Test;
+            CarouselCategories.ItemsSource = CarouselItems;
             CarouselCategories.Position = 0;
             CarouselCategories.PositionChanged += CarouselCategories_PositionChanged;
             CarouselCategories.PropertyChanged += CarouselCategories_PropertyChanged;

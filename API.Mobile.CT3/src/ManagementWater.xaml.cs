@@ -12,7 +12,7 @@ namespace API.Mobile.CT3
     [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class ManagementWater : BasePage
     {
-        private ObservableCollection<ManagementCarouselItem> Test { get; set; }
+        private ObservableCollection<ManagementCarouselItem> CarouselItems { get; set; }
 
         /// <summary>
         /// Set once the no-meter alert has been queued, so later meter-count changes do not stack a
@@ -40,7 +40,7 @@ namespace API.Mobile.CT3
 
             PreviousConsumedPeriodEntry.Unfocused += WaterPreviousConsumedPeriodEntry_Unfocused;
 
-            Test = new ObservableCollection<ManagementCarouselItem>
+            CarouselItems = new ObservableCollection<ManagementCarouselItem>
             {
                 new ManagementCarouselItem("Total")
                 {
@@ -63,7 +63,7 @@ namespace API.Mobile.CT3
 
             };
 
-            CarouselCategories.ItemsSource = Test;
+            CarouselCategories.ItemsSource = CarouselItems;
 
             CarouselCategories.Position = 0;
             CarouselCategories.PositionChanged += CarouselCategories_PositionChanged;
