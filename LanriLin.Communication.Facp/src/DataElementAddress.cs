@@ -48,7 +48,7 @@ namespace LanriLin.Communication.Facp
             int offset = AllocateData(address.Count);
             for (int i = 0; i < address.Count; i++)
             {
-                Helpers.WriteBytes((ushort)(address[i].Identifier), _data, ref offset);
+                Helpers.WriteBytes(address[i].Identifier, _data, ref offset);
                 Helpers.WriteBytes(address[i].Index, _data, ref offset);
             }
         }
@@ -63,7 +63,7 @@ namespace LanriLin.Communication.Facp
             int offset = AllocateData(Math.Min(count, address.Count));
             for (int i = 0; i < _partCount; i++)
             {
-                Helpers.WriteBytes((ushort)(address[i].Identifier), _data, ref offset);
+                Helpers.WriteBytes(address[i].Identifier, _data, ref offset);
                 Helpers.WriteBytes(address[i].Index, _data, ref offset);
             }
         }
@@ -257,8 +257,8 @@ namespace LanriLin.Communication.Facp
             Helpers.WriteBytes((uint)(address.Count), buffer, ref offset);
             for (int i = 0; i < address.Count; i++)
             {
-                Helpers.WriteBytes((ushort)(address[i].Identifier), buffer, ref offset);
-                Helpers.WriteBytes((ushort)(address[i].Index), buffer, ref offset);
+                Helpers.WriteBytes(address[i].Identifier, buffer, ref offset);
+                Helpers.WriteBytes(address[i].Index, buffer, ref offset);
             }
         }
         /// <summary>
@@ -451,12 +451,12 @@ namespace LanriLin.Communication.Facp
                 if (i < address1.Count)
                 {
                     Helpers.WriteBytes(address1[i].Identifier, element._data, ref offset);
-                    Helpers.WriteBytes((ushort)address1[i].Index, element._data, ref offset);
+                    Helpers.WriteBytes(address1[i].Index, element._data, ref offset);
                 }
                 else
                 {
                     Helpers.WriteBytes(address2[i - address1.Count].Identifier, element._data, ref offset);
-                    Helpers.WriteBytes((ushort)address2[i - address1.Count].Index, element._data, ref offset);
+                    Helpers.WriteBytes(address2[i - address1.Count].Index, element._data, ref offset);
                 }
             }
 
