@@ -16,8 +16,8 @@ namespace LanriLin.Communication.Facp.Messages
             : base(PayloadLength)
         {
             int dataIndex = PayloadOffset;
-            Helpers.WriteBytes(4u, Data, ref dataIndex);
-            Helpers.WriteBytes(0x10000u, Data, ref dataIndex);
+            Helpers.WriteBytes(Constants.ProtocolVersion, Data, ref dataIndex);
+            Helpers.WriteBytes(Constants.MaximumMessageSize, Data, ref dataIndex);
         }
 
 
