@@ -53,7 +53,7 @@ namespace LanriLin.Communication.Facp
         private List<TransactionSubscriptionItem> _transactionSubscriptions = new List<TransactionSubscriptionItem>();
         private List<TransactionCallback> _calledTransactionCallbacks = new List<TransactionCallback>();
 
-        private int _responseTimeout = 5000;
+        private int _responseTimeout = Constants.ResponseTimeout;
 
         private bool _useThreadPool;
         private object _callbackLock = new object();
@@ -224,7 +224,7 @@ namespace LanriLin.Communication.Facp
             {
                 lock(_heartbeatLock)
                     if(_heartbeatActive)
-                        _heartbeatTimerSend.Change(3000, -1);
+                        _heartbeatTimerSend.Change(Constants.HeartbeatIntervalSend, Timeout.Infinite);
             }
             catch
             {
@@ -239,7 +239,7 @@ namespace LanriLin.Communication.Facp
                     return;
 
                 _lastHeartBeatTime = DateTime.Now;
-                _heartbeatTimerReceive.Change(10000, -1);
+                _heartbeatTimerReceive.Change(Constants.HeartbeatIntervalReceive, Timeout.Infinite);
             }
         }
 
@@ -254,7 +254,7 @@ namespace LanriLin.Communication.Facp
             }
             catch(Exception)
             {
-                _heartbeatTimerSend.Change(-1, -1);
+                _heartbeatTimerSend.Change(Timeout.Infinite, Timeout.Infinite);
             }
         }
 
