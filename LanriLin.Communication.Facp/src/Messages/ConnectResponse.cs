@@ -39,7 +39,7 @@ namespace LanriLin.Communication.Facp.Messages
             Helpers.WriteBytes((uint) connectResult, this.Data, ref offset);
             Helpers.WriteBytes(serverChallengeResponse, 0, serverChallengeResponse.Length, this.Data, ref offset);
             // Advertised maximum message size: 64 * 1024 = 65536 bytes.
-            Helpers.WriteBytes(64 * 1024, this.Data, ref offset);
+            Helpers.WriteBytes(Constants.MaximumMessageSize, this.Data, ref offset);
         }
 
         // Deserializing from binary
