@@ -24,8 +24,7 @@ namespace LanriLin.Communication.Facp
         {
             // Uses the default comparison, so only the identifier of the first part is compared;
             // its index is ignored. Callbacks match by delegate equality.
-            bool areEqual = _callback == callback && _recursive == recursive && DataElementAddress.AreEqual(address, _address);
-            return areEqual;
+            return _callback == callback && _recursive == recursive && DataElementAddress.AreEqual(address, _address);
         }
 
         // Properties
