@@ -1691,7 +1691,7 @@ namespace LanriLin.Communication.Facp
 
             while(bytesLeft > 0)
             {
-                int size = Math.Min(bytesLeft, _maximumMessageSize - 24);
+                int size = Math.Min(bytesLeft, _maximumMessageSize - RestoreRequest.HeaderLength);
                 RestoreRequest restoreRequest = new RestoreRequest(filter, size, data, dataOffset);
                 restoreRequest.FragmentIndex = fragmentIndex;
                 restoreRequest.IsLastFragment = bytesLeft == size;
