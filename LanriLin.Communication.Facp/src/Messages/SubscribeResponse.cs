@@ -76,7 +76,7 @@ namespace LanriLin.Communication.Facp.Messages
         {
             // The message length is this payload length plus 16 bytes of fixed overhead, e.g. an
             // empty sequence gives 16 + 4 = 20.
-            return 16 + CalculatePayloadLength(responses);
+            return BaseFragmentMessage.HeaderLength + CalculatePayloadLength(responses);
         }
 
         internal override MessageType MessageType

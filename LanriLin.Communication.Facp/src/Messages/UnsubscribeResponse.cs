@@ -60,7 +60,7 @@ namespace LanriLin.Communication.Facp.Messages
         {
             // Adds 16 bytes of fixed overhead to the payload length, e.g. no entries gives 16 + 4
             // = 20.
-            return 16 + CalculatePayloadLength(responses);
+            return BaseFragmentMessage.HeaderLength + CalculatePayloadLength(responses);
         }
 
         internal override MessageType MessageType
