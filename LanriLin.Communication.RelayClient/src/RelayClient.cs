@@ -560,8 +560,8 @@ namespace LanriLin.Communication.RelayClient
                 {
                     throw new UnexpectedMessageException((uint)message.MessageType);
                 }
-                (connectResponse as ConnectResponse).CheckErrors();
-                (connectResponse as ConnectResponse).ValidateServerChallengeResponse(CalculateServerChallengeResponse());
+                connectResponse.CheckErrors();
+                connectResponse.ValidateServerChallengeResponse(CalculateServerChallengeResponse());
                 // Server clients reserve by _id with an empty Guid and App clients by ClientId
                 // with id 0. Any other ClientType skips reservation.
                 if (ClientType == ClientType.Server)
