@@ -256,7 +256,7 @@ namespace turn.net
 
                         // The header length must include the integrity attribute before hashing,
                         // since the hash covers the header.
-                        this.Length = (int)(offset - HeaderLength); // Length not counting STUN header
+                        this.Length = offset - HeaderLength; // Length not counting STUN header
                         msg[2] = (byte)(this.Length >> 8);
                         msg[3] = (byte)(this.Length & 255);
 
@@ -274,12 +274,12 @@ namespace turn.net
 
             // Final length counts all bytes after the 20-byte header, including padding added by
             // StoreString.
-            this.Length = (int)(offset - HeaderLength); // Length not counting STUN header
+            this.Length = offset - HeaderLength; // Length not counting STUN header
             msg[2] = (byte)(this.Length >> 8);
             msg[3] = (byte)(this.Length & 255);
 
             // Trim any un-used bytes from message
-            this.Length = (int)(offset - HeaderLength); // Length not counting STUN header
+            this.Length = offset - HeaderLength; // Length not counting STUN header
             msg[2] = (byte)(this.Length >> 8);
             msg[3] = (byte)(this.Length & 255);
             var trimmedMsg = new byte[offset];
@@ -480,7 +480,7 @@ namespace turn.net
             offset++;
             offset++; // reserved
             var port = data[offset++] << 8 | data[offset++];
-            return new IPEndPoint(new IPAddress(new byte[] { (byte)(data[offset++]), (byte)(data[offset++]), (byte)(data[offset++]), (byte)(data[offset++]) }), port);
+            return new IPEndPoint(new IPAddress(new byte[] { data[offset++], data[offset++], data[offset++], data[offset++] }), port);
         }
 
         /// <summary>
