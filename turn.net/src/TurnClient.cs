@@ -59,7 +59,7 @@ namespace turn.net
             request.Type = MessageType.Allocate;
             request.Attributes.Add(AttributeType.Software, Version);
             // 0x06 and 0x11 are the IP protocol numbers for TCP and UDP.
-            request.Attributes.Add(AttributeType.RequestedTransport, UseTCP ? 0x06U : 0x11U);
+            request.Attributes.Add(AttributeType.RequestedTransport, UseTCP ? (uint)Transport.Tcp : (uint)Transport.Udp);
 
             TurnMessage response = await DoTransaction(request, token).ConfigureAwait(false);
             if (response == null)
@@ -93,7 +93,7 @@ namespace turn.net
             TurnMessage request2 = new TurnMessage();
             request2.Type = MessageType.Allocate;
             request2.Attributes.Add(AttributeType.Software, Version);
-            request2.Attributes.Add(AttributeType.RequestedTransport, UseTCP ? 0x06U : 0x11U);
+            request2.Attributes.Add(AttributeType.RequestedTransport, UseTCP ? (uint)Transport.Tcp : (uint)Transport.Udp);
             request2.Attributes.Add(AttributeType.Realm, Realm);
             request2.Attributes.Add(AttributeType.Nonce, Nonce);
             request2.Attributes.Add(AttributeType.Username, Username);
