@@ -221,10 +221,10 @@ namespace turn.net
                     if (this.Attributes.ContainsKey(AttributeType.Realm))
                     {
                         // Reserve integrity field
-                        this.Attributes[AttributeType.MessageIntegrity] = new byte[20];
+                        this.Attributes[AttributeType.MessageIntegrity] = new byte[Sha1SizeBytes];
                         // The integrity attribute is written as 20 zero bytes first, so the length
                         // field computed next already counts it, as the hash input requires.
-                        this.StoreRawBytes(AttributeType.MessageIntegrity, new byte[20], msg, ref offset);
+                        this.StoreRawBytes(AttributeType.MessageIntegrity, new byte[Sha1SizeBytes], msg, ref offset);
 
                         // Generate password according to REST API
                         if (this.UseRest == true)
