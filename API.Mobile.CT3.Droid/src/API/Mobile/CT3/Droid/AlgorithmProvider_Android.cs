@@ -17,9 +17,7 @@ namespace API.Mobile.CT3.Droid
 
         public byte[] CalculateSHA1Hash(byte[] buffer)
         {
-            var hash = SHA1.ComputeHash(buffer);
-
-            return hash;
+            return SHA1.ComputeHash(buffer);
         }
 
         public string CalculateSHA256Hash(string stringToHash)
