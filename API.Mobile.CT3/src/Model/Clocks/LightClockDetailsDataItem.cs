@@ -33,7 +33,7 @@ namespace API.Mobile.CT3.Model.Clocks
                     var value = BitConverter.ToUInt32(dataElement.Value,0);
                     
                     if(isCT2)
-                        value = (uint)value * 60; // conversion to seconds
+                        value = value * 60; // conversion to seconds
                     
                     _timeStart.SetValue(value);
 
@@ -57,7 +57,7 @@ namespace API.Mobile.CT3.Model.Clocks
                     var value = BitConverter.ToUInt32(dataElement.Value,0);
 
                     if (isCT2)
-                        value = (uint)value * 60; // conversion to seconds
+                        value = value * 60; // conversion to seconds
 
                     _timeRiseSet.SetValue(value);
                     // Rise/set is a duration rather than a time of day, so it is always shown in
@@ -71,7 +71,7 @@ namespace API.Mobile.CT3.Model.Clocks
                     // Newer controllers send dimming in tenths of a percent, so 755 becomes 75
                     // (integer division drops the fraction). CT2 already sends whole percent.
                     if (!isCT2)
-                        value = (uint)value / 10; // conversion to percentage
+                        value = value / 10; // conversion to percentage
 
                     _dimmerPercentage.SetValue(value);
                     OnPropertyChanged("DimmerPercentage");
