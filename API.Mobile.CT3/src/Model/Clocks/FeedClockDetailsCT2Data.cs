@@ -446,15 +446,15 @@ namespace API.Mobile.CT3.Model.Clocks
             // since it is written into segment 1 of both ends of each range.
             if (_rangesSubscribed) return;
 
-            _timeOnAtDataElementRange.StartAddress[1].Index = (ushort)ClockIndex;
-            _timeOffAtDataElementRange.StartAddress[1].Index = (ushort)ClockIndex;
-            _timeRunForDataElementRange.StartAddress[1].Index = (ushort)ClockIndex;
-            _timeStartDataElementRange.StartAddress[1].Index = (ushort)ClockIndex;
+            _timeOnAtDataElementRange.StartAddress[1].Index = ClockIndex;
+            _timeOffAtDataElementRange.StartAddress[1].Index = ClockIndex;
+            _timeRunForDataElementRange.StartAddress[1].Index = ClockIndex;
+            _timeStartDataElementRange.StartAddress[1].Index = ClockIndex;
 
-            _timeOnAtDataElementRange.EndAddress[1].Index = (ushort)ClockIndex;
-            _timeOffAtDataElementRange.EndAddress[1].Index = (ushort)ClockIndex;
-            _timeRunForDataElementRange.EndAddress[1].Index = (ushort)ClockIndex;
-            _timeStartDataElementRange.EndAddress[1].Index = (ushort)ClockIndex;
+            _timeOnAtDataElementRange.EndAddress[1].Index = ClockIndex;
+            _timeOffAtDataElementRange.EndAddress[1].Index = ClockIndex;
+            _timeRunForDataElementRange.EndAddress[1].Index = ClockIndex;
+            _timeStartDataElementRange.EndAddress[1].Index = ClockIndex;
 
             if (useRuntimeSettings)
             {
