@@ -28,28 +28,28 @@ namespace API.Mobile.CT3.Model.Clocks
         protected override void InitializeDataElements(IDataElementAddress baseAddress)
         {
             TimeStartDataElement = new DataElement(CT2House.FemaleFeedClock.Bendpoint.Event.TimeStart);
-            TimeStartDataElement.Address[(int)CT2House.FemaleFeedClock.StartToEndRangeIndex].Index =
-                baseAddress[(int)CT2House.FemaleFeedClock.StartToEndRangeIndex].Index;
-            TimeStartDataElement.Address[(int)CT2House.FemaleFeedClock.Bendpoint.RangeIndex].Index =
-                baseAddress[(int)CT2House.FemaleFeedClock.Bendpoint.RangeIndex].Index;
+            TimeStartDataElement.Address[CT2House.FemaleFeedClock.StartToEndRangeIndex].Index =
+                baseAddress[CT2House.FemaleFeedClock.StartToEndRangeIndex].Index;
+            TimeStartDataElement.Address[CT2House.FemaleFeedClock.Bendpoint.RangeIndex].Index =
+                baseAddress[CT2House.FemaleFeedClock.Bendpoint.RangeIndex].Index;
 
             TimeRunForDataElement = new DataElement(CT2House.FemaleFeedClock.Bendpoint.Event.TimeRunFor);
-            TimeRunForDataElement.Address[(int)CT2House.FemaleFeedClock.StartToEndRangeIndex].Index =
-                baseAddress[(int)CT2House.FemaleFeedClock.StartToEndRangeIndex].Index;
-            TimeRunForDataElement.Address[(int)CT2House.FemaleFeedClock.Bendpoint.RangeIndex].Index =
-                baseAddress[(int)CT2House.FemaleFeedClock.Bendpoint.RangeIndex].Index;
+            TimeRunForDataElement.Address[CT2House.FemaleFeedClock.StartToEndRangeIndex].Index =
+                baseAddress[CT2House.FemaleFeedClock.StartToEndRangeIndex].Index;
+            TimeRunForDataElement.Address[CT2House.FemaleFeedClock.Bendpoint.RangeIndex].Index =
+                baseAddress[CT2House.FemaleFeedClock.Bendpoint.RangeIndex].Index;
 
             TimeOnAtDataElement = new DataElement(CT2House.FemaleFeedClock.Bendpoint.Event.TimeOnAt);
-            TimeOnAtDataElement.Address[(int)CT2House.FemaleFeedClock.StartToEndRangeIndex].Index =
-                baseAddress[(int)CT2House.FemaleFeedClock.StartToEndRangeIndex].Index;
-            TimeOnAtDataElement.Address[(int)CT2House.FemaleFeedClock.Bendpoint.RangeIndex].Index =
-                baseAddress[(int)CT2House.FemaleFeedClock.Bendpoint.RangeIndex].Index;
+            TimeOnAtDataElement.Address[CT2House.FemaleFeedClock.StartToEndRangeIndex].Index =
+                baseAddress[CT2House.FemaleFeedClock.StartToEndRangeIndex].Index;
+            TimeOnAtDataElement.Address[CT2House.FemaleFeedClock.Bendpoint.RangeIndex].Index =
+                baseAddress[CT2House.FemaleFeedClock.Bendpoint.RangeIndex].Index;
 
             TimeOffAtDataElement = new DataElement(CT2House.FemaleFeedClock.Bendpoint.Event.TimeOffAt);
-            TimeOffAtDataElement.Address[(int)CT2House.FemaleFeedClock.StartToEndRangeIndex].Index =
-                baseAddress[(int)CT2House.FemaleFeedClock.StartToEndRangeIndex].Index;
-            TimeOffAtDataElement.Address[(int)CT2House.FemaleFeedClock.Bendpoint.RangeIndex].Index =
-                baseAddress[(int)CT2House.FemaleFeedClock.Bendpoint.RangeIndex].Index;
+            TimeOffAtDataElement.Address[CT2House.FemaleFeedClock.StartToEndRangeIndex].Index =
+                baseAddress[CT2House.FemaleFeedClock.StartToEndRangeIndex].Index;
+            TimeOffAtDataElement.Address[CT2House.FemaleFeedClock.Bendpoint.RangeIndex].Index =
+                baseAddress[CT2House.FemaleFeedClock.Bendpoint.RangeIndex].Index;
         }
 
         public override void TryUpdate(IDataElement dataElement, bool first, bool last, bool isCT2)
@@ -147,10 +147,10 @@ namespace API.Mobile.CT3.Model.Clocks
             ClockWeek1DataElementAddress = new DataElementAddress(House.FemaleFeedClock.ClockWeek.ClockDays);
             // Week 1 and week 2 share one address and differ only in the week-number index, 0 and
             // 1.
-            ClockWeek1DataElementAddress[(int)ClockAddresses.ClockWeekRangeIndex.WeekNumber].Index = 0;
+            ClockWeek1DataElementAddress[ClockAddresses.ClockWeekRangeIndex.WeekNumber].Index = 0;
 
             ClockWeek2DataElementAddress = new DataElementAddress(House.FemaleFeedClock.ClockWeek.ClockDays);
-            ClockWeek2DataElementAddress[(int)ClockAddresses.ClockWeekRangeIndex.WeekNumber].Index = 1;
+            ClockWeek2DataElementAddress[ClockAddresses.ClockWeekRangeIndex.WeekNumber].Index = 1;
 
             _clockWeek1 = new DataUInt(0, ClockWeek1DataElementAddress, UnitType.Unitless);
             _clockWeek2 = new DataUInt(0, ClockWeek2DataElementAddress, UnitType.Unitless);

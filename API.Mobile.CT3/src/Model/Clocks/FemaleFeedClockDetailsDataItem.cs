@@ -27,22 +27,22 @@ namespace API.Mobile.CT3.Model.Clocks
         protected override void InitializeDataElements(IDataElementAddress baseAddress)
         {
             TimeOnAtDataElement = new DataElement(House.FemaleFeedClock.Bendpoint.Event.TimeOnAt);
-            TimeOnAtDataElement.Address[(int)House.FemaleFeedClock.StartToEndRangeIndex].Index =
-                baseAddress[(int)House.FemaleFeedClock.StartToEndRangeIndex].Index;
-            TimeOnAtDataElement.Address[(int)House.FemaleFeedClock.Bendpoint.RangeIndex].Index =
-                baseAddress[(int)House.FemaleFeedClock.Bendpoint.RangeIndex].Index;
+            TimeOnAtDataElement.Address[House.FemaleFeedClock.StartToEndRangeIndex].Index =
+                baseAddress[House.FemaleFeedClock.StartToEndRangeIndex].Index;
+            TimeOnAtDataElement.Address[House.FemaleFeedClock.Bendpoint.RangeIndex].Index =
+                baseAddress[House.FemaleFeedClock.Bendpoint.RangeIndex].Index;
 
             TimeOffAtDataElement = new DataElement(House.FemaleFeedClock.Bendpoint.Event.TimeOffAt);
-            TimeOffAtDataElement.Address[(int)House.FemaleFeedClock.StartToEndRangeIndex].Index =
-                baseAddress[(int)House.FemaleFeedClock.StartToEndRangeIndex].Index;
-            TimeOffAtDataElement.Address[(int)House.FemaleFeedClock.Bendpoint.RangeIndex].Index =
-                baseAddress[(int)House.FemaleFeedClock.Bendpoint.RangeIndex].Index;
+            TimeOffAtDataElement.Address[House.FemaleFeedClock.StartToEndRangeIndex].Index =
+                baseAddress[House.FemaleFeedClock.StartToEndRangeIndex].Index;
+            TimeOffAtDataElement.Address[House.FemaleFeedClock.Bendpoint.RangeIndex].Index =
+                baseAddress[House.FemaleFeedClock.Bendpoint.RangeIndex].Index;
 
             TimeRunForDataElement = new DataElement(House.FemaleFeedClock.Bendpoint.Event.TimeRunFor);
-            TimeRunForDataElement.Address[(int)House.FemaleFeedClock.StartToEndRangeIndex].Index =
-                baseAddress[(int)House.FemaleFeedClock.StartToEndRangeIndex].Index;
-            TimeRunForDataElement.Address[(int)House.FemaleFeedClock.Bendpoint.RangeIndex].Index =
-                baseAddress[(int)House.FemaleFeedClock.Bendpoint.RangeIndex].Index;
+            TimeRunForDataElement.Address[House.FemaleFeedClock.StartToEndRangeIndex].Index =
+                baseAddress[House.FemaleFeedClock.StartToEndRangeIndex].Index;
+            TimeRunForDataElement.Address[House.FemaleFeedClock.Bendpoint.RangeIndex].Index =
+                baseAddress[House.FemaleFeedClock.Bendpoint.RangeIndex].Index;
         }
     }
 }
