@@ -305,8 +305,7 @@ namespace API.Mobile.CT3.Model.Clocks
             set
             {
                 // The value is written as given, so false is sent too.
-                bool hasChanged = value;
-                DataElement dataElement = new DataElement(FillClockResetClient.ResetAllPresets, BitConverter.GetBytes(hasChanged));
+                DataElement dataElement = new DataElement(FillClockResetClient.ResetAllPresets, BitConverter.GetBytes(value));
                 App.CommunicationManager.SetDataElement(dataElement);
             }
         }
