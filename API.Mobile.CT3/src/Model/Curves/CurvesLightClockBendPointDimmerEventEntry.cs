@@ -178,9 +178,7 @@ namespace API.Mobile.CT3.Model.Curves
         private bool IsComplete()
         {
             // True only once both the time and the dimmer value have been received.
-            bool retVal = _timeSet && _dimmerSet;
-
-            return retVal;
+            return _timeSet && _dimmerSet;
         }
 
         protected virtual void OnPropertyChanged(string propertyName)
