@@ -93,33 +93,33 @@ namespace API.Mobile.CT3.Model.Curves
         /// <returns>0 if neither greater than the other, -1 if less than, 1 if greater than</returns>
         public int CompareTo(object obj)
         {
-            CurvesLightClockBendPointDimmerEventEntry tle = obj as CurvesLightClockBendPointDimmerEventEntry;
+            CurvesLightClockBendPointDimmerEventEntry other = obj as CurvesLightClockBendPointDimmerEventEntry;
             int retVal = 0;
 
-            if (tle != null)
+            if (other != null)
             {
                 // Orders first by the second-to-last address level, then by start time. A null
                 // argument or one of another type compares as equal (0).
-                if (tle.BaseAddress[BaseAddress.Length - 2].Index == BaseAddress[BaseAddress.Length - 2].Index)
+                if (other.BaseAddress[BaseAddress.Length - 2].Index == BaseAddress[BaseAddress.Length - 2].Index)
                 {
-                    if (tle.TimeStart > TimeStart)
+                    if (other.TimeStart > TimeStart)
                     {
                         // 'This' object is less than
                         retVal = -1;
                     }
-                    else if (tle.TimeStart < TimeStart)
+                    else if (other.TimeStart < TimeStart)
                     {
                         // 'This' object is greater than
                         retVal = 1;
                     }
                     //else, they're equal
                 }
-                else if (tle.BaseAddress[BaseAddress.Length - 2].Index > BaseAddress[BaseAddress.Length - 2].Index)
+                else if (other.BaseAddress[BaseAddress.Length - 2].Index > BaseAddress[BaseAddress.Length - 2].Index)
                 {
                     // 'This' object is less than
                     retVal = -1;
                 }
-                else if (tle.BaseAddress[BaseAddress.Length - 2].Index < BaseAddress[BaseAddress.Length - 2].Index)
+                else if (other.BaseAddress[BaseAddress.Length - 2].Index < BaseAddress[BaseAddress.Length - 2].Index)
                 {
                     // 'This' object is greater than
                     retVal = 1;

@@ -129,33 +129,33 @@ namespace API.Mobile.CT3.Model.Curves
         /// <returns>0 if neither greater than the other, -1 if less than, 1 if greater than</returns>
         public int CompareTo(object obj)
         {
-            CurvesLightClockBendPointEventEntry tle = obj as CurvesLightClockBendPointEventEntry;
+            CurvesLightClockBendPointEventEntry other = obj as CurvesLightClockBendPointEventEntry;
             int retVal = 0;
 
-            if (tle != null)
+            if (other != null)
             {
                 // Orders by the second-to-last address level, then by start time. A null argument
                 // or one of another type gives 0.
-                if (tle.BaseAddress[tle.BaseAddress.Length - 2].Index == BaseAddress[BaseAddress.Length - 2].Index)
+                if (other.BaseAddress[other.BaseAddress.Length - 2].Index == BaseAddress[BaseAddress.Length - 2].Index)
                 {
-                    if (tle.TimeStart.GetValue() > TimeStart.GetValue())
+                    if (other.TimeStart.GetValue() > TimeStart.GetValue())
                     {
                         // 'This' object is less than
                         retVal = -1;
                     }
-                    else if (tle.TimeStart.GetValue() < TimeStart.GetValue())
+                    else if (other.TimeStart.GetValue() < TimeStart.GetValue())
                     {
                         // 'This' object is greater than
                         retVal = 1;
                     }
                     //else, they're equal
                 }
-                else if (tle.BaseAddress[BaseAddress.Length - 2].Index > BaseAddress[BaseAddress.Length - 2].Index)
+                else if (other.BaseAddress[BaseAddress.Length - 2].Index > BaseAddress[BaseAddress.Length - 2].Index)
                 {
                     // 'This' object is less than
                     retVal = -1;
                 }
-                else if (tle.BaseAddress[BaseAddress.Length - 2].Index < BaseAddress[BaseAddress.Length - 2].Index)
+                else if (other.BaseAddress[BaseAddress.Length - 2].Index < BaseAddress[BaseAddress.Length - 2].Index)
                 {
                     // 'This' object is greater than
                     retVal = 1;
