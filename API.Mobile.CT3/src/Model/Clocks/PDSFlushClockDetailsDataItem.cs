@@ -113,7 +113,7 @@ namespace API.Mobile.CT3.Model.Clocks
             {
                 // Both halves share one address and differ only at _StartIndex, so this match
                 // covers low and high alike.
-                if (DataElementAddress.AreEqual(address as IDataElementAddress, _outputsEnabledLowDataElement.Address, 4, 1))
+                if (DataElementAddress.AreEqual(address as IDataElementAddress, _outputsEnabledLowDataElement.Address, _StartIndex, 1))
                 {
                     int index = address[_StartIndex].Index;
 

@@ -100,28 +100,28 @@ namespace API.Mobile.CT3.Model.Curves
             IDataElementAddress valueAddress = value.Address;
             // The first four address segments must match BaseAddress. Only the segment at position
             // 4 then decides which field the value belongs to.
-            if (DataElementAddress.AreEqual(valueAddress, BaseAddress, 0, 4))
+            if (DataElementAddress.AreEqual(valueAddress, BaseAddress, 0, _StartIndex))
             {
-                if(DataElementAddress.AreEqual(valueAddress, _timeStartDataElement.Address, 4, 1))
+                if(DataElementAddress.AreEqual(valueAddress, _timeStartDataElement.Address, _StartIndex, 1))
                 {
                     // The payload must be at least 4 bytes and is read in the platform's byte
                     // order.
                     _timeStart = BitConverter.ToUInt32(value.Value, 0);
                     _updated = true;
                 }
-                else if(DataElementAddress.AreEqual(valueAddress, _relayOnOffDataElement.Address, 4, 1))
+                else if(DataElementAddress.AreEqual(valueAddress, _relayOnOffDataElement.Address, _StartIndex, 1))
                 {
                     _relayOnOff.SetValue(BitConverter.ToBoolean(value.Value, 0));
                     // The editable UI copy is overwritten with each received relay value.
                     RelayOnOffUI = _relayOnOff.GetValue();
                     _updated = true;
                 }
-                else if(DataElementAddress.AreEqual(valueAddress, _timeRiseSetDataElement.Address, 4, 1))
+                else if(DataElementAddress.AreEqual(valueAddress, _timeRiseSetDataElement.Address, _StartIndex, 1))
                 {
                     _timeRiseSet.SetValue(BitConverter.ToUInt32(value.Value, 0));
                     _updated = true;
                 }
-                else if(DataElementAddress.AreEqual(valueAddress, _dimPercentageDataElement.Address, 4, 1))
+                else if(DataElementAddress.AreEqual(valueAddress, _dimPercentageDataElement.Address, _StartIndex, 1))
                 {
                     // The raw value is divided by 10 with integer division, so 755 becomes 75 and
                     // the remainder is dropped.
