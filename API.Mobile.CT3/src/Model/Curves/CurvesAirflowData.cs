@@ -165,7 +165,7 @@ namespace API.Mobile.CT3.Model.Curves
                 DataElementAddress address = new DataElementAddress(Valroza.CT3.UI.Application.Model.Addresses.House.HouseClimate.CurveAirflow.Bendpoint.Root);
                 // Each entry gets a fresh address copy, so setting the index here does not change
                 // the shared Root address.
-                address[3].Index = i;
+                address[_BaseAddressLength].Index = i;
 
                 AirflowEntries.Add(new CurvesAirflowEntry(address));
             }
@@ -232,7 +232,7 @@ namespace API.Mobile.CT3.Model.Curves
                             // Any address not matched above is treated as a bend point, and
                             // entries are matched on the fourth address segment's index, the same
                             // segment set per entry during setup.
-                            if (entry.Index == incomingAddress[3].Index)
+                            if (entry.Index == incomingAddress[_BaseAddressLength].Index)
                             {
                                 entry.TryUpdate(dataElement);
                             }

@@ -183,7 +183,7 @@ namespace API.Mobile.CT3.Model.Curves
             for (ushort index = 0; index < 10; index++)
             {
                 DataElementAddress newAddress = new DataElementAddress(Addresses.House.MVT.CurveMVT.Bendpoint.Root);
-                newAddress[3].Index = index;
+                newAddress[_BaseAddressLength].Index = index;
                 MinimumVentilationTimerEntries.Add(new CurvesMinimumVentilationTimerEntry(newAddress));
             }
 
@@ -242,7 +242,7 @@ namespace API.Mobile.CT3.Model.Curves
                     // At this point all the house data elements are check, so any other data elements must be special cases --> Bendpoints
                     foreach (var item in MinimumVentilationTimerEntries)
                     {
-                        if (item.Index == address[3].Index)
+                        if (item.Index == address[_BaseAddressLength].Index)
                         {
                             item.TryUpdate(dataElement, IsCT2);
                         }
