@@ -40,8 +40,8 @@ namespace API.Mobile.CT3.Model.OutputsAndTemperatures
             OffTemperatureAddress = new DataElementAddress(BaseAddress, House.AtticControl.TempOff);
             OnTemperatureAddress = new DataElementAddress(BaseAddress, House.AtticControl.TempOn);
 
-            _onTemperature = new DataDouble(0, dfv, UnitType.TemperatureUnit);
-            _offTemperature = new DataDouble(0, dfu, UnitType.TemperatureUnit);
+            _onTemperature = new DataDouble(0, _onTemperatureDataElement, UnitType.TemperatureUnit);
+            _offTemperature = new DataDouble(0, _offTemperatureDataElement, UnitType.TemperatureUnit);
 
             Description = "Use Attic Air";
             AllowVisible = false;

@@ -37,8 +37,8 @@ namespace API.Mobile.CT3.Model.OutputsAndTemperatures
             OnTemperatureAddress = new DataElementAddress(BaseAddress, House.Cool.TempOn);
             TimerUsedAddress = new DataElementAddress(BaseAddress, House.Cool.TimerLink);
 
-            _onTemperature = new DataDouble(0, dfv, UnitType.TemperatureUnit);
-            _offTemperature = new DataDouble(0, dfu, UnitType.TemperatureUnit);
+            _onTemperature = new DataDouble(0, _onTemperatureDataElement, UnitType.TemperatureUnit);
+            _offTemperature = new DataDouble(0, _offTemperatureDataElement, UnitType.TemperatureUnit);
             // -1 is the starting timer link until the controller reports one.
             _timerUsed = new DataInt(-1, _timerUsedDataElement, UnitType.Unitless);
 

@@ -27,8 +27,8 @@ namespace API.Mobile.CT3.Model.OutputsAndTemperatures
             OffTemperatureAddress = new DataElementAddress(BaseAddress, CoolpadWaterTimer.TempOff);
             OnTemperatureAddress = new DataElementAddress(BaseAddress, CoolpadWaterTimer.TempOn);
 
-            _onTemperature = new DataDouble(0, dfv, UnitType.TemperatureUnit, false);
-            _offTemperature = new DataDouble(0, dfu, UnitType.TemperatureUnit, false);
+            _onTemperature = new DataDouble(0, _onTemperatureDataElement, UnitType.TemperatureUnit, false);
+            _offTemperature = new DataDouble(0, _offTemperatureDataElement, UnitType.TemperatureUnit, false);
 
             Description = "Cool Pad " + (Index + 1);
 

@@ -40,8 +40,8 @@ namespace API.Mobile.CT3.Model.OutputsAndTemperatures
 
         protected IDataElement _allowedDataElement;
         protected IDataElement _lockInTunnelDataElement;
-        protected IDataElement dfu;
-        protected IDataElement dfv;
+        protected IDataElement _offTemperatureDataElement;
+        protected IDataElement _onTemperatureDataElement;
         protected IDataElement _timerUsedDataElement;
 
 
@@ -309,12 +309,12 @@ namespace API.Mobile.CT3.Model.OutputsAndTemperatures
 
         protected IDataElementAddress OffTemperatureAddress
         {
-            set => dfu = new DataElement(value, null);
+            set => _offTemperatureDataElement = new DataElement(value, null);
         }
 
         protected IDataElementAddress OnTemperatureAddress
         {
-            set => dfv = new DataElement(value, null);
+            set => _onTemperatureDataElement = new DataElement(value, null);
         }
 
         protected IDataElementAddress TimerUsedAddress

@@ -28,7 +28,7 @@ namespace API.Mobile.CT3.Model.OutputsAndTemperatures
             this.OnTemperatureAddress = new DataElementAddress(baseAddress: this.BaseAddress, specificAddress: House.PDSFlushingClock.Temperature);
          
 
-			this._onTemperature = new DataDouble(0, dataElement: this.dfv, unit: UnitType.TemperatureUnit);
+			this._onTemperature = new DataDouble(0, dataElement: this._onTemperatureDataElement, unit: UnitType.TemperatureUnit);
 
 
 			this.AllowVisible = false;

@@ -36,8 +36,8 @@ namespace API.Mobile.CT3.Model.OutputsAndTemperatures
 			this.OnTemperatureAddress = new DataElementAddress(baseAddress: this.BaseAddress, specificAddress: House.ExhaustFan.TempOn);
             this.TimerUsedAddress = new DataElementAddress(this.BaseAddress, House.ExhaustFan.TimerLink);
 
-            this._onTemperature = new DataDouble(0, dataElement: this.dfv, unit: UnitType.TemperatureUnit);
-			this._offTemperature = new DataDouble(0, dataElement: this.dfu, unit: UnitType.TemperatureUnit);
+            this._onTemperature = new DataDouble(0, dataElement: this._onTemperatureDataElement, unit: UnitType.TemperatureUnit);
+			this._offTemperature = new DataDouble(0, dataElement: this._offTemperatureDataElement, unit: UnitType.TemperatureUnit);
             this._timerUsed = new DataInt(-1, this._timerUsedDataElement, UnitType.Unitless);
 
             // The label is one-based, so index 0 shows as "Exhaust Fan 1". It is replaced once a

@@ -38,8 +38,8 @@ namespace API.Mobile.CT3.Model.OutputsAndTemperatures
 			this.OffTemperatureAddress = new DataElementAddress(baseAddress: this.BaseAddress, specificAddress: House.Heater.TempOff);
 			this.OnTemperatureAddress = new DataElementAddress(baseAddress: this.BaseAddress, specificAddress: House.Heater.TempOn);
 
-			this._onTemperature = new DataDouble(0, dataElement: this.dfv, unit: UnitType.TemperatureUnit);
-			this._offTemperature = new DataDouble(0, dataElement: this.dfu, unit: UnitType.TemperatureUnit);
+			this._onTemperature = new DataDouble(0, dataElement: this._onTemperatureDataElement, unit: UnitType.TemperatureUnit);
+			this._offTemperature = new DataDouble(0, dataElement: this._offTemperatureDataElement, unit: UnitType.TemperatureUnit);
 
 			this.Description = "Heater " + (this.Index + 1).ToString();
 

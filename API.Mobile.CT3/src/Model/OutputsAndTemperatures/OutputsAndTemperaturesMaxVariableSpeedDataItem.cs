@@ -31,7 +31,7 @@ namespace API.Mobile.CT3.Model.OutputsAndTemperatures
             : base(new DataElementAddress(baseAddress, BaseAddressLength), OnMinDeviationRaw, OnMaxDeviationRaw, 0, 0)
         {
             OnTemperatureAddress = new DataElementAddress(new DataElementAddress(BaseAddress, 2), House.VariableFan.TempMax);
-            _onTemperature = new DataDouble(0, dfv, UnitType.TemperatureUnit);
+            _onTemperature = new DataDouble(0, _onTemperatureDataElement, UnitType.TemperatureUnit);
             Description = "Max Var Speed " + (Index + 1);
             AllowVisible = false;
             AvgTempVisible = (!isCT2);

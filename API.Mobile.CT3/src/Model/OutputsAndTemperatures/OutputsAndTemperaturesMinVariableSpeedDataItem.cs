@@ -23,7 +23,7 @@ namespace API.Mobile.CT3.Model.OutputsAndTemperatures
             // class here.
             OnTemperatureAddress = new DataElementAddress(BaseAddress, House.VariableFan.TempMin);
             TimerUsedAddress = new DataElementAddress(BaseAddress, House.VariableFan.TimerLink);
-            _onTemperature = new DataDouble(0, dfv, UnitType.TemperatureUnit);
+            _onTemperature = new DataDouble(0, _onTemperatureDataElement, UnitType.TemperatureUnit);
             // -1 marks a timer link that has not yet been received.
             _timerUsed = new DataInt(-1, _timerUsedDataElement, UnitType.Unitless);
             Description = "Min Var Speed " + (Index + 1);

@@ -28,7 +28,7 @@ namespace API.Mobile.CT3.Model.OutputsAndTemperatures
             _onMaxDeviationNaturalMode = UnitConverter.ConvertTemperatureToUI(OnMaxDeviationTunnelMode, true);
             AllowedAddress = new DataElementAddress(BaseAddress, House.VentilationMode.NaturalModeTemp.Allowed);
             OnTemperatureAddress = new DataElementAddress(BaseAddress, House.VentilationMode.NaturalModeTemp.TempOn);
-            _onTemperature = new DataDouble(0, dfv, UnitType.TemperatureUnit);
+            _onTemperature = new DataDouble(0, _onTemperatureDataElement, UnitType.TemperatureUnit);
             _allowed = new DataBool(false, _allowedDataElement);
             Description = "Natural";
             AllowVisible = true;

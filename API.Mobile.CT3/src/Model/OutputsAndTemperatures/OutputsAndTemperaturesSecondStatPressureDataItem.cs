@@ -24,8 +24,8 @@ namespace API.Mobile.CT3.Model.OutputsAndTemperatures
         {
             OffTemperatureAddress = new DataElementAddress(BaseAddress, House.SPSelect.TempOff);
             OnTemperatureAddress = new DataElementAddress(BaseAddress, House.SPSelect.TempOn);
-            _onTemperature = new DataDouble(0, dfv, UnitType.TemperatureUnit);
-            _offTemperature = new DataDouble(0, dfu, UnitType.TemperatureUnit);
+            _onTemperature = new DataDouble(0, _onTemperatureDataElement, UnitType.TemperatureUnit);
+            _offTemperature = new DataDouble(0, _offTemperatureDataElement, UnitType.TemperatureUnit);
             Description = "Second Static Pressure";
             AllowVisible = false;
             AvgTempVisible = (!isCT2);

@@ -23,7 +23,7 @@ namespace API.Mobile.CT3.Model.OutputsAndTemperatures
             : base(new DataElementAddress(baseAddress, BaseAddressLength), 0, 0, 0, 0)
         {
             OnTemperatureAddress = new DataElementAddress(BaseAddress, House.SetpointTemperature.Setpoint);
-            _onTemperature = new DataDouble(0, dfv, UnitType.TemperatureUnit);
+            _onTemperature = new DataDouble(0, _onTemperatureDataElement, UnitType.TemperatureUnit);
             Description = "Set Temperature";
             AllowVisible = false;
             AvgTempVisible = true;

@@ -29,8 +29,8 @@ namespace API.Mobile.CT3.Model.OutputsAndTemperatures
         {
             OffTemperatureAddress = new DataElementAddress(BaseAddress, House.SpareTempOutput.TempOff);
             OnTemperatureAddress = new DataElementAddress(BaseAddress, House.SpareTempOutput.TempOn);
-            _onTemperature = new DataDouble(0, dfv, UnitType.TemperatureUnit);
-            _offTemperature = new DataDouble(0, dfu, UnitType.TemperatureUnit);
+            _onTemperature = new DataDouble(0, _onTemperatureDataElement, UnitType.TemperatureUnit);
+            _offTemperature = new DataDouble(0, _offTemperatureDataElement, UnitType.TemperatureUnit);
             Description = "Spare Temperature Output";
             AllowVisible = false;
             AvgTempVisible = (!isCT2);

@@ -30,8 +30,8 @@ namespace API.Mobile.CT3.Model.OutputsAndTemperatures
         {
             OffTemperatureAddress = new DataElementAddress(BaseAddress, House.Sprinkler.SprinklerWaterTimer.TempOff);
             OnTemperatureAddress = new DataElementAddress(BaseAddress, House.Sprinkler.SprinklerWaterTimer.TempOn);
-            _onTemperature = new DataDouble(0, dfv, UnitType.TemperatureUnit);
-            _offTemperature = new DataDouble(0, dfu, UnitType.TemperatureUnit);
+            _onTemperature = new DataDouble(0, _onTemperatureDataElement, UnitType.TemperatureUnit);
+            _offTemperature = new DataDouble(0, _offTemperatureDataElement, UnitType.TemperatureUnit);
             Description = "Sprinkler";
             AllowVisible = false;
             AvgTempVisible = (!isCT2);

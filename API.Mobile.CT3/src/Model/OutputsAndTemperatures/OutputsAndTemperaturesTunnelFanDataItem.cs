@@ -39,8 +39,8 @@ namespace API.Mobile.CT3.Model.OutputsAndTemperatures
             TimerUsedAddress = new DataElementAddress(BaseAddress, Addresses.TunnelFan.TimerLink);
 
             // Default values
-            _onTemperature = new DataDouble(0, dfv, UnitType.TemperatureUnit);
-            _offTemperature = new DataDouble(0, dfu, UnitType.TemperatureUnit); ;
+            _onTemperature = new DataDouble(0, _onTemperatureDataElement, UnitType.TemperatureUnit);
+            _offTemperature = new DataDouble(0, _offTemperatureDataElement, UnitType.TemperatureUnit); ;
             _timerUsed = new DataInt(-1, _timerUsedDataElement, UnitType.Unitless);
 
 

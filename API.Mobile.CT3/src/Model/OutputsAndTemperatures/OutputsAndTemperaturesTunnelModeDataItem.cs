@@ -38,8 +38,8 @@ namespace API.Mobile.CT3.Model.OutputsAndTemperatures
             OffTemperatureAddress = new DataElementAddress(BaseAddress, Addresses.VentilationMode.TunnelModeTemp.TempOff);
             OnTemperatureAddress = new DataElementAddress(BaseAddress, Addresses.VentilationMode.TunnelModeTemp.TempOn);
 
-            _onTemperature = new DataDouble(0, dfv, UnitType.TemperatureUnit);
-            _offTemperature = new DataDouble(0, dfu, UnitType.TemperatureUnit);
+            _onTemperature = new DataDouble(0, _onTemperatureDataElement, UnitType.TemperatureUnit);
+            _offTemperature = new DataDouble(0, _offTemperatureDataElement, UnitType.TemperatureUnit);
             _allowed = new DataBool(false, _allowedDataElement);
             _lockInTunnel = new DataBool(false, _lockInTunnelDataElement);
 
