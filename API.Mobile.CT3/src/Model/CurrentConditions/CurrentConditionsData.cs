@@ -465,7 +465,7 @@ namespace API.Mobile.CT3.Model.CurrentConditions
                         // total stays 0.
                         if (IsStandard)
                         {
-                            _totalDumpScale = (uint)BitConverter.ToUInt32(dataElement.Value, 0);
+                            _totalDumpScale = BitConverter.ToUInt32(dataElement.Value, 0);
 
                             if (IsCT3)
                             {
@@ -481,7 +481,7 @@ namespace API.Mobile.CT3.Model.CurrentConditions
 
                         if (IsStandard)
                         {
-                            _totalMechScale = (uint)BitConverter.ToUInt32(dataElement.Value, 0);
+                            _totalMechScale = BitConverter.ToUInt32(dataElement.Value, 0);
                             // Mechanical scale totals are always in hundredths.
                             _totalMechScale /= 100.0;
                         }
@@ -492,7 +492,7 @@ namespace API.Mobile.CT3.Model.CurrentConditions
 
                         if (IsStandard)
                         {
-                            _totalLoadCell = (uint)BitConverter.ToUInt32(dataElement.Value, 0);
+                            _totalLoadCell = BitConverter.ToUInt32(dataElement.Value, 0);
                             // Load cell totals are always in hundredths.
                             _totalLoadCell /= 100.0;
                         }
@@ -743,17 +743,17 @@ namespace API.Mobile.CT3.Model.CurrentConditions
                     {
                         // The date, time and age only mark the text as dirty here. The text itself
                         // is built once, on the last item of the batch.
-                        _systemDate = (int)BitConverter.ToInt32(dataElement.Value, 0);
+                        _systemDate = BitConverter.ToInt32(dataElement.Value, 0);
                         _dateChanged = true;
                     }
                     else if (dataElement.Address.AreEqual(Addresses.SystemInfo.SystemTime, false))
                     {
-                        _systemTime = (int)BitConverter.ToInt32(dataElement.Value, 0);
+                        _systemTime = BitConverter.ToInt32(dataElement.Value, 0);
                         _dateChanged = true;
                     }
                     else if (dataElement.Address.AreEqual(Addresses.House.AgeDay.AgeDayNumber, false))
                     {
-                        _ageInDays = (int)BitConverter.ToInt32(dataElement.Value, 0);
+                        _ageInDays = BitConverter.ToInt32(dataElement.Value, 0);
                         _dateChanged = true;
                     }
                     #endregion Add in working addresses
