@@ -762,14 +762,13 @@ namespace API.Mobile.CT3.Model.VentilationSettings
             }
         }
         /// <summary>
-        /// Turns a count into "MM:SS" with two-digit fields, for example 330 becomes "05:30". The
-        /// local names are swapped: `seconds` holds the minutes and `minuten` holds the seconds.
+        /// Turns a count into "MM:SS" with two-digit fields, for example 330 becomes "05:30".
         /// </summary>
         public string convertToTimeString(uint time)
         {
-            uint seconds = time / 60;
-            uint minuten = time % 60;
-            string timePrint = seconds.ToString("D2") + ":" + minuten.ToString("D2");
+            uint minutes = time / 60;
+            uint seconds = time % 60;
+            string timePrint = minutes.ToString("D2") + ":" + seconds.ToString("D2");
             return timePrint;
         }
         /// <summary>
