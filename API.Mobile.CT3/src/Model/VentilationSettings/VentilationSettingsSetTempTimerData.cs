@@ -768,8 +768,7 @@ namespace API.Mobile.CT3.Model.VentilationSettings
         {
             uint minutes = time / 60;
             uint seconds = time % 60;
-            string timePrint = minutes.ToString("D2") + ":" + seconds.ToString("D2");
-            return timePrint;
+            return minutes.ToString("D2") + ":" + seconds.ToString("D2");
         }
         /// <summary>
         /// Status codes outside 2 to 4, including 1 (NotAvailable) and any unknown value, are shown
