@@ -138,9 +138,9 @@ namespace API.Mobile.CT3.Model.CurrentConditions
         private string GetTimeString()
         {
             uint seconds = _runTime;
-            uint buf2 = seconds / 3600;
-            uint buf1 = (seconds / 60) % 60;
-            return $"{buf2}:{buf1:00}";
+            uint hours = seconds / 3600;
+            uint minutes = (seconds / 60) % 60;
+            return $"{hours}:{minutes:00}";
         }
 
         /// <summary>
