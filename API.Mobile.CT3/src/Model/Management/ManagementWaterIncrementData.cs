@@ -234,10 +234,10 @@ namespace API.Mobile.CT3.Model.Management
             // 4-byte buffer is replaced before sending.
             for (ushort i = 0; i < _entryCount; i++)
             {
-                IDataElement kn = new DataElement(HistoryEntry.Time, new byte[4]);
-                kn.Address[4].Index = i;
-                kn.Value = BitConverter.GetBytes(int.MinValue);
-                App.CommunicationManager.SetDataElement(kn, null);
+                IDataElement element = new DataElement(HistoryEntry.Time, new byte[4]);
+                element.Address[4].Index = i;
+                element.Value = BitConverter.GetBytes(int.MinValue);
+                App.CommunicationManager.SetDataElement(element, null);
             }
             // The list is rebuilt with fresh entries, so the values reported back are received.
             // SortedWaterIncrementData is left untouched, and no change notification is raised.
