@@ -17,7 +17,7 @@ namespace API.Mobile.CT3.Model.OutputsAndTemperatures
         /// <summary>
         /// Raw upper limit in controller units, converted to the UI unit on each read.
         /// </summary>
-        private const int T04890 = 4890;
+        private const int OnMaxTemperatureRaw = 4890;
 
         public OutputsAndTemperaturesSetTemperatureDataItem(IOutputsAndTemperaturesDataItemLinks DataItemLinks, IDataElementAddress baseAddress)
             : base(new DataElementAddress(baseAddress, BaseAddressLength), 0, 0, 0, 0)
@@ -32,7 +32,7 @@ namespace API.Mobile.CT3.Model.OutputsAndTemperatures
         }
 
         public override double OnMinValue => UnitConverter.ConvertTemperatureToUI(0, false);
-        public override double OnMaxValue => UnitConverter.ConvertTemperatureToUI(T04890, false);
+        public override double OnMaxValue => UnitConverter.ConvertTemperatureToUI(OnMaxTemperatureRaw, false);
         public override double OffMinValue => 0;
         public override double OffMaxValue => 0;
 
