@@ -1,5 +1,6 @@
 using LanriLin.Communication;
 using LanriLin.Communication.Facp;
+using Valroza.CT3.UI.Application;
 using static Valroza.CT3.UI.Application.Model.Addresses;
 using API.Mobile.CT3.Resx;
 using System;
@@ -68,17 +69,17 @@ namespace API.Mobile.CT3.Model.OutputsAndTemperatures
 
             EggRoomHeat = new EggRoomEnvironmentHeatDataItem();
             EggRoomHeat.Description = AppResources.OutputAndTemperatures_HeaterName;
-            EggRoomHeat.OnMinDeviationRaw = -2777;
-            EggRoomHeat.OnMaxDeviationRaw = 555;
-            EggRoomHeat.OffMinDeviationRaw = 27;
-            EggRoomHeat.OffMaxDeviationRaw = 583;
+            EggRoomHeat.OnMinDeviationRaw = -Constants._50_Fahrenheit_Rel;
+            EggRoomHeat.OnMaxDeviationRaw = Constants._10_Fahrenheit_Rel;
+            EggRoomHeat.OffMinDeviationRaw = Constants._0_5_Fahrenheit_Rel;
+            EggRoomHeat.OffMaxDeviationRaw = Constants._10_5_Fahrenheit_Rel;
 
             EggRoomCool = new EggRoomEnvironmentCoolDataItem();
             EggRoomCool.Description = AppResources.OutputAndTemperatures_CoolName;
-            EggRoomCool.OnMinDeviationRaw = 27;
-            EggRoomCool.OnMaxDeviationRaw = 1666;
+            EggRoomCool.OnMinDeviationRaw = Constants._0_5_Fahrenheit_Rel;
+            EggRoomCool.OnMaxDeviationRaw = Constants._30_Fahrenheit_Rel;
             EggRoomCool.OffMinDeviationRaw = 0;
-            EggRoomCool.OffMaxDeviationRaw = -27;
+            EggRoomCool.OffMaxDeviationRaw = -Constants._0_5_Fahrenheit_Rel;
 
             EggRoomSetTemperature = new EggRoomEnvironmentSetTemperatureDataItem();
             EggRoomSetTemperature.Description = AppResources.OutputAndTemperatures_SetpointTempName;

@@ -1,4 +1,5 @@
 using LanriLin.Communication.Facp;
+using Valroza.CT3.UI.Application;
 using Valroza.CT3.UI.Application.Model;
 using static Valroza.CT3.UI.Application.Model.Addresses;
 using System;
@@ -21,11 +22,11 @@ namespace API.Mobile.CT3.Model.OutputsAndTemperatures
         /// Raw values are in hundredths of a degree Celsius, e.g. -278 is -2.78 °C. They are passed
         /// to the base as deviations.
         /// </summary>
-        private const Int32 OnMinDeviationRaw = -278;  // deviation of -2.78oC from the lowest set temperature
-        private const Int32 OnMaxDeviationRaw = -1 * 1 * 27;   // deviation of -0.27oC from the lowest set temperature
-        private const Int32 OnSecondMaxDeviationRaw = 1666;  // deviation of +16.66oC from the lowest set temperature if no tunnel mode is active
-        private const Int32 OffMinDeviationRaw = 1 * 1 * 27;   // deviation of +0.27oC 
-        private const Int32 OffMaxDeviationRaw = 1694;   // deviation of +16.94oC
+        private const Int32 OnMinDeviationRaw = -Constants._5_Fahrenheit_Rel;  // deviation of -2.78oC from the lowest set temperature
+        private const Int32 OnMaxDeviationRaw = -1 * 1 * Constants._0_5_Fahrenheit_Rel;   // deviation of -0.27oC from the lowest set temperature
+        private const Int32 OnSecondMaxDeviationRaw = Constants._30_Fahrenheit_Rel;  // deviation of +16.66oC from the lowest set temperature if no tunnel mode is active
+        private const Int32 OffMinDeviationRaw = 1 * 1 * Constants._0_5_Fahrenheit_Rel;   // deviation of +0.27oC 
+        private const Int32 OffMaxDeviationRaw = Constants._30_5_Fahrenheit_Rel;   // deviation of +16.94oC
 
         /// <summary>
         /// This is only a scratch value; OnSecondMaxDeviation reconverts it on every read.

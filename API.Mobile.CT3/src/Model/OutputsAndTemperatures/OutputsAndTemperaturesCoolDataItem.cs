@@ -17,10 +17,10 @@ namespace API.Mobile.CT3.Model.OutputsAndTemperatures
     {
         private const Int32 BaseAddressLength = 2;
 
-        private const Int32 OnMinDeviationRaw = 1 * 1 * 27;  // deviation of +0.27oC from the lowest set temperature
-        private const Int32 OnMaxDeviationRaw = 1666;   // deviation of +16.66oC
-        private const Int32 OffMinDeviationRaw = 0 * 27;  // No minimum difference from the "on" value
-        private const Int32 OffMaxDeviationRaw = 1 * 1 * 27;   // deviation of +0.27oC
+        private const Int32 OnMinDeviationRaw = 1 * 1 * Constants._0_5_Fahrenheit_Rel;  // deviation of +0.27oC from the lowest set temperature
+        private const Int32 OnMaxDeviationRaw = Constants._30_Fahrenheit_Rel;   // deviation of +16.66oC
+        private const Int32 OffMinDeviationRaw = 0 * Constants._0_5_Fahrenheit_Rel;  // No minimum difference from the "on" value
+        private const Int32 OffMaxDeviationRaw = 1 * 1 * Constants._0_5_Fahrenheit_Rel;   // deviation of +0.27oC
 
         /// <summary>
         /// Holds one flag per relay, so it must stay in step with the four-way OR that sets

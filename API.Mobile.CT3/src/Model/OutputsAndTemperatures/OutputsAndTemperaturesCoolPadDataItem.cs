@@ -12,10 +12,10 @@ namespace API.Mobile.CT3.Model.OutputsAndTemperatures
     {
         private const int BaseAddressLength = 2;
 
-        private const int OnMinDeviationRaw = 27;
-        private const int OnMaxDeviationRaw = 1666;
+        private const int OnMinDeviationRaw = Constants._0_5_Fahrenheit_Rel;
+        private const int OnMaxDeviationRaw = Constants._30_Fahrenheit_Rel;
         private const int OffMinDeviationRaw = 0;
-        private const int OffMaxDeviationRaw = -27;
+        private const int OffMaxDeviationRaw = -Constants._0_5_Fahrenheit_Rel;
 
         private const int MaxRelays = 4;
 

@@ -1,5 +1,6 @@
 using System;
 using System.Text;
+using Valroza.CT3.UI.Application;
 using Valroza.CT3.UI.Application.Model;
 using LanriLin.Communication.Facp;
 using static Valroza.CT3.UI.Application.Model.Addresses;
@@ -20,10 +21,10 @@ namespace API.Mobile.CT3.Model.OutputsAndTemperatures
 		/// These are raw deviations, passed to the base by their names (as CoolPad's, the off pair
 		/// runs from the on temperature down by 0.27).
 		/// </summary>
-		private const int OnMinDeviationRaw = 27;
-		private const int OnMaxDeviationRaw = 1666;
+		private const int OnMinDeviationRaw = Constants._0_5_Fahrenheit_Rel;
+		private const int OnMaxDeviationRaw = Constants._30_Fahrenheit_Rel;
 		private const int OffMinDeviationRaw = 0;
-		private const int OffMaxDeviationRaw = -27;
+		private const int OffMaxDeviationRaw = -Constants._0_5_Fahrenheit_Rel;
 
 		public OutputsAndTemperaturesExhaustFanDataItem(IOutputsAndTemperaturesDataItemLinks DataItemLinks, IDataElementAddress baseAddress, bool isCT2)
 			: base(baseAddress: new DataElementAddress(address: baseAddress, count: 2),

@@ -1,6 +1,7 @@
 using System;
 using System.Text;
 using LanriLin.Communication.Facp;
+using Valroza.CT3.UI.Application;
 using Valroza.CT3.UI.Application.Model;
 using static Valroza.CT3.UI.Application.Model.Addresses;
 using Xamarin.Forms;
@@ -20,10 +21,10 @@ namespace API.Mobile.CT3.Model.OutputsAndTemperatures
 		/// The on deviations run below and above the setpoint: -2777 to +555 raw. The off
 		/// deviations are positive, so off always sits above the setpoint.
 		/// </summary>
-		private const int OnMinDeviationRaw = -2777;
-		private const int OnMaxDeviationRaw = 555;
-		private const int OffMinDeviationRaw = 27;
-		private const int OffMaxDeviationRaw = 583;
+		private const int OnMinDeviationRaw = -Constants._50_Fahrenheit_Rel;
+		private const int OnMaxDeviationRaw = Constants._10_Fahrenheit_Rel;
+		private const int OffMinDeviationRaw = Constants._0_5_Fahrenheit_Rel;
+		private const int OffMaxDeviationRaw = Constants._10_5_Fahrenheit_Rel;
 
         bool _isCT2;
 

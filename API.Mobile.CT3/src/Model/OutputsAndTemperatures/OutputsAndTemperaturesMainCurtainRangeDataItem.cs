@@ -1,5 +1,6 @@
 using System;
 using LanriLin.Communication.Facp;
+using Valroza.CT3.UI.Application;
 using Valroza.CT3.UI.Application.Model;
 using static Valroza.CT3.UI.Application.Model.Addresses;
 
@@ -18,10 +19,10 @@ namespace API.Mobile.CT3.Model.OutputsAndTemperatures
 		/// Off deviations are negative, so off always lies below the reference temperature. The on
 		/// deviations are positive.
 		/// </summary>
-		private const int OnMinDeviationRaw = 83;
-		private const int OnMaxDeviationRaw = 278;
-		private const int OffMinDeviationRaw = -278;
-		private const int OffMaxDeviationRaw = -54;
+		private const int OnMinDeviationRaw = Constants._1_5_Fahrenheit_Rel;
+		private const int OnMaxDeviationRaw = Constants._5_Fahrenheit_Rel;
+		private const int OffMinDeviationRaw = -Constants._5_Fahrenheit_Rel;
+		private const int OffMaxDeviationRaw = -Constants._1_Fahrenheit_Rel;
 		private const int OnMinDeviationNaturalRaw = 50;
 
 		private double _onMinDeviationNatural;

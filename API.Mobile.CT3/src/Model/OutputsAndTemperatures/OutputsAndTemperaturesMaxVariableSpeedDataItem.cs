@@ -1,5 +1,6 @@
 using System;
 using LanriLin.Communication.Facp;
+using Valroza.CT3.UI.Application;
 using Valroza.CT3.UI.Application.Model;
 using static Valroza.CT3.UI.Application.Model.Addresses;
 
@@ -17,9 +18,9 @@ namespace API.Mobile.CT3.Model.OutputsAndTemperatures
         /// so the fan index sits second to last.
         /// </summary>
         private const int BaseAddressLength = 3;
-        private const int OnMinDeviationRaw = 27;
-        private const int OnMaxDeviationRaw = -27;
-        private const int OnSecondMaxDeviationRaw = 1666;
+        private const int OnMinDeviationRaw = Constants._0_5_Fahrenheit_Rel;
+        private const int OnMaxDeviationRaw = -Constants._0_5_Fahrenheit_Rel;
+        private const int OnSecondMaxDeviationRaw = Constants._30_Fahrenheit_Rel;
         private double _tempUnitValue;
         private bool _tunnel_installed;
 

@@ -1,5 +1,6 @@
 using System;
 using LanriLin.Communication.Facp;
+using Valroza.CT3.UI.Application;
 using Valroza.CT3.UI.Application.Model;
 using static Valroza.CT3.UI.Application.Model.Addresses;
 
@@ -13,7 +14,7 @@ namespace API.Mobile.CT3.Model.OutputsAndTemperatures
     public class OutputsAndTemperaturesMinVariableSpeedDataItem : OutputsAndTemperaturesDataItemBase
     {
         private const int BaseAddressLength = 2;
-        private const int OnMaxDeviationRaw = -27;
+        private const int OnMaxDeviationRaw = -Constants._0_5_Fahrenheit_Rel;
         private const int OnMinDeviationRaw = 0;
 
         public OutputsAndTemperaturesMinVariableSpeedDataItem(IOutputsAndTemperaturesDataItemLinks DataItemLinks, IDataElementAddress baseAddress, bool isCT2)

@@ -1,5 +1,6 @@
 using System;
 using LanriLin.Communication.Facp;
+using Valroza.CT3.UI.Application;
 using Valroza.CT3.UI.Application.Model;
 using static Valroza.CT3.UI.Application.Model.Addresses;
 
@@ -13,10 +14,10 @@ namespace API.Mobile.CT3.Model.OutputsAndTemperatures
     public class OutputsAndTemperaturesSecondStatPressureDataItem : OutputsAndTemperaturesDataItemBase
     {
         private const int BaseAddressLength = 2;
-        private const int OnMinDeviationRaw = 27;
-        private const int OnMaxDeviationRaw = 1666;
-        private const int OffMinDeviationRaw = -1111;
-        private const int OffMaxDeviationRaw = -27;
+        private const int OnMinDeviationRaw = Constants._0_5_Fahrenheit_Rel;
+        private const int OnMaxDeviationRaw = Constants._30_Fahrenheit_Rel;
+        private const int OffMinDeviationRaw = -Constants._20_Fahrenheit_Rel;
+        private const int OffMaxDeviationRaw = -Constants._0_5_Fahrenheit_Rel;
         private bool _selectedForAverage;
 
         public OutputsAndTemperaturesSecondStatPressureDataItem(IOutputsAndTemperaturesDataItemLinks DataItemLinks, IDataElementAddress baseAddress, bool isCT2)

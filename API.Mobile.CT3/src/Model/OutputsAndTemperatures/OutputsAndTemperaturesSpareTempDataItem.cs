@@ -1,5 +1,6 @@
 using System;
 using LanriLin.Communication.Facp;
+using Valroza.CT3.UI.Application;
 using Valroza.CT3.UI.Application.Model;
 using static Valroza.CT3.UI.Application.Model.Addresses;
 using Xamarin.Forms;
@@ -21,7 +22,7 @@ namespace API.Mobile.CT3.Model.OutputsAndTemperatures
         /// </summary>
         private const int OnMaxDeviationRaw = 4890;
         private const int OffMinDeviationRaw = 0;
-        private const int OffMaxDeviationRaw = -27;
+        private const int OffMaxDeviationRaw = -Constants._0_5_Fahrenheit_Rel;
         private bool _selectedForAverage;
 
         internal OutputsAndTemperaturesSpareTempDataItem(IOutputsAndTemperaturesDataItemLinks DataItemLinks, IDataElementAddress baseAddress, bool isCT2)

@@ -1,4 +1,5 @@
 using LanriLin.Communication.Facp;
+using Valroza.CT3.UI.Application;
 using static Valroza.CT3.UI.Application.Model.Addresses.House;
 using System;
 using System.Text;
@@ -21,9 +22,9 @@ namespace API.Mobile.CT3.Model.OutputsAndTemperatures
         /// offsets above the set temperature, Off limits offsets relative to this fan's own on
         /// temperature.
         /// </summary>
-        private const int OnMaxDeviationRaw = 1666;
-        private const int OnMinDeviationRaw = 27;
-        private const int OffMaxDeviationRaw = -27;
+        private const int OnMaxDeviationRaw = Constants._30_Fahrenheit_Rel;
+        private const int OnMinDeviationRaw = Constants._0_5_Fahrenheit_Rel;
+        private const int OffMaxDeviationRaw = -Constants._0_5_Fahrenheit_Rel;
         private const int OffMinDeviationRaw = 0;
 
 

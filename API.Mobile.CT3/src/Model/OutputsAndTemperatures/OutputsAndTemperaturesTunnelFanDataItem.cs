@@ -1,4 +1,5 @@
 using LanriLin.Communication.Facp;
+using Valroza.CT3.UI.Application;
 using static Valroza.CT3.UI.Application.Model.Addresses.House;
 using System;
 using System.Text;
@@ -18,10 +19,10 @@ namespace API.Mobile.CT3.Model.OutputsAndTemperatures
         /// <summary>
         /// Same raw deviation limits as the stir fan, listed in a different order.
         /// </summary>
-        private const int OnMinDeviationRaw = 27;
-        private const int OnMaxDeviationRaw = 1666;
+        private const int OnMinDeviationRaw = Constants._0_5_Fahrenheit_Rel;
+        private const int OnMaxDeviationRaw = Constants._30_Fahrenheit_Rel;
         private const int OffMinDeviationRaw = 0;
-        private const int OffMaxDeviationRaw = -27;
+        private const int OffMaxDeviationRaw = -Constants._0_5_Fahrenheit_Rel;
 
         /// <summary>
         /// Set from outside through TunnelInstalled; false until then, which makes ShowTimer always

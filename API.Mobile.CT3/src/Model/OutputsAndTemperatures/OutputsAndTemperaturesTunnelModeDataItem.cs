@@ -1,4 +1,5 @@
 using LanriLin.Communication.Facp;
+using Valroza.CT3.UI.Application;
 using static Valroza.CT3.UI.Application.Model.Addresses.House;
 using System;
 using Addresses = Valroza.CT3.UI.Application.Model.Addresses.House;
@@ -13,10 +14,10 @@ namespace API.Mobile.CT3.Model.OutputsAndTemperatures
     {
         // Offset of the specific data for this numbered item
         private const int BaseAddressLength = 2;
-        private const int OnMinDeviationRaw = 166;
-        private const int OnMaxDeviationRaw = 1666;
-        private const int OffMinDeviationRaw = 27;
-        private const int OffMaxDeviationRaw = -166;
+        private const int OnMinDeviationRaw = Constants._3_Fahrenheit_Rel;
+        private const int OnMaxDeviationRaw = Constants._30_Fahrenheit_Rel;
+        private const int OffMinDeviationRaw = Constants._0_5_Fahrenheit_Rel;
+        private const int OffMaxDeviationRaw = -Constants._3_Fahrenheit_Rel;
         /// <summary>
         /// Raw natural-ventilation minimum deviation; converted once in the constructor and not
         /// used by the bounds below.
