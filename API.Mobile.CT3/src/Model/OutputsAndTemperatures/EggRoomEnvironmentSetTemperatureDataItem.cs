@@ -1,3 +1,5 @@
+using Valroza.CT3.UI.Application;
+
 namespace API.Mobile.CT3.Model.OutputsAndTemperatures
 {
     public class EggRoomEnvironmentSetTemperatureDataItem : EggRoomEnvironmentDataItemBase 
@@ -22,7 +24,7 @@ namespace API.Mobile.CT3.Model.OutputsAndTemperatures
                UnitValue val = new UnitValue();
                // false converts as an absolute temperature, unlike the deviation conversions
                // elsewhere.
-               UnitConverter.ConvertTemperatureToUI(4890, false, val);
+               UnitConverter.ConvertTemperatureToUI(Constants._120_Fahrenheit_Abs, false, val);
                 return val.Value;
             }
         }

@@ -1,4 +1,5 @@
 using System;
+using Valroza.CT3.UI.Application;
 using Valroza.CT3.UI.Application.Model;
 using LanriLin.Communication.Facp;
 using static Valroza.CT3.UI.Application.Model.Addresses;
@@ -53,7 +54,7 @@ namespace API.Mobile.CT3.Model.OutputsAndTemperatures
 
                 // The on range is fixed in raw controller units, from 0 to 4890, and converted to
                 // the display unit on each read.
-                return UnitConverter.ConvertTemperatureToUI(4890);
+                return UnitConverter.ConvertTemperatureToUI(Constants._120_Fahrenheit_Abs);
             }
 		}
 

@@ -1,5 +1,6 @@
 using System;
 using LanriLin.Communication.Facp;
+using Valroza.CT3.UI.Application;
 using Valroza.CT3.UI.Application.Model;
 using static Valroza.CT3.UI.Application.Model.Addresses;
 
@@ -17,7 +18,7 @@ namespace API.Mobile.CT3.Model.OutputsAndTemperatures
         /// <summary>
         /// Raw upper limit in controller units, converted to the UI unit on each read.
         /// </summary>
-        private const int OnMaxTemperatureRaw = 4890;
+        private const int OnMaxTemperatureRaw = Constants._120_Fahrenheit_Abs;
 
         public OutputsAndTemperaturesSetTemperatureDataItem(IOutputsAndTemperaturesDataItemLinks DataItemLinks, IDataElementAddress baseAddress)
             : base(new DataElementAddress(baseAddress, BaseAddressLength), 0, 0, 0, 0)

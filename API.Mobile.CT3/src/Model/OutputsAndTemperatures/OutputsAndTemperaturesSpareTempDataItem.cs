@@ -20,7 +20,7 @@ namespace API.Mobile.CT3.Model.OutputsAndTemperatures
         /// These raw values are used as absolute limits below, not as offsets from the set
         /// temperature.
         /// </summary>
-        private const int OnMaxDeviationRaw = 4890;
+        private const int OnMaxDeviationRaw = Constants._120_Fahrenheit_Abs;
         private const int OffMinDeviationRaw = 0;
         private const int OffMaxDeviationRaw = -Constants._0_5_Fahrenheit_Rel;
         private bool _selectedForAverage;
