@@ -2,6 +2,7 @@ using System;
 using System.ComponentModel;
 using System.Globalization;
 using LanriLin.Communication.Facp;
+using Valroza.CT3.UI.Application;
 using static Valroza.CT3.UI.Application.Model.Addresses.House.BirdWeigher.StandardDays;
 
 namespace API.Mobile.CT3.Model.Management;
@@ -32,7 +33,7 @@ public class FlockStandardDataItem : INotifyPropertyChanged, IComparable
 
     public int BpWeek {
         // Integer division drops partial weeks, so day 13 shows as week 1.
-        get { return this.BpDay / 7; }
+        get { return this.BpDay / Constants.DaysPerWeek; }
     }
 
     IDataElementAddress _baseBaseAddress;
@@ -128,7 +129,7 @@ public class FlockStandardDataItem : INotifyPropertyChanged, IComparable
             // Input is limited to 0–999. In week mode it is multiplied by 7, so 999 weeks gives
             // day 6993.
             if (newValue > 999 || newValue < 0) { return; }
-            this.BpDay = this.UseDays ? newValue : newValue * 7;
+            this.BpDay = this.UseDays ? newValue : newValue * Constants.DaysPerWeek;
         }
     }
 

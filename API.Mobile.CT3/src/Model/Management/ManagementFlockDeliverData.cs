@@ -1,5 +1,6 @@
 using API.Mobile.CT3.Resx;
 using LanriLin.Communication.Facp;
+using Valroza.CT3.UI.Application;
 using Addresses = Valroza.CT3.UI.Application.Model.Addresses;
 using System;
 using static System.BitConverter;
@@ -174,8 +175,8 @@ namespace API.Mobile.CT3.Model.Management
             get
             {
                 // Shown as week.day; for example age day 45 gives "( 6.3 )".
-                int week = DeliverAgeDayNumber / 7;
-                int day = DeliverAgeDayNumber % 7;
+                int week = DeliverAgeDayNumber / Constants.DaysPerWeek;
+                int day = DeliverAgeDayNumber % Constants.DaysPerWeek;
                 return "( " + week + "." + day + " )";
             }
         }

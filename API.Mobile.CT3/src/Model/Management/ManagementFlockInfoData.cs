@@ -1,5 +1,6 @@
 using API.Mobile.CT3.Resx;
 using LanriLin.Communication.Facp;
+using Valroza.CT3.UI.Application;
 using static Valroza.CT3.UI.Application.Model.Addresses.House;
 using System;
 using System.Collections.Generic;
@@ -99,8 +100,8 @@ namespace API.Mobile.CT3.Model.Management
             {
                 // Integer division and remainder split days into weeks and days, e.g. 17 gives "(
                 // 2.3 )"; a negative day gives negative parts.
-                int weeks = this._setupDay / 7;
-                int days = this._setupDay % 7;
+                int weeks = this._setupDay / Constants.DaysPerWeek;
+                int days = this._setupDay % Constants.DaysPerWeek;
                 
                 return "( " + weeks.ToString() + "." + days.ToString() + " )";
             }

@@ -1,5 +1,6 @@
 using API.Mobile.CT3.Resx;
 using LanriLin.Communication.Facp;
+using Valroza.CT3.UI.Application;
 using static Valroza.CT3.UI.Application.Model.Addresses.House;
 using System;
 using System.Collections.Generic;
@@ -96,8 +97,8 @@ namespace API.Mobile.CT3.Model.Management
             get
             {
                 // For example, a TempSetupDay of 17 gives "( 2.3 )".
-                int weeks = this.TempSetupDay / 7;
-                int days = this.TempSetupDay % 7;
+                int weeks = this.TempSetupDay / Constants.DaysPerWeek;
+                int days = this.TempSetupDay % Constants.DaysPerWeek;
 
                 return "( " + weeks.ToString() + "." + days.ToString() + " )";
             }
