@@ -7,7 +7,7 @@ using Xunit;
 
 namespace API.Mobile.CT3.Tests.App
 {
-    // Issue 9: the app's strings come from the embedded Resx/AppResources.resx.
+    // The app's strings come from the embedded Resx/AppResources.resx.
     public class AppResourcesTests
     {
         private static readonly Type Strings = typeof(global::API.Mobile.CT3.App).Assembly.GetType("API.Mobile.CT3.Resx.AppResources", true);

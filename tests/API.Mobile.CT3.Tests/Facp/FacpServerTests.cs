@@ -12,7 +12,7 @@ using static API.Mobile.CT3.Tests.Facp.FacpLoopback;
 namespace API.Mobile.CT3.Tests.Facp
 {
     /// <summary>
-    /// FacpClient against FacpServer on 127.0.0.1 (job L1 answered by job L2).
+    /// FacpClient against FacpServer on 127.0.0.1.
     /// </summary>
     public class FacpServerTests
     {
