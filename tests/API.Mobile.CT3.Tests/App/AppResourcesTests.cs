@@ -15,7 +15,7 @@ namespace API.Mobile.CT3.Tests.App
         private static string Read(string name) =>
             (string)Strings.GetProperty(name, BindingFlags.Static | BindingFlags.NonPublic).GetValue(null);
 
-        // Every AppResources.X (also through "using Resx = ...AppResources" and "using static") in 001.
+        // Every AppResources.X (also through "using Resx = ...AppResources" and "using static") in API.Mobile.CT3.
         private static string[] UsedNames()
         {
             var dir = new DirectoryInfo(AppContext.BaseDirectory);

@@ -12,7 +12,7 @@ using LanriLin.Communication.Facp.Messages;
 namespace API.Mobile.CT3.Tests.Facp
 {
     /// <summary>
-    /// A FacpServer on 127.0.0.1 over 001's FacpSocket with SubscriptionManager and TransactionManager
+    /// A FacpServer on 127.0.0.1 over API.Mobile.CT3's FacpSocket with SubscriptionManager and TransactionManager
     /// joined, answering from a small store of values (house 1: temperatures 10&lt;1..3&gt;, fan 11&lt;0&gt;),
     /// and FacpClients connected the way Gateway connects them (FacpSocket with UseSSL).
     /// </summary>
