@@ -136,7 +136,7 @@ namespace API.Mobile.CT3
                 try
                 {
                     // Always create a v6 client
-                    var tOptions = new TcpClient(AddressFamily.InterNetworkV6)
+                    Client = new TcpClient(AddressFamily.InterNetworkV6)
                     {
                         Client =
                         {
@@ -144,8 +144,6 @@ namespace API.Mobile.CT3
                             DualMode = true
                         },
                     };
-
-                    Client = tOptions;
 
                     // Initialize a socket and connect
                     if (!Client.ConnectAsync(ipAddress, port).Wait(timeout * 1000))
