@@ -43,16 +43,16 @@ namespace API.Mobile.CT3.Model.Curves
 			// Index comes from position 3 of the base address.
 			_index = baseAddress[3].Index;
 
-			_timeOnAtDataElement = new DataElement(new DataElementAddress(baseAddress, (ushort)249, (ushort)0), null);
-			_timeOffAtDataElement = new DataElement(new DataElementAddress(baseAddress, (ushort)248, (ushort)0), null);
-			_timeRunForDataElement = new DataElement(new DataElementAddress(baseAddress, (ushort)251, (ushort)0), null);
-			_timeRunForTotalDataElement = new DataElement(new DataElementAddress(baseAddress, (ushort)598, (ushort)0), null);
+			_timeOnAtDataElement = new DataElement(new DataElementAddress(baseAddress, 249, 0), null);
+			_timeOffAtDataElement = new DataElement(new DataElementAddress(baseAddress, 248, 0), null);
+			_timeRunForDataElement = new DataElement(new DataElementAddress(baseAddress, 251, 0), null);
+			_timeRunForTotalDataElement = new DataElement(new DataElementAddress(baseAddress, 598, 0), null);
 
-			_outputsEnabledLowDataElement = new DataElement(new DataElementAddress(baseAddress, (ushort)597, (ushort)0), null);
+			_outputsEnabledLowDataElement = new DataElement(new DataElementAddress(baseAddress, 597, 0), null);
 			// Both output halves share parameter 597; position 4 of the address picks the half, 0
 			// for the low 32 bits and 1 for the high 32 bits. TryUpdate relies on this split.
 			_outputsEnabledLowDataElement.Address[4].Index = 0;
-			_outputsEnabledHighDataElement = new DataElement(new DataElementAddress(baseAddress, (ushort)597, (ushort)0), null);
+			_outputsEnabledHighDataElement = new DataElement(new DataElementAddress(baseAddress, 597, 0), null);
 			_outputsEnabledHighDataElement.Address[4].Index = 1;
 
 			_timeOnAt = new DataUInt(0, _timeOnAtDataElement, UnitType.Unitless);

@@ -32,9 +32,9 @@ namespace API.Mobile.CT3.Model.Curves
 		{
 			_index = baseAddress[3].Index;
 
-			_timeOnAtDataElement = new DataElement(new DataElementAddress(baseAddress, (ushort)249, (ushort)0), null);
-			_timeOffAtDataElement = new DataElement(new DataElementAddress(baseAddress, (ushort)248, (ushort)0), null);
-			_timeRunForDataElement = new DataElement(new DataElementAddress(baseAddress, (ushort)251, (ushort)0), null);
+			_timeOnAtDataElement = new DataElement(new DataElementAddress(baseAddress, 249, 0), null);
+			_timeOffAtDataElement = new DataElement(new DataElementAddress(baseAddress, 248, 0), null);
+			_timeRunForDataElement = new DataElement(new DataElementAddress(baseAddress, 251, 0), null);
 
 			_timeOnAt = new DataUInt(0, _timeOnAtDataElement, UnitType.Unitless);
 			_timeOffAt = new DataUInt(0, _timeOffAtDataElement, UnitType.Unitless);

@@ -35,7 +35,7 @@ namespace API.Mobile.CT3.Model.Management
             _index                       = index;
             // Bin addresses sit under the bin root with the bin index placed at the Index
             // position.
-            _baseAddress                 = new DataElementAddress(Addresses.BinManagement.Root, (ushort)374, (ushort)0);
+            _baseAddress                 = new DataElementAddress(Addresses.BinManagement.Root, 374, 0);
             _baseAddress[(int)Positions.Index].Index = index;
             _genderDataElement           = new DataElement(new DataElementAddress(_baseAddress, SiloBin.Gender), null);
             _scaleTypeDataElement        = new DataElement(new DataElementAddress(_baseAddress, SiloBin.ScaleType), null);

@@ -18,7 +18,7 @@ namespace Valroza.CT3.UI.Application.Model
                 /// fields run in text order, so a child placed above it would be built with a null
                 /// parent.
                 /// </summary>
-                private static IDataElementAddress Root = new DataElementAddress(House.Root, (ushort)442, 0);
+                private static IDataElementAddress Root = new DataElementAddress(House.Root, 442, 0);
 
                 internal static IDataElementAddress Enabled = new DataElementAddress(Root, 146, 0);
             }
@@ -29,7 +29,7 @@ namespace Valroza.CT3.UI.Application.Model
             /// </summary>
             internal static class PDSFlushing
             {
-                internal static IDataElementAddress Root = new DataElementAddress(House.Root, (ushort)587, 0);
+                internal static IDataElementAddress Root = new DataElementAddress(House.Root, 587, 0);
 
                 /// <summary>
                 /// RelayStart and RelayEnd are separate data points. Changing one id leaves the
@@ -231,7 +231,7 @@ namespace Valroza.CT3.UI.Application.Model
             /// </summary>
             internal static class StirTimer
             {
-                private static IDataElementAddress Root = new DataElementAddress(House.Root, (ushort)108, 0);
+                private static IDataElementAddress Root = new DataElementAddress(House.Root, 108, 0);
 
                 internal static IDataElementAddress TimeDelay = new DataElementAddress(Root, 197, 0);
 
@@ -239,13 +239,13 @@ namespace Valroza.CT3.UI.Application.Model
                 /// TimeON and TimeCurrentON are built from the same parent and the same child id
                 /// 200.
                 /// </summary>
-                public static LanriLin.Communication.Facp.IDataElementAddress TimeON = new DataElementAddress(Root, (ushort)200, 0);
+                public static LanriLin.Communication.Facp.IDataElementAddress TimeON = new DataElementAddress(Root, 200, 0);
 
-                public static LanriLin.Communication.Facp.IDataElementAddress TimerStatus = new DataElementAddress(Root, (ushort)204, 0);
+                public static LanriLin.Communication.Facp.IDataElementAddress TimerStatus = new DataElementAddress(Root, 204, 0);
 
-                public static LanriLin.Communication.Facp.IDataElementAddress TimeCurrentON = new DataElementAddress(Root, (ushort)200, 0);
+                public static LanriLin.Communication.Facp.IDataElementAddress TimeCurrentON = new DataElementAddress(Root, 200, 0);
 
-                public static LanriLin.Communication.Facp.IDataElementAddress TimeStirON = new DataElementAddress(Root, (ushort)196, 0);
+                public static LanriLin.Communication.Facp.IDataElementAddress TimeStirON = new DataElementAddress(Root, 196, 0);
             }
 
             /// <summary>
@@ -255,7 +255,7 @@ namespace Valroza.CT3.UI.Application.Model
             /// </summary>
             internal static class EggCounterManagement
             {
-                private static IDataElementAddress Root = new DataElementAddress(House.Root, (ushort)768, 0);
+                private static IDataElementAddress Root = new DataElementAddress(House.Root, 768, 0);
 
                 internal static IDataElementAddress CumPerNbrAnimals = new DataElementAddress(Root, 372, 0);
                 internal static IDataElementAddress TodayPerNbrAnimals = new DataElementAddress(Root, 373, 0);
@@ -394,7 +394,7 @@ namespace Valroza.CT3.UI.Application.Model
             /// </summary>
             internal static class WaterManagement
             {
-                private static IDataElementAddress Root = new DataElementAddress(House.Root, (ushort)120, 0);
+                private static IDataElementAddress Root = new DataElementAddress(House.Root, 120, 0);
 
                 internal static IDataElementAddress CumPerNbrAnimals = new DataElementAddress(Root, 372, 0);
                 internal static IDataElementAddress TodayPerNbrAnimals = new DataElementAddress(Root, 373, 0);
