@@ -30,12 +30,12 @@ namespace API.Mobile.CT3.Model.History
 
         public override void TryUpdate(IDataElement dataElement, bool first, bool last)
         {
-            var aad = dataElement.Address;
+            var address = dataElement.Address;
             // Today's live values use fixed addresses, so they are matched whole instead of by the
             // base-address prefix. When live mode is off, this branch is never taken.
             if (TodaysValues && CheckHouseAddressing(dataElement))
             {
-                if (DataElementAddress.AreEqual(aad, History.TodaysValues.Age, false))
+                if (DataElementAddress.AreEqual(address, History.TodaysValues.Age, false))
                 {
                     // The age is read as a signed 32-bit value, while humidities and times are
                     // read as unsigned. Each value needs at least four bytes, or BitConverter
@@ -43,15 +43,15 @@ namespace API.Mobile.CT3.Model.History
                     DayNumber = BitConverter.ToInt32(dataElement.Value, 0);
 
                 }
-                else if (DataElementAddress.AreEqual(aad, History.TodaysValues.MinRH, false))
+                else if (DataElementAddress.AreEqual(address, History.TodaysValues.MinRH, false))
                 {
                     MinHumidity = BitConverter.ToUInt32(dataElement.Value, 0);
                 }
-                else if (DataElementAddress.AreEqual(aad, History.TodaysValues.MaxRH, false))
+                else if (DataElementAddress.AreEqual(address, History.TodaysValues.MaxRH, false))
                 {
                     MaxHumidity = BitConverter.ToUInt32(dataElement.Value, 0);
                 }
-                else if (DataElementAddress.AreEqual(aad, History.TodaysValues.MinTime, false))
+                else if (DataElementAddress.AreEqual(address, History.TodaysValues.MinTime, false))
                 {
                     // If the clock type is neither 24-hour nor 12-hour, MinTime keeps its previous
                     // value.
@@ -69,7 +69,7 @@ namespace API.Mobile.CT3.Model.History
                             break;
                     }
                 }
-                else if (DataElementAddress.AreEqual(aad, History.TodaysValues.MaxTime, false))
+                else if (DataElementAddress.AreEqual(address, History.TodaysValues.MaxTime, false))
                 {
                     switch (UnitConverter.CurrentClockType)
                     {
@@ -87,24 +87,24 @@ namespace API.Mobile.CT3.Model.History
                 }
 
             }
-            else if (DataElementAddress.AreEqual(aad, BaseAddress, 0, BaseAddressLength, false))
+            else if (DataElementAddress.AreEqual(address, BaseAddress, 0, BaseAddressLength, false))
             {
                 // The history-entry fields are matched only on the one address element after the
                 // base prefix, so the same handler serves whichever day the base address selects.
-                if (DataElementAddress.AreEqual(aad, History.HistoryEntry.Age, BaseAddressLength, 1, false))
+                if (DataElementAddress.AreEqual(address, History.HistoryEntry.Age, BaseAddressLength, 1, false))
                 {
                     DayNumber = BitConverter.ToInt32(dataElement.Value, 0);
 
                 }
-                else if (DataElementAddress.AreEqual(aad, History.HistoryEntry.MinRH, BaseAddressLength, 1, false))
+                else if (DataElementAddress.AreEqual(address, History.HistoryEntry.MinRH, BaseAddressLength, 1, false))
                 {
                     MinHumidity = BitConverter.ToUInt32(dataElement.Value, 0);
                 }
-                else if (DataElementAddress.AreEqual(aad, History.HistoryEntry.MaxRH, BaseAddressLength, 1, false))
+                else if (DataElementAddress.AreEqual(address, History.HistoryEntry.MaxRH, BaseAddressLength, 1, false))
                 {
                     MaxHumidity = BitConverter.ToUInt32(dataElement.Value, 0);
                 }
-                else if (DataElementAddress.AreEqual(aad, History.HistoryEntry.MinTime, BaseAddressLength, 1, false))
+                else if (DataElementAddress.AreEqual(address, History.HistoryEntry.MinTime, BaseAddressLength, 1, false))
                 {
                     uint value = BitConverter.ToUInt32(dataElement.Value, 0);
                     // Older controllers report history times in minutes, but the converter works
@@ -127,7 +127,7 @@ namespace API.Mobile.CT3.Model.History
                             break;
                     }
                 }
-                else if (DataElementAddress.AreEqual(aad, History.HistoryEntry.MaxTime, BaseAddressLength, 1, false))
+                else if (DataElementAddress.AreEqual(address, History.HistoryEntry.MaxTime, BaseAddressLength, 1, false))
                 {
                     uint value2 = BitConverter.ToUInt32(dataElement.Value, 0);
                     if (IsCT2) value2 *= 60;
