@@ -175,14 +175,14 @@ namespace API.Mobile.CT3.Model.History
         /// </summary>
         internal void OnCounterChanged(IDataElement dataElement)
         {
-            int windSensorCount = HistoryDataItems.Count;
+            int currentCount = HistoryDataItems.Count;
             // Reads the first four bytes in machine byte order. Callback only checks for a
             // non-empty value, so one to three bytes throw here. Callback's catch absorbs that,
             // and the sort for that call is skipped.
             int newCount = BitConverter.ToInt32(dataElement.Value, 0);
-            if (windSensorCount > newCount)
+            if (currentCount > newCount)
             {
-                for (int i = windSensorCount - 1; i >= newCount; i--)
+                for (int i = currentCount - 1; i >= newCount; i--)
                 {
                     HistoryEnvironmentEggRoomRhDataItem item = HistoryDataItems[i];
                     HistoryDataItems.Remove(item);
@@ -190,9 +190,9 @@ namespace API.Mobile.CT3.Model.History
                 }
                 OnCollectionChanged(new NotifyCollectionChangedEventArgs(NotifyCollectionChangedAction.Reset));
             }
-            else if (windSensorCount < newCount)
+            else if (currentCount < newCount)
             {
-                for (int i = windSensorCount; i < newCount; i++)
+                for (int i = currentCount; i < newCount; i++)
                 {
                     IDataElementAddress baseAddress = new DataElementAddress(ItemBaseAddress);
                     baseAddress[baseAddress.Count - 1].Index = (ushort)i;
