@@ -213,8 +213,8 @@ namespace API.Mobile.CT3.Model.Alarms
                             year = 9999;
                         }
 
-                        DateTime dsemDateTime = new DateTime(year, month, day);
-                        _testDayOfWeek.SetValue((int)dsemDateTime.DayOfWeek);
+                        DateTime testDate = new DateTime(year, month, day);
+                        _testDayOfWeek.SetValue((int)testDate.DayOfWeek);
                         // Holds the DayOfWeek number, 0 for Sunday to 6 for Saturday, taken from
                         // the packed date.
                         TestDayOfWeekUI = _testDayOfWeek.GetValue();
