@@ -257,7 +257,7 @@ namespace API.Mobile.CT3.Model.History
                     await _sorter.SubscribeIndex();
                 }
 
-                bool res1 = await App.CommunicationManager.Subscribe(_subscriptionAddresses, Callback);
+                await App.CommunicationManager.Subscribe(_subscriptionAddresses, Callback);
                 await SubscribeRanges();
             }
             catch (Exception)
