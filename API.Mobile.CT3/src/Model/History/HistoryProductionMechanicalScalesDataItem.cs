@@ -24,9 +24,9 @@ namespace API.Mobile.CT3.Model.History
             TodaysValues = todaysValues;
 
             #region Address's
-            AgeDataElement = new DataElement(new DataElementAddress(BaseAddress, 458, 0) as IDataElementAddress);
+            AgeDataElement = new DataElement(new DataElementAddress(BaseAddress, 458, 0));
             // Todays values for day and week
-            TodayDataElement = new DataElement(new DataElementAddress(BaseAddress, 347, 0) as IDataElementAddress);
+            TodayDataElement = new DataElement(new DataElementAddress(BaseAddress, 347, 0));
 
             // The second to last part of the base address tells week history apart from day
             // history. Identifier 689 marks week.
