@@ -454,7 +454,7 @@ namespace API.Mobile.CT3.Model.History
         /// </summary>
         private void InitCarouselItems()
         {
-            DayCarouselItem = new HistoryProductionCarouselItem(0)
+            DayCarouselItem = new HistoryProductionCarouselItem((uint)HistoryCarouselTabType.Day)
             {
                 TabImage1 = "activeicon.png",
                 TabImage2 = "inactiveicon.png",
@@ -462,7 +462,7 @@ namespace API.Mobile.CT3.Model.History
                 TitleResourceText = AppResources.History_Production_DayText
             };
 
-            WeekCarouselItem = new HistoryProductionCarouselItem(1)
+            WeekCarouselItem = new HistoryProductionCarouselItem((uint)HistoryCarouselTabType.Week)
             {
                 TabImage1 = "inactiveicon.png",
                 TabImage2 = "activeicon.png",

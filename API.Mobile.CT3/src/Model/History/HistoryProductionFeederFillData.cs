@@ -265,7 +265,7 @@ namespace API.Mobile.CT3.Model.History
         {
             // Carousel item 0 shows the first tab icon as active, and item 1 shows the second. The
             // third tab is always inactive here.
-            DayCarouselItem = new HistoryProductionCarouselItem(0)
+            DayCarouselItem = new HistoryProductionCarouselItem((uint)HistoryCarouselTabType.Day)
             {
                 TabImage1 = "activeicon.png",
                 TabImage2 = "inactiveicon.png",
@@ -274,7 +274,7 @@ namespace API.Mobile.CT3.Model.History
                 TitleResourceText = Resx.AppResources.History_Production_DayText
             };
 
-            WeekCarouselItem = new HistoryProductionCarouselItem(1)
+            WeekCarouselItem = new HistoryProductionCarouselItem((uint)HistoryCarouselTabType.Week)
             {
                 TabImage1 = "inactiveicon.png",
                 TabImage2 = "activeicon.png",
