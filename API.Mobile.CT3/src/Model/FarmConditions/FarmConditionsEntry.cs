@@ -488,8 +488,6 @@ namespace API.Mobile.CT3.Model.FarmConditions
         /// </summary>
         public double ConvertVolumeToUI(uint value)
         {
-            var volumeLiter = Convert.ToDouble(value);
-
             double convertedValue;
             if (_waterUnit == VolumeUnit.Gallon)
                 convertedValue = Math.Round(value / 378.5, 1);
