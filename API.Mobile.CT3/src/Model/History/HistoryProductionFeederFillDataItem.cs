@@ -24,9 +24,9 @@ namespace API.Mobile.CT3.Model.History
             // A true value marks the row that holds today's values rather than a stored history
             // entry.
             TodaysValues = todaysValues;
-            AgeDataElement = new DataElement(new DataElementAddress(BaseAddress, (ushort)458, 0));
-            TodayDataElement = new DataElement(new DataElementAddress(BaseAddress, (ushort)126, 0));
-            PresetDataElement = new DataElement(new DataElementAddress(BaseAddress, (ushort)729, 0));
+            AgeDataElement = new DataElement(new DataElementAddress(BaseAddress, 458, 0));
+            TodayDataElement = new DataElement(new DataElementAddress(BaseAddress, 126, 0));
+            PresetDataElement = new DataElement(new DataElementAddress(BaseAddress, 729, 0));
             _subscriptionAddresses = new List<IDataElementAddress>(3)
             {
                 AgeDataElement.Address,
