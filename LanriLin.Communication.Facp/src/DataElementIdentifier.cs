@@ -494,12 +494,8 @@ namespace LanriLin.Communication.Facp
         AlarmSettings = 5207,
         AlarmStandby = 5208,
         AlarmCancelled = 5209,
-        /// <summary>
-        /// These two values lie outside the surrounding 52xx run. Any code matching on them has to
-        /// use 52010 and 52011 exactly as written.
-        /// </summary>
-        AlarmBlocked = 52010,
-        AlarmTempOff = 52011,
+        AlarmBlocked = 5210,
+        AlarmTempOff = 5211,
         AlarmSilent = 5212,
         AlarmLoud = 5213,
         SendSms = 5214,

@@ -32,6 +32,14 @@ namespace API.Mobile.CT3.Tests.Facp
             Assert.Equal(new byte[] { 1, 2, 3 }, readElement.Value);
             Assert.True(DataElementAddress.AreEqual(range.StartAddress, readRange.StartAddress, true));
             Assert.Equal(ushort.MaxValue, readRange.EndAddress[1].Index);
+
+            // Alarm blocked and alarm temperature off as the 5200 block numbers them
+            var alarms = new DataElementAddress(new ushort[] { 5210, 0, 5211, 1 });
+            buffer = new byte[DataElementAddress.GetBinaryLength(alarms)];
+            offset = 0;
+            DataElementAddress.ToBinary(alarms, buffer, ref offset);
+            offset = 0;
+            Assert.Equal("[AlarmBlocked::AlarmTempOff <0001>]", new DataElementAddress(buffer, ref offset).ToString());
         }
 
         [Fact]
