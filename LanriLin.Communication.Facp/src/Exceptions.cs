@@ -3,7 +3,7 @@ using System;
 namespace LanriLin.Communication.Facp
 {
     // The errors FacpClient and the messages throw; all derive from FacpBaseException, and the
-    // connect-time ones from ConnectionSetupException, the only ones Connect rethrows.
+    // connect-time ones from ConnectionSetupException, the ones Connect lets through unwrapped.
 
     public class InvalidMessageException : FacpBaseException
     {

@@ -705,7 +705,8 @@ namespace LanriLin.Communication.Facp
                 ChallengeResponse clientResponse = new ChallengeResponse(_clientChallengeValue, CalculateClientChallengeResponse());
                 await SendMessage(clientResponse);
 
-                if(!(await ReceiveMessage() is ConnectResponse connectResponse))
+                MessageHolder = await ReceiveMessage();
+                if(!(MessageHolder is ConnectResponse connectResponse))
                 {
                     throw new UnexpectedMessageException((uint)MessageHolder.MessageType);
                 }
@@ -734,6 +735,7 @@ namespace LanriLin.Communication.Facp
                 {
                     throw ex2;
                 }
+                throw new ConnectionSetupFailedException(ex2);
             }
             finally
             {

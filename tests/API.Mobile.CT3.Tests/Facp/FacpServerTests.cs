@@ -4,8 +4,10 @@ using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
 using API.Mobile.CT3.Droid;
+using API.Mobile.CT3.Tests.Host;
 using LanriLin.Communication.Facp;
 using LanriLin.Communication.Facp.Managers;
+using LanriLin.Communication.Facp.Messages;
 using Xunit;
 using static API.Mobile.CT3.Tests.Facp.FacpLoopback;
 
@@ -68,6 +70,31 @@ namespace API.Mobile.CT3.Tests.Facp
 
             await Assert.ThrowsAsync<ChallengeFailedException>(() => loopback.Connect(new WrongFirstAnswer()));
             Assert.Equal(0, connected);
+
+            // A server that sends a heartbeat where the handshake expects the challenge, then where it expects the connect response
+            foreach (var challenge in new[] { false, true })
+            {
+                var server = new FacpSocket();
+                server.NewTCPClientConnected += async (s, e) =>
+                {
+                    var read = new byte[1024];
+                    await e.Client.Read(read);
+                    if (challenge)
+                    {
+                        await e.Client.Write(new ChallengeRequest(1).ToMemory());
+                        await e.Client.Read(read);
+                    }
+                    await e.Client.Write(new HeartbeatEvent().ToMemory());
+                };
+                var port = GatewayRun.FreePort();
+                server.Start(port);
+                var client = GatewayRun.TlsClient();
+
+                var refused = await Assert.ThrowsAsync<ConnectionSetupFailedException>(() => client.Connect("127.0.0.1", port));
+                Assert.IsType<UnexpectedMessageException>(refused.InnerException);
+                Assert.False(client.IsConnected);
+                server.Stop();
+            }
         }
 
         [Fact]
