@@ -157,12 +157,17 @@ namespace API.Mobile.CT3.Model.Management
 
                 OnPropertyChanged(nameof(TimeTypeResourceText));
                 OnPropertyChanged(nameof(DayOrWeek));
-                foreach (var flockStandardDataItem in FlockStandardDataItems)
+                // The rows are read here while SortCollection may be refilling them on the main
+                // thread.
+                lock (FlockStandardDataItems)
                 {
-                    // Zero means the table is in days; any other value switches every row to
-                    // weeks.
-                    flockStandardDataItem.UseDays = _dayOrWeek == 0;
-                    flockStandardDataItem.UpdateProperty(nameof(FlockStandardDataItem.DayWeekDisplayValue));
+                    foreach (var flockStandardDataItem in FlockStandardDataItems)
+                    {
+                        // Zero means the table is in days; any other value switches every row to
+                        // weeks.
+                        flockStandardDataItem.UseDays = _dayOrWeek == 0;
+                        flockStandardDataItem.UpdateProperty(nameof(FlockStandardDataItem.DayWeekDisplayValue));
+                    }
                 }
 
                 return;
@@ -180,9 +185,12 @@ namespace API.Mobile.CT3.Model.Management
             // Any element not matched above is offered to every row; each row's TryUpdate decides
             // whether the address is its own, so a bend-point element with no matching row is
             // dropped.
-            foreach (var flockStandardDataItem in FlockStandardDataItems)
+            lock (FlockStandardDataItems)
             {
-                flockStandardDataItem.TryUpdate(dataElement);
+                foreach (var flockStandardDataItem in FlockStandardDataItems)
+                {
+                    flockStandardDataItem.TryUpdate(dataElement);
+                }
             }
             // Sorting waits for the last element of a delivery so the collection is rebuilt once
             // per batch rather than once per element.
@@ -278,22 +286,29 @@ namespace API.Mobile.CT3.Model.Management
         {
             // The sorted snapshot is taken on the calling thread, but the collection is cleared
             // and refilled on the main thread, because the bound view may only observe changes
-            // there.
-            var sortedByDaysList = FlockStandardDataItems.OrderBy(item => item.BpDay).ToList();
+            // there. Both hold the collection's lock, so a snapshot never sees it half refilled.
+            List<FlockStandardDataItem> sortedByDaysList;
+            lock (FlockStandardDataItems)
+            {
+                sortedByDaysList = FlockStandardDataItems.OrderBy(item => item.BpDay).ToList();
+            }
 
             Device.BeginInvokeOnMainThread(() => {
                 // An exception while rebuilding the collection is swallowed, which can leave the
                 // list partly refilled until the next sort.
                 try
                 {
-                    FlockStandardDataItems.Clear();
-                    foreach (var item in sortedByDaysList)
+                    lock (FlockStandardDataItems)
                     {
-                        FlockStandardDataItems.Add(item);
-                        // Line numbers are 1-based and follow the sorted order, so they are
-                        // reassigned on every sort rather than kept with the row.
-                        item.LineNumber = (FlockStandardDataItems.IndexOf(item) + 1);
-                        item.UpdateProperty(nameof(item.LineNumber));
+                        FlockStandardDataItems.Clear();
+                        foreach (var item in sortedByDaysList)
+                        {
+                            FlockStandardDataItems.Add(item);
+                            // Line numbers are 1-based and follow the sorted order, so they are
+                            // reassigned on every sort rather than kept with the row.
+                            item.LineNumber = (FlockStandardDataItems.IndexOf(item) + 1);
+                            item.UpdateProperty(nameof(item.LineNumber));
+                        }
                     }
                 }
                 catch (Exception) {
