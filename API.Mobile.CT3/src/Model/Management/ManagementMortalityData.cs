@@ -86,16 +86,16 @@ namespace API.Mobile.CT3.Model.Management {
 
         private async void BaseSubscribe () {
             if ( _isBaseSubscribed == false ) {
+                // The flag is set before the awaits, so a second call while they run (the
+                // SeparateSexes value arriving during Subscribe) does not subscribe the view again.
+                _isBaseSubscribed = true;
+
                 // The controller is told which view (0 total, 1 males, 2 females) to serve before
                 // its data is subscribed, so the values that arrive belong to that view.
                 CT2SelectIndexDataElement.Value = BitConverter.GetBytes ( (uint) _currentBaseIndex );
 
                 await App.CommunicationManager.SetDataElement ( CT2SelectIndexDataElement );
                 await App.CommunicationManager.Subscribe ( MortalityData[_currentBaseIndex].SubscriptionAddresses, Callback );
-
-                // The flag is set only after both awaits finish, so a second call before then can
-                // subscribe the same view again.
-                _isBaseSubscribed = true;
             }
         }
 
