@@ -4,6 +4,7 @@ using System.Reflection;
 using System.Text;
 using API.Mobile.CT3.Model;
 using API.Mobile.CT3.Model.Alarms;
+using API.Mobile.CT3.Model.Clocks;
 using API.Mobile.CT3.Model.CurrentConditions;
 using API.Mobile.CT3.Model.Curves;
 using API.Mobile.CT3.Model.History;
@@ -129,6 +130,23 @@ namespace API.Mobile.CT3.Tests.App
             Assert.Equal(18.5, item.MinTemp);
             Assert.Equal(HistoryEnvironmentDataItemBase.HistoryVentilationMode.P2T, item.MinMode);
             Assert.Equal(0.0, item.MaxTemp);
+        }
+
+        [Fact]
+        public void CT2SpareClockReleasesItsEventRangesWhenThePageUnsubscribes()
+        {
+            var client = RecordingClient.Install("3.0.0.317", 0);
+            var clock = new SpareClockDetailsCT2Data();
+            // The clock runs on run time: its run-for and start ranges are subscribed. (The clock
+            // models declare their own Callback, so it is called on the clock's type.)
+            typeof(SpareClockDetailsCT2Data).GetMethod("Callback", BindingFlags.Instance | BindingFlags.NonPublic)
+                                            .Invoke(clock, new object[] { new DataElement(At(Addr.CT2House.SpareClock.UseRuntime, 0, 0), BitConverter.GetBytes(true)), false, true });
+            Assert.Equal(2, client.Calls.Count(c => c.Method == "SubscribeRange"));
+            client.Calls.Clear();
+
+            clock.Unsubscribe().Wait();
+
+            Assert.Equal(2, client.Calls.Count(c => c.Method == "UnsubscribeRange"));
         }
     }
 }

@@ -143,6 +143,10 @@ namespace API.Mobile.CT3.Model.Clocks
                 return;
             }
 
+            // Set before subscribing, so UnsubscribeRanges releases this pair on a mode change or
+            // when the page unsubscribes.
+            _rangesSubscribed = true;
+
             // Start and end addresses both have to point at this clock before subscribing, or the
             // range reads another clock.
             _timeOnAtDataElement[1].Index = ClockIndex;
@@ -306,9 +310,11 @@ namespace API.Mobile.CT3.Model.Clocks
         {
             try
             {
-                await base.Unsubscribe().ConfigureAwait(false);
-
+                // The ranges go first: base.Unsubscribe clears _rangesSubscribed, after which
+                // UnsubscribeRanges would release nothing.
                 await UnsubscribeRanges();
+
+                await base.Unsubscribe().ConfigureAwait(false);
             }
             catch
             {
