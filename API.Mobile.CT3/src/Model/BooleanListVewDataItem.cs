@@ -20,9 +20,8 @@ namespace API.Mobile.CT3.Model
             get => base.Value;
             set
             {
-                // Compares boxed objects by reference, so two boxed true values are not equal here
-                // and the write still goes out.
-                if (Value == value) return;
+                // Compares the boxed values, so an unchanged value is not written again.
+                if (Equals(base.Value, value)) return;
 
                 base.Value = value;
 

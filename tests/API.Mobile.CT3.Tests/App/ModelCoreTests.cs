@@ -119,6 +119,23 @@ namespace API.Mobile.CT3.Tests.App
             Assert.Equal(shown, UnitConverter.ConvertAirflowToUI(BitConverter.ToUInt32(element.Value, 0)));
         }
 
+        [Fact]
+        public void AnOnOffRowSendsOnlyAChangedValue()
+        {
+            var client = RecordingClient.Install("3.0.0.317", 0);
+            var row = new BooleanListVewDataItem("Row", true, new DataElementAddress(Addresses.House.SetpointTemperature.Setpoint));
+
+            var onOffRow = new OnOffListViewDataItem("Row", true, new DataElementAddress(Addresses.House.SetpointTemperature.Setpoint));
+
+            row.Value = true;
+            onOffRow.Value = true;
+            Assert.DoesNotContain(client.Calls, c => c.Method == "SetDataElements");
+
+            row.Value = false;
+            var sent = Assert.Single(((IEnumerable<IDataElement>)client.Calls.Single(c => c.Method == "SetDataElements").Args[0]));
+            Assert.False(BitConverter.ToBoolean(sent.Value, 0));
+        }
+
         [Theory]
         [InlineData("3.0.0.317", 2)]
         [InlineData("3.0.0.316", 0)]
