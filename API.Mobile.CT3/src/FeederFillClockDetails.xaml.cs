@@ -312,9 +312,8 @@ namespace API.Mobile.CT3
         async void CurvePicker_OnSelectedIndexChanged(object sender, EventArgs e)
         {
             // && binds tighter than ||: this runs when the curve is active with index 0, or
-            // whenever the picked index differs from the stored curve number. It reads and sends
-            // FeedClockDetailsData, not the feeder-fill data.
-            if (App.FeedClockDetailsData.CurveActive && App.FeedClockDetailsData.CurvePickerIndex == 0 || App.FeedClockDetailsData.CurvePickerIndex != App.FeedClockDetailsData.CurveNumber.GetValue())
+            // whenever the picked index differs from the stored curve number.
+            if (App.FeederFillClockDetailsData.CurveActive && App.FeederFillClockDetailsData.CurvePickerIndex == 0 || App.FeederFillClockDetailsData.CurvePickerIndex != App.FeederFillClockDetailsData.CurveNumber.GetValue())
             {
                 string action = "";
                 try
@@ -336,10 +335,10 @@ namespace API.Mobile.CT3
                 switch (action)
                 {
                     case "Current House":
-                        await App.FeedClockDetailsData.CurvePickerIndexChanged(false);
+                        await App.FeederFillClockDetailsData.CurvePickerIndexChanged(false);
                         break;
                     case "All Houses":
-                        await App.FeedClockDetailsData.CurvePickerIndexChanged(true);
+                        await App.FeederFillClockDetailsData.CurvePickerIndexChanged(true);
                         break;
                 }
             }
