@@ -405,19 +405,17 @@ namespace API.Mobile.CT3.Model.Clocks
                 }
                 else
                 {
+                    // The flags are reset before subscribing so that edits stay blocked, and the
+                    // day display stays off, until the next batch marked last arrives; a batch
+                    // completing while a subscribe call is awaited keeps the flags it set.
+                    _dayOrderingReceived = false;
+                    _feedScheduleEditable = false;
+
                     await base.Subscribe().ConfigureAwait(false);
                     // subscribe to CT2 clock feedScheduleDataElement Address
                     await App.CommunicationManager.Subscribe(_feedScheduleDataElementAddresses, Callback).ConfigureAwait(false);
                     
-                    // The flags are reset after subscribing so that edits stay blocked, and the
-                    // day display stays off, until the next batch marked last arrives.
                     UpdateDataItems();
-
-                    // Because these are cleared after the subscribe call has been awaited, a batch
-                    // completing during that await has its flags reset and needs another batch
-                    // marked last.
-                    _dayOrderingReceived = false;
-                    _feedScheduleEditable = false;
                 }
             }
             catch
