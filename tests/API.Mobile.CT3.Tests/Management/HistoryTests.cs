@@ -42,6 +42,17 @@ namespace API.Mobile.CT3.Tests.Management
         }
 
         [Fact]
+        public void BirdHistoryHeadsEachColumnWithItsOwnName()
+        {
+            var phone = run.Phone;
+            phone.Do("menu History");
+            phone.WaitFor("Row: \"Reset\"");
+            phone.Do("tap Birds");
+            var screen = phone.WaitFor("Row: \"13 | 0.055 | 0.056 | 0.052 | 5.4 | 53\"").Replace("\r", "");
+            Assert.Contains("Label: \"Weight\"\nLabel: \"Standard\"\nLabel: \"Growth\"\nLabel: \"Uniformity\"\nLabel: \"No.\"", screen);
+        }
+
+        [Fact]
         public void EggHistoryShowsTodaysTotalAsTheControllerCountsOn()
         {
             var phone = run.Phone;

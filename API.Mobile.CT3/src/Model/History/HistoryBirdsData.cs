@@ -66,7 +66,7 @@ namespace API.Mobile.CT3.Model.History
         /// <summary>
         /// Retrieves the resources text for the uniformity label
         /// </summary>
-        public string UniformityResourceText => Resx.AppResources.History_Birds_Day_StandardText;
+        public string UniformityResourceText => Resx.AppResources.History_Birds_Day_UniformityText;
         
         /// <summary>
         /// Retrieves the resources text for the number label
