@@ -13,12 +13,12 @@ namespace API.Mobile.CT3.Model.Management.ManagementEgg
     internal class ManagementEggFloorData : ManagementEggBase
     {
        /// <summary>
-       /// Housed birds come from the total housed count, not the female count used by the collected
-       /// view, so floor rates are taken against the whole flock. The precision argument 3 matches
-       /// the other views.
+       /// Housed birds come from the current housed females, as in the collected view, so floor
+       /// rates are taken against the laying birds. The precision argument 3 matches the other
+       /// views.
        /// </summary>
        public ManagementEggFloorData() : base(
-            new DataElementAddress(House.MortalityManagement.Total.CurrentHoused, 3),
+            new DataElementAddress(House.MortalityManagement.Females.CurrentHoused, 3),
             new List<IDataElementAddress>
             {
                 House.EggManagement.FloorEggs.CollectedHatching,
