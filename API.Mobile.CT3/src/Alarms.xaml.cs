@@ -120,8 +120,8 @@ namespace API.Mobile.CT3
 
         private void AlarmsData_CollectionChanged(object sender, System.Collections.Specialized.NotifyCollectionChangedEventArgs e)
         {
-            // Skips an empty or missing list so the view keeps the rows it already shows.
-            if (App.AlarmsData.AlarmDataCurrent == null || App.AlarmsData.AlarmDataCurrent.Count == 0)
+            // Skips a missing list only; an empty list is shown, so no rows of an earlier list stay.
+            if (App.AlarmsData.AlarmDataCurrent == null)
                 return;
 
             // Collection changes may arrive off the UI thread, and ItemsSource must be set on the

@@ -21,6 +21,15 @@ namespace API.Mobile.CT3.Tests.HouseScreens
 
         static byte[] True => BitConverter.GetBytes(true);
 
+        /// <summary>Shows the screen until it no longer contains text.</summary>
+        string WaitForNo(string text)
+        {
+            for (var look = 0; look < 100 && run.Phone.Do("show").Contains(text); look++)
+                System.Threading.Thread.Sleep(200);
+            Assert.DoesNotContain(text, run.Phone.Screen);
+            return run.Phone.Screen;
+        }
+
         [Fact]
         public void CurrentConditionsShowTheHouseAndItsWaterPage()
         {
@@ -116,6 +125,13 @@ namespace API.Mobile.CT3.Tests.HouseScreens
             phone.Do("toggle AlarmModeSwitch");
             phone.Do("answer Yes");
             Assert.Equal(BitConverter.GetBytes(false), run.Value("2.1/146.0", BitConverter.GetBytes(false)));
+
+            // The controller solves the active alarms (status 5) one after the other: the list follows until it is empty
+            run.Write("2.1/27.0/325.0/188.0", Int(5));
+            WaitForNo("SP failure");
+            Assert.Contains("Sensor failure", phone.Screen);
+            run.Write("2.1/27.0/325.1/188.0", Int(5));
+            WaitForNo("Sensor failure");
         }
 
         [Fact]
