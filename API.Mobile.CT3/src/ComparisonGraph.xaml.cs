@@ -56,9 +56,9 @@ namespace API.Mobile.CT3
 
         private void GatewayModel_HouseChanged(object sender, HouseChangedEventArgs e)
         {
-            // The alert only fires when the new house is a Valve_CT3. _alreadyCalled keeps further
+            // The alert only fires when the new house is a CT2. _alreadyCalled keeps further
             // change events from stacking alerts and pops while the first one is still open.
-            if (e.NewHouse.Type == HouseType.Valve_CT3 && !_alreadyCalled)
+            if (e.NewHouse.Type == HouseType.CT2 && !_alreadyCalled)
             {
                 // The alert and the navigation touch the UI, so they are marshalled to the main
                 // thread.

@@ -43,6 +43,16 @@ namespace API.Mobile.CT3.Tests.Management
             phone.Do("enter PreviousConsumedPeriodEntry 6");
             phone.Do("answer Yes");
             Assert.Equal(6u, Count("10.1/120.0/264.0/382.0", 6));
+            // The comparison graph shows a CT3 house: switched to the CT2 house, it says so and goes back to Water Management.
+            phone.Do("tap \"Comparison Graph\"");
+            phone.Do("tap \"North Farm - Broiler 1\"");
+            phone.Do("tap \"Broiler 2 (CT2)\"");
+            phone.WaitFor("You have switched from a CT3 to a CT2.");
+            phone.Do("answer OK");
+            phone.WaitFor("Label TitleLabel: \"Water Management\"");
+            phone.Do("tap \"North Farm - Broiler 2 (CT2)\"");
+            phone.Do("tap \"Broiler 1\"");
+            phone.WaitFor("== Broiler 1 ==");
 
             phone.Do("back");
             phone.Do("tap Reset");
