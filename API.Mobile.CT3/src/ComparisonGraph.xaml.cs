@@ -24,6 +24,7 @@ namespace API.Mobile.CT3
         private string leftAxisLabel;
 #pragma warning restore 169
         private bool _alreadyCalled;
+        private bool _paused;
         
 
         public ComparisonGraph()
@@ -49,8 +50,8 @@ namespace API.Mobile.CT3
             BindingContext = App.ManagementComparisonGraphData;
             App.ManagementWaterDaylogData.CollectionChanged += ManagementWaterDaylogData_CollectionChanged;
             App.ManagementWaterDaylogData.Subscribe().ConfigureAwait(false);
-            // This handler is removed in OnDisappearing and not added again in OnAppearing, so the
-            // page stops reacting to house changes once it has been covered.
+            // These handlers are removed in OnDisappearing and added again in OnAppearing when the
+            // page is shown again.
             App.GatewayModel.HouseChanged += GatewayModel_HouseChanged;
         }
 
@@ -89,10 +90,18 @@ namespace API.Mobile.CT3
         {
             base.OnAppearing();
             App.ManagementComparisonGraphData.AddEventChanges();
+            if (_paused)
+            {
+                _paused = false;
+                App.ManagementWaterDaylogData.CollectionChanged += ManagementWaterDaylogData_CollectionChanged;
+                App.ManagementWaterDaylogData.Subscribe().ConfigureAwait(false);
+                App.GatewayModel.HouseChanged += GatewayModel_HouseChanged;
+            }
         }
         protected override void OnDisappearing()
         {
             base.OnDisappearing();
+            _paused = true;
             App.GatewayModel.HouseChanged -= GatewayModel_HouseChanged;
             App.ManagementComparisonGraphData.RemoveEventChanges();
             App.ManagementWaterDaylogData.CollectionChanged -= ManagementWaterDaylogData_CollectionChanged;

@@ -25,6 +25,7 @@ namespace API.Mobile.CT3
         private Steema.TeeChart.Chart _tChart1;
         private Steema.TeeChart.Styles.Series _waterSeries;
         private bool _alreadyCalled;
+        private bool _paused;
 
         public CumulativeH2OGraph()
         {
@@ -48,8 +49,8 @@ namespace API.Mobile.CT3
 
             BindingContext = App.ManagementWaterDaylogData;
             
-            // These handlers are detached in OnDisappearing and not reattached in OnAppearing, so
-            // after the page has been covered once it no longer updates.
+            // These handlers are detached in OnDisappearing and reattached in OnAppearing when
+            // the page is shown again.
             App.ManagementWaterDaylogData.CollectionChanged += ManagementWaterDaylogData_CollectionChanged;
             // The loading started above may have finished before the handler was attached: show what it brought.
             DaylogDataChanged();
@@ -85,11 +86,19 @@ namespace API.Mobile.CT3
         protected override void OnAppearing()
         {
             base.OnAppearing();
+            if (_paused)
+            {
+                _paused = false;
+                App.ManagementWaterDaylogData.CollectionChanged += ManagementWaterDaylogData_CollectionChanged;
+                App.ManagementWaterDaylogData.HouseDataChanged += HouseChanged;
+                App.ManagementWaterDaylogData.Subscribe().ConfigureAwait(false);
+            }
         }
         protected override void OnDisappearing()
         {
             base.OnDisappearing();
 
+            _paused = true;
             App.ManagementWaterDaylogData.Unsubscribe().ConfigureAwait(false);
             App.ManagementWaterDaylogData.CollectionChanged -= ManagementWaterDaylogData_CollectionChanged;
             App.ManagementWaterDaylogData.HouseDataChanged -= HouseChanged;
