@@ -15,6 +15,7 @@ namespace API.Mobile.CT3
         CurvesFeederWindowEntry _currentItem;
         private Steema.TeeChart.Chart _tChart1;
         private Series _feederSeries = new Bar();
+        private bool _unsubscribed;
 
         public CurvesFeederWindow()
         {
@@ -73,6 +74,21 @@ namespace API.Mobile.CT3
 
         protected override void OnAppearing()
         {
+            // What OnDisappearing removed is restored when the page is shown again; the entry
+            // handlers are detached first so each stays attached once.
+            if (_unsubscribed)
+            {
+                _unsubscribed = false;
+                _ = App.CurvesFeederWindowData.Subscribe().ConfigureAwait(false);
+            }
+            SetDayEntry.Completed -= new EventHandler(SetCurrentDayEntry_Completed);
+            SetDayEntry.Completed += new EventHandler(SetCurrentDayEntry_Completed);
+            SetDayEntry.Unfocused -= new EventHandler<FocusEventArgs>(SetCurrentDayEntry_Unfocused);
+            SetDayEntry.Unfocused += new EventHandler<FocusEventArgs>(SetCurrentDayEntry_Unfocused);
+            SetCurvePositionEntry.Completed -= new EventHandler(SetCurvePositionEntry_Completed);
+            SetCurvePositionEntry.Completed += new EventHandler(SetCurvePositionEntry_Completed);
+            SetCurvePositionEntry.Unfocused -= new EventHandler<FocusEventArgs>(SetCurvePositionEntry_Unfocused);
+            SetCurvePositionEntry.Unfocused += new EventHandler<FocusEventArgs>(SetCurvePositionEntry_Unfocused);
             // The series reads from the model's FeederSeries; CheckDataSource refreshes it after a
             // curve change.
             _feederSeries.DataSource = App.CurvesFeederWindowData.FeederSeries;
@@ -91,6 +107,7 @@ namespace API.Mobile.CT3
         {
             // Unsubscribing is not awaited, so the page may close before it finishes.
             _ = App.CurvesFeederWindowData.Unsubscribe().ConfigureAwait(false);
+            _unsubscribed = true;
             App.CurvesFeederWindowData.NumberOfchanged -= new CurvesFeederWindowData.CurveDataChangedEventHandler(NumberOfChangedHandler);
             SetDayEntry.Completed -= new EventHandler(SetCurrentDayEntry_Completed);
             SetDayEntry.Unfocused -= new EventHandler<FocusEventArgs>(SetCurrentDayEntry_Unfocused);
