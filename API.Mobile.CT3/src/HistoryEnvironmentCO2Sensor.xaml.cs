@@ -39,8 +39,8 @@ namespace API.Mobile.CT3
             // all should be bound to the backing model of this page
             BindingContext = App.HistoryEnvironmentCO2SensorData;
 
-            // Hooked in the constructor but unhooked in OnDisappearing, so after the page has
-            // disappeared once, house changes are no longer reported.
+            // Hooked here and again in OnAppearing, and unhooked in OnDisappearing, so the page
+            // reacts to house changes whenever it is shown.
             App.HistoryEnvironmentCO2SensorData.HouseDataChanged += HistoryEnvironmentCO2SensorData_HouseDataChanged;
         }
 
@@ -67,6 +67,8 @@ namespace API.Mobile.CT3
 
             // add for working with the data and the listview
             App.HistoryEnvironmentCO2SensorData.CollectionChanged += HistoryEnvironmentDataChanged;
+            App.HistoryEnvironmentCO2SensorData.HouseDataChanged -= HistoryEnvironmentCO2SensorData_HouseDataChanged;
+            App.HistoryEnvironmentCO2SensorData.HouseDataChanged += HistoryEnvironmentCO2SensorData_HouseDataChanged;
         }
 
         protected override void OnDisappearing()
