@@ -288,6 +288,8 @@ namespace API.Mobile.CT3
 			App.OutputsAndTemperaturesData.OnTemperatureChanged += OutputsAndTemperaturesData_OnTemperatureChanged;
 			App.OutputsAndTemperaturesData.CollectionChanged += OutputsAndTemperaturesData_CollectionChanged;
 			App.EggRoomEnvironmentData.CollectionChanged += EggRoomEnvironmentData_CollectionChanged;
+			App.EggRoomEnvironmentData.HouseDataChanged -= HouseChanged;
+			App.EggRoomEnvironmentData.HouseDataChanged += HouseChanged;
 			// The item source is set here and cleared on disappearing, so the carousel holds no
 			// items while the page is hidden.
 			OutputsAndTempsCarouselView.ItemsSource = CarouselItems;
