@@ -124,7 +124,6 @@ namespace API.Mobile.CT3.Tests.App
         {
             var client = RecordingClient.Install("3.0.0.317", 0);
             var row = new BooleanListVewDataItem("Row", true, new DataElementAddress(Addresses.House.SetpointTemperature.Setpoint));
-
             var onOffRow = new OnOffListViewDataItem("Row", true, new DataElementAddress(Addresses.House.SetpointTemperature.Setpoint));
 
             row.Value = true;

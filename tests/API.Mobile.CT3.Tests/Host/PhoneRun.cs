@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
 using System.Text;
+using Xunit;
 
 namespace API.Mobile.CT3.Tests.Host
 {
@@ -80,6 +81,15 @@ namespace API.Mobile.CT3.Tests.Host
                     throw new TimeoutException("The screen never showed \"" + text + "\":\n" + Screen + Log());
                 System.Threading.Thread.Sleep(200);
             }
+            return Screen;
+        }
+
+        /// <summary>Shows the screen until it no longer contains text.</summary>
+        public string WaitForNo(string text)
+        {
+            for (var look = 0; look < 100 && Do("show").Contains(text); look++)
+                System.Threading.Thread.Sleep(200);
+            Assert.DoesNotContain(text, Screen);
             return Screen;
         }
 

@@ -21,15 +21,6 @@ namespace API.Mobile.CT3.Tests.HouseScreens
 
         static byte[] True => BitConverter.GetBytes(true);
 
-        /// <summary>Shows the screen until it no longer contains text.</summary>
-        string WaitForNo(string text)
-        {
-            for (var look = 0; look < 100 && run.Phone.Do("show").Contains(text); look++)
-                System.Threading.Thread.Sleep(200);
-            Assert.DoesNotContain(text, run.Phone.Screen);
-            return run.Phone.Screen;
-        }
-
         [Fact]
         public void CurrentConditionsShowTheHouseAndItsWaterPage()
         {
@@ -128,10 +119,10 @@ namespace API.Mobile.CT3.Tests.HouseScreens
 
             // The controller solves the active alarms (status 5) one after the other: the list follows until it is empty
             run.Write("2.1/27.0/325.0/188.0", Int(5));
-            WaitForNo("SP failure");
+            phone.WaitForNo("SP failure");
             Assert.Contains("Sensor failure", phone.Screen);
             run.Write("2.1/27.0/325.1/188.0", Int(5));
-            WaitForNo("Sensor failure");
+            phone.WaitForNo("Sensor failure");
         }
 
         [Fact]

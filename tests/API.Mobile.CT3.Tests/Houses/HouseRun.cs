@@ -1,6 +1,5 @@
 using System.Text.RegularExpressions;
 using API.Mobile.CT3.Tests.Host;
-using Xunit;
 
 namespace API.Mobile.CT3.Tests.Houses
 {
@@ -27,15 +26,6 @@ namespace API.Mobile.CT3.Tests.Houses
             Phone.WaitFor("[View House]");
             Phone.Do("tap \"View House\"");
             return Phone.WaitFor(Barn);
-        }
-
-        /// <summary>Shows the screen until it no longer contains text.</summary>
-        public string WaitForNo(string text)
-        {
-            for (var look = 0; look < 100 && Phone.Do("show").Contains(text); look++)
-                System.Threading.Thread.Sleep(200);
-            Assert.DoesNotContain(text, Phone.Screen);
-            return Phone.Screen;
         }
     }
 }

@@ -37,7 +37,7 @@ namespace API.Mobile.CT3.Tests.Houses
             Assert.Equal(("127.0.0.9", 0, 4), ((string)added["IP"], (int)added["Type"], (int)added["Number"]));
 
             phone.Do("tap Remove");
-            run.WaitForNo("Barn 1 | CT3");
+            run.Phone.WaitForNo("Barn 1 | CT3");
             Assert.Null(run.Held("700.0/10.1"));
             Assert.DoesNotContain("Button: [Barn 1]", run.OpenHouseSelector());
         }
@@ -103,7 +103,7 @@ namespace API.Mobile.CT3.Tests.Houses
             Assert.Contains("| Your mobile server is not connected to some houses.\"", screen);
             phone.Do("tap Barn");
             phone.Do("tap \"Dismiss Notification\"");
-            run.WaitForNo("\"Barn | ");
+            run.Phone.WaitForNo("\"Barn | ");
             Assert.Contains("\"Shed | ", phone.Screen);
 
             phone.Do("menu \"Farm Conditions\"");
