@@ -232,16 +232,17 @@ namespace API.Mobile.CT3.Model.History
             switch (newIndex)
             {
                 case 0:
-                    // The Reset is raised before the handler is attached, so the view reloads the
-                    // full list once on each switch.
+                    // The handler is attached before the Reset is raised, so a sort that ends in
+                    // between still reaches the view. The view reloads the full list on each
+                    // switch.
+                    DayData.CollectionChanged += GeneralCollectionChanged;
                     OnCollectionChanged(DayData.SortedDataItems,
                         new NotifyCollectionChangedEventArgs(NotifyCollectionChangedAction.Reset));
-                    DayData.CollectionChanged += GeneralCollectionChanged;
                     break;
                 case 1:
+                    WeekData.CollectionChanged += GeneralCollectionChanged;
                     OnCollectionChanged(WeekData.SortedDataItems,
                         new NotifyCollectionChangedEventArgs(NotifyCollectionChangedAction.Reset));
-                    WeekData.CollectionChanged += GeneralCollectionChanged;
                     break;
             }
         }
