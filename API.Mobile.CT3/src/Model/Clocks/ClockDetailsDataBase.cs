@@ -1087,6 +1087,7 @@ namespace API.Mobile.CT3.Model.Clocks
                 {
                     _onOffChart = new App_Screens.Controls.ClockChart(_seriesType);
                     _onOffChart.CreateSeries(IsCT2);
+                    OnPropertyChanged("OnOffChart");
                 }
 
                 // A failed subscription is swallowed here, so Subscribe still completes. Only
