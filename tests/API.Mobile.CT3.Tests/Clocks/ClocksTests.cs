@@ -36,7 +36,7 @@ namespace API.Mobile.CT3.Tests.Clocks
             Phone.Do("tap \"" + kind + "\"");
             if (clock != null)
             {
-                Phone.WaitFor(clock);
+                Phone.WaitFor("Row: \"" + clock);
                 Phone.Do("tap \"" + clock + "\"");
             }
             return Phone.WaitFor(shown);

@@ -23,15 +23,16 @@ namespace API.Mobile.CT3.Tests.Management
             phone.WaitFor("Row: \"Eggs\"");
             phone.Do("tap Water");
             // Today (day 13) first, then the days newest first.
-            var days = phone.WaitFor("Row: \"10 | 12\"").Replace("\r", "");
-            Assert.Contains("Row: \"13 | 5\"", days);
+            phone.WaitFor("Row: \"10 | 12\"");
+            var days = phone.WaitFor("Row: \"13 | 5\"").Replace("\r", "");
             Assert.Matches("Row: \"13 \\| 5\"(\n .*)*\n  Row: \"12 \\| 14\"(\n .*)*\n  Row: \"11 \\| 13\"", days);
             phone.Do("tap Graph");
             Assert.Contains("Chart HistoryProductionWaterChartView Water: 0,12 1,13 2,14 3,5 4,0", phone.Screen);
 
             phone.Do("back");
             phone.Do("tap Mortality");
-            Assert.Matches("Row: \"13 \\| 2 \\| 1 \\| 3\"[\\s\\S]*\n  Row: \"12 \\| 5 \\| 1 \\| 6\"[\\s\\S]*\n  Row: \"11 \\| 4 \\| 2 \\| 6\"", phone.WaitFor("11 | 4 | 2 | 6").Replace("\r", ""));
+            phone.WaitFor("11 | 4 | 2 | 6");
+            Assert.Matches("Row: \"13 \\| 2 \\| 1 \\| 3\"[\\s\\S]*\n  Row: \"12 \\| 5 \\| 1 \\| 6\"[\\s\\S]*\n  Row: \"11 \\| 4 \\| 2 \\| 6\"", phone.WaitFor("Row: \"13 | 2 | 1 | 3\"").Replace("\r", ""));
 
             phone.Do("back");
             phone.Do("back");
