@@ -15,8 +15,8 @@ namespace LanriLin.Communication.Facp.Managers {
         private readonly IFacpServer _facpServer;
         private List<ServerSubscriptionItem> _subscriptionItems = new List<ServerSubscriptionItem>();
         /// <summary>
-        /// Only the subscribe and unsubscribe handlers lock on this object. ValuesChanged, client
-        /// disconnect and IsSupported lock on the instance itself.
+        /// Guards the subscription items: the subscribe and unsubscribe handlers, ValuesChanged and
+        /// client disconnect lock on this object. IsSupported locks on the instance itself.
         /// </summary>
         private Object _subscibtionLock = new object();
         private SubscriptionManager(IFacpServer facpServer, IList<IDataElementAddress> dataElementTree) {
@@ -61,7 +61,7 @@ namespace LanriLin.Communication.Facp.Managers {
         /// </summary>
         public void ValuesChanged(IEnumerable<IDataElement> values) {
             Dictionary<IFacpServerClient, List<IDataElement>> dictionary = new Dictionary<IFacpServerClient, List<IDataElement>>();
-            lock (this) {
+            lock (this._subscibtionLock) {
                 foreach (var value in values) {
                     foreach (var subscriptionItem in _subscriptionItems) {
                         if (subscriptionItem.Recursive) {
@@ -74,11 +74,10 @@ namespace LanriLin.Communication.Facp.Managers {
                                         dictionary.Add(client, new List<IDataElement>());
                                     }
                                     // A value is added only if the client's list has no entry
-                                    // whose address equals this subscription's address. Once such
-                                    // an entry is present, further values for this client and
-                                    // subscription are skipped.
+                                    // with the value's address, so a client whose subscriptions
+                                    // overlap gets each value once.
                                     if (dictionary[client].Find((searchItem) => {
-                                        return DataElementAddress.AreEqual(searchItem.Address, subscriptionItem.Address, true);
+                                        return DataElementAddress.AreEqual(searchItem.Address, value.Address, true);
                                     }) == null) {
                                         dictionary[client].Add(value);
                                     }
@@ -91,7 +90,7 @@ namespace LanriLin.Communication.Facp.Managers {
                                     dictionary.Add(client, new List<IDataElement>());
                                 }
                                 if (dictionary[client].Find((searchItem) => {
-                                    return DataElementAddress.AreEqual(searchItem.Address, subscriptionItem.Address, true);
+                                    return DataElementAddress.AreEqual(searchItem.Address, value.Address, true);
                                 }) == null) {
                                     dictionary[client].Add(value);
                                 }
@@ -256,7 +255,7 @@ namespace LanriLin.Communication.Facp.Managers {
             }
         }
         private void ServerClientDisconnected(object sender, ClientDisconnectedEventArgs e) {
-            lock (this) {
+            lock (this._subscibtionLock) {
                 // Items are collected first and removed afterwards, because removing from a List
                 // during its foreach throws InvalidOperationException.
                 List<ServerSubscriptionItem> removeList = new List<ServerSubscriptionItem>();

@@ -173,6 +173,17 @@ namespace API.Mobile.CT3.Tests.Facp
             Assert.Equal(new byte[] { 21, 22 }, inRange.Select(e => e.Value[0]));
             Assert.Equal(loopback.Values.Select(v => v.Address.ToString()), children.Take(4).Select(e => e.Address.ToString()));
             Assert.Equal(new byte[] { 30 }, children[4].Value);
+
+            // Fan on its own and as a child of the house: each change reaches it once
+            var both = await loopback.Connect();
+            var fan = new List<byte>();
+            await both.Subscribe(new[] { Fan }, 0, (e, first, last) => { lock (fan) fan.Add(e.Value[0]); });
+            await both.SubscribeChildren(House, 0, (e, first, last) => { });
+            await Until(() => fan.Count == 2);
+            loopback.Subscriptions.ValuesChanged(new[] { new DataElement(Fan, new byte[] { 1 }) });
+            loopback.Subscriptions.ValuesChanged(new[] { new DataElement(Fan, new byte[] { 2 }) });
+            await Until(() => { lock (fan) return fan.Contains(2); });
+            Assert.Equal(new byte[] { 0, 0, 1, 2 }, fan);
         }
 
         [Fact]
