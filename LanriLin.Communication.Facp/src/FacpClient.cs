@@ -114,7 +114,8 @@ namespace LanriLin.Communication.Facp
 
         private async Task SendMessage(BaseMessage message)
         {
-            _messageQueue?.Clear();
+            if(!(message is HeartbeatEvent))
+                _messageQueue?.Clear();
 
             ResetHeartbeatTimerSend();
 
@@ -366,6 +367,8 @@ namespace LanriLin.Communication.Facp
                 {
                     ProcessDataElementUpdates(message.Values);
                 }
+                else
+                    ThreadPool.QueueUserWorkItem(ProcessDataElementUpdates, message.Values);
             }
             catch(FacpBaseException)
             {
@@ -382,6 +385,8 @@ namespace LanriLin.Communication.Facp
                 {
                     ProcessDataElementUpdates(message.Values);
                 }
+                else
+                    ThreadPool.QueueUserWorkItem(ProcessDataElementUpdates, message.Values);
             }
             catch(FacpBaseException)
             {
@@ -412,6 +417,8 @@ namespace LanriLin.Communication.Facp
                 {
                     ProcessDataElementUpdates(values);
                 }
+                else
+                    ThreadPool.QueueUserWorkItem(ProcessDataElementUpdates, values);
             }
             catch(FacpBaseException)
             {
@@ -428,6 +435,8 @@ namespace LanriLin.Communication.Facp
                 {
                     ProcessDataElementUpdates(message.Values);
                 }
+                else
+                    ThreadPool.QueueUserWorkItem(ProcessDataElementUpdates, message.Values);
             }
             catch(FacpBaseException)
             {
@@ -440,6 +449,8 @@ namespace LanriLin.Communication.Facp
             {
                 ProcessDataElementUpdates(message.DataElements);
             }
+            else
+                ThreadPool.QueueUserWorkItem(ProcessDataElementUpdates, message.DataElements);
         }
 
         private void ProcessDataElementUpdates(object state)
@@ -454,10 +465,10 @@ namespace LanriLin.Communication.Facp
                     {
                         if(item.Recursive)
                         {
-                            if(DataElementAddress.AreEqual(element.Address, item.Address, 0, item.Address.Count, item.Address[0].Index != 0))
+                            if(DataElementAddress.AreEqual(element.Address, item.Address, 0, item.Address.Count, item.Address.Count > 0 && item.Address[0].Index != 0))
                                 AddCallback(item.Callback, element, ref callbackDataElements);
                         }
-                        else if(DataElementAddress.AreEqual(element.Address, item.Address, item.Address[0].Index != 0))
+                        else if(DataElementAddress.AreEqual(element.Address, item.Address, item.Address.Count > 0 && item.Address[0].Index != 0))
                             AddCallback(item.Callback, element, ref callbackDataElements);
                     }
                 }
@@ -562,6 +573,8 @@ namespace LanriLin.Communication.Facp
             {
                 FirePopupMessageEvent(popupMessageEvent);
             }
+            else
+                ThreadPool.QueueUserWorkItem(FirePopupMessageEvent, popupMessageEvent);
         }
 
         private void FirePopupMessageEvent(object state)
@@ -583,14 +596,20 @@ namespace LanriLin.Communication.Facp
 
         public async void EnableServerLogging(string log4netConfiguration)
         {
-            _enableLoggingCommand = new EnableLoggingRequest(log4netConfiguration);
-            await SendMessage(_enableLoggingCommand);
-            if(!_messageQueue.WaitHandle.WaitOne(_responseTimeout))
+            try
             {
-                throw new ResponseTimeoutException();
+                _enableLoggingCommand = new EnableLoggingRequest(log4netConfiguration);
+                await SendMessage(_enableLoggingCommand);
+                if(!_messageQueue.WaitHandle.WaitOne(_responseTimeout))
+                {
+                    throw new ResponseTimeoutException();
+                }
+                var response = (_messageQueue.GetMessage() as EnableLoggingResponse);
+                response.CheckErrors();
             }
-            var response = (_messageQueue.GetMessage() as EnableLoggingResponse);
-            response.CheckErrors();
+            catch(Exception)
+            {
+            }
         }
 
         private void LogMessage(LanriLin.Communication.Facp.Messages.BaseMessage message, bool incoming)
@@ -602,7 +621,13 @@ namespace LanriLin.Communication.Facp
             IEnumerable<DataElementChangeCallback> callbacks = _subscriptions.Select(item => item.Callback).Distinct().ToList();
             foreach(var callback in callbacks)
             {
-                await Unsubscribe(_subscriptions.Where(item => item.Callback == callback).Select(item => item.Address), callback);
+                try
+                {
+                    await Unsubscribe(_subscriptions.Where(item => item.Callback == callback).Select(item => item.Address), callback);
+                }
+                catch(Exception)
+                {
+                }
             }
         }
 
@@ -1151,11 +1176,6 @@ namespace LanriLin.Communication.Facp
                 throw new NotConnectedException();
             }
             await SendMessage(new GetDataElementsMetaDataRequest(addresses));
-
-            if(!WaitForResponse)
-            {
-                return new ReadOnlyCollection<IMetaDataElement>(result);
-            }
 
             bool finalFragmentReceived;
             do

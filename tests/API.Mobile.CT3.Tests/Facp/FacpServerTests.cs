@@ -118,15 +118,20 @@ namespace API.Mobile.CT3.Tests.Facp
         {
             using var loopback = new FacpLoopback();
             var watcher = await loopback.Connect();
+            var pooled = await loopback.Connect();
             var writer = await loopback.Connect();
             var seen = new List<byte>();
+            var pooledSeen = new List<byte>();
+            pooled.UseThreadPool = true;
 
             await watcher.Subscribe(new[] { Fan }, 0, (e, first, last) => { lock (seen) seen.Add(e.Value[0]); });
-            await Until(() => seen.Count == 1);
+            await pooled.Subscribe(new[] { Fan }, 0, (e, first, last) => { lock (pooledSeen) pooledSeen.Add(e.Value[0]); });
+            await Until(() => seen.Count == 1 && pooledSeen.Count == 1);
             await writer.SetDataElements(new[] { new DataElement(Fan, new byte[] { 9 }) });
-            await Until(() => seen.Count >= 2);
+            await Until(() => seen.Count >= 2 && pooledSeen.Count >= 2);
 
             Assert.Equal(new byte[] { 0, 9 }, seen);
+            Assert.Equal(new byte[] { 0, 9 }, pooledSeen);
         }
 
         [Fact]
@@ -184,6 +189,14 @@ namespace API.Mobile.CT3.Tests.Facp
             loopback.Subscriptions.ValuesChanged(new[] { new DataElement(Fan, new byte[] { 2 }) });
             await Until(() => { lock (fan) return fan.Contains(2); });
             Assert.Equal(new byte[] { 0, 0, 1, 2 }, fan);
+
+            // Children of the root address, then a value for another subscription: the client stays connected
+            var rooted = await loopback.Connect();
+            var rootedFan = new List<IDataElement>();
+            await rooted.SubscribeChildren(new DataElementAddress(), 0, (e, first, last) => { });
+            await rooted.Subscribe(new[] { Fan }, 0, (e, first, last) => { lock (rootedFan) rootedFan.Add(e); });
+            await Until(() => rootedFan.Count == 1);
+            Assert.True(rooted.IsConnected);
         }
 
         [Fact]
@@ -195,6 +208,8 @@ namespace API.Mobile.CT3.Tests.Facp
             var children = await client.ListChildren(House, true);
             var values = await client.GetChildDataElements(House, true);
             var metaData = await client.GetDataElementsMetaData(new[] { Fan });
+            client.WaitForResponse = false;
+            Assert.Single(await client.GetDataElementsMetaData(new[] { Fan }));
 
             Assert.Equal(loopback.Values.Select(v => v.Address.ToString()), children.Select(a => a.ToString()));
             Assert.Equal(loopback.Values.Select(v => v.Address.ToString()), values.Select(v => v.Address.ToString()));
@@ -246,12 +261,17 @@ namespace API.Mobile.CT3.Tests.Facp
         {
             using var loopback = new FacpLoopback();
             var client = await loopback.Connect();
+            var pooled = await loopback.Connect();
+            pooled.UseThreadPool = true;
             var popup = new TaskCompletionSource<PopupMessageEventArgs>();
+            var pooledPopup = new TaskCompletionSource<PopupMessageEventArgs>();
             client.ShowPopupMessage += (s, e) => popup.TrySetResult(e);
+            pooled.ShowPopupMessage += (s, e) => pooledPopup.TrySetResult(e);
 
             loopback.Server.PopupMessage(3, new byte[] { 72, 105 });
 
             Assert.Same(popup.Task, await Task.WhenAny(popup.Task, Task.Delay(Wait)));
+            Assert.Same(pooledPopup.Task, await Task.WhenAny(pooledPopup.Task, Task.Delay(Wait)));
             var shown = await popup.Task;
             Assert.Equal(3u, shown.Type);
             Assert.Equal(new byte[] { 72, 105 }, shown.Data);
