@@ -148,5 +148,21 @@ namespace API.Mobile.CT3.Tests.App
 
             Assert.Equal(2, client.Calls.Count(c => c.Method == "UnsubscribeRange"));
         }
+
+        [Fact]
+        public void CT2FeedClockReleasesItsEventAndDayRangesWhenThePageUnsubscribes()
+        {
+            var client = RecordingClient.Install("3.0.0.317", 0);
+            var clock = new FeedClockDetailsCT2Data();
+            // On run time: its run-for, start and clock-day ranges are subscribed.
+            typeof(FeedClockDetailsCT2Data).GetMethod("Callback", BindingFlags.Instance | BindingFlags.NonPublic)
+                                           .Invoke(clock, new object[] { new DataElement(At(Addr.CT2House.FeedClock.UseRuntime, 0, 0), BitConverter.GetBytes(true)), false, true });
+            var subscribed = client.Calls.Count(c => c.Method == "SubscribeRange");
+            client.Calls.Clear();
+
+            clock.Unsubscribe().Wait();
+
+            Assert.Equal(subscribed, client.Calls.Count(c => c.Method == "UnsubscribeRange"));
+        }
     }
 }

@@ -416,6 +416,12 @@ namespace API.Mobile.CT3.Model.Clocks
             {
                 try
                 {
+                    // Set before subscribing, so the ordering and editability wait for the next
+                    // full batch of callbacks; a batch completing while a subscribe call is
+                    // awaited keeps the flags it set.
+                    _dayOrderingReceived = false;
+                    _feedScheduleEditable = false;
+
                     await base.Subscribe().ConfigureAwait(false);
                     await App.CommunicationManager.Subscribe(_listBreederDataElementAddresses, Callback);
                     var newMaxNbrOfEvents = MaxNbrOfEvents;
@@ -429,10 +435,6 @@ namespace API.Mobile.CT3.Model.Clocks
                         var newDataItem = CreateDataItem(dataItemBaseAddress);
                         EventsDataItems.Add(newDataItem);
                     }
-                    // Set after subscribing, so the ordering and editability wait for the next
-                    // full batch of callbacks.
-                    _dayOrderingReceived = false;
-                    _feedScheduleEditable = false;
                 }
                 catch
                 {
@@ -445,6 +447,9 @@ namespace API.Mobile.CT3.Model.Clocks
             // Does nothing if already subscribed. The clock index must be set before the call,
             // since it is written into segment 1 of both ends of each range.
             if (_rangesSubscribed) return;
+            // Set before subscribing, so UnsubscribeRanges releases these ranges on a mode change
+            // or when the page unsubscribes.
+            _rangesSubscribed = true;
 
             _timeOnAtDataElementRange.StartAddress[1].Index = ClockIndex;
             _timeOffAtDataElementRange.StartAddress[1].Index = ClockIndex;
@@ -589,8 +594,10 @@ namespace API.Mobile.CT3.Model.Clocks
         {
             try
             {
-                await base.Unsubscribe().ConfigureAwait(false);
+                // The ranges go first: base.Unsubscribe clears _rangesSubscribed, after which
+                // UnsubscribeRanges would release nothing.
                 await UnsubscribeRanges();
+                await base.Unsubscribe().ConfigureAwait(false);
                 await App.CommunicationManager.Unsubscribe(_listBreederDataElementAddresses, Callback);
             }
             catch
