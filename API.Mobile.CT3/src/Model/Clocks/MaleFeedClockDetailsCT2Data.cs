@@ -537,6 +537,12 @@ namespace API.Mobile.CT3.Model.Clocks
                     return;
                 }
 
+                // Reset before subscribing so that edits are blocked and the ordering is treated as
+                // unknown until the new batch completes; a batch completing while a subscribe call
+                // is awaited keeps the flags it set.
+                _dayOrderingReceived = false;
+                _feedScheduleEditable = false;
+
                 await base.Subscribe().ConfigureAwait(false);
 
                 // The schedule addresses are subscribed separately because they are not part of
@@ -544,10 +550,6 @@ namespace API.Mobile.CT3.Model.Clocks
                 await App.CommunicationManager.Subscribe(_feedScheduleDataElementAddresses, Callback);
 
                 UpdateDataItems();
-                // Reset after subscribing so that edits are blocked and the ordering is treated as
-                // unknown until the new batch completes.
-                _dayOrderingReceived = false;
-                _feedScheduleEditable = false;
             }
             catch { }
         }
