@@ -92,9 +92,10 @@ namespace API.Mobile.CT3.Model.Management
                 // nothing and the menu stays as it is.
                 if (App.FACPClient?.IsConnected == true)
                 {
-                    await App.CommunicationManager.Subscribe(_subscriptionAddresses, Callback);
+                    // Reset before subscribing, so counts delivered while the call is awaited are kept.
                     NbrOfMechanicalScales = 0;
                     NbrOfLoadCells = 0;
+                    await App.CommunicationManager.Subscribe(_subscriptionAddresses, Callback);
                 }
             }
             catch (Exception)
