@@ -208,6 +208,11 @@ namespace API.Mobile.CT3.Model.Management
 					_currentBaseIndex = 0;
 				}
 
+				// These counts are reset before every subscribe and refilled when the callbacks
+				// arrive, which may be while the subscribe call is still awaited.
+				NbrOfMechanicalScales = 0;
+				NbrOfLoadCells = 0;
+
 				// Subscribes to exactly one of the three address sets, picked by
 				// _currentBaseIndex. Unsubscribe must choose the same way, so the index may only
 				// change between the two calls.
@@ -223,11 +228,6 @@ namespace API.Mobile.CT3.Model.Management
 						await App.CommunicationManager.Subscribe(_subscriptionAddresses, Callback);
 						break;
 				}
-
-				// These counts are reset on every subscribe and refilled when the callbacks
-				// arrive.
-				NbrOfMechanicalScales = 0;
-				NbrOfLoadCells = 0;
 
 				_subscribed = true;
 			}
