@@ -91,6 +91,21 @@ namespace API.Mobile.CT3.Tests.Houses
 
             phone.Do("tap \"View House\"");
             Assert.Contains("Label TitleLabel: \"Current Conditions\"", phone.WaitFor("Age 22"));
+
+            // The feed tile keeps its total when a later change hides a tile, and shows a total that changes alone.
+            phone.WaitFor("Row: \"Feed | 450 kg\"");
+            try
+            {
+                run.Write("10.1/564.0/173.0", BitConverter.GetBytes(0u));
+                Assert.Contains("Row: \"Feed | 450 kg\"", phone.WaitForNo("CO2 Sensor"));
+                run.Write("10.1/77.0/264.0/265.0/347.0/126.0", BitConverter.GetBytes(46000u));
+                phone.WaitFor("Row: \"Feed | 460 kg\"");
+            }
+            finally
+            {
+                run.Write("10.1/564.0/173.0", BitConverter.GetBytes(1u));
+                run.Write("10.1/77.0/264.0/265.0/347.0/126.0", BitConverter.GetBytes(45000u));
+            }
         }
 
         [Fact]

@@ -308,7 +308,7 @@ namespace API.Mobile.CT3.Model.CurrentConditions
             int value32temp = 0;
 
             // A new batch of updates starts here, so the flag is cleared and later reflects only
-            // visibility changes made during this batch.
+            // visibility changes and feed totals received during this batch.
             if (firstItem)
             {
                 _countChanged = false;
@@ -460,6 +460,8 @@ namespace API.Mobile.CT3.Model.CurrentConditions
                     else if (dataElement.Address.AreEqual(Addresses.House.FeedManagement.Consumption.TotalManagement.Today.Amount, false))
                     {
                         _totalDumpScale = 0.0;
+                        // A feed total received alone also refreshes the feed tile on the last item.
+                        _countChanged = true;
 
                         // The feed totals are only taken on standard houses. On other houses each
                         // total stays 0.
@@ -478,6 +480,7 @@ namespace API.Mobile.CT3.Model.CurrentConditions
                     else if (dataElement.Address.AreEqual(Addresses.House.MechScalesFeedManagement.Consumption.TotalManagement.Today.Amount, false))
                     {
                         _totalMechScale = 0.0;
+                        _countChanged = true;
 
                         if (IsStandard)
                         {
@@ -489,6 +492,7 @@ namespace API.Mobile.CT3.Model.CurrentConditions
                     else if (dataElement.Address.AreEqual(Addresses.House.LoadCellsFeedManagement.Consumption.TotalManagement.Today.Amount, false))
                     {
                         _totalLoadCell = 0.0;
+                        _countChanged = true;
 
                         if (IsStandard)
                         {
@@ -831,12 +835,6 @@ namespace API.Mobile.CT3.Model.CurrentConditions
                                 FeedBtn.ValueIsVisible = true;
                                 FeedBtn.Value = _totalDumpScale + _totalMechScale + _totalLoadCell;
                             }
-
-                            // The three feed totals are cleared after they are summed, so the next
-                            // batch must deliver them again before the feed value is correct.
-                            _totalDumpScale = 0.0;
-                            _totalMechScale = 0.0;
-                            _totalLoadCell = 0.0;
                         }
 
                         // The egg room tile stays visible only on breeder houses, whatever the
