@@ -58,9 +58,9 @@ namespace API.Mobile.CT3
 
         private void NumberOfChangedHandler(object sender, EventArgs e)
         {
-            // The handler is detached while the picker is rebuilt so clearing items and resetting
-            // SelectedIndex do not each fire a curve change; index 0 is then applied without a
-            // selection event.
+            // The handler is detached while the picker is rebuilt so clearing the items does not
+            // fire a curve change for index -1; index 0 is then applied through one selection
+            // event, so the model, switch and list follow the picker back to curve 1.
             CurveSelection.SelectedIndexChanged -= new EventHandler(CurveSelection_SelectedIndexChanged);
             CurveSelection.Items.Clear();
             // Curve labels are 1-based, while picker indexes and FeederCurves indexes are 0-based.
@@ -68,8 +68,8 @@ namespace API.Mobile.CT3
             {
                 CurveSelection.Items.Add(AppResources.Curves_FeedClock_CurveText + " " + i.ToString());
             }
-            CurveSelection.SelectedIndex = 0;
             CurveSelection.SelectedIndexChanged += new EventHandler(CurveSelection_SelectedIndexChanged);
+            CurveSelection.SelectedIndex = 0;
         }
 
         protected override void OnAppearing()
@@ -92,12 +92,15 @@ namespace API.Mobile.CT3
             // The series reads from the model's FeederSeries; CheckDataSource refreshes it after a
             // curve change.
             _feederSeries.DataSource = App.CurvesFeederWindowData.FeederSeries;
-            // Items are added without clearing, so each appearance appends another set of curve
-            // labels to whatever the picker already holds.
+            // The picker is refilled as in NumberOfChangedHandler, so each appearance shows one set
+            // of curve labels and index 0 reaches the model through the selection handler.
+            CurveSelection.SelectedIndexChanged -= new EventHandler(CurveSelection_SelectedIndexChanged);
+            CurveSelection.Items.Clear();
             for (int i = 1; i <= App.CurvesFeederWindowData.NbrOfControls; ++i)
             {
                 CurveSelection.Items.Add(AppResources.Curves_FeedClock_CurveText + " " + i.ToString());
             }
+            CurveSelection.SelectedIndexChanged += new EventHandler(CurveSelection_SelectedIndexChanged);
             CurveSelection.SelectedIndex = 0;
             App.CurvesFeederWindowData.NumberOfchanged += new CurvesFeederWindowData.CurveDataChangedEventHandler(NumberOfChangedHandler);
             base.OnAppearing();

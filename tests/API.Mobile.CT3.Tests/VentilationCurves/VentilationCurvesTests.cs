@@ -86,6 +86,23 @@ namespace API.Mobile.CT3.Tests.VentilationCurves
             phone.Do("back");
             phone.Do("tap \"Feeder Window\"");
             phone.WaitFor("Switch SetActiveSwitch: off");
+
+            // Two curves in Breeder 3: the page opened there follows the curve picked, and back in Broiler 1 it is on curve 1 again
+            app.Write("10.3/54.0/173.0", BitConverter.GetBytes(2u));
+            app.Write("10.3/75.1/140.0", BitConverter.GetBytes(true));
+            app.Write("10.1/75.1/140.0", BitConverter.GetBytes(true));
+            phone.Do("back");
+            phone.Do("tap \"North Farm - Broiler 1\"");
+            phone.Do("tap \"Breeder 3\"");
+            phone.Do("tap \"Feeder Window\"");
+            phone.WaitFor("Picker CurveSelection: \"Curve 1\" (Curve 1 | Curve 2)");
+            phone.WaitFor("Switch SetActiveSwitch: off");
+            phone.Do("pick CurveSelection \"Curve 2\"");
+            phone.WaitFor("Switch SetActiveSwitch: on");
+            phone.Do("tap \"North Farm - Breeder 3\"");
+            phone.Do("tap \"Broiler 1\"");
+            phone.WaitFor("Picker CurveSelection: \"Curve 1\" (Curve 1)");
+            phone.WaitFor("Switch SetActiveSwitch: off");
         }
 
         [Fact]
