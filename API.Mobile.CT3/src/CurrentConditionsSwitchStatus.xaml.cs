@@ -8,6 +8,8 @@ namespace API.Mobile.CT3
 
     public partial class CurrentConditionsSwitchStatus : BasePage
     {
+        private bool _unsubscribed;
+
         #region Constructor
 
         public CurrentConditionsSwitchStatus()
@@ -30,6 +32,11 @@ namespace API.Mobile.CT3
         protected override void OnAppearing()
         {
             base.OnAppearing();
+            if (this._unsubscribed)
+            {
+                this._unsubscribed = false;
+                App.CurrentConditionsSwitchStatusData.Subscribe().ConfigureAwait(false);
+            }
             var interval = TimeSpan.FromMilliseconds(1500);
             this.ShowProgress();
             Device.StartTimer(interval, this.StopTimer);
@@ -54,6 +61,7 @@ namespace API.Mobile.CT3
         protected override void OnDisappearing()
         {
             App.CurrentConditionsSwitchStatusData.Unsubscribe().ConfigureAwait(false);
+            this._unsubscribed = true;
             base.OnDisappearing();
         }
 
