@@ -22,6 +22,11 @@ namespace API.Mobile.CT3
         private bool _pickerSetup;
 
         /// <summary>
+        /// True after the page has left the screen and dropped its data subscription.
+        /// </summary>
+        private bool _unsubscribed;
+
+        /// <summary>
         /// Screen showing temperature history per sensor, with a sensor picker.
         /// </summary>
         public HistoryEnvironmentTemp()
@@ -93,6 +98,11 @@ namespace API.Mobile.CT3
         protected override void OnAppearing()
         {
             base.OnAppearing();
+            if (_unsubscribed)
+            {
+                _unsubscribed = false;
+                App.HistoryEnvironmentTempSensorsData.Subscribe().ConfigureAwait(false);
+            }
             // Title and bindings are set on every appearance so they follow the currently selected
             // history item.
             HistoryEnvironmentTitle.Text = App.HistoryEnvironmentTempSensorsData.SelectedHistoryEnvironmentItem
@@ -110,6 +120,7 @@ namespace API.Mobile.CT3
         {
             base.OnDisappearing();
             App.HistoryEnvironmentTempSensorsData.Unsubscribe().ConfigureAwait(false);
+            _unsubscribed = true;
         }
 
 
