@@ -198,17 +198,17 @@ namespace API.Mobile.CT3
 			// to the first tab; PositionChanged then rebuilds the list.
 			if (CurrentItem.Id == 1 && App.EggRoomEnvironmentData.IsCT2)
 			{
-				OutputsAndTempsCarouselView.Position = 0;
 				_resetPosition = true;
+				Device.BeginInvokeOnMainThread(() => { OutputsAndTempsCarouselView.Position = 0; });
 			}
 			else if (CurrentItem.Id == 2 && App.EggRoomEnvironmentData.IsStandard)
 			{
-				OutputsAndTempsCarouselView.Position = 0;
 				_resetPosition = true;
+				Device.BeginInvokeOnMainThread(() => { OutputsAndTempsCarouselView.Position = 0; });
 			}
 			else if (CurrentItem.Id != 0)
 			{
-				UpdateCarouselItems();
+				Device.BeginInvokeOnMainThread(UpdateCarouselItems);
 				_resetPosition = false;
 			}				
 			else
@@ -267,7 +267,7 @@ namespace API.Mobile.CT3
 				return;
 			}
 
-			if (_currentPosition == 2)
+			if ((OutputsAndTempsCarouselView.CurrentItem as OutputsAndTemperaturesCarouselViewItem)?.Id == 2)
 			{
 				App.EggRoomEnvironmentData.RefreshOutputEntries();
 				return;
@@ -385,18 +385,16 @@ namespace API.Mobile.CT3
 			switch (answer)
 			{
 				case "Current House":
-					if (!string.IsNullOrEmpty(App.HouseEnvironmentData.FlushingSetTempText))
+					if (double.TryParse(App.HouseEnvironmentData.FlushingSetTempText, out double flushSetTempCurrent))
 					{
 						// The flushing temperature is sent before the regulator setpoint; each is
-						// sent only when its field is not empty.
-						double flushSetTempCurrent = Convert.ToDouble(App.HouseEnvironmentData.FlushingSetTempText);
+						// sent only when its field holds a number.
 						App.HouseEnvironmentData.FlushingSetTemp.SetValue(flushSetTempCurrent);
 						await App.HouseEnvironmentData.FlushingSetTemp.SendData(false);
 					}
 
-					if (!string.IsNullOrEmpty(App.HouseEnvironmentData.RegulatorSetpointText))
+					if (int.TryParse(App.HouseEnvironmentData.RegulatorSetpointText, out int regulatorSetpoint))
 					{
-						int regulatorSetpoint = Convert.ToInt32(App.HouseEnvironmentData.RegulatorSetpointText);
 						// Only setpoints from 1 to 29 are sent; 0, 30 or a negative value is
 						// dropped without a message.
 						if (regulatorSetpoint < 30 && regulatorSetpoint > 0)
@@ -409,18 +407,16 @@ namespace API.Mobile.CT3
 					break;
 
 				case "All Houses":
-					if (!string.IsNullOrEmpty(App.HouseEnvironmentData.FlushingSetTempText))
+					if (double.TryParse(App.HouseEnvironmentData.FlushingSetTempText, out double flushSetTempAll))
 					{
-						double flushSetTempAll = Convert.ToDouble(App.HouseEnvironmentData.FlushingSetTempText);
 						App.HouseEnvironmentData.FlushingSetTemp.SetValue(flushSetTempAll);
 						// Passing true sends the value to all houses, and false sends it to the
 						// current house only.
 						await App.HouseEnvironmentData.FlushingSetTemp.SendData(true);
 					}
 
-					if (!string.IsNullOrEmpty(App.HouseEnvironmentData.RegulatorSetpointText))
+					if (int.TryParse(App.HouseEnvironmentData.RegulatorSetpointText, out int regulatorSetpointAll))
 					{
-						int regulatorSetpointAll = Convert.ToInt32(App.HouseEnvironmentData.RegulatorSetpointText);
 						if (regulatorSetpointAll < 30 && regulatorSetpointAll > 0)
 						{
 							App.HouseEnvironmentData.RegulatorSetpoint.SetValue(regulatorSetpointAll);

@@ -3,6 +3,7 @@ extern alias gateway;
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Text;
@@ -87,6 +88,10 @@ namespace API.Mobile.CT3.Tests.Host
         /// <summary>Writes a value to the stand-in as a second client (or the controller) would; the stand-in pushes it to the app.</summary>
         public void Write(string address, byte[] value) =>
             reader.SetDataElements(new[] { new DataElement(GatewayStandIn.GatewayFile.ParseAddress(address), value) }).Wait();
+
+        /// <summary>Writes values in one message, as the controller changes them together; the stand-in pushes them in one.</summary>
+        public void Write(params (string Address, byte[] Value)[] values) =>
+            reader.SetDataElements(values.Select(v => (IDataElement)new DataElement(GatewayStandIn.GatewayFile.ParseAddress(v.Address), v.Value)).ToList()).Wait();
 
         public string HeldText(string address)
         {

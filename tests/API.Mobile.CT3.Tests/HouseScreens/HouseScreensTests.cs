@@ -79,6 +79,12 @@ namespace API.Mobile.CT3.Tests.HouseScreens
             phone.Do("tap \"Submit Changes\"");
             phone.Do("answer \"Current House\"");
             Assert.Equal(Int(1600), run.Value("10.1/587.0/191.0", Int(1600)));
+            // Text that is no number sends nothing and is cleared
+            phone.Do("type FlushingSetTempEntry 6x");
+            phone.Do("type RegulatorSetpointEntry 1.5");
+            phone.Do("tap \"Submit Changes\"");
+            phone.Do("answer \"Current House\"");
+            phone.WaitFor("Entry FlushingSetTempEntry: \"\"");
 
             // The house is a breeder (BRD): its egg room
             phone.Do("tap \"Egg Room\"");
@@ -89,6 +95,19 @@ namespace API.Mobile.CT3.Tests.HouseScreens
             phone.Do("tap OkButton");
             Assert.Equal(Int(1500), run.Value("10.1/670.0/193.2", Int(1500)));
             Assert.Equal(Int(2000), run.Value("10.1/670.0/192.2", Int(2000)));
+
+            // A CT2 breeder has no House Environment tab, so the egg room is the second one: it still shows an egg room
+            // value that the controller sends together with another tab's
+            phone.Do("tap \"North Farm - Broiler 1\"");
+            phone.Do("tap \"Broiler 2 (CT2)\"");
+            phone.WaitForNo("Row OutputsAndTempsCarouselView: \"House Environment\"");
+            phone.Do("tap \"Egg Room\"");
+            phone.WaitFor("Row: \"Heater | 60.8");
+            run.Write(("10.2/670.0/193.2", Int(1400)), ("10.2/587.0/191.0", Int(1600)));
+            phone.WaitFor("Row: \"Heater | 57.2");
+            phone.Do("tap \"North Farm - Broiler 2 (CT2)\"");
+            phone.Do("tap \"Broiler 1\"");
+            phone.WaitFor("== Broiler 1 ==");
         }
 
         [Fact]
