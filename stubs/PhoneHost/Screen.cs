@@ -47,6 +47,7 @@ namespace PhoneHost
         // Views made from an item template, kept per item as a renderer keeps its cells.
         readonly ConditionalWeakTable<ItemsView, Dictionary<object, View>> realized =
             new ConditionalWeakTable<ItemsView, Dictionary<object, View>>();
+        readonly ConditionalWeakTable<CarouselView, object> followed = new ConditionalWeakTable<CarouselView, object>();
         readonly Dictionary<object, string> names = new Dictionary<object, string>(ReferenceEqualityComparer.Instance);
         List<Shown> lines;
 
@@ -235,6 +236,18 @@ namespace PhoneHost
             // As a renderer does once a carousel has its items: the item at its position becomes the current one.
             if (carousel != null && carousel.CurrentItem == null && carousel.Position >= 0 && carousel.Position < list.Count)
                 carousel.CurrentItem = list[carousel.Position];
+            // As a renderer does when the app moves a carousel: it scrolls there, and that item becomes the current one
+            // before the carousel reports the new position.
+            if (carousel != null && !followed.TryGetValue(carousel, out _))
+            {
+                followed.Add(carousel, null);
+                carousel.PropertyChanged += (s, e) =>
+                {
+                    var now = carousel.ItemsSource?.Cast<object>().ToList();
+                    if (e.PropertyName == CarouselView.PositionProperty.PropertyName && now != null && carousel.Position >= 0 && carousel.Position < now.Count)
+                        carousel.CurrentItem = now[carousel.Position];
+                };
+            }
             if (list.Count == 0)
                 WalkHeader(items, items.EmptyView, items.EmptyViewTemplate, depth + 1);
             for (var i = 0; i < list.Count; i++)

@@ -97,7 +97,9 @@ namespace API.Mobile.CT3.Tests.HouseScreens
             Assert.Equal(Int(2000), run.Value("10.1/670.0/192.2", Int(2000)));
 
             // A CT2 breeder has no House Environment tab, so the egg room is the second one: it still shows an egg room
-            // value that the controller sends together with another tab's
+            // value that the controller sends together with another tab's; from the House Environment tab the carousel
+            // goes back to the first tab and drops it
+            phone.Do("tap \"House Environment\"");
             phone.Do("tap \"North Farm - Broiler 1\"");
             phone.Do("tap \"Broiler 2 (CT2)\"");
             phone.WaitForNo("Row OutputsAndTempsCarouselView: \"House Environment\"");
