@@ -89,7 +89,8 @@ namespace API.Mobile.CT3.Model.OutputsAndTemperatures
 			_maxVariableSpeedEntries = new List<OutputsAndTemperaturesDataItemBase>();
 
 			// These are fixed slots 0–3 for max variable-speed entries, filled and cleared by
-			// index in Callback. Min entries, by contrast, are appended to an empty list.
+			// index in Callback and emptied by Subscribe, so a house does not keep the last
+			// house's entries. Min entries, by contrast, are appended to an empty list.
 			for (int i = 0; i < 4; i++)
 			{
 				_maxVariableSpeedEntries.Add(null);
@@ -162,6 +163,10 @@ namespace API.Mobile.CT3.Model.OutputsAndTemperatures
 					await Device.InvokeOnMainThreadAsync(() => { OutputEntries.Clear(); });
 					UnsortedOutputEntries.Clear();
 					_minVariableSpeedEntries.Clear();
+					for (int i = 0; i < _maxVariableSpeedEntries.Count; i++)
+					{
+						_maxVariableSpeedEntries[i] = null;
+					}
 
 					// UnsortedOutputEntries has no change notification, so a Reset is raised to
 					// make listeners drop the old entries.
