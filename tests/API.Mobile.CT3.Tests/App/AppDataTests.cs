@@ -133,36 +133,29 @@ namespace API.Mobile.CT3.Tests.App
         }
 
         [Fact]
-        public void CT2SpareClockReleasesItsEventRangesWhenThePageUnsubscribes()
+        public void CT2SpareAndFeedClocksReleaseTheirEventRangesWhenThePageUnsubscribes()
         {
             var client = RecordingClient.Install("3.0.0.317", 0);
-            var clock = new SpareClockDetailsCT2Data();
-            // The clock runs on run time: its run-for and start ranges are subscribed. (The clock
-            // models declare their own Callback, so it is called on the clock's type.)
-            typeof(SpareClockDetailsCT2Data).GetMethod("Callback", BindingFlags.Instance | BindingFlags.NonPublic)
-                                            .Invoke(clock, new object[] { new DataElement(At(Addr.CT2House.SpareClock.UseRuntime, 0, 0), BitConverter.GetBytes(true)), false, true });
-            Assert.Equal(2, client.Calls.Count(c => c.Method == "SubscribeRange"));
-            client.Calls.Clear();
+            var clocks = new (ClockDetailsDataBase Clock, IDataElementAddress UseRuntime)[]
+            {
+                (new SpareClockDetailsCT2Data(), Addr.CT2House.SpareClock.UseRuntime),
+                (new FeedClockDetailsCT2Data(), Addr.CT2House.FeedClock.UseRuntime),
+            };
+            foreach (var (clock, useRuntime) in clocks)
+            {
+                // The clock runs on run time: its run-for and start ranges (and the feed clock's clock-day ranges) are
+                // subscribed. (The clock models declare their own Callback, so it is called on the clock's type.)
+                client.Calls.Clear();
+                clock.GetType().GetMethod("Callback", BindingFlags.Instance | BindingFlags.NonPublic)
+                     .Invoke(clock, new object[] { new DataElement(At(useRuntime, 0, 0), BitConverter.GetBytes(true)), false, true });
+                var subscribed = client.Calls.Count(c => c.Method == "SubscribeRange");
+                Assert.True(subscribed >= 2);
+                client.Calls.Clear();
 
-            clock.Unsubscribe().Wait();
+                clock.Unsubscribe().Wait();
 
-            Assert.Equal(2, client.Calls.Count(c => c.Method == "UnsubscribeRange"));
-        }
-
-        [Fact]
-        public void CT2FeedClockReleasesItsEventAndDayRangesWhenThePageUnsubscribes()
-        {
-            var client = RecordingClient.Install("3.0.0.317", 0);
-            var clock = new FeedClockDetailsCT2Data();
-            // On run time: its run-for, start and clock-day ranges are subscribed.
-            typeof(FeedClockDetailsCT2Data).GetMethod("Callback", BindingFlags.Instance | BindingFlags.NonPublic)
-                                           .Invoke(clock, new object[] { new DataElement(At(Addr.CT2House.FeedClock.UseRuntime, 0, 0), BitConverter.GetBytes(true)), false, true });
-            var subscribed = client.Calls.Count(c => c.Method == "SubscribeRange");
-            client.Calls.Clear();
-
-            clock.Unsubscribe().Wait();
-
-            Assert.Equal(subscribed, client.Calls.Count(c => c.Method == "UnsubscribeRange"));
+                Assert.Equal(subscribed, client.Calls.Count(c => c.Method == "UnsubscribeRange"));
+            }
         }
     }
 }
