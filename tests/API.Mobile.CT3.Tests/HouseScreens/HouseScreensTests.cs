@@ -103,6 +103,8 @@ namespace API.Mobile.CT3.Tests.HouseScreens
             phone.Do("tap \"North Farm - Broiler 1\"");
             phone.Do("tap \"Broiler 2 (CT2)\"");
             phone.WaitForNo("Row OutputsAndTempsCarouselView: \"House Environment\"");
+            // House 1's max variable speed is not kept for house 2's exhaust fan row
+            phone.WaitFor("Row OutputsAndTempsListView: \"Exhaust Fan 1");
             phone.Do("tap \"Egg Room\"");
             phone.WaitFor("Row: \"Heater | 60.8");
             run.Write(("10.2/670.0/193.2", Int(1400)), ("10.2/587.0/191.0", Int(1600)));
