@@ -33,12 +33,13 @@ namespace API.Mobile.CT3
         {
             base.OnAppearing();
 
-            // Subscribed here and unsubscribed in OnDisappearing, so returning to this same
-            // instance subscribes again.
-            App.ManagementWaterIncrementData.Subscribe().ConfigureAwait(false);
-
             App.ManagementWaterIncrementData.CollectionChanged += ManagementWaterIncrementData_CollectionChanged;
             App.ManagementWaterIncrementData.HouseDataChanged += HouseChanged;
+
+            // Subscribed here and unsubscribed in OnDisappearing, so returning to this same
+            // instance subscribes again. The handlers above are attached first, so data that
+            // arrives before the subscribe call returns still reaches the list.
+            App.ManagementWaterIncrementData.Subscribe().ConfigureAwait(false);
         }
 
         /// <summary>
