@@ -72,8 +72,9 @@ namespace API.Mobile.CT3.Model.Management
                 // _entryCount stays 0 until OnProgramTypeUpdated sets it for CT3. With 0, no
                 // entries are created and every callback index throws and is swallowed.
                 OnCounterChanged(_entryCount);
-                await App.CommunicationManager.Subscribe(_tableSubscriptionRanges, Callback);
+                // Set before subscribing, so a batch that ends while the call is awaited is sorted.
                 _tableSubscribed = true;
+                await App.CommunicationManager.Subscribe(_tableSubscriptionRanges, Callback);
             }
             catch (Exception) { }
         }
