@@ -30,9 +30,11 @@ namespace API.Mobile.CT3
 			this.BindingContext = App.ManagementInventoryData;
 			// Starts at the first bin. SetupPicker resets it again if the house has fewer bins.
 			App.ManagementInventoryData.BinIndex = 0;
-			App.ManagementInventoryData.Subscribe ().ConfigureAwait (false);
 			App.ManagementInventoryData.NumberOfChanged += NumberOfDumpScalesChanged;
 			App.ManagementInventoryData.HouseDataChanged += ManagementInventoryData_HouseDataChanged;
+			// Subscribed after the handlers are attached, so counts that arrive before the call
+			// returns still reach the picker.
+			App.ManagementInventoryData.Subscribe ().ConfigureAwait (false);
 
 			DeliveredEntry.Completed += DeliveredEntry_Completed;
 			AgreedButton.Clicked += AgreedButton_Clicked;
